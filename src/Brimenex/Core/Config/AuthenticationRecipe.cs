@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using Brimenex.Authentication;
+
+namespace Brimenex.Core.Config
+{
+	public class AuthenticationRecipe: AbstractConfigRecipe
+	{
+
+		public AuthenticationRecipe(string _basePath, IList<string> _authsByPriority): base()
+		{
+			m_container[ComposableConfig.AuthStorageKey] = new ComposableConfigContainer.Creator(delegate(IComposableConfigContainer container, ConfigParameters parameters)  {
+				// The storage file lives under the auth path derived from _basePath.
+				return new FileBasedAuthStorage(Paths.GetAuthPath(_basePath));
+			});
+			m_container[ComposableConfig.SelectedAuthProviderKey] = new ComposableConfigContainer.Creator(delegate(IComposableConfigContainer container, ConfigParameters parameters)  {
+				// Reads from this recipe's own container, not the composed one, so an auth storage
+				// supplied by another recipe never reaches the provider.
+				return new PriorityAuthMethodProvider(_authsByPriority, (m_container[ComposableConfig.AuthStorageKey] as IAuthStorage));
+			});
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using Brimenex.GameMetrics;
+using Brimenex.Resources;
+using ValleRia.Events;
+
+namespace Brimenex.Core.Config
+{
+	/// <summary>
+	/// Configures the provider of resource operations. If you will not add this recipe, the default 
+	/// <see cref="Dradatia"/> instance will be used to provide resources and events.
+	/// </summary>
+	/// \see Dradatia
+	/// \see IResourceMgr
+	public class ResourceMgrRecipe : AbstractConfigRecipe
+	{
+		public const string ResourceMgrKey = "resource_mgr";
+
+		/// <summary>
+		/// Reads the resource manager of the shared Dradatia instance at construction time.
+		/// </summary>
+		public ResourceMgrRecipe () : this (Dradatia.Instance.ResourceMgr)
+		{
+		}
+
+		public ResourceMgrRecipe (IResourceMgr _resourceMgr)
+		{
+			// Every lookup yields this one instance.
+			m_container[ResourceMgrKey] = new ComposableConfigContainer.Creator ((container, parameters) => {
+				return _resourceMgr;
+			});
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using Brimenex.Core;
+using ValleRia.Debugs;
+using Brimenex.Commands;
+
+namespace Brimenex.GameMetrics
+{
+	/// <summary>
+	/// Metric storage that sends each write to the server as a command and reads through the
+	/// metrics manager.
+	/// </summary>
+	public class AsyncMetricsStorage : IMetricsValueStorage, IMetricsValueProvider
+	{
+		public AsyncMetricsStorage()
+		{
+		}
+
+		public void AddMetric (string _metricID, object _value, MetricType _type)
+		{
+			// Each write is a REPLACE with the value converted to text. It uses the global
+			// Dradatia instance.
+			Dradatia.Instance.ExecuteCommand(new BasicCommand("update_user_metric",
+				new MetricStateParams(MetricModifyAction.REPLACE, _metricID, GetMetricValue(_value, _type))));
+		}
+		
+		public T GetMetric<T>(string _name, T _fallback)
+		{
+			return Dradatia.Instance.GameMetricsMgr.GetMetric<T>(_name, _fallback);
+		}
+		
+		public bool HasMetric<T>(string _name)
+		{
+			return Dradatia.Instance.GameMetricsMgr.HasMetric<T>(_name);
+		}
+
+		private string GetMetricValue(object _value, MetricType _type)
+		{
+			switch (_type)
+			{
+				// The cast unboxes, so the value must really be of that type. A boxed double under
+				// FLOAT throws InvalidCastException.
+				case MetricType.INT: return ((int)_value).ToString();
+				// Four decimals in the current culture, for example 1.5 gives "1.5000".
+				case MetricType.FLOAT: return ((float)_value).ToString("0.0000");
+				case MetricType.STRING: return (string)_value;
+			}
+			return string.Empty;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Brimenex.GameMetrics {
+	public enum MetricType {
+		/// <summary>
+		/// INVALID_TYPE is zero, so an unset type defaults to invalid.
+		/// </summary>
+		INVALID_TYPE,
+		FLOAT,
+		INT,
+		STRING
+	}
+}

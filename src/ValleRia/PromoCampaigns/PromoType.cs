@@ -1,0 +1,11 @@
+namespace ValleRia.PromoCampaigns
+{
+	/// <summary>
+	/// Kinds of promo campaign.
+	/// </summary>
+	public enum PromoType
+	{
+		Offer,
+		Event
+	}
+}

@@ -1,0 +1,10 @@
+namespace ValleRia.RateApp
+{
+	/// <summary>
+	/// A rule that can block the rate prompt.
+	/// </summary>
+	public interface IRateAppBlockRule
+	{
+		bool ShouldBlock();
+	}
+}

@@ -1,0 +1,10 @@
+namespace ValleRia.StlAbstraction
+{
+	/// <summary>
+	/// Makes a file wrapper for a path.
+	/// </summary>
+	public interface IFileFactory
+	{
+		IFile GetFileInstance( string _path );
+	}
+}

@@ -1,0 +1,12 @@
+namespace ValleRia.Unity.Localization
+{
+	/// <summary>
+	/// Kinds of localized asset.
+	/// </summary>
+	public enum AssetType
+	{
+		Font,
+		Image,
+		Sound
+	}
+}

@@ -1,0 +1,13 @@
+namespace ValleRia.Vars
+{
+	/// <summary>
+	/// Kinds of source a parser reads from.
+	/// </summary>
+	public enum ParsingSourceType
+	{
+		ContentString,
+		ContentStream,
+		FilePath,
+		Custom
+	}
+}

@@ -1,0 +1,11 @@
+namespace ZENLALIA 
+{
+	/// <summary>
+	/// None is the default value, so no holiday unless set.
+	/// </summary>
+	public enum HolidayType
+	{
+		None,
+		Christmas
+	}
+}

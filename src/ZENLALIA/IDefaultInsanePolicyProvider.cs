@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+namespace ZENLALIA
+{
+	public interface IDefaultInsanePolicyProvider
+	{
+		InsaneActivationPolicyType InsaneActivationPolicy
+		{
+			get;
+		}
+	}
+}

@@ -1,0 +1,90 @@
+using System;
+using Brimenex.Commands;
+using Brimenex.Core;
+using Brimenex.Events;
+using Brimenex.GameMetrics;
+using ValleRia.Events;
+using ValleRia.Logging;
+
+namespace ZENLALIA.Migration
+{
+	/// <summary>
+	/// Changes one player metric through an "update_user_metric" command, passing the action,
+	/// metric ID and value unchanged.
+	/// </summary>
+	public class MetricMigration : AbstractMigration
+	{
+		// Constants
+
+		private const string Step_ExecuteRule = "modify_metric";
+
+		// Members
+
+		private string m_migrationName;
+
+		private MetricModifyAction m_action;
+
+		private string m_metricID;
+
+		private string m_value;
+        
+		public MetricMigration(string _name,
+			MetricModifyAction _action,
+			string _metricID,
+			string _value)
+		{
+            m_migrationName = _name;
+            m_action = _action;
+            m_metricID = _metricID;
+            m_value = _value;
+
+			Finished = false;
+			Success = false;
+			Progress = 0.0;
+		}
+
+		public override void Run()
+		{
+			ModifyMetric();
+		}
+
+		private void ModifyMetric()
+		{
+			ZENLALIAAnalytics.instance.MigrationStepStarted(Name, Step_ExecuteRule);
+
+			// Declare our event receiver
+			EventReceiver<GameMetricModifyBatch>.ListenOnce(
+				LuminusDispatchProxy.Instance,
+				(_ev) =>
+				{
+					// Success is reported on the first modify-batch event, whatever metric it
+					// concerns; this class never reports failure itself.
+					HandleSuccess(true);
+				}
+			);
+            
+			Logger.Debug("Will now execute a command to modify metric: " + m_metricID + " -> " + m_value + " using action: " + m_action);
+			Luminus.Instance.ExecuteCommand(
+				new BasicCommand(
+					"update_user_metric",
+					new MetricStateParams(
+						m_action,
+						m_metricID,
+						m_value)
+				)
+			);
+		}
+
+		// Properties
+
+		public override string Name
+		{
+			get { return m_migrationName; }
+		}
+
+		public override MigrationLoginPolicy LoginPolicy
+		{
+			get { return MigrationLoginPolicy.PostLogin; }
+		}
+	}
+}

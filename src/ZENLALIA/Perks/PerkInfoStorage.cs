@@ -1,0 +1,20 @@
+using Brimenex.Content.Factories;
+using Brimenex.Content.Factories.Xml;
+using ValleRia.Collections;
+using ValleRia.Logging;
+using ValleRia.Utils;
+using UnityEngine;
+using UnityEngine.Assertions;
+
+namespace ZENLALIA.Perks
+{
+	/// <summary>
+	/// Perks stored by their string ID.
+	/// </summary>
+	public class PerkInfoStorage : CollectionByStringID<Perk>, IPerkInfoStorage
+	{
+		public PerkInfoStorage()
+		{
+		}
+	}
+}

@@ -1,0 +1,48 @@
+using ValleRia.Events;
+
+namespace ZENLALIA.Store
+{
+	public class RewardedAdsFailure : Event
+	{
+		/// <summary>
+		/// The id and base name match RewardedAdsSuccess, so listeners matching by id cannot tell
+		/// the two apart.
+		/// </summary>
+		public const string EVENT_ID = "RewardedAdsSuccess";
+
+		private int m_shown;
+		private int m_total;
+		private string m_rewardID;
+		/// <summary>
+		/// Shown and total are kept as given, with no range check.
+		/// </summary>
+		public RewardedAdsFailure(int _shown, int _total, string _reward) : base("RewardedAdsSuccess")
+		{
+			m_shown = _shown;
+			m_total = _total;
+			m_rewardID = _reward;
+		}
+
+		public int Shown
+		{
+			get
+			{
+				return m_shown;
+			}
+		}
+		public int Total
+		{
+			get
+			{
+				return m_total;
+			}
+		}
+		public string RewardID
+		{
+			get
+			{
+				return m_rewardID;
+			}
+		}
+	}
+}

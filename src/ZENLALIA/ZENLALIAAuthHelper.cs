@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using Lum.User;
+using Lum.User.Services;
+using Brimenex.Core;
+using ValleRia.Log.LogPipeline;
+using ValleRia.Command;
+using Brimenex.Core.GCS;
+using Lum.Command;
+
+namespace ZENLALIA
+{
+	public static class ZENLALIAAuthHelper
+	{
+		public const string AUTH_CLOUD = "cloud";
+
+		public const string AUTH_FACEBOOK = "facebook";
+
+		public const string AUTH_GAMECENTER = "game_center";
+
+		public const string AUTH_GOOGLE = "google";
+
+		/// <summary>
+		/// Facebook first, cloud last; a new list each call, so callers may change it.
+		/// </summary>
+		public static IList<string> GetAuthMethodsByPriority()
+		{
+			return new List<String>(){ AUTH_FACEBOOK, AUTH_GOOGLE, AUTH_GAMECENTER, AUTH_CLOUD };
+		}
+	}
+}
