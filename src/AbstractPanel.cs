@@ -2,12 +2,10 @@ using System;
 using ZENLALIA;
 using ZENLALIA.Flow;
 using ValleRia.Application;
-using ValleRia.Systems.Social;
 using ValleRia.Logging;
 using ValleRia.Events;
 using ValleRia.Games;
 using ValleRia.Core;
-using ValleRia.Systems.Social.Requests;
 using UnityEngine;
 
 /// <summary>

@@ -408,7 +408,7 @@ public abstract class AbstractUpsellPanel : ShopPanel {
 	private Brimenex.Content.Core.FriendlyGameResource PurchasableResourceObj {
 		get {
 			// Find del original
-			Brimenex.Content.Core.GameResource res = Luminus.Instance.GetResource(PurchasableResourceID);
+			Brimenex.Resources.GameResource res = Luminus.Instance.GetResource(PurchasableResourceID);
 			// A new wrapper is made each time it is read, so the object is never null even when
 			// the resource is missing.
 			return new Brimenex.Content.Core.FriendlyGameResource(res);
@@ -424,7 +424,7 @@ public abstract class AbstractUpsellPanel : ShopPanel {
 	private Brimenex.Content.Core.FriendlyGameResource OriginalResourceObj {
 		get {
 			// Find del original
-			Brimenex.Content.Core.GameResource res = Luminus.Instance.GetResource(OriginalResourceID);
+			Brimenex.Resources.GameResource res = Luminus.Instance.GetResource(OriginalResourceID);
 			return new Brimenex.Content.Core.FriendlyGameResource(res);
 		}
 	}

@@ -1,4 +1,5 @@
 using ValleRia.Events;
+using ZENLALIA;
 
 /// <summary>
 /// Routes touches to the game model and sends answer results back to the scene.

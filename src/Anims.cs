@@ -322,6 +322,18 @@ public class Anims : MonoBehaviour {
     /// earlier steps left behind.
     /// </summary>
     protected virtual void PostInit() { }
+
+    public Anims Perform(Component sprite) {
+      return Anims.Perform(this, sprite);
+    }
+
+    public Anims Perform(GameObject go) {
+      return Anims.Perform(this, go);
+    }
+
+    public Anims PerformAfterDelay(Component sprite, float delay) {
+      return Anims.PerformAfterDelay(this, sprite, delay);
+    }
   }
 
   public abstract class TimeAction : Action {

@@ -6,13 +6,11 @@ using ZENLALIA;
 using ZENLALIA.Content;
 using ZENLALIA.Perks;
 using Facebook.Unity;
-using Lum;
 using Brimenex.Core;
 using Brimenex.DeviceInfo;
 using Brimenex.GameMetrics;
 using Brimenex.Resources;
 using ValleRia;
-using ValleRia.Commands;
 using ValleRia.Core;
 using ValleRia.Sharing;
 using ValleRia.Utils.String;
@@ -20,14 +18,8 @@ using ValleRia.Games.Gamification;
 using ValleRia.Unity;
 using ValleRia.Application;
 using ValleRia.Unity.Utils;
-using ValleRia.Unity.IAP;
 using ValleRia.Unity.Games.Gamification;
-using UI.MainMenu;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using ValleRia.Utils.AdvancedLogger;
-using UI.Profile;
-using ValleRia.Unity.Sharing;
 
 public class AppCommon
 {

@@ -27,7 +27,13 @@ public static class AppConfig {
     public const string DELTADNA_COLLECT_URL = "https://collect-placeholder.deltadna.net/collect/api";
     public const string DELTADNA_ENGAGE_URL = "https://engage-placeholder.deltadna.net";
     public const string DELTADNA_KEY = "YOUR_DELTADNA_ENVIRONMENT_KEY";
-    public const string LUMINUS_SERVER_URL = "https://gameserver.example/";
+    /// <summary>
+    /// The game server's address, a setting (environment variable ZENLALIA_SERVER_URL) that points
+    /// at this machine unless set.
+    /// </summary>
+    public static string LUMINUS_SERVER_URL {
+        get { return System.Environment.GetEnvironmentVariable("ZENLALIA_SERVER_URL") ?? "http://127.0.0.1:8787/"; }
+    }
     public const string GOOGLE_PUSH_API_KEY = "YOUR_GOOGLE_PUSH_API_KEY";
     public const string ZENLALIA_GOOGLE_LICENSING_KEY = "YOUR_GOOGLE_LICENSING_PUBLIC_KEY";
     public const string ZENLALIA_GOOGLE_PROJECT_NUMBER = "YOUR_GOOGLE_PROJECT_NUMBER";

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZENLALIA.ZENLALIAUtils;
 using ValleRia.Application;
 using ValleRia.Logging;
 

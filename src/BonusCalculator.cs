@@ -231,9 +231,9 @@ public static class BonusUtils
 
     public static void NormalizeBonus(BonusParams _params, TimeMode _timeMode)
     {
-        // Move mode drops the move bonus and every other mode drops the time bonus. This matches
+        // Timed mode drops the move bonus and untimed mode drops the time bonus. This matches
         // how the level and session methods call it.
-        if (_timeMode == TimeMode.Move)
+        if (_timeMode == TimeMode.Timed)
         {
             _params.Reward.MovesBonus = 0;
         }

@@ -103,6 +103,6 @@ public class BonusHeaderNotification : AbstractQueuedNotification
     private string GetCurrentStarType(string _gameID)
     {
         SkillRank currentRank = ServicesByType.GetService<IProgressStatsProvider>().GetMinigameSkillRank(_gameID);
-        return currentRank.GetSkillRankStarTypeName();
+        return SkillRankUtils.GetSkillRankStarTypeName(currentRank);
     }
 }

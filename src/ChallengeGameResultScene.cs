@@ -36,7 +36,7 @@ public class ChallengeGameResultScene : GameSessionResult
 
     protected override void OnSceneReady()
     {
-        var options = new StatusPanelOptions(enableRightSideButtons:true);
+        var options = new StatusPanelOptions(_results:true);
         StatusPanelManager.CreatePanel(options);
     }
 

@@ -110,7 +110,7 @@ public class CommonResults : UnityEngine.MonoBehaviour, IEventReceiver
 	{
 		m_duplicatorButtonAction = new DelegateAction(() => 
 			{
-				var storeType = ShopPanel.Type.PREMIUM;
+				var storeType = ShopPanel.Type.Tokens;
 				var source = "ResultsBtn_Duplicator";
 
 				var actions = new ZENLALIA.Flow.ShopPanelActions()

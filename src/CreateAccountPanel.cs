@@ -259,7 +259,7 @@ public class CreateAccountPanel : AbstractPanel {
         GenericPanel.CreateNotificationPanel(
                     TextManager.Translate("fbConnectionFailure"),
                     TextManager.Translate("btnOK"),
-                    null);
+                    callback: null);
 
         if(m_onConnectFailure != null)
             m_onConnectFailure.Execute();

@@ -3,11 +3,9 @@ using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using DG.Tweening;
 using ZENLALIA;
 using ZENLALIA.Flow;
 using ValleRia;
-using ValleRia.UI.Controls;
 using ValleRia.Collections;
 using ValleRia.Actions;
 

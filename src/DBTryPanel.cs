@@ -1,4 +1,5 @@
 using ZENLALIA;
+using ZENLALIA.Flow;
 using ValleRia.Actions;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ValleRia.AppStores;
 using ZENLALIA.Store;
-using Brimenex.Core.Unity;
 
 public class DefaultCostProvider : ICostProvider
 {

@@ -4,7 +4,6 @@
 using System;
 using ZENLALIA;
 using ValleRia.Tick;
-using Lum.Actions;
 
 /// <summary>
 /// Double Tokens Promo Panel

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 
-using Soomla.Store;
-using Lum;
 using Brimenex.Core;
 using ValleRia;
 using ValleRia.Actions;
-using ValleRia.Configs;
 
 using ZENLALIA;
 using ZENLALIA.Content;
@@ -510,7 +507,7 @@ public class FreePlayMenuScene : GraphicLayer, IScrollableScene
 			{
 				currentMiniGame.OnAvailabilityPremiumTouched();
 			}
-			else if(ZENLALIAConsts.GetAvailabilityByReason(currentMiniGame.Availability) == Availability.NOT_AVAILABLE)
+			else if(ZENLALIAConsts.GetAvailabilityByReason(currentMiniGame.Availability) == MinigameAvailability.NotAvailable)
 			{
 				HandleNotEnoughEnergyToPlayGame(currentMiniGame.GameID);
 			}
@@ -1169,7 +1166,7 @@ public class FreePlayMenuScene : GraphicLayer, IScrollableScene
 	{
 		// An open profile panel hides the tutorial layers. When it closes, this scene stops
 		// listening to it and restores them.
-		bool show = _event.EventType == ProfilePanelEvent.Type.Open;
+		bool show = _event.EventType == ProfilePanelEvent.Type.Shown;
 		if(!show)
 			_event.Panel.RemoveListener(this);
 

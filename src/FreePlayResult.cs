@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ValleRia.Core;
-using ValleRia.Services;
 using ValleRia.Actions;
 using ZENLALIA;
-using ZENLALIA.Achievements;
-using ZENLALIA.Servers;
 using ZENLALIA.Perks;
 using ZENLALIA.Flow;
 
@@ -48,7 +45,7 @@ public class FreePlayResult: GameSessionResult {
 	bool ShouldCreateStatusPanel() {
 		IPlaySessionInfoProvider sessionInfoProvider = ValleRia.Application.ServicesByType.GetService<IPlaySessionInfoProvider>();
 		switch (sessionInfoProvider.SessionMode) {
-		case SessionMode.SINGULAR:
+		case PlaySessionMode.QuickGame:
 			return true;
 		default:
 			return false;
@@ -71,8 +68,8 @@ public class FreePlayResult: GameSessionResult {
 			// animate in.
 			m_commonResults.SetButtonsActive(false);
 			m_singleResults.Initialize(new List<GameResultInfo>{GetInfo()}, m_progressStatsProvider, m_sessionState, m_sessionInfo,
-			                         () => { BackAction(); },
-			                         () => { ForwardAction(); },
+			                         new DelegateAction(() => { BackAction.Execute(); }),
+			                         new DelegateAction(() => { ForwardAction.Execute(); }),
 			                         new DelegateAction(() => { OnResultsShown(); }));
 	}
 

@@ -1,15 +1,9 @@
 using System;
 using UnityEngine;
 using ValleRia.Actions;
-using ValleRia.Services;
-using ValleRia.Time;
-using ValleRia.Text;
-using ValleRia.Tween;
 using ValleRia.Events;
-using ValleRia.Resources;
 using ZENLALIA;
 using ZENLALIA.Flow;
-using ZENLALIA.Minigame;
 using ValleRia.Core;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using ZENLALIA;
 using ValleRia.Core;
 using ValleRia.Actions;
-using ValleRia.Text;
 using UnityEngine;
 
 /// <summary>

@@ -1,13 +1,9 @@
 using System;
 using UnityEngine;
-using ValleRia.Tween;
 using ZENLALIA;
-using ZENLALIA.Servers;
 using ZENLALIA.Perks;
-using ZENLALIA.Tutorial;
 using ZENLALIA.Flow;
 using ValleRia.Core;
-using ValleRia.Services;
 using ValleRia.Actions;
 
 /// <summary>

@@ -8,6 +8,7 @@ using ZENLALIA.Perks.Display;
 using ValleRia.Events;
 using ZENLALIA.Mediator.Events;
 using System;
+using ZENLALIA;
 
 /// <summary>
 /// Routes events between a MiniGame model and its GameScene view, and forwards session results and

@@ -1,10 +1,8 @@
 using System;
 
-using ValleRia.Core.SW;
 using UnityEngine;
-using ValleRia.InGameMessaging;
+using ZENLALIA;
 using ValleRia.Actions;
-using ValleRia.Environment;
 using ZENLALIA.Flow;
 
 /// <summary>

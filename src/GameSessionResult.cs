@@ -8,13 +8,11 @@ using Brimenex.Core;
 using ValleRia.Actions;
 using ValleRia.Application;
 using ValleRia.Ads;
-using ValleRia.Behaviours;
 using ValleRia.Core;
 using ValleRia.Events;
-using ValleRia.Framework;
 using ValleRia.Logging;
 using ValleRia.Sharing;
-using ValleRia.Sharing.ShareEvent;
+using static ValleRia.Sharing.ShareEvent;
 using UnityEngine;
 
 /// <summary>
@@ -305,7 +303,7 @@ public class GameSessionResult : GraphicLayer
 
 	private void HandleProfilePanelEvent(ProfilePanelEvent _event)
 	{
-		bool panelDisplayed = (_event.EventType == ProfilePanelEvent.ProfilePanelEventType.Displayed);
+		bool panelDisplayed = (_event.EventType == ProfilePanelEvent.Type.Shown);
 		
 		// The listener is removed only when the profile panel closes, so it still receives the
 		// closing event.

@@ -1,9 +1,7 @@
 using System;
 using ValleRia;
 using ValleRia.Events;
-using ValleRia.Assets;
 using UnityEngine;
-using ZENLALIA.IAPMgr;
 using ValleRia.Actions;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Content;
 using ZENLALIA.Content;
 using ZENLALIA.Flow;
 using ValleRia.Application;

@@ -1,5 +1,4 @@
 using System;
-using Content;
 using UnityEngine;
 
 public class InsaneLayer : GraphicLayer

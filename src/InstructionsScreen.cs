@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 
 using ZENLALIA;
-using ZENLALIA.Config;
 using ZENLALIA.Content;
 using ZENLALIA.Scenes;
 using ZENLALIA.Flow;
@@ -11,18 +10,7 @@ using ZENLALIA.Flow;
 using ValleRia;
 using ValleRia.Actions;
 using ValleRia.Application;
-using ValleRia.Application.Config;
-using ValleRia.Application.Scenes;
-using ValleRia.Application.Services;
-using ValleRia.Application.StableEvents;
-using ValleRia.Application.Flow;
 
-using ValleRia.Audio;
-using ValleRia.GUI;
-using ValleRia.Services.Analytics;
-using ValleRia.Services.Content;
-using ValleRia.Services.Debug;
-using ValleRia.Storage;
 using ValleRia.Unity.NGUI;
 
 public class InstructionsScreen : GraphicLayer 
@@ -117,10 +105,10 @@ public class InstructionsScreen : GraphicLayer
             backButtonCont.transform.parent.localPosition = new Vector3(-ResolutionHelper.halfScreenWidth,
             backButtonCont.transform.parent.localPosition.y, backButtonCont.transform.parent.localPosition.z);
 
-        if (_sessionMode == PlaySessionMode.TIMED)
+        if (_sessionMode == PlaySessionMode.QuickGame)
         {
-            // The mode button is only wired in TIMED sessions, so m_playModeButton stays null
-            // otherwise, and every use of it must be guarded or reached only in TIMED mode.
+            // The mode button is only wired in QuickGame sessions, so m_playModeButton stays null
+            // otherwise, and every use of it must be guarded or reached only in QuickGame mode.
             m_playModeButton = modeButton.GetComponent<PlayModeButton>();
         }
 
@@ -304,7 +292,7 @@ public class InstructionsScreen : GraphicLayer
 
     private void ShowModeButton()
     {
-        if (m_sessionMode != PlaySessionMode.TIMED)
+        if (m_sessionMode != PlaySessionMode.QuickGame)
         {
             return;
         }
@@ -426,7 +414,7 @@ public class InstructionsScreen : GraphicLayer
             ServicesByType.GetService<IPlaySessionInfoProvider>(),
             out incompleteFeature);
 
-        // Only TIMED sessions, which have a mode button, get the relaxed-mode upsell; others start
+        // Only QuickGame sessions, which have a mode button, get the relaxed-mode upsell; others start
         // straight away even if play is unavailable.
         if (m_playModeButton != null && !isPlayAvailable)
         {

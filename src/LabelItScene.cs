@@ -1,8 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using ZENLALIA;
 
-using GameDataEditor;
 
 public class LabelItScene : GameScene
 {

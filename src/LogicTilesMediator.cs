@@ -1,4 +1,5 @@
 using ValleRia.Events;
+using ZENLALIA;
 
 public class LogicTilesMediator : GameMediator
 {

@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brimenex.Resources;
-using Lum.Remote;
 using UnityEngine;
 using ValleRia;
 using ZENLALIA;
 using ZENLALIA.Flow;
 using ValleRia.Logging;
 using ValleRia.Events;
-using ValleRia.Localisation;
-using ValleRia.ServiceLocator;
-using ValleRia.UI.Service;
 using ValleRia.Tick;
 using ValleRia.Actions;
 

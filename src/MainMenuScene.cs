@@ -1205,28 +1205,28 @@ public class MainMenuScene : GraphicLayer
 		subMenuExpandButton.gameObject.SetActive(false);
 		
 		// The tapped button stays visible for the fade time and then swaps with its opposite.
-		Anims.Perform(
+		Anims.Perform(new Anims.Action[] {
 			new Anims.Delay(mainMenuSlidingPanelButtonFadeDuration),
 			new Anims.SetActive(subMenuExpandButton.gameObject, true),
 			new Anims.SetActive(subMenuContractButton.gameObject, false)
-		, subMenuContractButton.gameObject);
+		}, subMenuContractButton.gameObject);
 		
 		subMenuButtonShadow.gameObject.SetActive(true);
 		subMenuButtonShadow.alpha = 0.0f;
 		// The shadow fades in, stays for the panel animation, fades out, and is then deactivated.
-		Anims.Perform(
+		Anims.Perform(new Anims.Action[] {
 			new Anims.FadeTo(mainMenuSlidingPanelButtonFadeDuration, 1.0f),
 			new Anims.Delay(mainMenuSlidingPanelPanelAnimDuration),
 			new Anims.FadeTo(mainMenuSlidingPanelButtonFadeDuration, 0.0f),
 			new Anims.SetActive(subMenuButtonShadow.gameObject, false)
-		, subMenuButtonShadow);
+		}, subMenuButtonShadow);
 
 		subMenuBarrier.gameObject.SetActive(true);
 		
-		Anims.Perform(
+		Anims.Perform(new Anims.Action[] {
 			new Anims.ActionEase(new Anims.MoveTo(mainMenuSlidingPanelPanelAnimDuration, subMenuOrigPos), Interpolation.type.SineIn),
 			new Anims.SetActive(subMenuBarrier.gameObject, false)
-		, optionsPanel);
+		}, optionsPanel);
 	}
 
 	public void SubmenuExpandTapped(GameObject smenu)
@@ -1242,30 +1242,30 @@ public class MainMenuScene : GraphicLayer
 		subMenuExpandButton.gameObject.SetActive(true);
 		subMenuContractButton.gameObject.SetActive(false);
 		
-		Anims.Perform(
+		Anims.Perform(new Anims.Action[] {
 			new Anims.Delay(mainMenuSlidingPanelButtonFadeDuration),
 			new Anims.SetActive(subMenuContractButton.gameObject, true),
 			new Anims.SetActive(subMenuExpandButton.gameObject, false)
-		, subMenuExpandButton.gameObject);
+		}, subMenuExpandButton.gameObject);
 		
 		subMenuButtonShadow.gameObject.SetActive(true);
 		subMenuButtonShadow.alpha = 0.0f;
-		Anims.Perform(
+		Anims.Perform(new Anims.Action[] {
 			new Anims.FadeTo(mainMenuSlidingPanelButtonFadeDuration, 1.0f),
 			new Anims.Delay(mainMenuSlidingPanelPanelAnimDuration),
 			new Anims.FadeTo(mainMenuSlidingPanelButtonFadeDuration, 0.0f),
 			new Anims.SetActive(subMenuButtonShadow.gameObject, false)
-		, subMenuButtonShadow);
+		}, subMenuButtonShadow);
 
 		subMenuBarrier.gameObject.SetActive(true);
 		
 		// Expanding waits one fade duration before moving; contracting moves at once. While
 		// moving, the barrier is active and is turned off when the move ends.
-		Anims.Perform(
+		Anims.Perform(new Anims.Action[] {
 			new Anims.Delay(mainMenuSlidingPanelButtonFadeDuration),
 			new Anims.ActionEase(new Anims.MoveTo(mainMenuSlidingPanelPanelAnimDuration, subMenuDestPos), Interpolation.type.SineIn),
 			new Anims.SetActive(subMenuBarrier.gameObject, false)
-		, optionsPanel);
+		}, optionsPanel);
 	}
 	#endregion
 
@@ -1788,7 +1788,7 @@ public class MainMenuScene : GraphicLayer
 		{
 			var evt = _event as ProfilePicReady;
 			// Only the Normal-size picture refreshes the menu; other sizes are ignored here.
-			if (evt.size == ProfilePicSize.Normal)
+			if (evt.size == PicSize.Normal)
 			{
 				UpdateAccountRelated();
 			}

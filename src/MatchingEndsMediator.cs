@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 using Brimenex.Core;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Events;
+using ZENLALIA;
 
 /// <summary>
 /// Passes answer events between MatchingEndsGame and MatchingEndsScene in both directions: the game

@@ -6,6 +6,7 @@ using System.Linq;
 using UnityEngine;
 
 using ZENLALIA.Model.Events;
+using ZENLALIA;
 
 public class MatchingEndsScene : GameScene
 {

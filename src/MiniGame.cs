@@ -5,7 +5,6 @@ using System.Diagnostics;
 using ZENLALIA;
 using ValleRia;
 using ValleRia.Events;
-using ValleRia.Interface;
 using ValleRia.Logging;
 using ZENLALIA.ModelLiaison.Events;
 using ValleRia.Core;
@@ -174,7 +173,7 @@ public abstract class MiniGame : EventDispatcher, IGameplayStatsProvider, IEvent
 		this.CheckActivateComboHelper();
 		
 		// Get the current rank from the service
-		SkillRank rank = Application.ServicesByType.GetService<IProgressStatsProvider>().GetMinigameSkillRank(this.GameID);
+		SkillRank rank = ValleRia.Application.ServicesByType.GetService<IProgressStatsProvider>().GetMinigameSkillRank(this.GameID);
 		StarType starType = SkillRankUtils.GetSkillRankStarType(rank);
 		
 		// Broadcast an event to the minigame model
@@ -456,7 +455,7 @@ public abstract class MiniGame : EventDispatcher, IGameplayStatsProvider, IEvent
 		ZENLALIAConnection.Instance.StoppingMinigame();
 
 		// Also update the server with the remaining event queue from the event backups
-		Brimenex.Core.Dradatia.Instance.StopSynchronization();
+		Brimenex.Core.Luminus.Instance.StopSynchronization();
 		
 		// The elapsed seconds sent here are frozen, because the pause above already stopped the
 		// global stopwatch.
@@ -894,7 +893,7 @@ public abstract class MiniGame : EventDispatcher, IGameplayStatsProvider, IEvent
 
 	private IPerkEffectExecutionHelper EffectExecutor {
 		get {
-			return Application.ServicesByType.GetService<IPerkEffectExecutionHelper>();
+			return ValleRia.Application.ServicesByType.GetService<IPerkEffectExecutionHelper>();
 		}
 	}
 	

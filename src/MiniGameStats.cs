@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using DG.Tweening;
 using UnityEngine;
 using ZENLALIA;
 using ZENLALIA.Content;
-using Lum;
 using Brimenex.Core;
 using ValleRia;
 using ValleRia.Utils;
@@ -442,7 +440,7 @@ public class MiniGameStats : AbstractPanel {
   /// with the offline description.
   /// </summary>
   private PercentileInfo GetPercentileInfo(string _gameID) {
-    return Dradatia.Instance.ConnectionMode == ConnectionMode.ONLINE
+    return Luminus.Instance.ConnectionMode == Brimenex.ConnectionMode.AbstractConnectionMode.Mode.Online
       ? ServicesByType.GetService<ICompetitionStatsProvider>().GetMinigameScorePercentile(_gameID)
       : PercentileInfo.GetUnknownOffline(_gameID);
   }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using ValleRia;
+using Application = ValleRia.Application;
 using ValleRia.Actions;
 using ValleRia.Events;
 using ValleRia.Logging;

@@ -1,12 +1,12 @@
 using System;
 
 using ValleRia;
+using Application = ValleRia.Application;
 using ValleRia.Actions;
 using ValleRia.Events;
 
 using ZENLALIA;
 using ZENLALIA.Flow;
-using ZENLALIA.Signals;
 
 using Brimenex.Core;
 using Brimenex.Events;

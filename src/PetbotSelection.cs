@@ -33,10 +33,10 @@ public class PetbotSelection : MonoBehaviour
 
 	private float m_eyesToAlpha = 0.0f;
 	private float m_eyesFadeTime = 0.0f;
-	private Interpolation.type m_eyesFadeEase = Interpolation.type.linear;
+	private Interpolation.type m_eyesFadeEase = Interpolation.type.Linear;
 
 	private float m_glassSlideTime = 0.0f;
-	private Interpolation.type m_glassSlideEase = Interpolation.type.linear;
+	private Interpolation.type m_glassSlideEase = Interpolation.type.Linear;
 
 	private string m_perkID = null;
 	private PetbotPanel m_petbotPanel = null;

@@ -5,10 +5,7 @@ using ZENLALIA.Flow;
 using ValleRia;
 using ValleRia.Actions;
 using ValleRia.Application;
-using ValleRia.Application.Config;
-using ValleRia.Application.Services;
 
-using ValleRia.Services.Analytics;
 
 using UnityEngine;
 

@@ -375,7 +375,7 @@ public class PreloadingScene : GraphicLayer
 				return;
 			}
 			string msg;
-			if (error.ErrorType == MigrationError.Type.ConnectionUnavailable) {
+			if (error.ErrorType == MigrationError.Type.NoConnection) {
 				msg = TextManager.Translate("migration_error_alert_msg_no_connection").ToUpper();
 			} else {
 				msg = TextManager.Translate("migration_error_alert_msg_server_error").ToUpper();

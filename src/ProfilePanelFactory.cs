@@ -1,6 +1,4 @@
 using ZENLALIA.Scenes;
-using ZENLALIA.Specs.Gameplay;
-using DG.Tweening;
 using UnityEngine;
 
 public class ProfilePanelFactory

@@ -2,7 +2,6 @@ using UnityEngine;
 using ValleRia.Actions;
 using ZENLALIA.Flow;
 using ZENLALIA;
-using ZENLALIA.Panels;
 
 public class RateUsUpsellPanel : AbstractPanel 
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ValleRia.Actions;
-using ZENLALIA.Panels;
 using ZENLALIA.Flow;
 using ZENLALIA;
 

@@ -1,4 +1,3 @@
-using ZENLALIA.ActionSystem;
 using ZENLALIA.Flow;
 using UnityEngine;
 

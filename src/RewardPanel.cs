@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ZENLALIA.Panels;
 using ZENLALIA.Flow;
 
 public class RewardPanel : AbstractPanel {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ValleRia.Games;
 
 public class RollerDigit : MonoBehaviour, INumericDisplay {
 	private UILabel[] m_digitLabels;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using ValleRia.Games;
 
 public class RollerPanel : MonoBehaviour, INumericDisplay {
 	public enum RollerPanelSize : int {

@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 using Brimenex.Core;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Events;
+using ZENLALIA;
 
 /// <summary>
 /// Works like MatchingEndsMediator, except that the game receives the answer index rather than a

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ZENLALIA.Model.Events;
 using UnityEngine;
+using ZENLALIA;
 
 public class ScrambledWordsScene : GameScene
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 using ValleRia;
-using ValleRia.Core.SW;
 
 /// <summary>
 /// ScrollingNavigator swaps the navigator dial frame while the sibling scroll view is moving

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ZENLALIA.Model.Events;
+using ZENLALIA;
 
 public class ScrollingSilhouettesScene : GameScene {
     public UILabel fasterLabel;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 
 using ValleRia;
-using ValleRia.Core.SW;
 
 /// <summary>
 /// ScrollingSlider reponds to drag events and provides index of currently dragged tile

@@ -1,9 +1,9 @@
 using UnityEngine;
-using DG.Tweening;
 using System.Collections.Generic;
 using Brimenex.Core;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Events;
+using ZENLALIA;
 
 /// <summary>
 /// Routes grid touches to SculptGame, and routes results and tile updates back to SculptScene.

@@ -2,10 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ZENLALIA;
 using ZENLALIA.Model.Events;
-using Gaia;
-using GameEvents.SquareTypeEvents;
-using I2.Loc;
-using JsonFx.Json;
 
 /// <summary>
 /// Mini-game where the player taps every ToChange tile around a hidden Filled shape. Tapping a
@@ -79,7 +75,7 @@ public class SculptGame : MiniGame
 		if (!GetStats().InsaneRound)
         {               
         //Tamanio grilla
-        thisGridStyle = Mathf.FloorToInt(Interpolation.Interpolate (0, totalGridTypes - 1, TotalLevelsToReachMaxDifficulty, GetStats().Level));        
+        thisGridStyle = Mathf.FloorToInt(Interpolation.Interpolate (0, totalGridTypes - 1, TotalLevelsToReachMaxDifficulty, GetStats().Level, Interpolation.type.Linear));        
         
 		    GRID_COLS = supportedGridTypes[thisGridStyle]; 
 		    GRID_ROWS = GRID_COLS; 
@@ -95,7 +91,7 @@ public class SculptGame : MiniGame
         else 
         {  
         //Tamanio grilla                 
-        thisGridStyle = (GetStats().Level > TotalLevelsToReachMaxDifficulty) ? (totalGridTypes  - 1) : Mathf.FloorToInt(Interpolation.Interpolate (0, totalGridTypes - 1, 0, TotalLevelsToReachMaxDifficulty, GetStats().Level));        
+        thisGridStyle = (GetStats().Level > TotalLevelsToReachMaxDifficulty) ? (totalGridTypes  - 1) : Mathf.FloorToInt(Interpolation.Interpolate (0, totalGridTypes - 1, 0, TotalLevelsToReachMaxDifficulty, GetStats().Level, Interpolation.type.Linear));        
         
 		    GRID_COLS = supportedGridTypes[thisGridStyle]; 
 		    GRID_ROWS = GRID_COLS; 
@@ -199,7 +195,7 @@ public class SculptGame : MiniGame
 		float endCount = END_ROWS * END_COLS;                
         
 		// The density term goes from 0.1 on the smallest supported grid to 0.3 on the largest one.
-		densityDifficulty = Interpolation.Interpolate (0.1f, 0.3f, startCount, endCount, tileCount);
+		densityDifficulty = Interpolation.Interpolate (0.1f, 0.3f, startCount, endCount, tileCount, Interpolation.type.Linear);
 		
 		
 		float shapePiInd = shapePieces;
@@ -208,7 +204,7 @@ public class SculptGame : MiniGame
 		
 		// The shape term goes from 0.1 to 0.4, so before the insane adjustment the level
 		// difficulty lies between 0.2 and 0.7.
-		shapeDifficulty = Interpolation.Interpolate (0.1f, 0.4f, shhMin, shhMax, shapePiInd);                
+		shapeDifficulty = Interpolation.Interpolate (0.1f, 0.4f, shhMin, shhMax, shapePiInd, Interpolation.type.Linear);                
                 
 		//Seteo la dificultad acumulada del mini juego
 		scoreDifficultyParams.levelDifficulty = 0;

@@ -1,5 +1,4 @@
 using ValleRia.Core;
-using ValleRia.Flow;
 using System;
 using UnityEngine;
 
@@ -14,7 +13,7 @@ public class ShopItem : MonoBehaviour
     private IRewardLabelProvider m_rewardLabelProvider;
     private ITitleLabelProvider m_titleLabelProvider;
     private IAvailabilityLabelProvider m_availabilityLabelProvider;
-    private ValleRia.Flow.IAction m_buttonAction;
+    private ValleRia.Actions.IAction m_buttonAction;
 
     private BoxCollider2D m_collider;
     private UIButton m_button;
@@ -93,7 +92,7 @@ public class ShopItem : MonoBehaviour
         }
     }
 
-    public ValleRia.Flow.IAction ButtonAction
+    public ValleRia.Actions.IAction ButtonAction
     {
         set
         {

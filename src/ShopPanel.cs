@@ -571,7 +571,7 @@ public abstract class ShopPanel : AbstractPanel, IEventReceiver, IEventDispatche
             // never stay on screen after the check.
             ActionFactory.CreateShowLoadingGears().Execute();
             ActionFactory.CreateSilentConnectionBasedAction(
-                onConnection: new DelegateAction(() =>
+                _onSuccess: new DelegateAction(() =>
                 {
                     ActionFactory.CreateHideLoadingGears().Execute();
                     bool adShown = m_storeClient.ShowRewardedAd(_totalAds, _placementID, _reward, _maxRetryCycles);
@@ -582,12 +582,12 @@ public abstract class ShopPanel : AbstractPanel, IEventReceiver, IEventDispatche
                         HandleNotEnoughAds(_totalAds, _placementID, _reward, _maxRetryCycles);
                     }
                 }),
-                onNoConnection: new DelegateAction(() =>
+                _onFailure: new DelegateAction(() =>
                 {
                     ActionFactory.CreateHideLoadingGears().Execute();
                     HandleNoConnectionToShowAd();
                 }),
-                connectivityDetector: ValleRia.Application.ServicesByType.GetService<IBroadcastingDetector>())
+                _detector: ValleRia.Application.ServicesByType.GetService<IBroadcastingDetector>())
              .Execute();
         }
     }
@@ -599,7 +599,7 @@ public abstract class ShopPanel : AbstractPanel, IEventReceiver, IEventDispatche
     {
         ActionFactory.CreateShowLoadingGears().Execute();
         ActionFactory.CreateSilentConnectionBasedAction(
-            onConnection: new DelegateAction(() =>
+            _onSuccess: new DelegateAction(() =>
             {
                 ActionFactory.CreateHideLoadingGears().Execute();
                 // A replay uses the parameters held by the store client, so it only works after
@@ -614,12 +614,12 @@ public abstract class ShopPanel : AbstractPanel, IEventReceiver, IEventDispatche
                         m_storeClient.MaxRetryCycles);
                 }
             }),
-            onNoConnection: new DelegateAction(() =>
+            _onFailure: new DelegateAction(() =>
             {
                 ActionFactory.CreateHideLoadingGears().Execute();
                 HandleNoConnectionToShowAd();
             }),
-            connectivityDetector: ValleRia.Application.ServicesByType.GetService<IBroadcastingDetector>())
+            _detector: ValleRia.Application.ServicesByType.GetService<IBroadcastingDetector>())
          .Execute();
     }
 
@@ -791,7 +791,7 @@ public abstract class ShopPanel : AbstractPanel, IEventReceiver, IEventDispatche
 			PurchaseResult purchaseResult = _event as PurchaseResult;
 			// Only results other than OK and Fail hide the gears here, which covers cancellation;
 			// OK and Fail are left to the IAPSuccess and IAPFailure events.
-			if(purchaseResult.Result != PurchaseResult.Purchase.OK && purchaseResult.Result != PurchaseResult.Purchase.Fail)
+			if(purchaseResult.Result != PurchaseResult.Purchase.Success && purchaseResult.Result != PurchaseResult.Purchase.Fail)
 			{
                 HideLoadingGears();
 			}

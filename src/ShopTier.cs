@@ -8,7 +8,6 @@ using ValleRia.Actions;
 using Action = System.Action;
 using ValleRia.ExpiringAccess;
 using ValleRia.Core;
-using ValleRia.Diagnostics;
 using Brimenex.Core;
 using Brimenex.Content.Core;
 using ZENLALIA;

@@ -6,7 +6,6 @@ using Brimenex.Core;
 using ValleRia.Application;
 using ValleRia.AppStores;
 using ValleRia.ExpiringAccess;
-using ValleRia.FriendlyCurrencies;
 using ValleRia.Offers;
 using Action = System.Action;
 

@@ -1,7 +1,6 @@
 using ZENLALIA;
 using ZENLALIA.Competition;
 using ZENLALIA.Flow;
-using ZENLALIA.WidgetExtensions;
 using ValleRia.Actions;
 using ValleRia.Application;
 using ValleRia.Core;

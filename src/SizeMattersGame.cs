@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using ZENLALIA.Model.Events;
-using GameEvents.SizeMattersEvents;
 using UnityEngine;
 using ZENLALIA;
-using Gaia;
-using I2.Loc;
-using JsonFx.Json;
 
 /// <summary>
 /// Mini-game with two grids (UP and DOWN), each holding a generated shape; the player picks the

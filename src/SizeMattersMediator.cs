@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 using Brimenex.Core;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Events;
+using ZENLALIA;
 
 /// <summary>
 /// Sends taps to SizeMattersGame and sends delayed touch feedback to its scene.

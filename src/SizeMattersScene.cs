@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using ZENLALIA.Events;
+using ZENLALIA;
 
 
 public class SizeMattersScene : GameScene

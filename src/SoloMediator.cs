@@ -1,9 +1,9 @@
 using UnityEngine;
-using DG.Tweening;
 using System.Collections.Generic;
 using Brimenex.Core;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Events;
+using ZENLALIA;
 
 /// <summary>
 /// Has only one route: multi-touch positions go to SoloGame.

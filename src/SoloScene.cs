@@ -2,6 +2,7 @@ using UnityEngine;
 using ZENLALIA.Model;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Utils;
+using ZENLALIA;
 
 /// <summary>
 /// Screen for the grid mini-game: hatch doors hide the board between levels, and two lights show
@@ -76,25 +77,25 @@ public class SoloScene : GameScene {
 		if (!m_HasInitialized)
 		{
 			base.Initialize();
-			animsIntervalsInitScreenPresentation = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_intervals_init_screen_presentation");
-			animsIntervalsInitScreenDisableSkip = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_intervals_init_screen_disable_skip");
-			animsIntervalsFadeIn = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_intervals_fade_in");
-			animsIntervalsCrossDelay = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_intervals_cross_delay");
-			animsIntervalsFadeOut = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_intervals_fade_out");
-			m_AnimsCloseHatchDoorsDur = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_close_hatch_duration");
-			m_AnimsIntervalsItemFadeInDuration = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_item_fade_in_duration");
-			m_AnimsLightFadeOff = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_bulb_off_dur");
-			m_AnimsLightFadeOn = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_bulb_on_dur");
-			m_AnimsOpenHatchDoorsDur = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_open_hatch_duration");
-			m_AnimsSpecialLevelTransition = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_anims_move_lvl_transition_total_duration");
-			m_SilhouetteProgress = ZENLALIA.Analytics.Vars.i.GetRange("Solo_silhouette_progress");
+			animsIntervalsInitScreenPresentation = Vars.i.GetFloat("Solo_anims_intervals_init_screen_presentation");
+			animsIntervalsInitScreenDisableSkip = Vars.i.GetFloat("Solo_anims_intervals_init_screen_disable_skip");
+			animsIntervalsFadeIn = Vars.i.GetFloat("Solo_anims_intervals_fade_in");
+			animsIntervalsCrossDelay = Vars.i.GetFloat("Solo_anims_intervals_cross_delay");
+			animsIntervalsFadeOut = Vars.i.GetFloat("Solo_anims_intervals_fade_out");
+			m_AnimsCloseHatchDoorsDur = Vars.i.GetFloat("Solo_anims_close_hatch_duration");
+			m_AnimsIntervalsItemFadeInDuration = Vars.i.GetFloat("Solo_anims_item_fade_in_duration");
+			m_AnimsLightFadeOff = Vars.i.GetFloat("Solo_bulb_off_dur");
+			m_AnimsLightFadeOn = Vars.i.GetFloat("Solo_bulb_on_dur");
+			m_AnimsOpenHatchDoorsDur = Vars.i.GetFloat("Solo_anims_open_hatch_duration");
+			m_AnimsSpecialLevelTransition = Vars.i.GetFloat("Solo_anims_move_lvl_transition_total_duration");
+			m_SilhouetteProgress = Vars.i.GetRange("Solo_silhouette_progress");
 			
 			m_Doors = new SoloDoors(this, doorDown, doorUp, teethUp, SND_ID_GATES_CLOSE, SND_ID_GATES_OPEN);
 			m_LightRight = new SoloLight(lightRight);
 			m_LightWrong = new SoloLight(lightWrong);
 			// The board view gets a fixed 600x600 area, plus the largest grid size and the padding
 			// list read from config.
-			m_SoloBoardView = new SoloBoardView(this, gridTilesAtlas, itemsAtlas, gridFloorContainer.gameObject, spriteContainer.gameObject, new Point2(600, 600), ZENLALIA.Analytics.Vars.i.GetInt("Solo_max_grid_size"), ZENLALIA.Analytics.Vars.i.GetFloatArray("Solo_grid_padding_array"));
+			m_SoloBoardView = new SoloBoardView(this, gridTilesAtlas, itemsAtlas, gridFloorContainer.gameObject, spriteContainer.gameObject, new Point2(600, 600), Vars.i.GetInt("Solo_max_grid_size"), Vars.i.GetFloatArray("Solo_grid_padding_array"));
 			ZENLALIA.HolidayMgr.Instance.UpdateSoloScene(background, this.gameUI);
 			m_HasInitialized = true;
 		}
@@ -123,7 +124,7 @@ public class SoloScene : GameScene {
 		
 		const int TOUCHED_CELLS_LEN = 5;
 		System.Collections.Generic.List<Vector2> allTouchedCells = new System.Collections.Generic.List<Vector2>(TOUCHED_CELLS_LEN);
-		float interm_threshold = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_touch_threshold");
+		float interm_threshold = Vars.i.GetFloat("Solo_touch_threshold");
 		// Half the cell pitch, scaled by the threshold. For example, tile 100, padding 20 and
 		// threshold 0.9 give 60 * 0.9 = 54. A threshold above 1 makes the squares of neighbouring
 		// cells overlap, so one touch can hit several cells.
@@ -181,7 +182,7 @@ public class SoloScene : GameScene {
 		
 		const int TOUCHED_CELLS_LEN = 5;
 		System.Collections.Generic.List<Vector2> allTouchedCells = new System.Collections.Generic.List<Vector2>(TOUCHED_CELLS_LEN);
-		float interm_threshold = ZENLALIA.Analytics.Vars.i.GetFloat("Solo_touch_threshold");
+		float interm_threshold = Vars.i.GetFloat("Solo_touch_threshold");
 		float max_dist_to_desired_cell = (m_SoloBoardView.tileDimensionInPixels + m_SoloBoardView.tilePadding) / 2.0f * interm_threshold;
 		// We use this to calculate, given the position of the touch relative to the grid, which cell(s) have been touched.
 		Vector2[] gridPositions = m_SoloBoardView.gridPositions;

@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 using Brimenex.Core;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Events;
+using ZENLALIA;
 
 /// <summary>
 /// Handles single and multi touches, answer feedback with or without sound, and pause state for

@@ -4,6 +4,7 @@ using ZENLALIA.Model;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Events;
 using ZENLALIA.Utils;
+using ZENLALIA;
 
 /// <summary>
 /// Mini-game where windows open and close on timers, and the player taps the items that match the
@@ -384,11 +385,11 @@ public class SpeedMatchScene : GameScene {
 	
 	protected override void InitUICustom()
 	{
-		winSize = ZENLALIA.Analytics.Vars.i.GetSize("SpeedMatch_windows_win_size");
-		targetFrameRect = ZENLALIA.Analytics.Vars.i.GetRect("SpeedMatch_target_frame_rect");
-		totalWindows = ZENLALIA.Analytics.Vars.i.GetInt("SpeedMatch_windows");
-		itemHitDur = ZENLALIA.Analytics.Vars.i.GetFloat("SpeedMatch_anims_item_hit_seconds");
-		itemReCenterDur = ZENLALIA.Analytics.Vars.i.GetFloat("SpeedMatch_anims_item_recenter_seconds");
+		winSize = Vars.i.GetSize("SpeedMatch_windows_win_size");
+		targetFrameRect = Vars.i.GetRect("SpeedMatch_target_frame_rect");
+		totalWindows = Vars.i.GetInt("SpeedMatch_windows");
+		itemHitDur = Vars.i.GetFloat("SpeedMatch_anims_item_hit_seconds");
+		itemReCenterDur = Vars.i.GetFloat("SpeedMatch_anims_item_recenter_seconds");
 		
 		// Arrays are sized by buttonPositions, but only totalWindows buttons are created.
 		// totalWindows must not exceed buttonPositions.Length.

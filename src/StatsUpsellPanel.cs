@@ -1,4 +1,3 @@
-using Minigames.Stats;
 using ValleRia.Actions;
 using UnityEngine;
 using ZENLALIA.Flow;

@@ -5,6 +5,7 @@ using ZENLALIA.Content;
 using ZENLALIA.Flow;
 using Brimenex.Events;
 using UnityEngine;
+using ValleRia.Games;
 using ValleRia.Actions;
 using ZENLALIA.Scenes;
 using ValleRia.Events;
@@ -16,7 +17,7 @@ using ValleRia.Tick;
 /// Top status bar. It shows the energy source, level progress and token balance, and listens to
 /// service events while enabled.
 /// </summary>
-public class StatusPanel : MonoBehaviour, IEventReceiver
+public partial class StatusPanel : MonoBehaviour, IEventReceiver
 {
     private const string LVL_FRAME_VIP = "lvl-frame_vip";
     private const string LVL_FRAME_VIP_PRESSED = "lvl-frame_vip_d";
@@ -565,7 +566,7 @@ public class StatusPanel : MonoBehaviour, IEventReceiver
                 HandleUserStateChange(_event as UserStateChange);
                 break;
             case "ProfilePicEventReady":
-                if ((_event as ProfilePicReady).size == ProfilePicSize.Normal)
+                if ((_event as ProfilePicReady).size == PicSize.Normal)
                 {
                     UpdateProfilePic();
                 }

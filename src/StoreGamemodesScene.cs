@@ -15,7 +15,7 @@ public class StoreGamemodesScene : StorePage
 		if(!initialized)
 		{
 			initialized = true;
-			List<string> gamemodes = ZENLALIA.ZENLALIABrimenexHelper.Instance.GetStoreGamemodes(_showLockeds: true);
+			List<string> gamemodes = ZENLALIA.ZENLALIALumHelper.Instance.GetStoreGamemodes(_order: true);
 			allItems = gamemodes.ToArray();
 			scrollSlider.SetLastAnchor(0);
 			scrollSlider.Initialize(allItems, allItems, OnMiniGameTapped, OnMiniGameSnapped);
@@ -67,11 +67,11 @@ public class StoreGamemodesScene : StorePage
 		StoreScrollItem item = (StoreScrollItem)minigame;
 		title.text = MinigameInfo.GetName(item.GetItemId()).ToUpper();
 
-		if(!ZENLALIA.ZENLALIABrimenexHelper.Instance.IsMiniGameUnlocked(item.GetItemId()))
+		if(!ZENLALIA.ZENLALIALumHelper.Instance.IsMiniGameUnlocked(item.GetItemId()))
 		{
 			// The price label is only rewritten for locked items; an unlocked item keeps whatever
 			// price text was shown before.
-			price.text = ZENLALIA.ZENLALIABrimenexHelper.Instance.GetUnlockCost(item.GetItemId()).ToString();
+			price.text = ZENLALIA.ZENLALIALumHelper.Instance.GetUnlockCost(item.GetItemId()).ToString();
 		}
 	}
 

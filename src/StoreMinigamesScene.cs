@@ -14,7 +14,7 @@ public class StoreMinigamesScene : StorePage
 		if(!initialized)
 		{
 			initialized = true;
-			List<string> allMinigamesDontShowLockeds = ZENLALIA.ZENLALIABrimenexHelper.Instance.GetStoreMiniGames(_showLockeds: true);
+			List<string> allMinigamesDontShowLockeds = ZENLALIA.ZENLALIALumHelper.Instance.GetStoreMiniGames(_order: true);
 			allGames = allMinigamesDontShowLockeds.ToArray();
 			// The list is emptied and refilled from the array, so allGames keeps the same items in
 			// the same order.
@@ -78,10 +78,10 @@ public class StoreMinigamesScene : StorePage
 		title.text    = MinigameInfo.GetName(_minigame.GetItemId()).ToUpper ();
 		subtitle.text = "[i]"+MinigameInfo.GetSkillsPretty(_minigame.GetItemId()) +"[/i]";
 
-		if(!ZENLALIA.ZENLALIABrimenexHelper.Instance.IsMiniGameUnlocked(_minigame.GetItemId()))
+		if(!ZENLALIA.ZENLALIALumHelper.Instance.IsMiniGameUnlocked(_minigame.GetItemId()))
 		{
 			// Only locked items update the price; unlocked ones leave the previous label text.
-			price.text = ZENLALIA.ZENLALIABrimenexHelper.Instance.GetUnlockCost(_minigame.GetItemId()).ToString();
+			price.text = ZENLALIA.ZENLALIALumHelper.Instance.GetUnlockCost(_minigame.GetItemId()).ToString();
 		}
 	}
 

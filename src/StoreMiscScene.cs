@@ -18,7 +18,7 @@ public class StoreMiscScene : StorePage
 		if(!initialized)
 		{
 			initialized = true;
-			List<string> miscItems = ZENLALIA.ZENLALIABrimenexHelper.Instance.GetStoreMiscelaneous(_showLockeds: true);
+			List<string> miscItems = ZENLALIA.ZENLALIALumHelper.Instance.GetStoreMiscelaneous(_order: true);
 			allItems = miscItems.ToArray();
 
 			scrollSlider.SetLastAnchor(0);
@@ -63,10 +63,10 @@ public class StoreMiscScene : StorePage
 		StoreScrollItem miscItem = (StoreScrollItem) minigame;
 		title.text = MinigameInfo.GetName(miscItem.GetItemId()).ToUpper();
 
-		if(!ZENLALIA.ZENLALIABrimenexHelper.Instance.IsMiniGameUnlocked(miscItem.GetItemId()))
+		if(!ZENLALIA.ZENLALIALumHelper.Instance.IsMiniGameUnlocked(miscItem.GetItemId()))
 		{
 			// The price label changes only for locked items; an unlocked one keeps the old text.
-			price.text = ZENLALIA.ZENLALIABrimenexHelper.Instance.GetUnlockCost(miscItem.GetItemId()).ToString();
+			price.text = ZENLALIA.ZENLALIALumHelper.Instance.GetUnlockCost(miscItem.GetItemId()).ToString();
 		}
 	}
 

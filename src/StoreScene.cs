@@ -1,24 +1,18 @@
 using UnityEngine;
 
 using ZENLALIA;
-using ZENLALIA.Core;
 using ZENLALIA.Flow;
 using ZENLALIA.Store;
 using ZENLALIA.Scenes;
-using ZENLALIA.Analytics;
 
 using Brimenex.Core;
 using Brimenex.Content;
-using Brimenex.Content.Managers;
 using Brimenex.Content.Core;
 
 using ValleRia.Scenes;
 using ValleRia.Core;
 using ValleRia.Ads;
-using ValleRia.Ads.AdNetworks.Dradatia;
-using ValleRia.Avatars;
 using ValleRia.Social;
-using ValleRia.Store;
 using ValleRia.Events;
 using ValleRia.Network;
 using ValleRia.Network.Connectivity;
@@ -49,7 +43,7 @@ public class StoreScene : GraphicLayer
 		m_storeClient = new ZENLALIA.Store.StoreClient
 		(
 			StoreActionProviderFactory.GetDefaultProvider(gameObject),
-			new SimpleStoreIAPPolicy(true, !AppConfig.DradatiaOfflineOnly),
+			new SimpleStoreIAPPolicy(true, !AppConfig.LuminusOfflineOnly),
 			GetConnectivityDetector()
 		);
 
@@ -184,7 +178,7 @@ public class StoreScene : GraphicLayer
 	public void UpdateTokensLabelAmount(bool anim = false)
 	{
 		// The `anim` argument is ignored; the label always updates at once.
-		tokensLabelAmount.text = ZENLALIABrimenexHelper.Instance.GetPlayerTokens().ToString();
+		tokensLabelAmount.text = ZENLALIALumHelper.Instance.GetPlayerTokens().ToString();
 	}
 
 

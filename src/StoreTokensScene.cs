@@ -218,8 +218,8 @@ public class StoreTokensScene : StorePage, IEventReceiver
 
 	private IList<FriendlyGameResource> SortResources(IList<FriendlyGameResource> _resources)
 	{
-		string raw_properties = Brimenex.Core.Dradatia.Instance.GetRuntimeEnvironmentVar
-			(var_name: "token_store_tier_order", default_value: "free-tokens,!non-consumable,worth");
+		string raw_properties = Brimenex.Core.Luminus.Instance.GetRuntimeEnvironmentVar
+			(_varID: "token_store_tier_order", _fallback: "free-tokens,!non-consumable,worth");
 		// Entries must be non-empty, because Substring(0, 1) throws on an empty one, such as a
 		// trailing comma.
 		var property_order = new List<string>(raw_properties.Split(','));

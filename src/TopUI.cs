@@ -3,7 +3,6 @@ using ZENLALIA;
 using UnityEngine;
 using Math = System.Math;
 using Convert = System.Convert;
-using Anims = Anims;
 
 public class TopUI : MonoBehaviour {
 

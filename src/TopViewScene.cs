@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using ZENLALIA;
 public class TopViewScene : GameScene {
 	
 	public int StackSideDepth = 13;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ValleRia.Games;
 
 /// <summary>
 /// The value is shown as a whole number, so Convert.ToInt32 rounds to the nearest integer, with

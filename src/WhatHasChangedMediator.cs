@@ -1,9 +1,9 @@
 using UnityEngine;
-using DG.Tweening;
 using System.Collections.Generic;
 using Brimenex.Core;
 using ZENLALIA.Model.Events;
 using ZENLALIA.Events;
+using ZENLALIA;
 
 /// <summary>
 /// Grid multi-touch goes to WhatHasChangedGame, and correct cells go to its scene. No wrong-answer

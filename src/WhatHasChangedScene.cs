@@ -4,13 +4,10 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using ZENLALIA.Core;
-using ZENLALIA.Core.Assets;
-using ZENLALIA.Core.Util;
 using ZENLALIA.Model.Events;
 
-using Debug = ZENLALIA.Core.Util.Debug;
 using TinyJSON;
+using ZENLALIA;
 
 public class WhatHasChangedScene : GameScene {
     private enum kGridUpdate {

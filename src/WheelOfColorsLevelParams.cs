@@ -4,11 +4,11 @@ using System.Collections.Generic;
 /// <summary>
 /// Extends the generic parameters with color sequence specific data
 /// </summary>
-public class WheelOfColorsLevelParams : LevelParams
+public partial class WheelOfColorsLevelParams : LevelParams
 {
     /// <summary>
-    /// Passes null for the base slots this wheel does not use; only indices, the correct and wrong
-    /// sequences and revealCorrect reach the base.
+    /// Sets a whole round at once: the answer indices, the correct and wrong sequences and the
+    /// wheel's own settings.
     /// </summary>
     public WheelOfColorsLevelParams(
         int rightIndex,
@@ -21,16 +21,13 @@ public class WheelOfColorsLevelParams : LevelParams
         int wheelRotationDirection,
         bool isWheelRotating,
         bool lightsBursting,
-        bool revealCorrect) : base(
-            rightIndex,
-            wrongIndices,            
-            null,
-            correct,
-            wrong,
-            null,
-            null,
-            revealCorrect)
+        bool revealCorrect) : this()
     {
+        this.rightIndex = rightIndex;
+        this.wrongIndices = wrongIndices;
+        this.correct = correct;
+        this.wrong = wrong;
+        this.revealCorrect = revealCorrect;
         this.originalColorSequence = originalColorSequence;
         this.sliceOffset = sliceOffset;
         this.wheelRotationSpeed = wheelRotationSpeed;
@@ -43,18 +40,19 @@ public class WheelOfColorsLevelParams : LevelParams
     /// Colours shown on the wheel itself; UpdateSlices indexes it per slice, so it needs at least
     /// as many entries as there are slice containers.
     /// </summary>
-    public readonly ColorSequence originalColorSequence;    
+    public ColorSequence originalColorSequence;    
     public readonly int sliceOffset;
-    public readonly float wheelRotationSpeed;
+    public float wheelRotationSpeed;
     /// <summary>
     /// Multiplies the speed in Update, so a negative value turns the wheel the other way and zero
     /// holds it still.
     /// </summary>
-    public readonly int wheelRotationDirection;
+    public int wheelRotationDirection;
     /// <summary>
     /// Copied into the scene's own flag only once the shutters have opened, so the wheel never
     /// spins while they are closed.
     /// </summary>
-    public readonly bool isWheelRotating;
+    public bool isWheelRotating;
     public readonly bool lightBursting;
+    public readonly bool revealCorrect;
 }

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ValleRia.Core.SW;
 using UnityEngine;
-using Logger = ValleRia.Core.SW.Logger;
+using Logger = ValleRia.Logging.Logger;
 
 /// <summary>
 /// Builds one round's correct and wrong colour sequences from the manager's level settings, then

@@ -3,6 +3,7 @@ using ZENLALIA.Model.Events;
 using System;
 using System.Text;
 using UnityEngine;
+using ZENLALIA;
 
 public class WheelOfColorsScene : GameScene
 {

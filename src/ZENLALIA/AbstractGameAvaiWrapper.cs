@@ -1,8 +1,6 @@
 using Brimenex.Core;
 
 using ValleRia.Application.Expiration;
-using ValleRia.Core.SW;
-using ValleRia.Daily;
 using ValleRia.ExpiringAccess;
 using ValleRia.Application;
 

@@ -10,7 +10,7 @@ namespace ZENLALIA
 	/// Base for the per-mode directors: it owns the session listener registration and the
 	/// instructions screen, and routes the session's ready event to the subclass.
 	/// </summary>
-	public abstract class AbstractSessionDirector : IPlaySessionDirector
+	public abstract class AbstractSessionDirector : IPlaySessionDirector, ValleRia.Events.IEventReceiver
 	{
 		public abstract void Start();
 

@@ -95,7 +95,7 @@ public class Ads : EventDispatcher, IAdPublisher {
     public void notify(ValleRia.Events.Event _event) {
         SW.Logger.Info("Event received in Ads: <color=#ffffff><b>" + _event + "</b></color>");
 
-        if (_event.type == AdShowResult.ID) {
+        if (_event.type == AdShowResult.EVENT_ID) {
             var result = (AdShowResult) _event;
 
             // Only non-rewarded results are logged here. Rewarded ones are left to their own
@@ -109,24 +109,24 @@ public class Ads : EventDispatcher, IAdPublisher {
                     SW.Logger.Info("Ads: Ad display Failed");
                 }
             } 
-        } else if (_event.type == AdSkip.ID) {
+        } else if (_event.type == AdSkip.EVENT_ID) {
             var skipEvent = _event as AdSkip;
             ZENLALIAAnalytics.instance.AdSkipped(skipEvent.Placement, skipEvent.Network, null, 0, 0);
             // A skip releases input the same way a close does, since the close handler may not
             // run.
             UnblockTouches();
             EnableBackButton();
-        } else if (_event.type == VideoAdStarted.ID) {
+        } else if (_event.type == VideoAdStarted.EVENT_ID) {
 			SW.Logger.Info("Ads: Video ad started. Will now pause the bg music.");
 			SoundManager.instance.PauseBGmusic();
             BlockTouches();
             DisableBackButton();
-		} else if (_event.type == VideoAdClosed.ID) {
+		} else if (_event.type == VideoAdClosed.EVENT_ID) {
 			SW.Logger.Info("Ads: Video ad closed. Will now resume the bg music.");
 			SoundManager.instance.ResumeBGmusic();
             UnblockTouches();
             EnableBackButton();
-        } else if (_event.type == VideoAdCompleteSuccess.ID) {
+        } else if (_event.type == VideoAdCompleteSuccess.EVENT_ID) {
 			var videoEvent = (VideoAdCompleteSuccess) _event;
 		    SW.Logger.Info("Ads: Video ad completed");
 	    	if (videoEvent.Reward != null) {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZENLALIA;
-using Lum;
 using Brimenex.Core;
 using Brimenex.ConnectionMode;
 using ZENLALIA.Perks;

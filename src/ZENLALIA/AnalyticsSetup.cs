@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ValleRia.Analytics.Content;
 using ValleRia.Analytics.Filters;
-using ValleRia.Logging.Filters;
 using ValleRia.Logging;
 using ValleRia.Core;
 using UnityEngine;

@@ -59,7 +59,7 @@ namespace ZENLALIA
 				{
 					// The token provider is installed before registering, so only iOS players past
 					// the threshold get one set.
-					ServicesByType.GetService<TokenProviderDecorator>().SetProvider(new TokenProviderFactory().TokenProvider);
+					ServicesByType.GetService<TokenProviderDecorator>().SetProvider(new TokenProviderFactory("YOUR_PUSH_SENDER_ID").TokenProvider);
 					ZENLALIANotificationsHelper.Instance.RegisterForNotifications ();
 				}
 			}

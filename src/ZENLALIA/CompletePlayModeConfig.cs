@@ -18,7 +18,7 @@ namespace ZENLALIA
 
 		public TimeMode GetTimeMode()
 		{
-			return isTimed ? TimeMode.TIMED : TimeMode.NORMAL;
+			return isTimed ? TimeMode.Timed : TimeMode.Untimed;
 		}
 	}
 }

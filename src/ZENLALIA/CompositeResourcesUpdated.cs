@@ -1,7 +1,5 @@
 using ValleRia.Actions;
 using ValleRia.Events;
-using ValleRia.Events.Listeners;
-using ValleRia.Options;
 
 namespace ZENLALIA
 {

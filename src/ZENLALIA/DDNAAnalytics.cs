@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using ZENLALIA.Content;
-using Lum;
-using Lum.Analytics;
 using Brimenex.Content;
 using Brimenex.Content.Core;
 using Brimenex.Core;
@@ -12,12 +10,10 @@ using Brimenex.Resources;
 using ValleRia.Analytics.Content;
 using ValleRia.AppStores;
 using ValleRia.Application;
-using ValleRia.Core.SW;
+using ValleRia.Core;
 using ValleRia.Logging;
 using ValleRia.Notifications;
-using ValleRia.Progress;
 using ValleRia.RateApp;
-using ValleRia.Util;
 
 namespace ZENLALIA
 {
@@ -29,7 +25,7 @@ namespace ZENLALIA
 	{
 		static DDNAAnalytics()
 		{
-			DeltaDNAHelper.Initialize(new LumBasedDDNAProductCreator());
+			DeltaDNAHelper.Initialize(new BrimenexBasedDDNAProductCreator());
 		}
 
 		public static void AppStarted()
@@ -984,8 +980,8 @@ namespace ZENLALIA
 		{
 			Dictionary<string, object> parametersMap = new Dictionary<string, object>()
 			{
-				{"clientVersion", AppHelper.Version},
-				{"session", AppHelper.SessionID},
+				{"clientVersion", SW.AppHelper.Version},
+				{"session", SW.AppHelper.SessionID},
 				{"times_played_any_minigame", AnalyticsHelper.TotalGamesPlayed},
 				{"day_span", AnalyticsHelper.DaysSinceLaunch},
 				{"time_elapsed_active_ms", AnalyticsHelper.AppDurationInSession},

@@ -262,7 +262,7 @@ namespace ZENLALIA
         {
             // The ID is looked up first, so an unknown ID returns an empty string even when it is
             // "DailyReward".
-            Brimenex.Resources.GameResource resource = Brimenex.Core.Dradatia.Instance.GetResource( _resourceID );
+            Brimenex.Resources.GameResource resource = Brimenex.Core.Luminus.Instance.GetResource( _resourceID );
             if (resource == null)
                 return string.Empty;
 
@@ -392,7 +392,7 @@ namespace ZENLALIA
         private static Brimenex.Content.Core.FriendlyGameResource GetResource( Brimenex.Resources.IResource _resource )
         {
             // get clean gameResource from dradatia
-            return new Brimenex.Content.Core.FriendlyGameResource( Brimenex.Core.Dradatia.Instance.GetResource( _resource.Name ) );
+            return new Brimenex.Content.Core.FriendlyGameResource( Brimenex.Core.Luminus.Instance.GetResource( _resource.Name ) );
         }
 
         public static bool IsPaidTokens( Brimenex.Resources.GameResource _resource )

@@ -1,6 +1,4 @@
 using Brimenex.Core;
-using Lum.Educational;
-using Lum.Mathx;
 
 namespace ZENLALIA
 {

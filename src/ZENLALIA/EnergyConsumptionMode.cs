@@ -1,7 +1,6 @@
 using UnityEngine;
 using ValleRia.Events;
 using ZENLALIA.Events;
-using ZENLALIA.Save.Data;
 
 namespace ZENLALIA 
 {

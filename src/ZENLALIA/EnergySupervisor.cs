@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Brimenex.Core;
-using Lum;
 using Brimenex.State;
 using Brimenex.Events;
 using ValleRia.Events;

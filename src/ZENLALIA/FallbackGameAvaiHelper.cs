@@ -1,6 +1,4 @@
 using ValleRia.Logging;
-using ValleRia.Core.SW;
-using ValleRia.Daily;
 using ValleRia.ExpiringAccess;
 using ValleRia.Application;
 

@@ -1,11 +1,9 @@
 using System;
 
-using Lum;
-using Lum.UI;
 using Brimenex.Core;
 using Brimenex.Resources;
 
-using ValleRia.Core.SW;
+using ValleRia.Core;
 using ValleRia.Application;
 using System.Collections.Generic;
 
@@ -83,7 +81,7 @@ namespace ZENLALIA
 		{
 			//	Backdoor: Those are the installs eligible for premium content for free, 
 			//  because they were installed before we made premium content mandatory to earn a heart.
-			Version theVersion = new Version(AppHelper.FirstVersion);
+			Version theVersion = new Version(SW.AppHelper.FirstVersion);
 			// The range is inclusive: 2.0.0 and 2.0.6 qualify, 2.0.7 does not.
 			return (theVersion >= new Version("2.0.0") && theVersion <= new Version("2.0.6"));
 		}

@@ -8,8 +8,6 @@ using UnityEngine;
 
 using ZENLALIA.Perks;
 using ZENLALIA.Perks.Display;
-using ZENLALIA.ScoreCalculator;
-using ZENLALIA.ScoreCalculator.ScoreDisplay;
 
 namespace ZENLALIA
 {
@@ -897,7 +895,7 @@ namespace ZENLALIA
     private void PauseEverything(bool _initiatedByUser) {
       // A manual pause and a focus-loss pause are told apart only by the event type. Both then
       // open the same menu.
-      SceneEvent.Type evtType = _initiatedByUser ? SceneEvent.Type.GameInterruptionManual : SceneEvent.Type.GameInterruptionForced;
+      SceneEvent.Type evtType = _initiatedByUser ? SceneEvent.Type.GameInterruptedByUser : SceneEvent.Type.GameInterrupted;
       DispatchEvent(new SceneEvent(evtType));
       
       // pauses everything important

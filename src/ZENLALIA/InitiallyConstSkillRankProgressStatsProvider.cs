@@ -1,6 +1,5 @@
 using ZENLALIA.Content;
 using ValleRia;
-using ValleRia.Content;
 
 namespace ZENLALIA
 {

@@ -1,4 +1,3 @@
-using ValleRia.Reporting;
 
 
 namespace ZENLALIA

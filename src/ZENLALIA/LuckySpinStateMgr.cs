@@ -4,7 +4,6 @@ using Brimenex.Events;
 using ValleRia.Actions;
 using ValleRia.Events;
 using ValleRia.Logging;
-using ValleRia.Utils.Math;
 
 namespace ZENLALIA
 {

@@ -94,8 +94,8 @@ namespace ZENLALIA
             for( int i = 0; i < _wheel.Resources.Count; ++i )
             {
                 ResourceSnip snip = _wheel.Resources[i];
-                // Only the first slot is the free tier; every other slot is a video tier.
-                LuckySpinTierType tier = i < 1 ? LuckySpinTierType.Free : LuckySpinTierType.Video;
+                // Only the first slot is the mystery tier; every other slot is a normal tier.
+                LuckySpinTierType tier = i < 1 ? LuckySpinTierType.Mystery : LuckySpinTierType.Normal;
                 Pair<ResourceSnip, LuckySpinTierType> pair = new Pair<ResourceSnip, LuckySpinTierType>(snip, tier);
                 pairs.Add( pair );
             }

@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Linq;
 
 using Brimenex.Resources;
-using ValleRia.Runtime;
 using ValleRia.Utils;
 
 namespace ZENLALIA {

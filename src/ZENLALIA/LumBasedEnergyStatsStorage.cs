@@ -3,6 +3,7 @@ using ValleRia.Events;
 using Brimenex.Core;
 using Brimenex.GameMetrics;
 using Brimenex.Events;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA
 {

@@ -1,8 +1,6 @@
 using ValleRia.Logging;
 using Brimenex.Core;
 
-using ValleRia.Core.SW;
-using ValleRia.Daily;
 using ValleRia.ExpiringAccess;
 using ValleRia.Application;
 

@@ -2,7 +2,7 @@ using Brimenex.Core;
 using Brimenex.GameMetrics;
 using Brimenex.State;
 using ValleRia;
-using ValleRia.Progress;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA
 {

@@ -1,6 +1,5 @@
 namespace ZENLALIA {
 	using System;
-	using DataModel;
 	using ValleRia.Ads;
 	using ValleRia.Events;
 

@@ -4,13 +4,13 @@ using Brimenex.Core;
 using ValleRia.Core;
 using ValleRia.PushNotifications;
 using ValleRia.Actions;
-using Lum.Flow;
 using ValleRia.Application;
 
 using ZENLALIA.Flow;
 using ZENLALIA.Content;
 
 using ValleRia.Logging;
+using ValleRia.Utils.String;
 
 namespace ZENLALIA
 {

@@ -1,5 +1,6 @@
 using ValleRia;
 using ValleRia.PersistentStorage;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA
 {

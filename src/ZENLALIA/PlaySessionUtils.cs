@@ -7,9 +7,8 @@ using Brimenex.Core;
 using ValleRia;
 using ValleRia.Actions;
 using ValleRia.Logging;
-using ValleRia.Progress;
-using ValleRia.Vouchers;
 using ValleRia.Utils;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA
 {

@@ -158,15 +158,15 @@ namespace ZENLALIA {
     #region Events
 
         public void notify(ValleRia.Events.Event _event) {
-	    if (_event.type == VideoAdCompleteSuccess.ID) {
+	    if (_event.type == VideoAdCompleteSuccess.EVENT_ID) {
 		    var videoEvent = (VideoAdCompleteSuccess) _event;
 		    HandleAdSuccess(videoEvent);
-	    } else if (_event.type == AdShowResult.ID) {
+	    } else if (_event.type == AdShowResult.EVENT_ID) {
 		    var showEvent = _event as AdShowResult;
 		    if (!showEvent.Success) {
 				HandleAdFailure(showEvent);
 		    }
-	    } else if (_event.type == AdShowAttemptStopped.ID) {
+	    } else if (_event.type == AdShowAttemptStopped.EVENT_ID) {
 			HandleStoppedAttempts();
 	    }
     }

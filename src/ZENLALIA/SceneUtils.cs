@@ -1,10 +1,8 @@
 using ValleRia.Events;
 using ValleRia.Logging;
-using ValleRia.Sounds;
 using UnityEngine;
 using ZENLALIA.Scenes;
 using ValleRia.Unity.Scenes;
-using ValleRia.Users;
 using ValleRia.IO;
 
 using Logger = ValleRia.Logging.Logger;

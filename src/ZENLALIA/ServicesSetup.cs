@@ -5,7 +5,6 @@ using ZENLALIA;
 using ZENLALIA.Competition;
 using ZENLALIA.Content;
 using ZENLALIA.Content.Personalization;
-using ZENLALIA.Events.Events;
 using ZENLALIA.Events.EventTypes;
 using ZENLALIA.Flow;
 using ZENLALIA.History;
@@ -142,7 +141,7 @@ namespace ZENLALIA
 			// registered by ID and as the backend detector, while the composite one serves as the
 			// generic detector.
 			var broadcastingDetector = DetectorFactory.CreateCustomDetector(
-				"https://connectivity-check.example/",
+				AppConfig.LUMINUS_SERVER_URL,
 				HttpStatusCode.OK,
 				TimeSpan.FromSeconds(20),
 				new TimeSpan(),
@@ -458,7 +457,7 @@ namespace ZENLALIA
 			ServicesByType.AddService(typeof(IEventPromoDisplayFactory), broadcastingPromoFactory);
 			// Shares one decorator instance with the factory registration above, so it sees every
 			// promo shown.
-			ServicesByType.AddService(typeof(IEventPromoDisplayFilter), new EverShownDisplayFilter(broadcastingPromoFactory, SW.Storage));
+			ServicesByType.AddService(typeof(IEventPromoDisplayFilter), new ValleRia.PromoCampaigns.EverShownDisplayFilter(broadcastingPromoFactory, SW.Storage));
 
 			ServicesByType.AddService(typeof(IPromoEventPriorityProvider), new StandardPromoEventPriorityProvider(
 				ServicesByType.GetService<IPromoMetaStorage>()

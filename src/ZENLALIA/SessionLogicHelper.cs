@@ -7,7 +7,6 @@ using Brimenex.Events;
 using Brimenex.GameMetrics;
 using Brimenex.State;
 using Brimenex.Extensions;
-using Lum.Tasks;
 using ValleRia;
 using ValleRia.Application;
 using ValleRia.Events;

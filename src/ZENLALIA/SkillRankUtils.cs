@@ -8,7 +8,7 @@ namespace ZENLALIA
 
         public const float SKILL_RANK_STAR_VALUE_FACTOR = 100;
 
-        public static int GetRankValue(SkillRank _level)
+        public static int GetRankValue(this SkillRank _level)
         {
             return (int)_level;
         }
@@ -48,7 +48,7 @@ namespace ZENLALIA
             return rankCur > rankMin ? SkillRankUtils.GetRankByValue(rankCur - 1) : _rank;
         }
 
-        public static SkillRank GetNextRank(SkillRank _rank)
+        public static SkillRank GetNextRank(this SkillRank _rank)
         {
             int rankMax = SkillRankUtils.GetRankValue(SkillRank.Expert);
             int rankCur = SkillRankUtils.GetRankValue(_rank);

@@ -324,7 +324,7 @@ namespace ZENLALIA
             };
 			// The dictionary keys must match the placement names used in AllPlacements, or that
 			// placement gets no zone for this network.
-			AbstractAdNetworkMgr mgr = new AdColonyMgr(SW.AppHelper.Version, SW.CurrentPlatformMarket, "YOUR_ADCOLONY_APP_ID", placementSlots);
+			AdColonyMgr mgr = new AdColonyMgr(SW.AppHelper.Version, SW.CurrentPlatformMarket, "YOUR_ADCOLONY_APP_ID", placementSlots);
 			// The popups before and after a rewarded video are turned off for this network only.
 			mgr.ShowPopupBeforeRewardVideo = false;
 			mgr.ShowPopupAfterRewardVideo = false;

@@ -19,10 +19,10 @@ namespace ZENLALIA {
 			} else if (CurrentEnergySource != EnergySource.Energy) {
 				LogResult(false, "current energy source is: " + CurrentEnergySource);
 				return false;
-			} else if (Dradatia.Instance.UserHasResource("TokensSafe") || Dradatia.Instance.UserHasResource("TokensBox")) {
+			} else if (Luminus.Instance.UserHasResource("TokensSafe") || Luminus.Instance.UserHasResource("TokensBox")) {
 				LogResult(false, "user has purchased the TokensBox or TokensSafe");
 				return false;
-			} else if (Dradatia.Instance.UserHasResource ("RemoveAds")) {
+			} else if (Luminus.Instance.UserHasResource ("RemoveAds")) {
 				LogResult(false, "user has purchased RemoveAds");
 				return false;
 			}

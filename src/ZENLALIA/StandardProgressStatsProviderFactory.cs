@@ -17,14 +17,14 @@ namespace ZENLALIA
 		{
 			// The live provider keeps the skill rank fixed until two games of a minigame have been
 			// played.
-			return new InitiallyConstSkillRankProgressStatsProvider(new BrimenexMetricsProgressStatsProvider(), m_minGamesBeforeChangingSkillRank);
+			return new InitiallyConstSkillRankProgressStatsProvider(new LumMetricsProgressStatsProvider(), m_minGamesBeforeChangingSkillRank);
 		}
 
 		public IProgressStatsProvider CreateDryRunProvider(MetricsContainer _metrics, IResourceCollection _state)
 		{
 			// The dry run reads the supplied metrics and state but applies the same two-game
 			// threshold.
-			return new InitiallyConstSkillRankProgressStatsProvider(new BrimenexMetricsProgressStatsProvider(new SimpleMetricsProvider(_metrics), _state), m_minGamesBeforeChangingSkillRank);
+			return new InitiallyConstSkillRankProgressStatsProvider(new LumMetricsProgressStatsProvider(new SimpleMetricsProvider(_metrics), _state), m_minGamesBeforeChangingSkillRank);
 		}
 	}
 }

@@ -1,23 +1,11 @@
 using ValleRia.Events;
 using Facebook.Unity;
 using System;
-using Assets.Sources.GameLogic.Scripts.Flow;
 using ZENLALIA.Migration;
 using ValleRia.Actions;
 using Brimenex.Core;
-using ValleRia.Plugin;
-using Lum.User;
-using Lum.User.Services;
-using ValleRia.Command;
-using ValleRia.Log.LogPipeline;
 using ZENLALIA.Flow;
 using Brimenex.Events;
-using Brimenex.Core.GCS;
-using Lum.EditorSim.Flow;
-using ZENLALIA.Analytics;
-using ZENLALIA.Reporting;
-using SAD;
-using ZENLALIA.Hint.State;
 
 namespace ZENLALIA
 {

@@ -4,17 +4,12 @@ using System.Linq;
 using ZENLALIA;
 using ZENLALIA.Content;
 using ZENLALIA.Flow;
-using DDNA;
 using Brimenex.Core;
-using Brimenex.Core.Flow;
-using Brimenex.Core.Popup;
 using ValleRia.Ads;
 using ValleRia.Actions;
 using ValleRia.AppStores;
 using ValleRia.Core;
-using ValleRia.Matrix;
 using ValleRia.Notifications;
-using ValleRia.Q;
 using ValleRia.RateApp;
 
 namespace ZENLALIA

@@ -1,12 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Lum.User;
-using Lum.User.Services;
 using Brimenex.Core;
-using ValleRia.Log.LogPipeline;
-using ValleRia.Command;
-using Brimenex.Core.GCS;
-using Lum.Command;
 
 namespace ZENLALIA
 {

@@ -5,28 +5,17 @@ using UnityEngine;
 
 using Brimenex.Core;
 using Brimenex.Core.Config;
-using Lum.Ads;
 using Brimenex.ConnectionMode;
 using Brimenex.Servercomm.Json;
 using Brimenex.Leaderboards;
-using Lum.Hofs;
-using Lum.Currency;
 using ValleRia.Core;
 using ValleRia.Logging;
-using Lum.Auth;
-using ValleRia.OfflineData;
 using ValleRia.Application;
 using ValleRia.PushNotifications;
-using Lum.TriggerBasedPromos;
-using Lum.Builder;
 using ValleRia.Actions;
-using Lum.IAP.Storage;
-using Lum.AdEvents;
 using Brimenex.GameMetrics;
-using Lum.Segmentation;
 using ZENLALIA.Perks;
 using Brimenex.Offers;
-using Lum.APCollection;
 
 namespace ZENLALIA
 {
@@ -63,7 +52,7 @@ namespace ZENLALIA
         {
             // Builds a config for the current platform, with auth methods in priority order and
             // leaderboards whose best score is read from game metrics.
-            return new ZENLALIAConfig(SW.CurrentPlatformName, "<GAME_ID>", _writablePath, "https://game-server.example/", SW.Storage, SW.AppHelper, ZENLALIAAuthHelper.GetAuthMethodsByPriority(), ZENLALIALumHelper.Instance.DeviceInfoProvider, GetLeaderboardsConfig());
+            return new ZENLALIAConfig(SW.CurrentPlatformName, "<GAME_ID>", _writablePath, AppConfig.LUMINUS_SERVER_URL, SW.Storage, SW.AppHelper, ZENLALIAAuthHelper.GetAuthMethodsByPriority(), ZENLALIALumHelper.Instance.DeviceInfoProvider, GetLeaderboardsConfig());
         }
 
         private static LeaderboardsConfig GetLeaderboardsConfig()

@@ -178,7 +178,7 @@ public class ZENLALIAFacebookHelper : EventDispatcher
         // A fresh dispatcher for each share means this handler only receives the result of this
         // share.
         EventDispatcher eventDispatcher = new EventDispatcher();
-        var handler = new EventReceiver(_ev =>
+        var handler = new EventReceiver<Event>(_ev =>
         {
             ShareEvent ev = _ev as ShareEvent;
             // The caller is told the result before the success follow-up runs.
@@ -288,7 +288,7 @@ public class ZENLALIAFacebookHelper : EventDispatcher
             HTTPMethod.GET,
             _result =>
             {
-                if (_result.FailureReason == FailureReason.None)
+                if (_result.FailureReason == FailureReason.NoError)
                 {
                     HandleUserDataSuccess(_info, _result.Data);
                 }
@@ -314,7 +314,7 @@ public class ZENLALIAFacebookHelper : EventDispatcher
         FBHelper.API(requestUrl, HTTPMethod.GET,
             _result =>
             {
-                if (_result.FailureReason == FailureReason.None)
+                if (_result.FailureReason == FailureReason.NoError)
                 {
                     DownloadProfilePic(_size, _result.Data, _profilePicPath);
                 }

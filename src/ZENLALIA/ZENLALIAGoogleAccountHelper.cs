@@ -7,7 +7,6 @@ using ValleRia.StlAbstraction.Net;
 using ValleRia.Logging;
 using ValleRia.Application;
 using ValleRia.Unity.Games.Gamification;
-using ValleRia.AdvancedGC;
 using ValleRia.Social;
 using ValleRia.IO;
 using ValleRia.Events;

@@ -23,14 +23,12 @@ using ZENLALIA.Content;
 using ValleRia.Events;
 using Brimenex.Events;
 using Brimenex.Transactions;
-using Lum.TokenCacheManager;
 using ZENLALIA.Scenes;
 using Brimenex.GameMetrics;
 using Brimenex.DeviceInfo;
 using ValleRia.StlAbstraction;
 using System.IO;
 using ValleRia.Logging;
-using Lum.Scores;
 using ValleRia.Alerts;
 
 namespace ZENLALIA
@@ -260,7 +258,7 @@ namespace ZENLALIA
         /// </summary>
         public string GetUsersFirstVersion()
         {
-            string version = Luminus.Instance.GameMetricsMgr.GetMetric<string>("first_version");
+            string version = Luminus.Instance.GameMetricsMgr.GetMetric<string>("first_version", null);
             if (version == null)
             {
                 version = SW.AppHelper.FirstVersion;

@@ -5,6 +5,7 @@ using ValleRia.Logging;
 using ValleRia.Notifications;
 using ValleRia.PushNotifications;
 using Brimenex.Core;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA
 {

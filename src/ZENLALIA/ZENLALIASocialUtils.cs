@@ -8,7 +8,7 @@ using Brimenex.Leaderboards;
 using ValleRia.Actions;
 using ValleRia.Application;
 using ValleRia.Application.AppStateChange;
-using ValleRia.Application.PlatformConsts;
+using static ValleRia.Application.PlatformConsts;
 using ValleRia.Core;
 using ValleRia.Events;
 using ValleRia.Games.Gamification;

@@ -1,7 +1,4 @@
 using ValleRia.Logging;
-using ValleRia.Extensions.Serialization.TinyJson;
-using ValleRia.Extensions.Serialization;
-using ValleRia.Async.Coroutine;
 using Brimenex.Events;
 using ValleRia.Events;
 using ValleRia.Actions;

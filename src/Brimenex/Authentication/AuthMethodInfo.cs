@@ -1,6 +1,5 @@
 using ValleRia.Serialization;
 using System.Collections.Generic;
-using ValleRia.Extensions.Serialization.TinyJson;
 
 namespace Brimenex.Authentication
 {

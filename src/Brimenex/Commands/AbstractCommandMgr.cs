@@ -1,6 +1,5 @@
 	using System;
 
-using ValleRia.Extensions;
 
 using Brimenex.Core;
 using Brimenex.Events;

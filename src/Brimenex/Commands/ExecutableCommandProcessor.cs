@@ -1,4 +1,3 @@
-using ValleRia.CSharp;
 using ValleRia.Events;
 using ValleRia.Utils;
 

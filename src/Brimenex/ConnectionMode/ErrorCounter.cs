@@ -53,7 +53,7 @@ namespace Brimenex.ConnectionMode
 
 			switch(_ev.type)
 			{
-				case ServerError.kEventType:
+				case ServerError.EVENT_ID:
 					ServerError error = _ev as ServerError;
 					ServerResponseStatus errorStatus = error.ServerResponse.Status;
 					if(errorStatus == m_error)
@@ -64,9 +64,9 @@ namespace Brimenex.ConnectionMode
 					// is taken to come from this server error.
 					m_haveError = true;
 					break;
-				case CommandExecution.kEventType:
+				case CommandExecution.EVENT_ID:
 					CommandExecution cmd = _ev as CommandExecution;
-					if(cmd.CommandStatus == CommandExecutionStatus.kSuccess)
+					if(cmd.CommandStatus == CommandExecution.Status.Finished)
 					{
 						m_haveError = false;
 					}

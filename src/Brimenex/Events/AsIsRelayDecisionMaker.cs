@@ -2,7 +2,6 @@ using Brimenex.Core;
 using Brimenex.Transactions;
 using Brimenex.GameMetrics;
 using Brimenex.Authentication;
-using Brimenex.Authorization;
 using System.Collections.Generic;
 using ValleRia.Events;
 

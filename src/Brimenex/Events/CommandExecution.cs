@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Brimenex.Core;
 using Brimenex.Commands;
 using ValleRia.Events;
-using ValleRia.Debugs;
 using ValleRia.Collections;
 
 namespace Brimenex.Events

@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 using Brimenex.Core;
 using ValleRia.Events;
-using ValleRia.Debugs;
 using Brimenex.Transactions;
 using Brimenex.GameMetrics;
 using Brimenex.Authentication;
 using Brimenex.Commands;
 using Brimenex.Servercomm;
 using Brimenex.ConnectionMode;
-using Brimenex.Authorization;
 
 namespace Brimenex.Events
 {

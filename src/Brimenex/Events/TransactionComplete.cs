@@ -5,7 +5,6 @@ using Brimenex.GameMetrics;
 
 using ValleRia.Events;
 using System.Runtime.CompilerServices;
-using ValleRia.Debugs;
 
 namespace Brimenex.Events
 {

@@ -1,5 +1,4 @@
 using Brimenex.Core;
-using ValleRia.Debugs;
 using Brimenex.Commands;
 
 namespace Brimenex.GameMetrics
@@ -18,18 +17,18 @@ namespace Brimenex.GameMetrics
 		{
 			// Each write is a REPLACE with the value converted to text. It uses the global
 			// Dradatia instance.
-			Dradatia.Instance.ExecuteCommand(new BasicCommand("update_user_metric",
+			Luminus.Instance.ExecuteCommand(new BasicCommand("update_user_metric",
 				new MetricStateParams(MetricModifyAction.REPLACE, _metricID, GetMetricValue(_value, _type))));
 		}
 		
 		public T GetMetric<T>(string _name, T _fallback)
 		{
-			return Dradatia.Instance.GameMetricsMgr.GetMetric<T>(_name, _fallback);
+			return Luminus.Instance.GameMetricsMgr.GetMetric<T>(_name, _fallback);
 		}
 		
 		public bool HasMetric<T>(string _name)
 		{
-			return Dradatia.Instance.GameMetricsMgr.HasMetric<T>(_name);
+			return Luminus.Instance.GameMetricsMgr.HasMetric<T>(_name);
 		}
 
 		private string GetMetricValue(object _value, MetricType _type)

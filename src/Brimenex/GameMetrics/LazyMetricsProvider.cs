@@ -1,5 +1,4 @@
 using Brimenex.Core;
-using ValleRia.Debugs;
 
 namespace Brimenex.GameMetrics
 {
@@ -29,6 +28,6 @@ namespace Brimenex.GameMetrics
 			return Mgr.HasMetric<T>(_name);
 		}
 		
-		private GameMetricsMgr Mgr { get { return Dradatia.Instance.GameMetricsMgr; } }
+		private GameMetricsMgr Mgr { get { return Luminus.Instance.GameMetricsMgr; } }
 	}
 }

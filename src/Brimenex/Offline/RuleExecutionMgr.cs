@@ -68,7 +68,7 @@ namespace Brimenex.Offline
             // The fail result still carries the null params.
             if (_params == null)
             {
-                Dradatia.Logger.Error("No parameters found for rule. Rule cannot be executed.");
+                Luminus.Logger.Error("No parameters found for rule. Rule cannot be executed.");
                 return CreateFailResult(_params);
             }
 
@@ -78,7 +78,7 @@ namespace Brimenex.Offline
             // callers can tell "cannot run offline" apart from "ran and failed".
             if (executor == null)
             {
-                Dradatia.Logger.Info("No executor found for rule '" + _params.rule + "'");
+                Luminus.Logger.Info("No executor found for rule '" + _params.rule + "'");
 
                 return new TransactionResults(
                     new RuleExecutionResult(
@@ -92,11 +92,11 @@ namespace Brimenex.Offline
             RuleExecutionResult result = executor.ExecuteTransaction(_params, _currentState, _diffState, _metrics);
             if (!result.success)
             {
-                Dradatia.Logger.Error("Rule '" + _params.rule + "' failed offline with message: " + result.message + ", params: " + _params);
+                Luminus.Logger.Error("Rule '" + _params.rule + "' failed offline with message: " + result.message + ", params: " + _params);
             }
             else
             {
-                Dradatia.Logger.Info("<color=#0908fe>Rule <color=#fa1212>'" + _params.rule + "'</color> successfully executed offline, selectedState: <color=#ffffff>" + _currentState + "</color>, diffState: <color=#ffffff>" + _diffState + "</color></color>");
+                Luminus.Logger.Info("<color=#0908fe>Rule <color=#fa1212>'" + _params.rule + "'</color> successfully executed offline, selectedState: <color=#ffffff>" + _currentState + "</color>, diffState: <color=#ffffff>" + _diffState + "</color></color>");
             }
 
             // Both failed and successful runs return the states and metrics, which may already

@@ -2,7 +2,6 @@ namespace Brimenex.Queues
 {
     using System.Collections.Generic;
     using UnityEngine;
-    using ValleRia.Commands;
     using Brimenex.Commands;
 
     public delegate void ExecuteCommandDelegate(BasicCommand _command);

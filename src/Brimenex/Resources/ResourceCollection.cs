@@ -1,8 +1,6 @@
 using System;
 using ValleRia;
-using ValleRia.Attributes;
 using Brimenex.Commands;
-using ValleRia.Utils.Enumerable;
 using System.Collections.Generic;
 using Brimenex.Servercomm;
 using System.Linq;

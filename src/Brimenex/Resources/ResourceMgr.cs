@@ -144,7 +144,7 @@ namespace Brimenex.Resources
 
 		public void notify( Event _ev ) {
 			switch(_ev.type) {
-				case ResourcesChange.kEventType:
+				case ResourcesChange.EVENT_ID:
 					// This throws if the event's type says ResourcesChange but the object is some
 					// other class.
 					ReplaceResources(((ResourcesChange)_ev).Resources);

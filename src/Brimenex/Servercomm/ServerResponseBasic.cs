@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Brimenex.Commands;
 
-using ValleRia.Collection;
 using ValleRia.Serialization;
 
 namespace Brimenex.Servercomm

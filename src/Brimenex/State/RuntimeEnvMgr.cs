@@ -65,7 +65,7 @@ namespace Brimenex.State
 
 		public void notify(Event _ev)
 		{
-			if(_ev.type == EnvironmentVariablesChange.kEventType)
+			if(_ev.type == EnvironmentVariablesChange.EVENT_ID)
 			{
 				EnvironmentVariablesChange envEvent = _ev as EnvironmentVariablesChange;
 				// A change event with null Vars is ignored and keeps the old values. An empty

@@ -235,7 +235,7 @@ namespace Brimenex.State
 		{
 			switch(_ev.type)
 			{
-				case UserStateChange.kEventType:
+				case UserStateChange.EVENT_ID:
 					SetUserState((_ev as UserStateChange).UserState);
 					break;
 				default:

@@ -3,7 +3,6 @@ using System.Linq;
 using System;
 using ValleRia.Events;
 using ValleRia.Scenes;
-using ValleRia.Sounds;
 using ValleRia.Tick;
 
 namespace ValleRia.Actions

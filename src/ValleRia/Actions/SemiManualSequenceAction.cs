@@ -21,7 +21,7 @@ namespace ValleRia.Actions
     }
 
     public SemiManualSequenceAction(IList<Func<PredicateActionResult>> _funcs)
-      : this(_funcs.ToList().ConvertAll(item => { return new PredicateAction(item); })) {
+      : this(_funcs.ToList().ConvertAll<IPredicateAction>(item => { return new PredicateAction(item); })) {
     }
 
     public SemiManualSequenceAction(params Func<PredicateActionResult>[] _funcs)
@@ -56,7 +56,7 @@ namespace ValleRia.Actions
 
       // An action still unfinished after Execute is stepped over immediately; a finished one waits
       // for an explicit Next.
-      if (!currentAction.IsFinished) {
+      if (currentAction.IsFinished != PredicateActionResult.Finished) {
         OnActionComplete();
       } else {
         // await external complete call

@@ -11,6 +11,8 @@ namespace ValleRia.Actions
   /// </summary>
   public class SequentialCompositeAction : AbstractCompositeAction
   {
+    private int m_currentIndex;
+
     public SequentialCompositeAction(IList<IAction> _actions)
       : base(_actions) {
       m_currentIndex = 0;

@@ -87,7 +87,7 @@ namespace ValleRia.Ads
 
 		public void notify(Event _event)
 		{
-			if (_event.type == AdShowResult.kEventType)
+			if (_event.type == AdShowResult.EVENT_ID)
 			{
 				AdShowResult r = (AdShowResult)_event;
 				// Results for other placements are ignored.
@@ -95,7 +95,7 @@ namespace ValleRia.Ads
 					return;
 				HandleAdShow(r);
 			}
-			else if (_event.type == AdHide.kEventType)
+			else if (_event.type == AdHide.EVENT_ID)
 			{
 				AdHide h = (AdHide)_event;
 				// not all ads send theplacement ID in the AdHide event, so can't check that here

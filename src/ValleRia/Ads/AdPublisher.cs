@@ -24,7 +24,7 @@ namespace ValleRia.Ads
 		/// <summary>
 		/// Only these event types are passed on to this publisher's listeners.
 		/// </summary>
-		readonly IList<string> m_supportedEvents = new List<string>{ AdShowResult.kEventType, AdHide.kEventType, AdSkip.kEventType, AdShowAttemptStopped.kEventType, VideoAdStarted.kEventType, VideoAdCompleteSuccess.kEventType, VideoAdClosed.kEventType};
+		readonly IList<string> m_supportedEvents = new List<string>{ AdShowResult.EVENT_ID, AdHide.EVENT_ID, AdSkip.EVENT_ID, AdShowAttemptStopped.EVENT_ID, VideoAdStarted.EVENT_ID, VideoAdCompleteSuccess.EVENT_ID, VideoAdClosed.EVENT_ID};
 
 		private Dictionary<string, AdPlacement> m_placements;
 		private Supervisor<AbstractAdNetworkMgr> m_supervisor;
@@ -384,7 +384,7 @@ namespace ValleRia.Ads
 			}
 
 			// see if we need to make other listeners aware of the result of our ad showing attempt (e.g. AdRandomizer class might need to know)
-			if (_event.type == AdShowResult.kEventType) {
+			if (_event.type == AdShowResult.EVENT_ID) {
 				AdShowResult res = (AdShowResult)_event;
 				AdPlacement placement = GetPlacement (res.Placement);
 				if(placement != null)

@@ -51,7 +51,7 @@ namespace ValleRia.Application
 
         public AppHelper(string _applicationID, string _applicationName, devMode _devMode)
         {
-			bool devModeOn = _devMode == devMode.On ? true : false;
+			bool devModeOn = _devMode == devMode.AppModeDev ? true : false;
 			m_config = new AppHelperConfig(_applicationID, _applicationName, devModeOn);
 			
 			SetVersionProvider(new ConstVersionProvider());

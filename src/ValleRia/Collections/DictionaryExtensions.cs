@@ -30,7 +30,7 @@ namespace ValleRia.Collections {
 			string keyValueFormat = "\"{0}\": {1}";
 			// With no ordering function the output follows the dictionary's own enumeration order,
 			// which is not guaranteed to be stable.
-			IEnumerable<KeyValuePair<TKey, TVal>> iterator = (_orderBy != null) ? _dic.OrderBy(_orderBy) : _dic;
+			IEnumerable<KeyValuePair<TKey, TVal>> iterator = (_orderBy != null) ? (IEnumerable<KeyValuePair<TKey, TVal>>)_dic.OrderBy(_orderBy) : _dic;
 			foreach(KeyValuePair<TKey, TVal> kvp in iterator) {
 				// Strings are quoted. A nested value is dumped recursively only when it has
 				// exactly the same IDictionary<TKey, TVal> type. Any other collection prints with

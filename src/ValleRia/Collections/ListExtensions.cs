@@ -96,7 +96,7 @@ namespace ValleRia.Collections {
 			List<string> elements = new List<string>();
 			// The ordering function's result is used as the sort key, so T must be comparable by
 			// the default comparer.
-			IEnumerable<T> iterator = (_orderBy != null) ? _list.OrderBy<T, T>(_orderBy) : _list;
+			IEnumerable<T> iterator = (_orderBy != null) ? (IEnumerable<T>)_list.OrderBy<T, T>(_orderBy) : _list;
 			foreach(T element in iterator) {
 				// A null element throws NullReferenceException here.
 				elements.Add(element.ToString());

@@ -58,7 +58,7 @@ namespace ValleRia.Core {
 		/// <param name="_IsDeveloperMode">Whether the app runs in development mode.</param>
 	    public static void Init(string _appID, string _appName, bool _IsDeveloperMode) {
 	        // Only this flag picks the mode; any value other than true gives PRODUCTION.
-	        devMode mode = _IsDeveloperMode ? devMode.DEVELOPMENT : devMode.PRODUCTION;
+	        devMode mode = _IsDeveloperMode ? devMode.AppModeDev : devMode.AppModeRelease;
 	        appHelper = new AppHelper(_appID, _appName, mode);
 	        // The dictionary starts with null as its only argument, so any language data has to be
 	        // supplied later through the dictionary itself.

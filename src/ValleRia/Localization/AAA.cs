@@ -408,7 +408,7 @@ namespace ValleRia.Localization
         /// <param name="_pluralRule">The type of plural rule to use, in Unicode CLDR format. Refer to each implementing class of IPluralRule for more details.</param>
         /// <param name="_fallback">(Optional) The word to fall back to in case there is no translation.</param>
         /// <returns>A translation in the current language, or the given fallback (if set), or the fallback function result otherwise.</returns>
-        public string GetTextWithQuantity(string _word, float _quantity, string _pluralRule = LocalizerConstants.RULES_CARDINAL, string _fallback = null)
+        public string GetTextWithQuantity(string _word, float _quantity, string _pluralRule = PluralConsts.PLURAL_TYPE_CARDINAL, string _fallback = null)
         {
             return GetTextWithQuantityInLang(_word, _quantity, CurrentLang, _pluralRule, _fallback);
         }
@@ -422,7 +422,7 @@ namespace ValleRia.Localization
         /// <param name="_pluralRule">The type of plural rule to use, in Unicode CLDR format. Refer to each implementing class of IPluralRule for more details.</param>
         /// <param name="_fallback">(Optional) The word to fall back to in case there is no translation.</param>
         /// <returns>A translation in the current language, or the given fallback (if set), or the fallback function result otherwise.</returns>
-        public string GetTextWithQuantityInLang(string _word, float _quantity, string _lang, string _pluralRule = LocalizerConstants.RULES_CARDINAL, string _fallback = null)
+        public string GetTextWithQuantityInLang(string _word, float _quantity, string _lang, string _pluralRule = PluralConsts.PLURAL_TYPE_CARDINAL, string _fallback = null)
         {
             // The plural rule maps the word to a quantity-specific key; with NoPluralRule the key
             // depends entirely on that rule's own mapping.
@@ -511,7 +511,7 @@ namespace ValleRia.Localization
         #endregion
 
         #region Quantity determination methods
-        public string GetLemmaIDWithQuantity(string _word, string _lang, float _quantity, string _pluralType = LocalizerConstants.RULES_CARDINAL)
+        public string GetLemmaIDWithQuantity(string _word, string _lang, float _quantity, string _pluralType = PluralConsts.PLURAL_TYPE_CARDINAL)
         {
             return m_pluralRule.GetWordKey(_word, _lang, _quantity, _pluralType);
         }
@@ -1211,7 +1211,7 @@ namespace ValleRia.Localization
         /// <param name="_pluralRule">The type of plural rule to use, in Unicode CLDR format. Refer to each implementing class of IPluralRule for more details.</param>
         /// <param name="_fallback">(Optional) The word to fall back to in case there is no translation.</param>
         /// <returns>A translation in the current language, or the given fallback (if set), or the fallback function result otherwise.</returns>
-        public static string GetTextWithQuantity(string _word, float _quantity, string _pluralRule = LocalizerConstants.RULES_CARDINAL, string _fallback = null)
+        public static string GetTextWithQuantity(string _word, float _quantity, string _pluralRule = PluralConsts.PLURAL_TYPE_CARDINAL, string _fallback = null)
         {
             return m_dictionary.GetTextWithQuantity(_word, _quantity, _pluralRule, _fallback);
         }
@@ -1225,7 +1225,7 @@ namespace ValleRia.Localization
         /// <param name="_pluralRule">The type of plural rule to use, in Unicode CLDR format. Refer to each implementing class of IPluralRule for more details.</param>
         /// <param name="_fallback">(Optional) The word to fall back to in case there is no translation.</param>
         /// <returns>A translation in the current language, or the given fallback (if set), or the fallback function result otherwise.</returns>
-        public static string GetTextWithQuantityInLang(string _word, float _quantity, string _lang, string _pluralRule = LocalizerConstants.RULES_CARDINAL, string _fallback = null)
+        public static string GetTextWithQuantityInLang(string _word, float _quantity, string _lang, string _pluralRule = PluralConsts.PLURAL_TYPE_CARDINAL, string _fallback = null)
         {
             return m_dictionary.GetTextWithQuantityInLang(_word, _quantity, _lang, _pluralRule, _fallback);
         }
@@ -1300,7 +1300,7 @@ namespace ValleRia.Localization
         /// <param name="_pluralRule">The type of plural rule to use, in Unicode CLDR format. Refer to each implementing class of IPluralRule for more details.</param>
         /// <param name="_fallback">An _alternative_ fallback function. If this is set, the global fallback function will _NOT_ be called.</param>
         /// <returns>A translation in the current language, or the given fallback (if set), or the fallback function result otherwise.</returns>
-        public static string GetTextWithQuantity(string _word, float _quantity, Func<string, string, string> _fallback, string _pluralRule = LocalizerConstants.RULES_CARDINAL)
+        public static string GetTextWithQuantity(string _word, float _quantity, Func<string, string, string> _fallback, string _pluralRule = PluralConsts.PLURAL_TYPE_CARDINAL)
         {
             // The alternative fallback is evaluated in the current language before the plural key
             // is resolved.
@@ -1316,7 +1316,7 @@ namespace ValleRia.Localization
         /// <param name="_pluralRule">The type of plural rule to use, in Unicode CLDR format. Refer to each implementing class of IPluralRule for more details.</param>
         /// <param name="_fallback">An _alternative_ fallback function. If this is set, the global fallback function will _NOT_ be called.</param>
         /// <returns>A translation in the current language, or the given fallback (if set), or the fallback function result otherwise.</returns>
-        public static string GetTextWithQuantityInLang(string _word, float _quantity, string _lang, Func<string, string, string> _fallback, string _pluralRule = LocalizerConstants.RULES_CARDINAL)
+        public static string GetTextWithQuantityInLang(string _word, float _quantity, string _lang, Func<string, string, string> _fallback, string _pluralRule = PluralConsts.PLURAL_TYPE_CARDINAL)
         {
             return GetTextWithQuantityInLang(_word, _quantity, _lang, _pluralRule, _fallback(_word, _lang));
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ValleRia.Localization.Parsers;
 using ValleRia.Logging;
 using ValleRia.Threading;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ValleRia.Core.SW;
 using ValleRia.Utils.Date;
 
 namespace ValleRia.PersistentStorage
@@ -228,7 +227,7 @@ namespace ValleRia.PersistentStorage
 
         private static bool IsInvalidPlatform()
         {
-            return Application.platform != RuntimePlatform.Android;
+            return UnityEngine.Application.platform != RuntimePlatform.Android;
         }
 
     }

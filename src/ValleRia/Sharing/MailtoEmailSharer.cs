@@ -38,7 +38,7 @@ namespace ValleRia.Sharing
             }.ToQueryString());
             
             // The device's mail app opens; nothing tells the caller whether a message was sent.
-            Application.OpenURL(mailtoUrlBuilder.ToString());
+            UnityEngine.Application.OpenURL(mailtoUrlBuilder.ToString());
         }
         
         #endregion

@@ -40,7 +40,7 @@ namespace ValleRia.Sharing
                 break;
             }
             
-            Application.OpenURL(fbShareUrl + fbShareParams.ToQueryString());
+            UnityEngine.Application.OpenURL(fbShareUrl + fbShareParams.ToQueryString());
         }
         
         #endregion

@@ -1,6 +1,5 @@
 using System;
 
-using UnityEngine.Assertions;
 
 using ValleRia.Utils;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using ValleRia.Logging;
 
 namespace ValleRia.Vars

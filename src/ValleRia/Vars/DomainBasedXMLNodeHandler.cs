@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using UnityEngine.Assertions;
 
 namespace ValleRia.Vars
 {

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine.Assertions;
 using System.Collections.Generic;
 using ValleRia.Logging;
 

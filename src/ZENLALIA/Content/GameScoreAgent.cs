@@ -1,8 +1,6 @@
 using Brimenex.Content.Core.Rules;
 using Brimenex.GameMetrics;
 using Brimenex.State;
-using ValleRia.Formulas;
-using ValleRia.Content.GameSkill;
 using System.Collections.Generic;
 using System.Linq;
 using Brimenex.Resources;

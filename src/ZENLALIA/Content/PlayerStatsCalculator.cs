@@ -8,6 +8,7 @@ using ValleRia.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ZENLALIA.History;
 
 namespace ZENLALIA.Content {
 	

@@ -2,7 +2,6 @@ using System;
 
 using Brimenex.Resources;
 using Brimenex.Commands;
-using Lum.Mods;
 using Brimenex.GameMetrics;
 using Brimenex.State;
 using Brimenex.Transactions;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Brimenex.Resources;
-using Lum.Mods;
 using Brimenex.GameMetrics;
 using Brimenex.Transactions;
 using Brimenex.Servercomm;
@@ -11,7 +10,6 @@ using Brimenex.Commands;
 
 using ValleRia.Utils.String;
 using ValleRia.Logging;
-using ValleRia.Capabilities;
 
 namespace ZENLALIA.Content
 {

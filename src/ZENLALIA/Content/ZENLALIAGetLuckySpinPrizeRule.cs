@@ -1,6 +1,5 @@
 using Brimenex.Resources;
 using Brimenex.Commands;
-using Lum.Mods;
 using Brimenex.GameMetrics;
 using Brimenex.State;
 using Brimenex.Transactions;

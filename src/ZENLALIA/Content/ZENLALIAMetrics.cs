@@ -1,4 +1,3 @@
-using Lum;
 using Brimenex.GameMetrics;
 
 namespace ZENLALIA.Content

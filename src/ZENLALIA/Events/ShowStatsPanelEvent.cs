@@ -1,4 +1,3 @@
-using ZENLALIA.PostGame.Events;
 
 using ValleRia;
 using ValleRia.Events;

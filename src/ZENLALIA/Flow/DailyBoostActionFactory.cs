@@ -4,6 +4,7 @@ using ZENLALIA.Flow.DailyBoost;
 
 using ValleRia.Actions;
 using ValleRia.Collections;
+using ValleRia.Games;
 
 namespace ZENLALIA.Flow
 {

@@ -6,7 +6,6 @@ using Brimenex.Resources;
 
 using ValleRia.Actions;
 using ValleRia.Events;
-using ValleRia.Localisation;
 
 namespace ZENLALIA.Flow
 {

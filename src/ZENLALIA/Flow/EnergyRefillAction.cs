@@ -1,6 +1,6 @@
 using ValleRia.Application;
 using ValleRia.Events;
-using ValleRia.Flow;
+using ValleRia.Actions;
 
 namespace ZENLALIA.Flow
 {

@@ -1,5 +1,6 @@
 using Brimenex.GameMetrics;
 using ValleRia;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA.Flow
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ValleRia.Actions;
-using ZENLALIA.Minigames;
 
 namespace ZENLALIA.Flow
 {

@@ -241,19 +241,19 @@ namespace ZENLALIA.Flow  {
                             ? (EternalHeartUpsellPanel.UpsellFocus)
                                 Enum.Parse(typeof(EternalHeartUpsellPanel.UpsellFocus), _params[1], true)
                             : EternalHeartUpsellPanel.UpsellFocus.Energy;
-                    return ShopActionFactory.CreateShowEternalHeartUpsellPanel(kind, referrer: Referrer);
+                    return ShopActionFactory.CreateShowEternalHeartUpsellPanel(kind, _referrer: Referrer);
 
                 case "EnergyExpansionUpsellPanel":
-                    return ShopActionFactory.CreateShowEnergyExpansionUpsellPanel(referrer: Referrer);
+                    return ShopActionFactory.CreateShowEnergyExpansionUpsellPanel(_referrer: Referrer);
 
                 case "EnergyGeneratorUpsellPanel":
-                    return ShopActionFactory.CreateShowEnergyGeneratorUpsellPanel(referrer: Referrer);
+                    return ShopActionFactory.CreateShowEnergyGeneratorUpsellPanel(_referrer: Referrer);
 
                 case "MonthlyPassUpsellPanel":
-                    return ShopActionFactory.CreateShowMonthlyPassUpsellPanel(referrer: Referrer);
+                    return ShopActionFactory.CreateShowMonthlyPassUpsellPanel(_referrer: Referrer);
 
                 case "StatsUpsellPanel":
-                    return ShopActionFactory.CreateShowStatsUpsellPanel(referrer: Referrer);
+                    return ShopActionFactory.CreateShowStatsUpsellPanel(_referrer: Referrer);
 
                 default:
                     return new Print("Cannot show panel, ID is invalid: " + panelName, LogLevel.Error);
@@ -359,10 +359,10 @@ namespace ZENLALIA.Flow  {
             }
 
             return ShopActionFactory.CreateShowRelaxedUpsellPanel(
-                kind: upsellKind,
-                firstButtonActionOverride: secondButtonAction,
-                firstButtonActionBeforePanelClosed: firstButtonAction,
-                referrer: Referrer);
+                _focus: upsellKind,
+                _onPurchase: secondButtonAction,
+                _onFreeTrial: firstButtonAction,
+                _referrer: Referrer);
         }
 
         private static IAction StartDailyBoostForced(IList<string> _params)
@@ -461,10 +461,10 @@ namespace ZENLALIA.Flow  {
                     }
 
                     DDNAAnalytics.FlowEvent(
-                        _eventName: eventName,
-                        _gameOverrideName: null,
-                        _dbuiName: eventParams,
-                        _eventValue: eventValue);
+                        _eventID: eventName,
+                        _uiLocation: null,
+                        _customParamID: eventParams,
+                        _customParamValue: eventValue);
                 });
         }
 
@@ -495,7 +495,7 @@ namespace ZENLALIA.Flow  {
                             break;
                     }
 
-                    DDNAAnalytics.ImportantUserEvent(_key: key, _value: valueCasted);
+                    DDNAAnalytics.ImportantUserEvent(_id: key, _value: valueCasted);
                 });
         }
 

@@ -7,6 +7,7 @@ using ValleRia;
 using ValleRia.Actions;
 using ValleRia.Application;
 using ValleRia.Logging;
+using ValleRia.Games;
 
 namespace ZENLALIA.Flow
 {
@@ -201,7 +202,7 @@ namespace ZENLALIA.Flow
         private RollNumberAction CreateRollAction(AbstractNumberRoller _roller, INumericDisplay _display, double _targetVal)
         {
             // Every counter built by this factory plays the rolling sound.
-            return new RollNumberAction(_roller, _display, _targetVal, playSound: true);
+            return new RollNumberAction(_roller, _display, _targetVal, _sound: true);
         }
 
         /// <summary>

@@ -6,14 +6,11 @@ using ZENLALIA;
 using ZENLALIA.Flow;
 using ZENLALIA.Flow.Results;
 using UnityEngine;
-using ZENLALIA.UI;
-using ZENLALIA.UI.IxnetecBookPanels;
 using System.Xml.Serialization;
 using ValleRia;
-using ValleRia.UI;
+using ValleRia.Games;
+using ValleRia.Application;
 using ZENLALIA.Content;
-using ValleRia.Utility;
-using Facebook.MiniJSON;
 
 namespace ZENLALIA.Flow
 {

@@ -7,7 +7,6 @@ using ValleRia.Application;
 
 using Brimenex.GameMetrics;
 
-using ZENLALIA.Collections;
 using ZENLALIA.Content;
 
 namespace ZENLALIA.Flow

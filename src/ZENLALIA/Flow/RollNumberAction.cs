@@ -1,6 +1,7 @@
 using UnityEngine;
 using ValleRia.Actions;
 using ValleRia.Events;
+using ValleRia.Games;
 
 namespace ZENLALIA.Flow
 {

@@ -1,7 +1,6 @@
 using ZENLALIA.PromoCampaigns;
 using ValleRia.Actions;
 using ValleRia.PromoCampaigns;
-using ValleRia.Tutorials;
 using UnityEngine;
 
 namespace ZENLALIA.Flow

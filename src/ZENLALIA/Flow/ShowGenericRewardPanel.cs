@@ -1,4 +1,3 @@
-using Lum;
 using Brimenex.Resources;
 using ValleRia.Actions;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using ZENLALIA.Scenes;
 using ValleRia.Actions;
-using ValleRia.Helpers;
 using ValleRia.Logging;
 using ValleRia.Scenes;
 using UnityEngine;

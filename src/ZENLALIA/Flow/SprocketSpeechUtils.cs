@@ -1,5 +1,4 @@
 using System;
-using Lum.UI;
 using UnityEngine;
 
 namespace ZENLALIA.Flow

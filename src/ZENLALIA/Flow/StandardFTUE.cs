@@ -256,7 +256,7 @@ namespace ZENLALIA.Flow {
         }
 
         public override IAction OnInstructionsPlayBtnShown(PlaySessionMode _mode) {
-            if (_mode != PlaySessionMode.Quick) {
+            if (_mode != PlaySessionMode.QuickGame) {
                 return ActionFactory.CreateHideBlockingOverlay();
             }
 
@@ -527,7 +527,7 @@ namespace ZENLALIA.Flow {
             PerkRewardInfo _reward
         ) {
             // Only do this for first upgrade
-            if (_variant != PetbotPromoPanel.Variant.Panel) {
+            if (_variant != PetbotPromoPanel.Variant.JustUnlocked) {
                 return new NullAction();
             }
 
@@ -551,7 +551,7 @@ namespace ZENLALIA.Flow {
             PerkRewardInfo _reward
         ) {
             // Only do this for first upgrade
-            if (_variant != PetbotPromoPanel.Variant.Panel) {
+            if (_variant != PetbotPromoPanel.Variant.JustUnlocked) {
                 return new NullAction();
             }
 
@@ -591,7 +591,7 @@ namespace ZENLALIA.Flow {
             PetbotPromoPanel.Variant _variant,
             PerkRewardInfo _reward
         ) {
-            if (_variant != PetbotPromoPanel.Variant.Panel) {
+            if (_variant != PetbotPromoPanel.Variant.JustUnlocked) {
                 return new NullAction();
             }
             // The bot access tutorial runs only when closing the rank-1 reward for this specific
@@ -659,7 +659,7 @@ namespace ZENLALIA.Flow {
             IPlaySessionInfoProvider _sessionInfo
         ) {
             // First level up tutorial
-            if (_sessionInfo.SessionMode == PlaySessionMode.Quick &&
+            if (_sessionInfo.SessionMode == PlaySessionMode.QuickGame &&
                     _level == 2) {
                 return new SequencialCompositeAction(
                     TutorialHandActionFactory.GetHideHand(),
@@ -677,7 +677,7 @@ namespace ZENLALIA.Flow {
         public override IAction OnResultsBtnShown(IPlaySessionInfoProvider _sessionInfo) {
             // After the relaxed round, this only points at back when no other panel covers the
             // results.
-            if (_sessionInfo.SessionMode == PlaySessionMode.Quick &&
+            if (_sessionInfo.SessionMode == PlaySessionMode.QuickGame &&
                     JustPlayedRelaxedMode && NoPanelIsOpen) {
                 return GetFocusOnResultsBackBtn();
             }

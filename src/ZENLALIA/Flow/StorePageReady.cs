@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ValleRia.Events;
-using DG.Tweening;
 
 namespace ZENLALIA.Flow {
     public class StorePageReady : Event {

@@ -8,7 +8,8 @@ namespace ZENLALIA.Flow
     {
         MainMenuProfile,
         MainMenuShop,
-        StatusBarProfile
+        StatusBarProfile,
+        StatusBarLogo
     }
 
     /// <summary>

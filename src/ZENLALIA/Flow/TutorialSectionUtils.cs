@@ -7,7 +7,7 @@ namespace ZENLALIA.Flow
     /// </summary>
     public static class TutorialSectionUtils
     {
-        public static string GetSectionName(TutorialSection _section)
+        public static string GetSectionName(this TutorialSection _section)
         {
             // These strings are persisted keys. Renaming one makes previously saved progress for
             // that section unreadable, so the player would see it again. Keep each spelling and

@@ -1,6 +1,5 @@
 using ValleRia.Utils.Date;
 using ValleRia.Serialization;
-using ValleRia.JSON;
 using System.Collections.Generic;
 
 namespace ZENLALIA.History

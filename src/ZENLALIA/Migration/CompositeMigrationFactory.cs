@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ValleRia.Migration;
 using ValleRia.Utils;
 
 namespace ZENLALIA.Migration
@@ -39,7 +38,7 @@ namespace ZENLALIA.Migration
 			{
 				foreach (var migration in m_migrations)
 				{
-					if (migration.First.IsMigrationActive)
+					if (migration.First.ShouldActivateMigration)
 					{
 						return migration.Second.Migration;
 					}

@@ -173,7 +173,7 @@ namespace ZENLALIA.Migration
 			// NOTE: Any events Luminus sends need to be here!
 			m_config.Add(new RelayDecisionMakerRecipe(ExposedEvents));
 
-			m_config.Add(new HttpRequestFactoryRecipe("https://backend.example/", TimeSpan.FromSeconds(60)));
+			m_config.Add(new HttpRequestFactoryRecipe(AppConfig.LUMINUS_SERVER_URL, TimeSpan.FromSeconds(60)));
 
 			m_config.Add(new ConnectionModeRecipe(AbstractConnectionMode.Mode.Online, DefaultConfig.DefaultConnectionModeCheckers));
 		}
@@ -186,7 +186,7 @@ namespace ZENLALIA.Migration
 			{
 				case "CommandExecution":
 					CommandExecution cev = _ev as CommandExecution;
-					if(cev.CommandStatus == CommandExecution.Status.Starting)
+					if(cev.CommandStatus == CommandExecution.Status.Started)
 					{
 						// The error is cleared when each command starts, so HaveError only
 						// describes the command that ran most recently.

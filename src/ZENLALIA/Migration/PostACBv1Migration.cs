@@ -1,8 +1,7 @@
-using Lum;
 using Brimenex.Core;
 using Brimenex.Events;
 using Brimenex.Events.Public;
-using ValleRia.Application.PlatformConsts;
+using static ValleRia.Application.PlatformConsts;
 using ValleRia.Events;
 using ValleRia.Tick;
 using System;

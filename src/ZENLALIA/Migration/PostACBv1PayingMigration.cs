@@ -1,4 +1,4 @@
-using ValleRia.Application.PlatformConsts;
+using static ValleRia.Application.PlatformConsts;
 
 namespace ZENLALIA.Migration
 {

@@ -1,6 +1,7 @@
 using Brimenex.Offers;
 using ValleRia.Logging;
 using ValleRia.Offers;
+using OfferUtils = Brimenex.Offers.OfferUtils;
 
 namespace ZENLALIA.Offers
 {

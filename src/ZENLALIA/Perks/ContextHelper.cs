@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using TinyJSON;
 using Brimenex.ThirdParty.TinyJSON;
 using Brimenex.Servercomm.Json;
-using Brimenex.eduGames.Utils;
-using Brimenex.ThirdParty.TinyJSON.Component;
 using ValleRia.Utils.String;
 
 namespace ZENLALIA.Perks

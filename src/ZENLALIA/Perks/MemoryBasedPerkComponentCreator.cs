@@ -35,7 +35,7 @@ namespace ZENLALIA.Perks
         }
 
         public IPerkInfoProvider CreateInfoProvider(IPerkInfoStorage _storage) {
-            return new BrimenexAwarePerkInfoStorage(_storage);
+            return new LumAwarePerkInfoStorage(_storage);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Brimenex.Logic.Progression;
 using ValleRia.Logging;
 using Brimenex.Resources;
 using System.Linq;

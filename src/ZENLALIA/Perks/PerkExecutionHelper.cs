@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ZENLALIA.Content;
 using Brimenex.Content.Core;
-using Brimenex.Content.Factories.Xml;
 using Brimenex.Core;
 using Brimenex.Resources;
 using ValleRia;
@@ -13,7 +12,7 @@ using ValleRia.Logging;
 using ValleRia.Utils;
 using ValleRia.Utils.Time;
 using TinyJSON;
-using UnityEngine.Assertions;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA.Perks
 {

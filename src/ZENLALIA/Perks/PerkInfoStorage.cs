@@ -1,10 +1,7 @@
-using Brimenex.Content.Factories;
-using Brimenex.Content.Factories.Xml;
 using ValleRia.Collections;
 using ValleRia.Logging;
 using ValleRia.Utils;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace ZENLALIA.Perks
 {

@@ -1,13 +1,12 @@
 using System.Linq;
-using ZENLALIA.Perks.Actions;
 using Brimenex.Content.Core;
-using Brimenex.Content.Factories.Xml;
 using Brimenex.Core;
 using Brimenex.Resources;
 using ValleRia;
 using ValleRia.Events;
 using ValleRia.Logging;
 using ValleRia.Utils;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA.Perks
 {

@@ -1,4 +1,4 @@
-using LoggerLevel=ValleRia.Logging.LoggerLevel;
+using LoggerLevel=ValleRia.Logging.LogLevel;
 using Logger=ValleRia.Logging.Logger;
 using ListExtensions=ValleRia.Collections.ListExtensions;
 using LINQ = System.Linq;

@@ -167,7 +167,7 @@ namespace ZENLALIA.PromoCampaigns {
                 shouldActivateUnlucky13 = true;
             }
             else {
-                if (ZENLALIALumHelper.Instance.IsFeatureUnlocked(_event.GetPromoMainResourceID())) {
+                if (ZENLALIALumHelper.Instance.IsFeatureUnlocked(ZENLALIAPromoCampaigns.GetPromoMainResourceID(_event))) {
                     shouldActivateUnlucky13 = false;
                 }
             }
@@ -190,9 +190,9 @@ namespace ZENLALIA.PromoCampaigns {
             return ActionFactory.CreateSilentLumConnectionBasedAction(
                 coreAction,
                 new PredicateBasedDualAction(
-                    () => _event.IsResourceAlreadyActive(),
+                    () => ZENLALIAPromoCampaigns.IsResourceAlreadyActive(_event),
                     coreAction,
-                    new Print("There is no connection to the server, and the resource: " + _event.GetPromoMainResourceID() + " has not been activated yet. Will not display the promo panel.", LogLevel.Warning)));
+                    new Print("There is no connection to the server, and the resource: " + ZENLALIAPromoCampaigns.GetPromoMainResourceID(_event) + " has not been activated yet. Will not display the promo panel.", LogLevel.Warning)));
         }
         /// <summary>
         /// The panel resource id is the first button1 argument, so this throws when there are no

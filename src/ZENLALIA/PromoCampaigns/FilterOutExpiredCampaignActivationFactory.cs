@@ -2,7 +2,7 @@ using ZENLALIA.Flow;
 using ValleRia.Actions;
 using ValleRia.Application;
 using ValleRia.CampaignActivation;
-using ValleRia.Core.SW;
+using ValleRia.Core;
 using ValleRia.Logging;
 using ValleRia.Offers;
 using System;
@@ -58,7 +58,7 @@ namespace ZENLALIA.PromoCampaigns {
         }
         private DateTime LastAccess {
             get {
-                return LastAccessProvider.LastAccessUTC;
+                return SW.LastAccessProvider.LastAccessUTC;
             }
         }
     }

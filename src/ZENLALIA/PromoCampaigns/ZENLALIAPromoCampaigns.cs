@@ -14,6 +14,7 @@ using Brimenex.Events;
 using Brimenex.Transactions;
 
 using ZENLALIA.Flow;
+using Application = ValleRia.Application;
 
 namespace ZENLALIA.PromoCampaigns
 {

@@ -94,7 +94,7 @@ namespace ZENLALIA.Store {
 				return;
 			}
 			
-			if(ZENLALIALumHelper.Instance.ConnectionMode != DatabaseConnectionMode.ONLINE) {
+			if(ZENLALIALumHelper.Instance.ConnectionMode != Brimenex.ConnectionMode.AbstractConnectionMode.Mode.Online) {
 				HandleNoConnectionForIAP(_product.ProductId);
 				return;
 			}

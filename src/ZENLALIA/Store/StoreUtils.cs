@@ -10,6 +10,7 @@ using ValleRia.Offers;
 using Brimenex.Events;
 using ValleRia.Application;
 using Brimenex.Offers;
+using OfferUtils = Brimenex.Offers.OfferUtils;
 
 namespace ZENLALIA.Store {
 	public static class StoreUtils {
@@ -70,7 +71,7 @@ namespace ZENLALIA.Store {
 			}
 			// Any discount type other than relative is rendered as absolute.
 			switch(_offer.DiscountType) {
-				case DiscountType.DISCOUNT_RELATIVE: return GetRelativeDiscountStr(_offer);
+				case DiscountType.Relative: return GetRelativeDiscountStr(_offer);
 				default: return GetAbsoluteDiscountStr(_offer);
 			}
 		}
@@ -81,7 +82,7 @@ namespace ZENLALIA.Store {
 				return string.Empty;
 			}
 			switch(offer.DiscountType) {
-				case DiscountType.DISCOUNT_RELATIVE: return GetRelativeDiscountStr(offer);
+				case DiscountType.Relative: return GetRelativeDiscountStr(offer);
 				default: return GetAbsoluteDiscountStr(offer);
 			}
 		}

@@ -1,6 +1,5 @@
 using ValleRia.Events;
 
-using Lum.Services;
 using Brimenex.Events;
 
 using UnityEngine;

@@ -5,12 +5,12 @@ using ValleRia.Utils;
 using Brimenex.Core;
 using Brimenex.Synchronization;
 
-using ConnectionMode = Brimenex.ConnectionMode.AbstractConnectionMode.Mode;
 using Brimenex.Extensions;
 using Brimenex.Commands.Executable.Offline;
 
 namespace Brimenex.Commands.Executable
 {
+    using ConnectionMode = Brimenex.ConnectionMode.AbstractConnectionMode.Mode;
     /// <summary>
     /// Command factory which will create appropriate commands depending on current connection mode.
     /// </summary>

@@ -1,4 +1,3 @@
-using Lum.Services;
 using Brimenex.Events;
 
 using UnityEngine;

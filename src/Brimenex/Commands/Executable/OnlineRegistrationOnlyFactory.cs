@@ -5,7 +5,6 @@ using Brimenex.GameMetrics;
 using Brimenex.Offline;
 using Brimenex.Servercomm;
 using Brimenex.State;
-using ValleRia.CSharp;
 using ValleRia.Cache;
 using ValleRia.Events;
 using ValleRia.Serialization;

@@ -35,12 +35,12 @@ namespace Brimenex.Content.Core
             }
 
             // Consumable products always report false, even when the user holds the resource.
-            return IsResourceNonConsumable(resource) && Dradatia.Instance.UserHasResource(resource.Name);
+            return IsResourceNonConsumable(resource) && Luminus.Instance.UserHasResource(resource.Name);
         }
 
         private FriendlyGameResource GetResourceByIapProductID(string _productID)
         {
-            List<GameResource> resources = Dradatia.Instance.ResourceMgr.GetResourcesByTrait(ContextConsts.kTraitIAP);
+            List<GameResource> resources = Luminus.Instance.ResourceMgr.GetResourcesByTrait(ContextConsts.kTraitIAP);
             foreach (GameResource res in resources)
             {
                 // A new wrapper is made for each IAP resource on every lookup, so each call scans

@@ -12,7 +12,6 @@ using Brimenex.Offline;
 using Brimenex.Offline.CacheUpdaters;
 using ValleRia.Cache;
 using ValleRia.Events;
-using Brimenex.PlatformAccess;
 using ValleRia.PersistentStorage;
 using Brimenex.Leaderboards;
 using Brimenex.Commands.Parsing;
@@ -21,7 +20,6 @@ using Brimenex.State;
 using Brimenex.Offline.Transactions;
 using Brimenex.Content.Core.Rules;
 using Brimenex.GameMetrics;
-using Brimenex.Events.Process;
 using Brimenex.Resources;
 
 namespace Brimenex.Core.Config

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Brimenex.DeviceInfo;
 using Brimenex.Commands.Executable.Online;
 using Brimenex.Commands.Executable.Offline;
-using Brimenex.Core.Cache;
 using Brimenex.Commands;
 using Brimenex.Commands.Parsing;
 using Brimenex.ConnectionMode;
@@ -13,7 +12,6 @@ using Brimenex.Events;
 using Brimenex.Leaderboards;
 using Brimenex.Servercomm;
 using System;
-using Brimenex.Core.Utils;
 using Brimenex.Servercomm.Json;
 using Brimenex.Servercomm.Serialization;
 
@@ -50,7 +48,7 @@ namespace Brimenex.Core.Config
 		                      IPersistentStorage _persistentStorage,
 		                      IHistoricalVersionProvider _versionProvider,
 		                      IList<string> _authsByPriority,
-		                      IDradatiaDeviceInfoProvider _deviceInfo,
+		                      ILuminusDeviceInfoProvider _deviceInfo,
 		                      ConnectionMode.AbstractConnectionMode.Mode _initialConnMode,
 		                      LeaderboardsConfig _leaderboardsConfig)
 		{
@@ -107,7 +105,9 @@ namespace Brimenex.Core.Config
 					"FileListReceived",
 					"UploadProgress",
 					"UserTokenApplied",
-					"DeviceIDRetrieved"
+					"DeviceIDRetrieved",
+					"StandardContentLoaded",
+					"AvailableUserTokens"
 				}
 			));
 			Add (new AuthenticationRecipe (_writablePath, _authsByPriority));
@@ -136,7 +136,7 @@ namespace Brimenex.Core.Config
 		public void AddSupportingComponents (string _path,
 		                                     string _serverUrl,
 		                                     IHistoricalVersionProvider _versionProvider,
-		                                     IDradatiaDeviceInfoProvider _deviceInfo,
+		                                     ILuminusDeviceInfoProvider _deviceInfo,
 		                                     ConnectionMode.AbstractConnectionMode.Mode _initialConnMode,
 		                                     LeaderboardsConfig _leaderboardsConfig,
 		                                     IPersistentStorage _persistentStorage)

@@ -12,7 +12,6 @@ using ValleRia.Cache;
 using ValleRia.IO;
 using ValleRia.PersistentStorage;
 using ValleRia.Serialization;
-using Brimenex.Core.Cache;
 
 namespace Brimenex.Core.Config
 {

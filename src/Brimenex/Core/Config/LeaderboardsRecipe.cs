@@ -1,7 +1,6 @@
 using Brimenex.Events;
 using Brimenex.GameMetrics;
 using Brimenex.Leaderboards;
-using Brimenex.Lifecycle;
 using Brimenex.Servercomm;
 using Brimenex.State;
 using Brimenex.Synchronization;
@@ -37,7 +36,7 @@ namespace Brimenex.Core.Config
 			m_container["leaderboards"] = new ComposableConfigContainer.Creator ((container, parameters) => {
 
 				return new LeaderboardsMgr (
-								parameters.DradatiaProcessorRunner,
+								parameters.LuminusProcessorRunner,
 								_config,
 								parameters.EventDispatcher,
 								_persistentStorage);

@@ -18,7 +18,7 @@ namespace Brimenex.Core.Config
 		/// Reads the metrics manager of the shared Dradatia instance when the recipe is
 		/// constructed, not when the key is resolved.
 		/// </summary>
-		public MetricsProviderRecipe () : this (Dradatia.Instance.GameMetricsMgr)
+		public MetricsProviderRecipe () : this (Luminus.Instance.GameMetricsMgr)
 		{
 		}
 

@@ -28,7 +28,7 @@ namespace Brimenex.Core.Config
 					ISerializer serializer = container["serializer", parameters] as ISerializer;
 					IResourceMgr resourceMgr = container["resource_mgr", parameters] as IResourceMgr;
 					IUserStateProvider userStateProvider = container["user_state_provider", parameters] as IUserStateProvider;
-					IDradatiaDeviceInfoProvider deviceInfoProvider = container["device_info", parameters] as IDradatiaDeviceInfoProvider;
+					ILuminusDeviceInfoProvider deviceInfoProvider = container["device_info", parameters] as ILuminusDeviceInfoProvider;
 					return new CommandFactory (
 						parameters.EventDispatcher,
 						idProvider,

@@ -28,7 +28,7 @@ namespace Brimenex.Core.Config
 				IMetricsProvider metricsProvider = container["metrics_provider", parameters] as IMetricsProvider;
 				IIdentificationInfoProvider id = container["identification_provider", parameters] as IIdentificationInfoProvider;
 				IHttpRequestFactory httpFactory = container["http_request_factory", parameters] as IHttpRequestFactory;
-				IDradatiaDeviceInfoProvider deviceInfo = container["device_info", parameters] as IDradatiaDeviceInfoProvider;
+				ILuminusDeviceInfoProvider deviceInfo = container["device_info", parameters] as ILuminusDeviceInfoProvider;
 				ISerializer serializer = container["serializer", parameters] as ISerializer;
 
 				return new OnlineRegistrationOnlyFactory (

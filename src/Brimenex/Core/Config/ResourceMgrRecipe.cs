@@ -17,7 +17,7 @@ namespace Brimenex.Core.Config
 		/// <summary>
 		/// Reads the resource manager of the shared Dradatia instance at construction time.
 		/// </summary>
-		public ResourceMgrRecipe () : this (Dradatia.Instance.ResourceMgr)
+		public ResourceMgrRecipe () : this (Luminus.Instance.ResourceMgr)
 		{
 		}
 

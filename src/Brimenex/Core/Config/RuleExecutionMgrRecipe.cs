@@ -18,11 +18,11 @@ namespace Brimenex.Core.Config
 		/// <summary>
 		/// Without rules, the shared rule manager is registered with no additional executors.
 		/// </summary>
-		public RuleExecutionMgrRecipe () : this (Dradatia.Instance.RuleManager, new Dictionary<string, AbstractRuleExecutor> ())
+		public RuleExecutionMgrRecipe () : this (Luminus.Instance.RuleManager, new Dictionary<string, AbstractRuleExecutor> ())
 		{
 		}
 
-		public RuleExecutionMgrRecipe (IDictionary<string, AbstractRuleExecutor> _rules) : this (Dradatia.Instance.RuleManager, _rules)
+		public RuleExecutionMgrRecipe (IDictionary<string, AbstractRuleExecutor> _rules) : this (Luminus.Instance.RuleManager, _rules)
 		{
 		}
 

@@ -17,7 +17,7 @@ namespace Brimenex.Core.Config
 		/// <summary>
 		/// Reads the runtime environment manager of the shared instance at construction.
 		/// </summary>
-		public RuntimeEnvironmentRecipe () : this (Dradatia.Instance.RuntimeEnvMgr)
+		public RuntimeEnvironmentRecipe () : this (Luminus.Instance.RuntimeEnvMgr)
 		{
 		}
 

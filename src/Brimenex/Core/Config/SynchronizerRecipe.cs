@@ -51,8 +51,8 @@ namespace Brimenex.Core.Config
 				return new PolicyBasedSynchronizer (
 					parameters.EventDispatcher,
 					container[CommandStorageKey, parameters] as ICommandStorage,
-					parameters.DradatiaProcessorRunner,
-					container[SynchronizerProcessorKey, new ConfigParameters (dispatcher, parameters.DradatiaProcessorRunner)] as ICommandProcessor,
+					parameters.LuminusProcessorRunner,
+					container[SynchronizerProcessorKey, new ConfigParameters (dispatcher, parameters.LuminusProcessorRunner)] as ICommandProcessor,
 					dispatcher,
 					container["identification_provider", parameters] as IIdentificationInfoProvider,
 					container[SynchronizationStartKey, parameters] as ISynchronizationStart,

@@ -14,7 +14,7 @@ namespace Brimenex.Core.Config
 			// The core token starts as an empty string and is created with int.MaxValue as its
 			// third argument.
 			m_container["core_user_token"] = new ComposableConfigContainer.Creator ((container, parameters) => {
-				return new DradatiaCoreTokenStorage (new SimpleTokenProvider (string.Empty), parameters.EventDispatcher, int.MaxValue);
+				return new LuminusCoreTokenStorage (new SimpleTokenProvider (string.Empty), parameters.EventDispatcher, int.MaxValue);
 			});
 
 			m_container["dependable_user_token"] = new ComposableConfigContainer.Creator (

@@ -14,7 +14,7 @@ namespace Brimenex.Core.Config
 	{
 		public const string UserStateProviderKey = "user_state_provider";
 
-		public UserStateProviderRecipe () : this (Dradatia.Instance.UserStateMgr)
+		public UserStateProviderRecipe () : this (Luminus.Instance.UserStateMgr)
 		{
 		}
 

@@ -99,7 +99,7 @@ namespace Brimenex.Extensions.DeltaDNA
         private FriendlyGameResource GetResource( IResource _resource )
         {
             // get clean gameResource from dradatia
-            return new FriendlyGameResource( Dradatia.Instance.GetResource( _resource.Name ) );
+            return new FriendlyGameResource( Luminus.Instance.GetResource( _resource.Name ) );
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Brimenex.Servercomm.Json{
 			}
 			if (_object.HasKey (ServerCommConsts.kServerResponse_ParamStatus)) {
 				// A status that is not a string becomes null and maps to INVALID_STATUS.
-				status = ServerCommConsts.GetStatus (_object.GetValue(ServerCommConsts.kServerResponse_ParamStatus) as string);
+				status = ServerCommConsts.GetStatus ((_object.GetValue(ServerCommConsts.kServerResponse_ParamStatus) as ProxyString)?.ToString());
 			}
 			return status;
 		}

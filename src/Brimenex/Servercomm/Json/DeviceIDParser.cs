@@ -1,6 +1,5 @@
 using TinyJSON;
 using Brimenex.ThirdParty.TinyJSON;
-using ValleRia.Collection;
 
 namespace Brimenex.Servercomm.Json
 {

@@ -1,7 +1,6 @@
 using System;
 
 using TinyJSON;
-using Brimenex.Core.Dradatia;
 using Brimenex.GameMetrics;
 using Brimenex.ThirdParty.TinyJSON;
 using ValleRia.Utils.String;

@@ -1,7 +1,7 @@
 using System;
 
 using TinyJSON;
-using Brimenex.Core.Dradatia;
+using static Brimenex.Core.Luminus;
 using Brimenex.Leaderboards;
 using Brimenex.ThirdParty.TinyJSON;
 

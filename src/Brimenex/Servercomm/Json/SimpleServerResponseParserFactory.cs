@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Brimenex.Commands;
 using Brimenex.Content.Core.Parser;
-using Brimenex.Core.Dradatia;
 
 namespace Brimenex.Servercomm.Json
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using TinyJSON;
 using Brimenex.Authentication;
 using Brimenex.ThirdParty.TinyJSON;
-using ValleRia.Collection;
 using ValleRia.Utils.Date;
 
 namespace Brimenex.Servercomm.Json

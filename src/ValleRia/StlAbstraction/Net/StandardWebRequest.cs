@@ -229,7 +229,7 @@ namespace ValleRia.StlAbstraction.Net
     /// Gets a cache policy, which is a RequestCachePolicyobject that defines how requests for this
     /// HttpWebRequest interact with caches.
     /// </summary>
-    public virtual Cache.RequestCachePolicy CachePolicy
+    public virtual System.Net.Cache.RequestCachePolicy CachePolicy
     {
       get { return m_Request.CachePolicy; }
       set { m_Request.CachePolicy = value; }

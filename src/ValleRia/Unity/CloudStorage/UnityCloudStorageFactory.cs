@@ -1,9 +1,6 @@
 using Prime31;
-using ValleRia.Async;
-using ValleRia.Async.Promise;
 using ValleRia.CloudStorage;
 using ValleRia.Logging;
-using ValleRia.UI.Messaging;
 using UnityEngine;
 
 namespace ValleRia.Unity.CloudStorage

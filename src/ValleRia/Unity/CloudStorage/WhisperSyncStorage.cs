@@ -1,4 +1,4 @@
-using ValleRia.Core.SW;
+using static ValleRia.Core.SW;
 using ValleRia.CloudStorage;
 using System.Collections.Generic;
 using ValleRia.CloudStorage.Events;

@@ -1,4 +1,3 @@
-using ValleRia.Core.SW;
 using ValleRia.Crashes;
 
 namespace ValleRia.Unity.Crashes

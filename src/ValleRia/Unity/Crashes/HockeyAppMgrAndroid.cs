@@ -1,8 +1,6 @@
-using ValleRia.Core.SW;
 using ValleRia.Crashes;
 using ValleRia.Events;
 using UnityEngine;
-using ValleRia.Utils.Text;
 
 namespace ValleRia.Unity.Crashes
 {

@@ -1,4 +1,3 @@
-using MicrosoftFacebookBridge;
 using ValleRia.Network;
 using ValleRia.Social;
 using System;

@@ -1,4 +1,3 @@
-using MicrosoftFacebookBridge;
 
 namespace ValleRia.Unity.Social
 {

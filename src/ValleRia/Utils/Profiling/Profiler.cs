@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using ValleRia.Logging;
 
 
@@ -243,7 +242,7 @@ namespace ValleRia.Utils.Profiling
         /// </summary>
         private void Log(string _msg, int _totalOpen)
         {
-            Logger.Log(m_logLevel, new String(' ', Math.Max(0, (_totalOpen - 1) * 4)) + _msg);
+            Logger.Log(m_logLevel, new string(' ', Math.Max(0, (_totalOpen - 1) * 4)) + _msg);
         }
 
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Brimenex.Core;
-using Lum.Mathx;
 
 namespace ZENLALIA.Content.Personalization
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brimenex.Core;
-using Lum.Mathx;
 using UnityEngine;
 
 namespace ZENLALIA.Content.Personalization

@@ -1,6 +1,5 @@
 using System;
 using Brimenex.GameMetrics;
-using Lum.Properties;
 
 namespace ZENLALIA.Content.Personalization
 {

@@ -1,5 +1,4 @@
 using ValleRia.Actions;
-using ZENLALIA.Scores;
 using ValleRia.Tick;
 
 namespace ZENLALIA.Flow.Results

@@ -72,10 +72,10 @@ namespace ZENLALIA.Flow.Results
 					star.transform.Rotate(0, 0, 120);
 
 					Anims.Perform(
+						star,
 						new Anims.Delay(delay),
 						new Anims.FadeTo(animDur, 1),
-						new Anims.ActionEase(new Anims.ScaleTo(animDur, scale), Interpolation.type.BounceOut), 
-						star);
+						new Anims.ActionEase(new Anims.ScaleTo(animDur, scale), Interpolation.type.BounceOut));
 					
 					Anims.PerformAfterDelay(new Anims.RotateBy(animDur, -120), star, delay);
 

@@ -1,5 +1,3 @@
-using ZENLALIA.Audio;
-using ZENLALIA.Authentication;
 using ZENLALIA.Flow;
 using ZENLALIA.Perks;
 using ValleRia.Application;

@@ -1,5 +1,4 @@
 using ValleRia.Logging;
-using Vars=ValleRia.Vars.Vars;
 using System;
 
 namespace ZENLALIA.Perks.Display

@@ -1,4 +1,3 @@
-using Lum.DM;
 using Brimenex.Events;
 using Brimenex.Leaderboards;
 using ValleRia.Events;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 using Brimenex.Core;
 using Brimenex.Resources;
-using Brimenex.Serialization;
 using Brimenex.Servercomm;
 using Brimenex.Events;
 using Brimenex.Authentication;

@@ -6,7 +6,6 @@ using Brimenex.DeviceInfo;
 using Brimenex.GameMetrics;
 using Brimenex.Resources;
 using Brimenex.Transactions;
-using Brimenex.Serialization;
 using Brimenex.Servercomm;
 using Brimenex.State;
 using ValleRia.StlAbstraction.Net;

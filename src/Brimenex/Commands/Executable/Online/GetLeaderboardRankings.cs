@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Brimenex.Core;
 using Brimenex.Resources;
-using Brimenex.Serialization;
 using Brimenex.Servercomm;
 using Brimenex.Events;
 using ValleRia.StlAbstraction.Net;

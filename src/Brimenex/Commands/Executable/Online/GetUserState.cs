@@ -1,6 +1,5 @@
 using Brimenex.Core;
 using Brimenex.Resources;
-using Brimenex.Serialization;
 using Brimenex.Servercomm;
 using Brimenex.Events;
 using ValleRia.StlAbstraction.Net;

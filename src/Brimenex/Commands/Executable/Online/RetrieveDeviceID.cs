@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Brimenex.Core;
-using Brimenex.Serialization;
 using Brimenex.Servercomm;
 using Brimenex.Events;
 using ValleRia.StlAbstraction.Net;

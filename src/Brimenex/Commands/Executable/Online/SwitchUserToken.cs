@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Brimenex.Authentication;
 using Brimenex.Core;
 using Brimenex.Commands;
-using Brimenex.Serialization;
 using Brimenex.Servercomm;
 using Brimenex.Events;
 using ValleRia.StlAbstraction.Net;

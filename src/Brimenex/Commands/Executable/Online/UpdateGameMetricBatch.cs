@@ -3,7 +3,6 @@ using Brimenex.Commands.Executable;
 using Brimenex.Commands.Executable.Online;
 using Brimenex.Events;
 using Brimenex.Servercomm;
-using ValleRia.CSharp;
 using ValleRia.Events;
 using ValleRia.Serialization;
 using ValleRia.StlAbstraction.Net;

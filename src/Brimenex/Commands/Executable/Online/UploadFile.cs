@@ -4,7 +4,6 @@ using Brimenex.Commands.Executable.Online;
 using Brimenex.Core;
 using Brimenex.Events;
 using Brimenex.Servercomm;
-using ValleRia.CSharp;
 using ValleRia.Events;
 using ValleRia.StlAbstraction;
 using ValleRia.StlAbstraction.Crypto;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Brimenex.Core;
 using Brimenex.Commands;
 using Brimenex.Resources;
-using Brimenex.Serialization;
 using Brimenex.Servercomm;
 using Brimenex.Events;
 using Brimenex.Authentication;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Brimenex.Core;
 using Brimenex.Resources;
-using Brimenex.Serialization;
 using Brimenex.Servercomm;
 using Brimenex.GameMetrics;
 using Brimenex.Transactions;

@@ -53,10 +53,10 @@ namespace Brimenex.Commands.Parsing.Json
                 return null;
             }
 
-            // A missing action falls back to the empty name, which must map to UNKNOWN for the
+            // A missing action falls back to the empty name, which maps to INVALID_ACTION for the
             // entry to be rejected.
             MetricModifyAction action = GameMetricsConsts.GetActionFromName(_jsonData.HasKey(CommandKey) ? _jsonData[CommandKey].ToString() : string.Empty);
-            if (action == MetricModifyAction.UNKNOWN)
+            if (action == MetricModifyAction.INVALID_ACTION)
             {
                 return null;
             }

@@ -10,6 +10,7 @@ using Brimenex.Resources;
 using ValleRia.Utils.String;
 using ValleRia.Utils.Date;
 using ValleRia.Logging;
+using Brimenex.Core;
 
 namespace Brimenex.Content.Core.Parser
 {

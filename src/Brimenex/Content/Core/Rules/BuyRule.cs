@@ -116,7 +116,7 @@ namespace Brimenex.Content.Core.Rules
                     {
                         noOfNonAdded++;
 
-                        Brimenex.Core.Dradatia.Logger.Notice("Cannot buy a non-consumable resource (" + resToBuy.Name + ") that is already owned by the user.");
+                        Brimenex.Core.Luminus.Logger.Notice("Cannot buy a non-consumable resource (" + resToBuy.Name + ") that is already owned by the user.");
 
                     }
                 }

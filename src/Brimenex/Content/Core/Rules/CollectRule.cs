@@ -156,7 +156,7 @@ namespace Brimenex.Content.Core.Rules
                 && _userState.HasResource(_resource.Name))
             {
                 // The resource is unique, non-consumable and already owned. We don't want to add this to the user state.
-                Brimenex.Core.Dradatia.Logger.Notice("Cannot collect a non-consumable resource (" + _resource.Name + ") for which the resource is already owned by the user.");
+                Brimenex.Core.Luminus.Logger.Notice("Cannot collect a non-consumable resource (" + _resource.Name + ") for which the resource is already owned by the user.");
                 return new List<ResourceSnip>();
             }
 
@@ -178,7 +178,7 @@ namespace Brimenex.Content.Core.Rules
                     else
                     {
                         // nonconsumable - don't add it where it's owned already
-                        Brimenex.Core.Dradatia.Logger.Info("Cannot collect a non-consumable resource (" + resourceReceived.Name + ") that is already owned by the user.");
+                        Brimenex.Core.Luminus.Logger.Info("Cannot collect a non-consumable resource (" + resourceReceived.Name + ") that is already owned by the user.");
                     }
                 }
                 else

@@ -41,7 +41,7 @@ namespace Brimenex.Content.Core.Rules
 
         public static void UpdateMetric(MetricModifyAction _action, string _key, string _value)
         {
-            Dradatia.Instance.ExecuteCommand(
+            Luminus.Instance.ExecuteCommand(
                 new BasicCommand("update_user_metric",
                     new MetricStateParams(_action, _key, _value))
             );
@@ -57,7 +57,7 @@ namespace Brimenex.Content.Core.Rules
             Dictionary<string, string> _gameParams
         )
         {
-            Dradatia.Instance.ExecuteCommand(
+            Luminus.Instance.ExecuteCommand(
                 new BasicCommand(
                     "execute_transaction",
                     new TransactionParams(

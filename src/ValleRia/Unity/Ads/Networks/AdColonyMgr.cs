@@ -6,7 +6,7 @@ using ValleRia.Network;
 using ValleRia.Ads.Events;
 using ValleRia.Utils;
 using ValleRia.Ads;
-using ValleRia.Application.PlatformConsts;
+using static ValleRia.Application.PlatformConsts;
 using SW = ValleRia.Core.SW;
 
 namespace ValleRia.Unity.Ads.Networks

@@ -2,7 +2,7 @@ using UnityEngine;
 using ChartboostSDK;
 using ValleRia.Logging;
 using ValleRia.Network;
-using ValleRia.Application.PlatformConsts;
+using static ValleRia.Application.PlatformConsts;
 
 namespace ValleRia.Unity.Ads.Networks
 {

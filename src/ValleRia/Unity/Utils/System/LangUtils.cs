@@ -59,7 +59,7 @@ namespace ValleRia.Unity.Utils.System
 		{
 			// Languages not listed, and Unknown, fall back to "en", which also gives the ","
 			// thousands separator.
-			switch (Application.systemLanguage)
+			switch (UnityEngine.Application.systemLanguage)
 			{
 			case SystemLanguage.Afrikaans: return "af";
 			case SystemLanguage.Arabic: return "ar";

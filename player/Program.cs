@@ -1,0 +1,151 @@
+// The start: does the engine's part and no more. It starts the game server's stand-in, builds the
+// first scene, runs frames in real time, builds each scene that the program loads from the table
+// below, and taps the objects named on standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using UnityEngine;
+using ValleRia.Unity.Scenes;
+
+public static class Program
+{
+	// Scene name -> root behaviours; the root objects' names come from the program's own map.
+	private static readonly object[][] Scenes =
+	{
+		new object[] { "StartScene0", typeof(AppStart), typeof(PreloadingScene) },
+		new object[] { "MainMenu", typeof(MainMenuScene) },
+		new object[] { "FreePlayMenuScene", typeof(FreePlayMenuScene) },
+		new object[] { "SettingsScene", typeof(InfoScene), typeof(SettingsScene) },
+		new object[] { "StoreScene", typeof(StoreScene) },
+		new object[] { "DevPanel", typeof(DevPanelScene) },
+		new object[] { "PerksPanel", typeof(PerkPanelScene) },
+		new object[] { "FreePlayResultsScene", typeof(FreePlayResult) },
+		new object[] { "ChallengeResultsScene", typeof(ChallengeGameResultScene) },
+		new object[] { "Anagram", typeof(AnagramScene) },
+		new object[] { "ChaseTheNumbers", typeof(ChaseTheNumbersScene) },
+		new object[] { "Directions", typeof(DirectionsScene) },
+		new object[] { "LabelIt", typeof(LabelItScene) },
+		new object[] { "LogicTiles", typeof(LogicTilesScene) },
+		new object[] { "MatchingEnds", typeof(MatchingEndsScene) },
+		new object[] { "MissingTiles", typeof(MissingTilesScene) },
+		new object[] { "ScrambledWords", typeof(ScrambledWordsScene) },
+		new object[] { "ScrollingSilhouettes", typeof(ScrollingSilhouettesScene) },
+		new object[] { "Sculpt", typeof(SculptScene) },
+		new object[] { "SizeMatters", typeof(SizeMattersScene) },
+		new object[] { "Solo", typeof(SoloScene) },
+		new object[] { "SpeedMatch", typeof(SpeedMatchScene) },
+		new object[] { "TopView", typeof(TopViewScene) },
+		new object[] { "WhatHasChanged", typeof(WhatHasChangedScene) },
+		new object[] { "WheelOfColors", typeof(WheelOfColorsScene) },
+		new object[] { "WordLength", typeof(WordLengthScene) },
+	};
+
+	public static int Main(string[] args)
+	{
+		bool offline = Array.IndexOf(args, "--offline") >= 0;
+		GameServer.LocalGameServer server = null;
+		if (!offline && Environment.GetEnvironmentVariable("ZENLALIA_SERVER_URL") == null)
+		{
+			server = new GameServer.LocalGameServer();
+			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", server.Url);
+			Console.WriteLine("player: game server stand-in on " + server.Url);
+		}
+		else if (offline)
+		{
+			// Nothing listens there: the backend finds the server unreachable.
+			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", "http://127.0.0.1:9/");
+		}
+
+		SceneObjectNameProvider roots = new SceneObjectNameProvider();
+		foreach (object[] scene in Scenes)
+		{
+			Type[] behaviours = new Type[scene.Length - 1];
+			Array.Copy(scene, 1, behaviours, 0, behaviours.Length);
+			EngineLoop.RegisterScene((string)scene[0], roots.LevelToGameObject((string)scene[0]), behaviours);
+		}
+
+		// Each line of standard input names an object to tap; "back" presses the back key, "quit" ends.
+		ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
+		bool inputEnded = false;
+		Thread reader = new Thread(() => {
+			string line;
+			while ((line = Console.In.ReadLine()) != null)
+			{
+				commands.Enqueue(line.Trim());
+			}
+			inputEnded = true;
+		});
+		reader.IsBackground = true;
+		reader.Start();
+
+		bool mainMenuReady = false;
+		object shownScene = null;
+		EngineLoop.LoadFirstScene("StartScene0");
+		float readyAt = 0;
+		while (!EngineLoop.QuitRequested)
+		{
+			EngineLoop.Step();
+			Thread.Sleep((int)(EngineLoop.FrameStep * 1000));
+			object scene = AppStartDone() ? ZENLALIA.Scenes.Scenes.Instance.CurrentScene : null;
+			if (scene != shownScene && scene != null)
+			{
+				// The scene manager sets its current scene once that scene's Ready has run.
+				shownScene = scene;
+				string level = ZENLALIA.Scenes.Scenes.Instance.CurrentLevelName;
+				Console.WriteLine("player: scene ready: " + level);
+				if (level == "MainMenu" && !mainMenuReady)
+				{
+					mainMenuReady = true;
+					readyAt = Time.time;
+				}
+			}
+			string command;
+			if (mainMenuReady && commands.TryDequeue(out command))
+			{
+				RunCommand(command);
+			}
+			// Without more input, the run ends a few seconds after the main menu is ready.
+			if (mainMenuReady && inputEnded && commands.IsEmpty && Time.time - readyAt > 3)
+			{
+				break;
+			}
+		}
+		if (server != null)
+		{
+			server.Dispose();
+		}
+		return mainMenuReady ? 0 : 1;
+	}
+
+	private static bool AppStartDone()
+	{
+		AppStart start = UnityEngine.Object.FindObjectOfType<AppStart>();
+		return start != null && start.CurrentState == AppStart.State.Complete;
+	}
+
+	private static void RunCommand(string _command)
+	{
+		if (_command.Length == 0)
+		{
+			return;
+		}
+		if (_command == "quit")
+		{
+			UnityEngine.Application.Quit();
+			return;
+		}
+		if (_command == "back")
+		{
+			EngineLoop.PressKey(KeyCode.Escape);
+			return;
+		}
+		GameObject target = GameObject.Find(_command);
+		if (target == null)
+		{
+			Console.WriteLine("player: no active object named " + _command);
+			return;
+		}
+		Console.WriteLine("player: tap " + _command);
+		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+}

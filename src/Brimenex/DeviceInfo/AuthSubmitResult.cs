@@ -1,0 +1,21 @@
+using ValleRia.Events;
+
+namespace Brimenex.DeviceInfo
+{
+	/// <summary>
+	/// Dispatched when the server answered an auth method submission ("send_auth_method").
+	/// </summary>
+	public class AuthSubmitResult : Event
+	{
+		public const string EVENT_ID = "AuthSubmitResult";
+
+		private bool m_success;
+
+		public AuthSubmitResult(bool _success) : base(EVENT_ID)
+		{
+			m_success = _success;
+		}
+
+		public bool Success { get { return m_success; } }
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How the custom session panel was closed.
+/// </summary>
+public enum CustomSessionSetupResultType
+{
+    Play,
+    Cancel
+}

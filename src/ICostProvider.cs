@@ -1,0 +1,7 @@
+/// <summary>
+/// Gives the cost label that a shop item shows.
+/// </summary>
+public interface ICostProvider
+{
+    ShopLabelData Cost { get; }
+}

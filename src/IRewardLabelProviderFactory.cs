@@ -1,0 +1,4 @@
+public interface IRewardLabelProviderFactory
+{
+    IRewardLabelProvider Create(string _resourceID);
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Gives the title text that a shop item shows.
+/// </summary>
+public interface ITitleLabelProvider
+{
+    string Text { get; }
+}

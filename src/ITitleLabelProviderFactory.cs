@@ -1,0 +1,4 @@
+public interface ITitleLabelProviderFactory
+{
+    ITitleLabelProvider Create(string _resourceID);
+}

@@ -1,0 +1,14 @@
+using ValleRia.Collections;
+
+namespace ValleRia.Analytics.Filters
+{
+	/// <summary>
+	/// An analytics manager of one service, found by its service id, whose events pass its filter.
+	/// </summary>
+	public interface IAnalyticsServiceMgr : IAnalyticsMgr, IMgr
+	{
+		IEventFilter EventFilter { set; }
+
+		bool AllowEvent(string _eventID, object _params);
+	}
+}

@@ -1,0 +1,9 @@
+namespace ValleRia.Network.Connectivity.Events
+{
+	/// <summary>
+	/// A detector that keeps the last status it applied.
+	/// </summary>
+	public interface ICachingDetector : IConnectivityDetector
+	{
+	}
+}

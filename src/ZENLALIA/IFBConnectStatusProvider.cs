@@ -1,0 +1,7 @@
+namespace ZENLALIA
+{
+	public interface IFBConnectStatusProvider
+	{
+		bool IsConnected { get; }
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for the Mobile Native Popups plugin: a yes/no dialog, shown on creation.
+using System;
+
+public class MobileNativeDialog : MobileNativePopup
+{
+	public event Action<MNDialogResult> OnComplete;
+
+	public MobileNativeDialog(string title, string message, string yes, string no) : base(title, message)
+	{
+		Show();
+	}
+
+	protected override void Complete(MNDialogResult result)
+	{
+		if(OnComplete != null) { OnComplete(result); }
+	}
+}

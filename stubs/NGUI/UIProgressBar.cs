@@ -1,0 +1,15 @@
+// Stand-in for the NGUI widget library: progress bars and sliders holding a value from 0 to 1.
+using UnityEngine;
+
+public class UIProgressBar : UIWidgetContainer
+{
+	float mValue = 1f;
+
+	public float value
+	{
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+}
+
+public class UISlider : UIProgressBar { }

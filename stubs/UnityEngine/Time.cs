@@ -1,0 +1,39 @@
+// Stand-in for the Unity engine: the engine clock, advanced by EngineLoop.Step.
+namespace UnityEngine
+{
+	public sealed class Time
+	{
+		private static float s_timeScale = 1f;
+
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
+		public static int frameCount { get; private set; }
+
+		public static float timeScale
+		{
+			get { return s_timeScale; }
+			set { s_timeScale = value < 0f ? 0f : value; }
+		}
+
+		internal static void Advance(float step)
+		{
+			frameCount++;
+			unscaledTime += step;
+			realtimeSinceStartup += step;
+			deltaTime = step * s_timeScale;
+			time += deltaTime;
+		}
+
+		internal static void Reset()
+		{
+			time = 0f;
+			deltaTime = 0f;
+			unscaledTime = 0f;
+			realtimeSinceStartup = 0f;
+			frameCount = 0;
+			s_timeScale = 1f;
+		}
+	}
+}
