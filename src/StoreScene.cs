@@ -57,7 +57,7 @@ public class StoreScene : GraphicLayer
 
 	private IBroadcastingDetector GetConnectivityDetector()
 	{
-		return ValleRia.Application.ServicesByID.GetService<IBroadcastingDetector>("dradatia_connectivity_detector");
+		return ValleRia.Application.ServicesByID.GetService<IBroadcastingDetector>("luminus_connectivity_detector");
 	}
 
 	public void DoNothing()

@@ -97,6 +97,8 @@ namespace ZENLALIA {
                 ZENLALIAAnalytics.instance.AdDisplayAttempt(details, TotalAds, m_shownAds + 1,MaxRetryCycles);
             } else {
                 ZENLALIAAnalytics.instance.DisplayAdBlocked(details, TotalAds, m_shownAds + 1, MaxRetryCycles);
+                // A refused display sends no ad event, so it ends this attempt here.
+                HandleStoppedAttempts();
             }
         }
 

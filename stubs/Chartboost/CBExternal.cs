@@ -1,16 +1,16 @@
-// Stand-in for the Chartboost ads SDK: the calls to the native side; nothing is ever cached, so each request fails to load.
+// Stand-in for the Chartboost ads SDK: the calls to the native side; no ad ever arrives, so a cache request stays unanswered and a show request fails to load.
 namespace ChartboostSDK
 {
 	public static class CBExternal
 	{
+		/// <summary>The request goes nowhere: no ad arrives, so no cache event ever follows.</summary>
 		public static void cacheInterstitial(CBLocation location)
 		{
-			Chartboost.FailInterstitial(location);
 		}
 
+		/// <summary>The request goes nowhere: no ad arrives, so no cache event ever follows.</summary>
 		public static void cacheRewardedVideo(CBLocation location)
 		{
-			Chartboost.FailRewardedVideo(location);
 		}
 
 		public static bool hasInterstitial(CBLocation location)

@@ -1,4 +1,4 @@
-// Stand-in for the Chartboost ads SDK: no ad is ever available; every load or show request answers with a failed load.
+// Stand-in for the Chartboost ads SDK: no ad is ever available; a show request answers with a failed load (NoAdFound).
 using System;
 using UnityEngine;
 

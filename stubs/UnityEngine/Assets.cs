@@ -35,10 +35,6 @@ namespace UnityEngine
 	{
 		private Color[] m_pixels;
 
-		public Texture2D() : this(0, 0)
-		{
-		}
-
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
 		{
 		}
@@ -133,10 +129,6 @@ namespace UnityEngine
 	{
 		private readonly Dictionary<string, Vector4> m_vectors = new Dictionary<string, Vector4>();
 		private readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
-
-		public Material()
-		{
-		}
 
 		public Material(Shader shader)
 		{

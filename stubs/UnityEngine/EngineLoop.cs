@@ -29,6 +29,7 @@ namespace UnityEngine
 		private static readonly Dictionary<string, SceneEntry> s_sceneTable = new Dictionary<string, SceneEntry>();
 		private static readonly List<PendingLoad> s_pendingLoads = new List<PendingLoad>();
 		private static readonly Dictionary<Type, Lifecycle> s_lifecycle = new Dictionary<Type, Lifecycle>();
+		private static readonly Dictionary<Type, Type> s_concreteTypes = new Dictionary<Type, Type>();
 		private static Scene s_activeScene;
 		private static int s_nextSceneHandle = 1;
 		private static int s_suspendLifecycle;
@@ -785,7 +786,8 @@ namespace UnityEngine
 
 		// A scene's root behaviour gets what the engine would have read from the scene: for each null serialized field,
 		// an empty array, list or string, or, for an engine-object type, the root's own component of that type or else
-		// a blank placeholder (a child object named after the field, carrying the component when the type is one).
+		// a blank placeholder (a child object named after the field, carrying the component, of a concrete subclass
+		// for an abstract type, when the type is one).
 		private static void FillPlaceholders(Component owner, Transform parent)
 		{
 			for (Type t = owner.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -813,7 +815,9 @@ namespace UnityEngine
 					if (!typeof(Object).IsAssignableFrom(ft) || f.IsDefined(typeof(HideInInspector), true))
 						continue;
 					Object placeholder = typeof(Component).IsAssignableFrom(ft) ? owner.gameObject.GetComponent(ft) : null;
-					if (placeholder == null && !ft.IsAbstract)
+					if (placeholder == null && ft.IsAbstract)
+						ft = ConcreteTypeFor(ft);
+					if (placeholder == null && ft != null)
 					{
 						if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 						{
@@ -830,6 +834,48 @@ namespace UnityEngine
 					f.SetValue(owner, placeholder);
 				}
 			}
+		}
+
+		// A scene holds some concrete subclass where a field names an abstract type: the nearest one, from the type's own
+		// assembly if it has one, and among those the one that most other types build on (e.g. UIWidget for UIRect).
+		private static Type ConcreteTypeFor(Type abstractType)
+		{
+			Type found;
+			if (s_concreteTypes.TryGetValue(abstractType, out found))
+				return found;
+			List<Type> all = new List<Type>();
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				try
+				{
+					all.AddRange(assembly.GetTypes());
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					foreach (Type t in e.Types)
+						if (t != null)
+							all.Add(t);
+				}
+			}
+			int bestScore = int.MaxValue, bestUsers = -1;
+			foreach (Type t in all)
+			{
+				if (t.IsAbstract || t.IsGenericTypeDefinition || !abstractType.IsAssignableFrom(t))
+					continue;
+				int depth = 0;
+				for (Type b = t; b != abstractType && b != null; b = b.BaseType)
+					depth++;
+				int score = (t.Assembly == abstractType.Assembly ? 0 : 1000) + depth;
+				int users = all.FindAll(u => u != t && t.IsAssignableFrom(u)).Count;
+				if (score < bestScore || (score == bestScore && (users > bestUsers || (users == bestUsers && string.CompareOrdinal(t.FullName, found.FullName) < 0))))
+				{
+					found = t;
+					bestScore = score;
+					bestUsers = users;
+				}
+			}
+			s_concreteTypes[abstractType] = found;
+			return found;
 		}
 
 		#endregion

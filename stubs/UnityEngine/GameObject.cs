@@ -144,11 +144,6 @@ namespace UnityEngine
 			return ToArray<T>(GetComponentsInChildren(typeof(T), includeInactive));
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> result = new List<Component>();

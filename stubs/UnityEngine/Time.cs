@@ -11,12 +11,6 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 
-		public static float timeScale
-		{
-			get { return s_timeScale; }
-			set { s_timeScale = value < 0f ? 0f : value; }
-		}
-
 		internal static void Advance(float step)
 		{
 			frameCount++;

@@ -42,11 +42,6 @@ namespace UnityEngine
 			return m_children[index];
 		}
 
-		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
-		}
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (ReferenceEquals(p, m_parent))

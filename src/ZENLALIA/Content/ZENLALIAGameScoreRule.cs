@@ -64,7 +64,7 @@ namespace ZENLALIA.Content
 			{
 				// Missing, non-numeric or out-of-Int16-range values all land in the catch and give
 				// a FAIL.
-				totalGames = Convert.ToInt16(totalGamesParam);
+				totalGames = Int16.Parse(totalGamesParam);
 			}
 			catch (Exception)
 			{

@@ -12,20 +12,21 @@ namespace ZENLALIA.Tests.Framework
 	public class TickTests
 	{
 		private ITickAgent m_previousAgent;
+		private UnityTickAgent m_agent;
 
 		[SetUp]
 		public void SetUp()
 		{
-			EngineLoop.Reset();
 			m_previousAgent = GlobalTick.Agent;
-			SW.SetTickAgent(new UnityTickAgent());
+			m_agent = new UnityTickAgent();
+			SW.SetTickAgent(m_agent);
 		}
 
 		[TearDown]
 		public void TearDown()
 		{
+			m_agent.Stop();
 			GlobalTick.Agent = m_previousAgent;
-			EngineLoop.Reset();
 		}
 
 		[Test]
