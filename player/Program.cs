@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using ValleRia.Unity.Scenes;
 
@@ -12,7 +13,7 @@ public static class Program
 	// Scene name -> root behaviours; the root objects' names come from the program's own map.
 	private static readonly object[][] Scenes =
 	{
-		new object[] { "StartScene0", typeof(AppStart), typeof(PreloadingScene) },
+		new object[] { "StartScene0", typeof(AppStart), typeof(HardKeyInput), typeof(PreloadingScene), typeof(SoundManager) },
 		new object[] { "MainMenu", typeof(MainMenuScene) },
 		new object[] { "FreePlayMenuScene", typeof(FreePlayMenuScene) },
 		new object[] { "SettingsScene", typeof(InfoScene), typeof(SettingsScene) },
@@ -46,7 +47,7 @@ public static class Program
 		GameServer.LocalGameServer server = null;
 		if (!offline && Environment.GetEnvironmentVariable("ZENLALIA_SERVER_URL") == null)
 		{
-			server = new GameServer.LocalGameServer();
+			server = StartServer();
 			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", server.Url);
 			Console.WriteLine("player: game server stand-in on " + server.Url);
 		}
@@ -56,13 +57,7 @@ public static class Program
 			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", "http://127.0.0.1:9/");
 		}
 
-		SceneObjectNameProvider roots = new SceneObjectNameProvider();
-		foreach (object[] scene in Scenes)
-		{
-			Type[] behaviours = new Type[scene.Length - 1];
-			Array.Copy(scene, 1, behaviours, 0, behaviours.Length);
-			EngineLoop.RegisterScene((string)scene[0], roots.LevelToGameObject((string)scene[0]), behaviours);
-		}
+		RegisterScenes();
 
 		// Each line of standard input names an object to tap; "back" presses the back key, "quit" ends.
 		ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
@@ -114,7 +109,40 @@ public static class Program
 		{
 			server.Dispose();
 		}
-		return mainMenuReady ? 0 : 1;
+		// As the engine does on quitting, the process ends with the backend's worker threads.
+		Environment.Exit(mainMenuReady ? 0 : 1);
+		return 0;
+	}
+
+	/// <summary>
+	/// The game server's stand-in, serving the game's built-in resource catalogue and runtime
+	/// environment.
+	/// </summary>
+	public static GameServer.LocalGameServer StartServer()
+	{
+		GameServer.LocalGameServer server = new GameServer.LocalGameServer();
+		ZENLALIA.ZENLALIADefaultsCacheStore defaults = new ZENLALIA.ZENLALIADefaultsCacheStore();
+		server.Resources = (JArray)JObject.Parse(defaults["get_resource_list"].SerializedObject)["resources"];
+		server.RuntimeEnvironment = (JObject)JObject.Parse(defaults["get_game_state"].SerializedObject)["runtime_environment"];
+		return server;
+	}
+
+	// What every scene's root carries before its own behaviours: the NGUI root and its camera.
+	private static readonly Type[] UIRootBehaviours = { typeof(UIRoot), typeof(Camera), typeof(UICamera) };
+
+	/// <summary>
+	/// Gives the engine the table of the scenes that it builds.
+	/// </summary>
+	public static void RegisterScenes()
+	{
+		SceneObjectNameProvider roots = new SceneObjectNameProvider();
+		foreach (object[] scene in Scenes)
+		{
+			Type[] behaviours = new Type[UIRootBehaviours.Length + scene.Length - 1];
+			UIRootBehaviours.CopyTo(behaviours, 0);
+			Array.Copy(scene, 1, behaviours, UIRootBehaviours.Length, scene.Length - 1);
+			EngineLoop.RegisterScene((string)scene[0], roots.LevelToGameObject((string)scene[0]), behaviours);
+		}
 	}
 
 	private static bool AppStartDone()

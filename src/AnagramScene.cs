@@ -66,7 +66,6 @@ public class AnagramScene : GameScene
 		}
 		CallFunc(EnableButtonControls, animsRollerStepDur);
 		ScheduleNecessaryAnimsOverTrue(animsRollerStepDur);
-		firstLevelplayed = true;
 		return true;
 	}
 

@@ -105,7 +105,6 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		Luminus.Instance.AddListener(this);
 		Luminus.Instance.Setup(ZENLALIAConfig.GetStandardConfig(Path.Combine(Application.persistentDataPath, "lum")));
 		ServicesSetup.SetupAll();
-		ServicesSetup.SetupEnergyRelated();
 		ZENLALIAAccountSwitchSupervisor.Instance.Init();
 		AnalyticsSetup.SetupServices();
 		Luminus.Instance.Login();
@@ -124,6 +123,8 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		SetState(State.UserStateRetrieved);
 		ZENLALIAAnalytics.instance.PreloadingProgress("Preloading:StateLoaded");
 
+		// The energy's refill delays read the runtime variables and the resources just loaded.
+		ServicesSetup.SetupEnergyRelated();
 		ServicesSetup.SetupLuckySpin();
 		ServicesSetup.SetupAdPublisher();
 		ZENLALIAImportantEventSupervisor.Instance.Init();

@@ -68,9 +68,10 @@ namespace TinyJSON
 			return variant.ToInt64(FormatProvider);
 		}
 
+		/// <summary>A JSON null (a null Variant) reads as a null string.</summary>
 		public static implicit operator string(Variant variant)
 		{
-			return variant.ToString(FormatProvider);
+			return variant == null ? null : variant.ToString(FormatProvider);
 		}
 	}
 }

@@ -6,17 +6,10 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16,
 		MetroPlayerX86 = 18,
 		WSAPlayerX86 = 18,
-		MetroPlayerX64 = 19,
 		WSAPlayerX64 = 19,
 		MetroPlayerARM = 20,
 		WSAPlayerARM = 20

@@ -20,14 +20,13 @@ namespace UnityEngine
 		internal int m_width;
 		internal int m_height;
 
-		public virtual int width { get { return m_width; } set { m_width = value; } }
-		public virtual int height { get { return m_height; } set { m_height = value; } }
+		public int width { get { return m_width; } }
+		public int height { get { return m_height; } }
 	}
 
 	public enum TextureFormat
 	{
 		Alpha8 = 1,
-		RGB24 = 3,
 		RGBA32 = 4
 	}
 
@@ -41,11 +40,8 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
 		{
-			format = textureFormat;
 			Resize(width, height);
 		}
-
-		public TextureFormat format { get; private set; }
 
 		private void Resize(int w, int h)
 		{

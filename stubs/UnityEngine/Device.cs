@@ -102,11 +102,8 @@ namespace UnityEngine
 
 	public class GUIContent
 	{
-		public string text { get; set; }
-
 		public GUIContent(string text)
 		{
-			this.text = text;
 		}
 	}
 

@@ -17,7 +17,7 @@ namespace UnityEngine
 		/// <summary>Set by Application.Quit: the program asked to end (player/ stops running frames).</summary>
 		public static bool QuitRequested { get; internal set; }
 
-		/// <summary>Length of one frame in seconds (Time.deltaTime at timeScale 1).</summary>
+		/// <summary>Length of one frame in seconds (Time.deltaTime).</summary>
 		public static float FrameStep = DefaultFrameStep;
 
 		internal const int DontDestroyOnLoadScene = -1;
@@ -27,12 +27,14 @@ namespace UnityEngine
 		private static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		private static readonly Dictionary<string, SceneEntry> s_sceneTable = new Dictionary<string, SceneEntry>();
+		private static readonly Dictionary<string, Type[]> s_prefabTable = new Dictionary<string, Type[]>();
 		private static readonly List<PendingLoad> s_pendingLoads = new List<PendingLoad>();
 		private static readonly Dictionary<Type, Lifecycle> s_lifecycle = new Dictionary<Type, Lifecycle>();
 		private static readonly Dictionary<Type, Type> s_concreteTypes = new Dictionary<Type, Type>();
 		private static Scene s_activeScene;
 		private static int s_nextSceneHandle = 1;
 		private static int s_suspendLifecycle;
+		private static int s_creatingAssets;
 		private static int? s_creationScene;
 
 		private sealed class InvokeEntry
@@ -124,7 +126,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Destroys all objects and clears scenes, the scene table, coroutines, invokes, input and time.</summary>
+		/// <summary>Destroys all objects and clears the loaded scenes, coroutines, invokes, input and time; the scene and prefab tables stay.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in s_gameObjects.ToArray())
@@ -145,7 +147,6 @@ namespace UnityEngine
 			s_destroyQueue.Clear();
 			s_invokes.Clear();
 			s_pendingLoads.Clear();
-			s_sceneTable.Clear();
 			Coroutines.Clear();
 			s_activeScene = new Scene(0, "");
 			s_suspendLifecycle = 0;
@@ -162,6 +163,14 @@ namespace UnityEngine
 		public static void RegisterScene(string sceneName, string rootObjectName, params Type[] rootBehaviours)
 		{
 			s_sceneTable[sceneName] = new SceneEntry { RootName = rootObjectName, Behaviours = rootBehaviours ?? new Type[0] };
+		}
+
+		/// <summary>Adds a prefab to the table: Resources.Load of that path gives a template GameObject, named after the path's
+		/// last part, carrying these components (no Awake/OnEnable on the template; null serialized fields filled as for a
+		/// scene root); Instantiate copies it.</summary>
+		public static void RegisterPrefab(string resourcesPath, params Type[] behaviours)
+		{
+			s_prefabTable[resourcesPath] = behaviours ?? new Type[0];
 		}
 
 		/// <summary>Loads a scene from the table at once (the first scene of the program).</summary>
@@ -271,7 +280,7 @@ namespace UnityEngine
 			c.m_gameObject = go;
 			go.m_components.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null)
+			if (mb != null && !go.m_isAsset)
 			{
 				s_behaviours.Add(mb);
 				if (s_suspendLifecycle == 0 && go.IsLive)
@@ -704,6 +713,40 @@ namespace UnityEngine
 
 		#endregion
 
+		#region Prefabs
+
+		// While set, new game objects are asset templates: in no scene, never live.
+		internal static bool CreatingAssets { get { return s_creatingAssets > 0; } }
+
+		// The template for a path in the prefab table, or null for a path that is not in it.
+		internal static GameObject BuildPrefab(string path)
+		{
+			Type[] behaviours;
+			if (!s_prefabTable.TryGetValue(path, out behaviours))
+				return null;
+			s_creatingAssets++;
+			try
+			{
+				GameObject template = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+				List<Component> components = new List<Component>();
+				foreach (Type type in behaviours)
+				{
+					Component c = AddComponent(template, type);
+					if (c != null)
+						components.Add(c);
+				}
+				foreach (Component c in components)
+					FillPlaceholders(c, template.transform);
+				return template;
+			}
+			finally
+			{
+				s_creatingAssets--;
+			}
+		}
+
+		#endregion
+
 		#region Scenes
 
 		internal static Scene ActiveScene { get { return s_activeScene; } }
@@ -784,10 +827,10 @@ namespace UnityEngine
 			ActivateTree(root);
 		}
 
-		// A scene's root behaviour gets what the engine would have read from the scene: for each null serialized field,
-		// an empty array, list or string, or, for an engine-object type, the root's own component of that type or else
-		// a blank placeholder (a child object named after the field, carrying the component, of a concrete subclass
-		// for an abstract type, when the type is one).
+		// A scene root's (or prefab template's) behaviour gets what the engine would have read from the scene: for each
+		// null serialized field, an empty array, list or string, or, for an engine-object type, the root's own component
+		// of that type (not its Transform) or else a blank placeholder (a child object named after the field, carrying
+		// the component, of a concrete subclass for an abstract type, when the type is one).
 		private static void FillPlaceholders(Component owner, Transform parent)
 		{
 			for (Type t = owner.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -814,7 +857,7 @@ namespace UnityEngine
 					}
 					if (!typeof(Object).IsAssignableFrom(ft) || f.IsDefined(typeof(HideInInspector), true))
 						continue;
-					Object placeholder = typeof(Component).IsAssignableFrom(ft) ? owner.gameObject.GetComponent(ft) : null;
+					Object placeholder = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? owner.gameObject.GetComponent(ft) : null;
 					if (placeholder == null && ft.IsAbstract)
 						ft = ConcreteTypeFor(ft);
 					if (placeholder == null && ft != null)

@@ -16,7 +16,7 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name) : this(name, false)
+		public GameObject(string name) : this(name, EngineLoop.CreatingAssets)
 		{
 		}
 

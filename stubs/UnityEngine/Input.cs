@@ -5,24 +5,13 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		Menu = 319
-	}
-
-	public enum TouchPhase
-	{
-		Began = 0,
-		Moved = 1,
-		Stationary = 2,
-		Ended = 3,
-		Canceled = 4
 	}
 
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public sealed class Input

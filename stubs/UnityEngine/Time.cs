@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public sealed class Time
 	{
-		private static float s_timeScale = 1f;
-
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
@@ -16,7 +14,7 @@ namespace UnityEngine
 			frameCount++;
 			unscaledTime += step;
 			realtimeSinceStartup += step;
-			deltaTime = step * s_timeScale;
+			deltaTime = step;
 			time += deltaTime;
 		}
 
@@ -27,7 +25,6 @@ namespace UnityEngine
 			unscaledTime = 0f;
 			realtimeSinceStartup = 0f;
 			frameCount = 0;
-			s_timeScale = 1f;
 		}
 	}
 }

@@ -64,6 +64,25 @@ namespace ZENLALIA.Tests.Game
 		}
 
 		[Test]
+		public void ABoughtEnergyExtensionRaisesTheMaximumAndFillsUpToIt()
+		{
+			GameResource extension = new GameResource("EnergyExtension", 1);
+			extension.AddContext(new BuyableContext(new ResourceSnip("tokens", 10), new ResourceSnip("EnergyExtension", 1)));
+			m_lum.ResourceMgr.AddResource(extension);
+			m_lum.ResourceMgr.AddResource(new GameResource("tokens", 1));
+			m_lum.UserStateMgr.SetResourceCount("tokens", 10);
+			IEnergyMgr energy = GameTestSetup.StartEnergy();
+			int maxBefore = energy.MaxEnergy;
+			energy.Consume(2);
+
+			GameTestSetup.RunAndWait<EnergyFilledUp>(ServicesByType.GetService<IEnergySupervisor>(),
+				() => ZENLALIALumHelper.Instance.UnlockResource("EnergyExtension"));
+
+			Assert.Greater(energy.MaxEnergy, maxBefore);
+			Assert.AreEqual(energy.MaxEnergy, energy.Energy);
+		}
+
+		[Test]
 		public void SpentUnitsComeBackWhenTheirRefillTimeIsDue()
 		{
 			m_lum.RuntimeEnvMgr.AddVar("nrg_refill_delays_sec", "0,0,0,0,0");

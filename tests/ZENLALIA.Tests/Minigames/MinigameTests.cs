@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using NUnit.Framework;
+using UnityEngine;
+using ZENLALIA.Model.Events;
+
+namespace ZENLALIA.Tests.Minigames
+{
+	/// <summary>
+	/// Each minigame as PlaySession runs it: made by MinigameFactory, its first level, a right
+	/// answer, the next level, a wrong answer, then the result it reports.
+	/// </summary>
+	[TestFixture]
+	public class MinigameTests
+	{
+		/// <summary>
+		/// Plays one right and one wrong level; _right and _wrong answer the level given.
+		/// </summary>
+		private static GameResultInfo Play(string _name, Action<MiniGame, GameListener> _right, Action<MiniGame, GameListener> _wrong, Action<MiniGame, GameListener> _prepare = null)
+		{
+			MiniGame game = MinigameTestSetup.CreateGame(_name);
+			Assert.IsNotNull(game, _name);
+			Assert.AreEqual(_name, game.GameID);
+			GameListener listener = new GameListener(game);
+			if (_prepare != null)
+			{
+				_prepare(game, listener);
+			}
+
+			game.Initialize();
+			game.StartGame();
+			game.Handle321CountDownOver();
+			Assert.IsNotNull(listener.Level, _name + ": no first level");
+
+			_right(game, listener);
+			Assert.AreEqual(1, game.Stats.CorrectAnswers, _name + ": right answer not counted");
+			Assert.AreEqual(0, game.Stats.WrongAnswers, _name);
+			int scoreAfterRight = game.GetScore();
+			Assert.Greater(scoreAfterRight, 0, _name + ": a right answer scores");
+
+			game.MoveToNextLevel();
+			_wrong(game, listener);
+			Assert.AreEqual(1, game.Stats.WrongAnswers, _name + ": wrong answer not counted");
+			Assert.AreEqual(1, game.Stats.CorrectAnswers, _name);
+
+			game.FinishSession();
+			GameResultInfo result = listener.Result;
+			Assert.IsNotNull(result, _name + ": no result");
+			Assert.AreEqual(_name, result.gameId);
+			Assert.AreEqual(1, result.correctAnswers);
+			Assert.AreEqual(1, result.wrongAnswers);
+			Assert.AreEqual(game.GetScore(), result.score);
+			game.Destroy();
+			return result;
+		}
+
+		private static int Other(int _index)
+		{
+			return _index == 0 ? 1 : 0;
+		}
+
+		[Test]
+		public void Anagram()
+		{
+			Play("Anagram",
+				(g, l) => ((AnagramGame)g).TouchAtButtonIndex(l.LevelAs<AnagramLevelParams>().correctIndex),
+				(g, l) => ((AnagramGame)g).TouchAtButtonIndex(Other(l.LevelAs<AnagramLevelParams>().correctIndex)));
+		}
+
+		[Test]
+		public void ChaseTheNumbers()
+		{
+			Func<ChaseTheNumbersLevelParams, int, int> cellOf = (lp, n) => Array.IndexOf(lp.numbers, n);
+			Play("ChaseTheNumbers",
+				(g, l) => {
+					ChaseTheNumbersLevelParams lp = l.LevelAs<ChaseTheNumbersLevelParams>();
+					for (int n = 1; n <= lp.totalNumbers; n++)
+					{
+						((ChaseTheNumbersGame)g).ManageTouchAt(new List<int> { cellOf(lp, n) });
+					}
+				},
+				(g, l) => ((ChaseTheNumbersGame)g).ManageTouchAt(new List<int> { cellOf(l.LevelAs<ChaseTheNumbersLevelParams>(), 2) }));
+		}
+
+		[Test]
+		public void Directions()
+		{
+			Play("Directions",
+				(g, l) => ((DirectionsGame)g).ManageTouchAt(l.LevelAs<DirectionsParams>().correctDirection),
+				(g, l) => ((DirectionsGame)g).ManageTouchAt((l.LevelAs<DirectionsParams>().correctDirection + 1) % 4),
+				// The scene hands the game its item sprites when asked, before the level is built.
+				(g, l) => l.OnEvent = e => {
+					if (e is DirectionsRequestItemSprites)
+					{
+						UISprite[][] sprites = new UISprite[6][];
+						for (int i = 0; i < sprites.Length; i++)
+						{
+							sprites[i] = new UISprite[10];
+							for (int j = 0; j < sprites[i].Length; j++)
+							{
+								sprites[i][j] = new GameObject("Item_" + (i + 1)).AddComponent<UISprite>();
+								sprites[i][j].width = 60;
+								sprites[i][j].height = 40;
+							}
+						}
+						((DirectionsGame)g).OnItemSpritesTaken(sprites);
+					}
+				});
+		}
+
+		[Test]
+		public void LabelIt()
+		{
+			Play("LabelIt",
+				(g, l) => ((LabelItGame)g).TouchAtButtonIndex(l.LevelAs<LabelItLevelParams>().correctIndex),
+				(g, l) => ((LabelItGame)g).TouchAtButtonIndex(Other(l.LevelAs<LabelItLevelParams>().correctIndex)));
+		}
+
+		[Test]
+		public void LogicTiles()
+		{
+			Play("LogicTiles",
+				(g, l) => ((LogicTilesGame)g).ManageTouchAt(l.LevelAs<LogicTilesLevelParams>().correctIndex),
+				(g, l) => ((LogicTilesGame)g).ManageTouchAt(Other(l.LevelAs<LogicTilesLevelParams>().correctIndex)));
+		}
+
+		[Test]
+		public void MatchingEnds()
+		{
+			// The scene judges the pick against the level's match state and reports the animation.
+			Play("MatchingEnds",
+				(g, l) => { ((MatchingEndsGame)g).AnswerSelected(true); ((MatchingEndsGame)g).AnswerAnimated(0, true); },
+				(g, l) => { ((MatchingEndsGame)g).AnswerSelected(false); ((MatchingEndsGame)g).AnswerAnimated(0, false); });
+		}
+
+		[Test]
+		public void MissingTiles()
+		{
+			Play("MissingTiles",
+				(g, l) => ((MissingTilesGame)g).TouchAtButtonIndex(l.LevelAs<MissingTilesLevelParams>().correctIndex),
+				(g, l) => ((MissingTilesGame)g).TouchAtButtonIndex(Other(l.LevelAs<MissingTilesLevelParams>().correctIndex)));
+		}
+
+		[Test]
+		public void ScrambledWords()
+		{
+			Play("ScrambledWords",
+				(g, l) => {
+					foreach (int index in l.LevelAs<ScrambledWordsLevelParams>().rightIndex)
+					{
+						((ScrambledWordsGame)g).AnswerSelected(index);
+						((ScrambledWordsGame)g).AnswerAnimated(index, true);
+					}
+				},
+				(g, l) => {
+					int index = l.LevelAs<ScrambledWordsLevelParams>().wrongIndices[0];
+					((ScrambledWordsGame)g).AnswerSelected(index);
+					((ScrambledWordsGame)g).AnswerAnimated(index, false);
+				});
+		}
+
+		[Test]
+		public void ScrollingSilhouettes()
+		{
+			Func<Item, List<ScrollingItem>> touchOn = item => {
+				ScrollingItem scrolling = new GameObject("item").AddComponent<ScrollingItem>();
+				scrolling.item = item;
+				return new List<ScrollingItem> { scrolling };
+			};
+			Play("ScrollingSilhouettes",
+				(g, l) => {
+					ScrollingSilhouettesGame game = (ScrollingSilhouettesGame)g;
+					while (game.GetRemainingItems() > 0)
+					{
+						game.TouchAtItems(touchOn(l.LevelAs<ScrollingSilhouettesLevelParams>().targetItem));
+					}
+				},
+				(g, l) => {
+					ScrollingSilhouettesLevelParams lp = l.LevelAs<ScrollingSilhouettesLevelParams>();
+					((ScrollingSilhouettesGame)g).TouchAtItems(touchOn(lp.allItems.Find(i => i != lp.targetItem)));
+				});
+		}
+
+		[Test]
+		public void Sculpt()
+		{
+			Func<SculptLevelParams, int, List<Vector2>> cellsOf = (lp, type) => {
+				List<Vector2> cells = new List<Vector2>();
+				for (int i = 0; i < lp.shapeMatrix.Count; i++)
+				{
+					if (lp.shapeMatrix[i] == type)
+					{
+						cells.Add(new Vector2(i / lp.gridColumns, i % lp.gridColumns));
+					}
+				}
+				return cells;
+			};
+			Play("Sculpt",
+				(g, l) => {
+					foreach (Vector2 cell in cellsOf(l.LevelAs<SculptLevelParams>(), TileTypeSculpt.ToChange))
+					{
+						((SculptGame)g).TouchAtPositions(new List<Vector2> { cell });
+					}
+				},
+				(g, l) => ((SculptGame)g).TouchAtPositions(new List<Vector2> { cellsOf(l.LevelAs<SculptLevelParams>(), TileTypeSculpt.Filled)[0] }));
+		}
+
+		[Test]
+		public void SizeMatters()
+		{
+			// Answers are the positions UP (2) and DOWN (1).
+			Play("SizeMatters",
+				(g, l) => ((SizeMattersGame)g).ManageTouchAt(l.LevelAs<SizeMattersLevelParams>().correctIndex),
+				(g, l) => ((SizeMattersGame)g).ManageTouchAt(3 - l.LevelAs<SizeMattersLevelParams>().correctIndex));
+		}
+
+		[Test]
+		public void Solo()
+		{
+			Play("Solo",
+				(g, l) => ((SoloGame)g).TouchAtLocations(new List<Vector2> { l.LevelAs<SoloLevelParams>().correctTouches }),
+				(g, l) => {
+					Vector3 wrong = l.LevelAs<SoloLevelParams>().wrongTouches;
+					((SoloGame)g).TouchAtLocations(new List<Vector2> { new Vector2(wrong.x, wrong.y) });
+				});
+		}
+
+		[Test]
+		public void SpeedMatch()
+		{
+			Play("SpeedMatch",
+				(g, l) => {
+					SpeedMathLevelParams lp = l.LevelAs<SpeedMathLevelParams>();
+					List<int> correct = new List<int>();
+					for (int i = 0; i < lp.shuffledItems.Count; i++)
+					{
+						if (lp.correctItems.Contains(lp.shuffledItems[i]))
+						{
+							correct.Add(i);
+						}
+					}
+					// Every correct window must be found; the first touches only count towards it.
+					for (int i = 0; i < lp.correctItems.Count; i++)
+					{
+						((SpeedMatchGame)g).ManageTouchAt(correct[i % correct.Count]);
+					}
+				},
+				(g, l) => {
+					SpeedMathLevelParams lp = l.LevelAs<SpeedMathLevelParams>();
+					((SpeedMatchGame)g).ManageTouchAt(lp.shuffledItems.FindIndex(i => !lp.correctItems.Contains(i)));
+				});
+		}
+
+		[Test]
+		public void TopView()
+		{
+			Play("TopView",
+				(g, l) => ((TopViewGame)g).ManageTouchAt(l.LevelAs<TopViewLevelParams>().correctInd),
+				(g, l) => ((TopViewGame)g).ManageTouchAt(Other(l.LevelAs<TopViewLevelParams>().correctInd)));
+		}
+
+		[Test]
+		public void WhatHasChanged()
+		{
+			Func<WhatHasChangedLevelParams, bool, List<Vector2>> cells = (lp, changed) => {
+				List<Vector2> found = new List<Vector2>();
+				for (int i = 0; i < lp.itemsStart.Length; i++)
+				{
+					if ((lp.itemsStart[i] != lp.itemsEnd[i]) == changed)
+					{
+						found.Add(new Vector2(i / lp.gridColumns, i % lp.gridColumns));
+					}
+				}
+				return found;
+			};
+			Play("WhatHasChanged",
+				(g, l) => {
+					foreach (Vector2 cell in cells(l.LevelAs<WhatHasChangedLevelParams>(), true))
+					{
+						((WhatHasChangedGame)g).TouchAtLocations(new List<Vector2> { cell });
+					}
+				},
+				(g, l) => ((WhatHasChangedGame)g).TouchAtLocations(new List<Vector2> { cells(l.LevelAs<WhatHasChangedLevelParams>(), false)[0] }));
+		}
+
+		[Test]
+		public void WheelOfColors()
+		{
+			Play("WheelOfColors",
+				(g, l) => ((WheelOfColorsGame)g).AnswerSelected(l.LevelAs<WheelOfColorsLevelParams>().rightIndex),
+				(g, l) => ((WheelOfColorsGame)g).AnswerSelected(l.LevelAs<WheelOfColorsLevelParams>().wrongIndices[0]));
+		}
+
+		[Test]
+		public void WordLength()
+		{
+			// The keypad sends the length of the word: one key below ten letters.
+			Func<WordLengthLevelParams, int> length = lp => lp.word.Replace(" ", string.Empty).Length;
+			Play("WordLength",
+				(g, l) => ((WordLengthGame)g).GotPlayerInput(length(l.LevelAs<WordLengthLevelParams>())),
+				(g, l) => ((WordLengthGame)g).GotPlayerInput(length(l.LevelAs<WordLengthLevelParams>()) == 9 ? 8 : 9));
+		}
+	}
+}
