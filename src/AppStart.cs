@@ -1,10 +1,13 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 using System.IO;
 using ValleRia.Core;
 using ValleRia.Events;
 using ValleRia.Tick;
 using ValleRia.Alerts;
+using ValleRia.AppStores;
+using ValleRia.IO;
 using ValleRia.Application;
 using ValleRia.Application.AppStateChange;
 using ValleRia.PersistentStorage;
@@ -12,7 +15,11 @@ using ValleRia.Sharing;
 using ValleRia.Games.Gamification;
 using ValleRia.Unity.Games.Gamification;
 using ValleRia.Unity.Network.Connectivity;
+using ValleRia.Unity.Social;
+using ValleRia.Network.Connectivity;
+using ValleRia.Social;
 using Brimenex.Core;
+using Brimenex.Content.Core;
 using Brimenex.Events;
 using ZENLALIA;
 using ZENLALIA.Migration;
@@ -78,10 +85,16 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		SW.SetAppStateChangeHelper(UnityAppStateChangeHelper.Instance);
 		SW.SetAlerts(new NativeAlertsUI());
 		SW.SetSharerFactory(new ServiceBasedSharerFactory());
+		SW.SetAppStore(new UniBillStore(
+			StandardPurchaseHistoryStorageFactory.CreateStorage(
+				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_successful")),
+				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_delivered"))),
+			new ResourceBasedProductOwnershipProvider()));
 		SW.AppHelper.LoadState();
 		UnityConnectivity.Init();
 		ServicesSetup.SetupCoreUtils();
 		ServicesSetup.SetupNotifications();
+		FBHelper.Init(ServicesByType.GetService<IBroadcastingDetector>(), new PlatformFBWrapperFactory(), AppConfig.ZENLALIA_FACEBOOK_APP_ID, null);
 		ZENLALIAAnalytics.instance.AppStarted();
 		yield return null;
 
@@ -165,11 +178,14 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		{
 		case UserTokenApplied.EVENT_ID:
 			SetState(State.Authenticated);
-			m_loggedIn = true;
 			break;
-		case UserTokenHandled.EVENT_ID:
-			// A login that gave no token goes on with the last one used.
-			m_loggedIn = true;
+		case CommandExecution.EVENT_ID:
+			// The login ends with or without a token; offline it goes on with the last one used.
+			CommandExecution execution = _event as CommandExecution;
+			if (execution.CommandStatus == CommandExecution.Status.Finished && execution.Commands != null && execution.Commands.Any(_command => _command.type == "login"))
+			{
+				m_loggedIn = true;
+			}
 			break;
 		case ConnectionModeChanged.EVENT_ID:
 			if (m_state >= State.Authenticating && m_state < State.Complete)

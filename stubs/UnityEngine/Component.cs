@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: components and behaviours.
 using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -17,11 +19,28 @@ namespace UnityEngine
 			set { if (m_gameObject == null) base.name = value; else m_gameObject.name = value; }
 		}
 
-		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Camera camera { get { return (Camera)m_gameObject.FindComponent(typeof(Camera)); } }
 
-		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public T GetComponent<T>()
+		{
+			Component c = m_gameObject.GetComponentFor(typeof(T), Assembly.GetCallingAssembly());
+			return c == null ? default(T) : (T)(object)c;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public T GetComponentInChildren<T>()
+		{
+			Component c = m_gameObject.GetComponentInChildrenFor(typeof(T), false, Assembly.GetCallingAssembly());
+			return c == null ? default(T) : (T)(object)c;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Component GetComponentInChildren(Type type)
+		{
+			return m_gameObject.GetComponentInChildrenFor(type, false, Assembly.GetCallingAssembly());
+		}
+
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }

@@ -220,7 +220,28 @@ namespace UnityEngine
 					yield return go;
 		}
 
-		internal static GameObject FindGameObject(string name)
+		internal static GameObject FindGameObject(string name, Assembly caller)
+		{
+			GameObject found = FindGameObject(name);
+			if (found != null || name == null || name.IndexOf('/') < 0 || IsStandIn(caller))
+				return found;
+			// Under blank art, the part of the path that is not there is made.
+			string[] parts = name.Split('/');
+			for (int k = parts.Length - 1; k > 0; k--)
+			{
+				GameObject prefix = FindGameObject(string.Join("/", parts, 0, k));
+				if (prefix != null)
+				{
+					if (!prefix.m_isArt)
+						return null;
+					Transform t = prefix.transform.FindFor(string.Join("/", parts, k, parts.Length - k), caller);
+					return t == null ? null : t.gameObject;
+				}
+			}
+			return null;
+		}
+
+		private static GameObject FindGameObject(string name)
 		{
 			if (name == null)
 				return null;
@@ -274,7 +295,7 @@ namespace UnityEngine
 				return go.transform;
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type required in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (required != null && go.GetComponent(required) == null)
+					if (required != null && go.FindComponent(required) == null)
 						AddComponent(go, required);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = go;
@@ -632,6 +653,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name);
 			copy.m_activeSelf = source.m_activeSelf;
+			copy.m_isArt = source.m_isArt;
 			copy.layer = source.layer;
 			copy.tag = source.tag;
 			map[source] = copy;
@@ -713,6 +735,70 @@ namespace UnityEngine
 
 		#endregion
 
+		#region Blank art
+
+		// The engine's own stand-ins look things up as they are; only the program's lookups make blank art.
+		private static bool IsStandIn(Assembly caller)
+		{
+			return caller == typeof(Object).Assembly;
+		}
+
+		// A child of blank art: blank art itself (an asset template's child is an asset too).
+		internal static GameObject NewArtChild(string name, Transform parent)
+		{
+			bool asset = parent.gameObject.m_isAsset;
+			if (asset)
+				s_creatingAssets++;
+			try
+			{
+				GameObject child = new GameObject(name);
+				child.m_isArt = true;
+				child.transform.SetParent(parent, false);
+				return child;
+			}
+			finally
+			{
+				if (asset)
+					s_creatingAssets--;
+			}
+		}
+
+		// Blank art answers the program's Find of a child that is not there with a new blank child of that name.
+		internal static Transform ArtChild(Transform parent, string name, Assembly caller)
+		{
+			if (!parent.gameObject.m_isArt || IsStandIn(caller))
+				return null;
+			return NewArtChild(name, parent).transform;
+		}
+
+		// Blank art answers the program's GetComponent / GetComponentInChildren of a component that is not there with a
+		// new blank one (of a concrete subclass for an abstract type or an interface), its null serialized fields filled
+		// as for a scene root, then awake as AddComponent makes it.
+		internal static Component ArtComponent(GameObject go, Type type, Assembly caller)
+		{
+			if (!go.m_isArt || go.m_destroyed || IsStandIn(caller))
+				return null;
+			Type concrete = type.IsAbstract || type.IsInterface ? ConcreteTypeFor(type) : type;
+			if (concrete == null || !typeof(Component).IsAssignableFrom(concrete))
+				return null;
+			Component c;
+			s_suspendLifecycle++;
+			try
+			{
+				c = AddComponent(go, concrete);
+				if (c != null)
+					FillPlaceholders(c, go.transform);
+			}
+			finally
+			{
+				s_suspendLifecycle--;
+			}
+			ActivateTree(go);
+			return c;
+		}
+
+		#endregion
+
 		#region Prefabs
 
 		// While set, new game objects are asset templates: in no scene, never live.
@@ -728,6 +814,7 @@ namespace UnityEngine
 			try
 			{
 				GameObject template = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+				template.m_isArt = true;
 				List<Component> components = new List<Component>();
 				foreach (Type type in behaviours)
 				{
@@ -809,6 +896,7 @@ namespace UnityEngine
 			try
 			{
 				root = new GameObject(entry.RootName);
+				root.m_isArt = true;
 				List<Component> behaviours = new List<Component>();
 				foreach (Type type in entry.Behaviours)
 				{
@@ -857,15 +945,14 @@ namespace UnityEngine
 					}
 					if (!typeof(Object).IsAssignableFrom(ft) || f.IsDefined(typeof(HideInInspector), true))
 						continue;
-					Object placeholder = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? owner.gameObject.GetComponent(ft) : null;
+					Object placeholder = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? owner.gameObject.FindComponent(ft) : null;
 					if (placeholder == null && ft.IsAbstract)
 						ft = ConcreteTypeFor(ft);
 					if (placeholder == null && ft != null)
 					{
 						if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 						{
-							GameObject child = new GameObject(f.Name);
-							child.transform.SetParent(parent, false);
+							GameObject child = NewArtChild(f.Name, parent);
 							placeholder = ft == typeof(GameObject) ? (Object)child : AddComponent(child, ft);
 						}
 						else
@@ -879,8 +966,9 @@ namespace UnityEngine
 			}
 		}
 
-		// A scene holds some concrete subclass where a field names an abstract type: the nearest one, from the type's own
-		// assembly if it has one, and among those the one that most other types build on (e.g. UIWidget for UIRect).
+		// A scene holds some concrete engine object where a field or a lookup names an abstract type or an interface: the
+		// nearest one, from the type's own assembly if it has one, and among those the one that most other types build on
+		// (e.g. UIWidget for UIRect).
 		private static Type ConcreteTypeFor(Type abstractType)
 		{
 			Type found;
@@ -903,10 +991,10 @@ namespace UnityEngine
 			int bestScore = int.MaxValue, bestUsers = -1;
 			foreach (Type t in all)
 			{
-				if (t.IsAbstract || t.IsGenericTypeDefinition || !abstractType.IsAssignableFrom(t))
+				if (t.IsAbstract || t.IsGenericTypeDefinition || !abstractType.IsAssignableFrom(t) || !typeof(Object).IsAssignableFrom(t))
 					continue;
 				int depth = 0;
-				for (Type b = t; b != abstractType && b != null; b = b.BaseType)
+				for (Type b = t.BaseType; b != null && abstractType.IsAssignableFrom(b); b = b.BaseType)
 					depth++;
 				int score = (t.Assembly == abstractType.Assembly ? 0 : 1000) + depth;
 				int users = all.FindAll(u => u != t && t.IsAssignableFrom(u)).Count;

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine: game objects and their components.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -9,6 +11,8 @@ namespace UnityEngine
 		internal readonly List<Component> m_components = new List<Component>();
 		internal bool m_activeSelf = true;
 		internal bool m_isAsset;
+		// Blank art: stands for an object of the engine's scenes and prefabs, whose content is not here.
+		internal bool m_isArt;
 		internal int m_sceneHandle;
 		private readonly Transform m_transform;
 
@@ -74,13 +78,26 @@ namespace UnityEngine
 			return EngineLoop.AddComponent(this, componentType);
 		}
 
+		// The program's lookups (not the stand-ins' own) on blank art find what they ask for: see EngineLoop.ArtComponent.
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public T GetComponent<T>()
 		{
-			Component c = GetComponent(typeof(T));
+			Component c = GetComponentFor(typeof(T), Assembly.GetCallingAssembly());
 			return c == null ? default(T) : (T)(object)c;
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Component GetComponent(Type type)
+		{
+			return GetComponentFor(type, Assembly.GetCallingAssembly());
+		}
+
+		internal Component GetComponentFor(Type type, Assembly caller)
+		{
+			return FindComponent(type) ?? EngineLoop.ArtComponent(this, type, caller);
+		}
+
+		internal Component FindComponent(Type type)
 		{
 			foreach (Component c in m_components)
 				if (type.IsInstanceOfType(c) && !c.m_destroyed)
@@ -102,32 +119,41 @@ namespace UnityEngine
 			return result.ToArray();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public T GetComponentInChildren<T>()
 		{
-			return GetComponentInChildren<T>(false);
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			Component c = GetComponentInChildren(typeof(T), includeInactive);
+			Component c = GetComponentInChildrenFor(typeof(T), false, Assembly.GetCallingAssembly());
 			return c == null ? default(T) : (T)(object)c;
 		}
 
-		public Component GetComponentInChildren(Type type)
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			return GetComponentInChildren(type, false);
+			Component c = GetComponentInChildrenFor(typeof(T), includeInactive, Assembly.GetCallingAssembly());
+			return c == null ? default(T) : (T)(object)c;
 		}
 
-		public Component GetComponentInChildren(Type type, bool includeInactive)
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Component GetComponentInChildren(Type type)
+		{
+			return GetComponentInChildrenFor(type, false, Assembly.GetCallingAssembly());
+		}
+
+		internal Component GetComponentInChildrenFor(Type type, bool includeInactive, Assembly caller)
+		{
+			return FindInChildren(type, includeInactive) ?? EngineLoop.ArtComponent(this, type, caller);
+		}
+
+		private Component FindInChildren(Type type, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy)
 				return null;
-			Component own = GetComponent(type);
+			Component own = FindComponent(type);
 			if (own != null)
 				return own;
 			for (int i = 0; i < m_transform.childCount; i++)
 			{
-				Component c = m_transform.GetChild(i).gameObject.GetComponentInChildren(type, includeInactive);
+				Component c = m_transform.GetChild(i).gameObject.FindInChildren(type, includeInactive);
 				if (c != null)
 					return c;
 			}
@@ -172,7 +198,7 @@ namespace UnityEngine
 			{
 				if (!t.gameObject.activeInHierarchy)
 					continue;
-				Component c = t.gameObject.GetComponent(type);
+				Component c = t.gameObject.FindComponent(type);
 				if (c != null)
 					return c;
 			}
@@ -244,9 +270,10 @@ namespace UnityEngine
 			return received;
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static GameObject Find(string name)
 		{
-			return EngineLoop.FindGameObject(name);
+			return EngineLoop.FindGameObject(name, Assembly.GetCallingAssembly());
 		}
 	}
 

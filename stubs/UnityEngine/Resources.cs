@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources (prefabs from EngineLoop's prefab table, text assets from files, a blank placeholder for any other asset asked for by type).
+// Stand-in for the Unity engine: Resources (prefabs from EngineLoop's prefab table, text assets from files, blank art for any other asset: a placeholder of the asked type, or of the type its folder names).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,7 +81,7 @@ namespace UnityEngine
 			if (prefab != null && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject)))
 				return prefab;
 			if (prefab != null && typeof(Component).IsAssignableFrom(systemTypeInstance))
-				return prefab.GetComponent(systemTypeInstance);
+				return prefab.FindComponent(systemTypeInstance);
 			if (systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object))
 			{
 				string file = FindFile(path);
@@ -91,10 +91,27 @@ namespace UnityEngine
 					asset.name = Path.GetFileName(path);
 					return asset;
 				}
-				// Without a type nothing tells what a missing asset would be: null, as for an asset that is not there.
-				return null;
+				if (systemTypeInstance == typeof(TextAsset))
+					return null;
+				// Asked without a type, a missing asset's type comes from the program's folders (prefabs, music and
+				// sounds); anything else is absent (null), as the program expects of data that is not there.
+				systemTypeInstance = TypeFromFolders(path);
+				if (systemTypeInstance == null)
+					return null;
 			}
 			return Placeholder(path, systemTypeInstance);
+		}
+
+		private static Type TypeFromFolders(string path)
+		{
+			foreach (string folder in path.Split('/'))
+			{
+				if (folder == "Prefabs")
+					return typeof(GameObject);
+				if (folder == "Music" || folder == "Sounds")
+					return typeof(AudioClip);
+			}
+			return null;
 		}
 
 		// The template of a path in EngineLoop's prefab table (one per path), or null.
@@ -122,11 +139,14 @@ namespace UnityEngine
 			string name = Path.GetFileName(path);
 			if (type == typeof(GameObject))
 			{
-				asset = new GameObject(name, true);
+				GameObject template = new GameObject(name, true);
+				template.m_isArt = true;
+				asset = template;
 			}
 			else if (typeof(Component).IsAssignableFrom(type))
 			{
 				GameObject template = new GameObject(name, true);
+				template.m_isArt = true;
 				asset = template.AddComponent(type);
 			}
 			else

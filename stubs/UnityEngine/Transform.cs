@@ -2,6 +2,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -136,8 +138,21 @@ namespace UnityEngine
 			localRotation = localRotation * Quaternion.AngleAxis(angle, axis.normalized);
 		}
 
-		/// <summary>Finds a child by name, or by a path of names ("a/b/c") down the tree; inactive children count.</summary>
+		/// <summary>Finds a child by name, or by a path of names ("a/b/c") down the tree; inactive children count.
+		/// Under blank art, a child that the program asks for and is not there is made (see EngineLoop.ArtChild).</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Transform Find(string name)
+		{
+			return FindFor(name, Assembly.GetCallingAssembly());
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Transform FindChild(string name)
+		{
+			return FindFor(name, Assembly.GetCallingAssembly());
+		}
+
+		internal Transform FindFor(string name, Assembly caller)
 		{
 			if (name == null)
 				return null;
@@ -156,15 +171,12 @@ namespace UnityEngine
 					}
 				}
 				if (next == null)
+					next = EngineLoop.ArtChild(current, part, caller);
+				if (next == null)
 					return null;
 				current = next;
 			}
 			return current;
-		}
-
-		public Transform FindChild(string name)
-		{
-			return Find(name);
 		}
 
 		public void SetSiblingIndex(int index)

@@ -1,0 +1,73 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using NUnit.Framework;
+
+namespace ZENLALIA.Tests.Start
+{
+	/// <summary>
+	/// Runs the program's start as a user does, through player/ in a process of its own (the start
+	/// runs once a process), from the first scene to the main menu.
+	/// </summary>
+	[TestFixture]
+	public class StartTests
+	{
+		private static string RunPlayer(string _arguments, out int _exitCode)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("dotnet", "player.dll " + _arguments);
+			info.WorkingDirectory = AppContext.BaseDirectory;
+			info.RedirectStandardInput = true;
+			info.RedirectStandardOutput = true;
+			info.RedirectStandardError = true;
+			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(Path.GetTempPath(), "zenlalia-start-tests", Guid.NewGuid().ToString("N"));
+			info.Environment.Remove("ZENLALIA_SERVER_URL");
+			using (Process player = Process.Start(info))
+			{
+				player.StandardInput.Close();
+				player.ErrorDataReceived += (_sender, _line) => {};
+				player.BeginErrorReadLine();
+				string output = player.StandardOutput.ReadToEnd();
+				if (!player.WaitForExit(120000))
+				{
+					player.Kill();
+				}
+				_exitCode = player.ExitCode;
+				return output;
+			}
+		}
+
+		private static void AssertInOrder(string _output, params string[] _lines)
+		{
+			int at = 0;
+			foreach (string line in _lines)
+			{
+				int found = _output.IndexOf(line, at, StringComparison.Ordinal);
+				Assert.GreaterOrEqual(found, 0, line + " missing or out of order in:\n" + _output);
+				at = found + line.Length;
+			}
+		}
+
+		[Test]
+		public void StartsOnlineAndOpensTheMainMenu()
+		{
+			int exitCode;
+			string output = RunPlayer(string.Empty, out exitCode);
+
+			Assert.AreEqual(0, exitCode, output);
+			AssertInOrder(output, "AppStart: InitializingCore", "AppStart: LoadingContent", "AppStart: Authenticating",
+				"AppStart: Authenticated", "AppStart: RetrievingResources", "AppStart: UserStateRetrieved",
+				"AppStart: Complete", "player: scene ready: MainMenu");
+		}
+
+		[Test]
+		public void StartsOfflineWhenTheServerIsUnreachable()
+		{
+			int exitCode;
+			string output = RunPlayer("--offline", out exitCode);
+
+			Assert.AreEqual(0, exitCode, output);
+			AssertInOrder(output, "AppStart: Authenticating", "AppStart: NewLuminusConnectionModeApplied",
+				"AppStart: UserStateRetrieved", "AppStart: Complete", "player: scene ready: MainMenu");
+		}
+	}
+}
