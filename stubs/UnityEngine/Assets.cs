@@ -34,6 +34,11 @@ namespace UnityEngine
 	{
 		private Color[] m_pixels;
 
+		// A blank texture, for a placeholder.
+		internal Texture2D() : this(0, 0)
+		{
+		}
+
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
 		{
 		}
@@ -125,6 +130,11 @@ namespace UnityEngine
 	{
 		private readonly Dictionary<string, Vector4> m_vectors = new Dictionary<string, Vector4>();
 		private readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
+
+		// A blank material, for a placeholder.
+		internal Material()
+		{
+		}
 
 		public Material(Shader shader)
 		{

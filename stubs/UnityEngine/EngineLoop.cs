@@ -804,6 +804,16 @@ namespace UnityEngine
 		// While set, new game objects are asset templates: in no scene, never live.
 		internal static bool CreatingAssets { get { return s_creatingAssets > 0; } }
 
+		// A blank asset of a type: made by its constructor without arguments, or, where it has none, without constructors.
+		internal static Object NewBlankAsset(Type type)
+		{
+			if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				return (Object)Activator.CreateInstance(type, true);
+			Object blank = (Object)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+			blank.AssignInstanceId();
+			return blank;
+		}
+
 		// The template for a path in the prefab table, or null for a path that is not in it.
 		internal static GameObject BuildPrefab(string path)
 		{
@@ -957,7 +967,7 @@ namespace UnityEngine
 						}
 						else
 						{
-							placeholder = (Object)Activator.CreateInstance(ft, true);
+							placeholder = NewBlankAsset(ft);
 							placeholder.name = f.Name;
 						}
 					}

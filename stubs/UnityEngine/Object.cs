@@ -32,6 +32,12 @@ namespace UnityEngine
 			return copy;
 		}
 
+		// An object made without running its constructors (a placeholder of a type that has no blank one) gets its id here.
+		internal void AssignInstanceId()
+		{
+			m_instanceId = s_nextInstanceId++;
+		}
+
 		public int GetInstanceID()
 		{
 			return m_instanceId;

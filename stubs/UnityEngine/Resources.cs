@@ -151,7 +151,7 @@ namespace UnityEngine
 			}
 			else
 			{
-				asset = (Object)Activator.CreateInstance(type, true);
+				asset = EngineLoop.NewBlankAsset(type);
 				asset.name = name;
 			}
 			s_placeholders[key] = asset;
