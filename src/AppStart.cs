@@ -101,6 +101,7 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		SetState(State.LoadingContent);
 		yield return StartCoroutine(GetComponent<GraphicLayer>().InitializeAsync(null));
 		yield return StartCoroutine(Vars.i.LoadAsync(null));
+		SoundManager.instance.Initialize();
 		yield return StartCoroutine(TextManager.SetCurrentLangsAsync(null, TextManager.GetCurrentLanguage(), false));
 		yield return StartCoroutine(TextManager.SetCurrentLangsAsync(null, TextManager.GetCurrentWordsLanguage(), true));
 
