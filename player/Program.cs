@@ -127,20 +127,11 @@ public static class Program
 		return server;
 	}
 
-	// Resources path -> the components of that prefab that the code reads.
-	private static readonly object[][] Prefabs =
-	{
-		new object[] { "Common/Prefabs/LoadingGears", typeof(UISprite) },
-		new object[] { "Common/Prefabs/solidBlackFullScreenBG", typeof(UITexture) },
-		new object[] { "Common/Prefabs/BonusNotification", typeof(UILabel), typeof(UISprite) },
-		new object[] { "Common/Prefabs/ScreenBorderPrefab", typeof(ScreenBorder) },
-	};
-
 	// What every scene's root carries before its own behaviours: the NGUI root and its camera.
 	private static readonly Type[] UIRootBehaviours = { typeof(UIRoot), typeof(Camera), typeof(UICamera) };
 
 	/// <summary>
-	/// Gives the engine the tables of the scenes and prefabs that it builds.
+	/// Gives the engine the table of the scenes that it builds.
 	/// </summary>
 	public static void RegisterScenes()
 	{
@@ -151,12 +142,6 @@ public static class Program
 			UIRootBehaviours.CopyTo(behaviours, 0);
 			Array.Copy(scene, 1, behaviours, UIRootBehaviours.Length, scene.Length - 1);
 			EngineLoop.RegisterScene((string)scene[0], roots.LevelToGameObject((string)scene[0]), behaviours);
-		}
-		foreach (object[] prefab in Prefabs)
-		{
-			Type[] components = new Type[prefab.Length - 1];
-			Array.Copy(prefab, 1, components, 0, components.Length);
-			EngineLoop.RegisterPrefab((string)prefab[0], components);
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the frame loop, object registry, lifecycle calls and scene table that player/ and tests drive.
+// Stand-in for the Unity engine: the frame loop, object registry, lifecycle calls, scene table and blank art (scene and prefab objects that make what is asked of them) that player/ and tests drive.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +27,6 @@ namespace UnityEngine
 		private static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		private static readonly Dictionary<string, SceneEntry> s_sceneTable = new Dictionary<string, SceneEntry>();
-		private static readonly Dictionary<string, Type[]> s_prefabTable = new Dictionary<string, Type[]>();
 		private static readonly List<PendingLoad> s_pendingLoads = new List<PendingLoad>();
 		private static readonly Dictionary<Type, Lifecycle> s_lifecycle = new Dictionary<Type, Lifecycle>();
 		private static readonly Dictionary<Type, Type> s_concreteTypes = new Dictionary<Type, Type>();
@@ -126,7 +125,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Destroys all objects and clears the loaded scenes, coroutines, invokes, input and time; the scene and prefab tables stay.</summary>
+		/// <summary>Destroys all objects and clears the loaded scenes, coroutines, invokes, input and time; the scene table stays.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in s_gameObjects.ToArray())
@@ -163,14 +162,6 @@ namespace UnityEngine
 		public static void RegisterScene(string sceneName, string rootObjectName, params Type[] rootBehaviours)
 		{
 			s_sceneTable[sceneName] = new SceneEntry { RootName = rootObjectName, Behaviours = rootBehaviours ?? new Type[0] };
-		}
-
-		/// <summary>Adds a prefab to the table: Resources.Load of that path gives a template GameObject, named after the path's
-		/// last part, carrying these components (no Awake/OnEnable on the template; null serialized fields filled as for a
-		/// scene root); Instantiate copies it.</summary>
-		public static void RegisterPrefab(string resourcesPath, params Type[] behaviours)
-		{
-			s_prefabTable[resourcesPath] = behaviours ?? new Type[0];
 		}
 
 		/// <summary>Loads a scene from the table at once (the first scene of the program).</summary>
@@ -797,9 +788,21 @@ namespace UnityEngine
 			return c;
 		}
 
+		// Blank art answers GetComponentInChildren of a component that is nowhere below with a new blank child carrying it
+		// (named after its type), as art holds such a component on a child of the object that the program made.
+		internal static Component ArtComponentInChild(GameObject go, Type type, Assembly caller)
+		{
+			if (!go.m_isArt || go.m_destroyed || IsStandIn(caller))
+				return null;
+			Type concrete = type.IsAbstract || type.IsInterface ? ConcreteTypeFor(type) : type;
+			if (concrete == null || !typeof(Component).IsAssignableFrom(concrete))
+				return null;
+			return ArtComponent(NewArtChild(concrete.Name, go.transform), concrete, caller);
+		}
+
 		#endregion
 
-		#region Prefabs
+		#region Assets
 
 		// While set, new game objects are asset templates: in no scene, never live.
 		internal static bool CreatingAssets { get { return s_creatingAssets > 0; } }
@@ -812,34 +815,6 @@ namespace UnityEngine
 			Object blank = (Object)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
 			blank.AssignInstanceId();
 			return blank;
-		}
-
-		// The template for a path in the prefab table, or null for a path that is not in it.
-		internal static GameObject BuildPrefab(string path)
-		{
-			Type[] behaviours;
-			if (!s_prefabTable.TryGetValue(path, out behaviours))
-				return null;
-			s_creatingAssets++;
-			try
-			{
-				GameObject template = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-				template.m_isArt = true;
-				List<Component> components = new List<Component>();
-				foreach (Type type in behaviours)
-				{
-					Component c = AddComponent(template, type);
-					if (c != null)
-						components.Add(c);
-				}
-				foreach (Component c in components)
-					FillPlaceholders(c, template.transform);
-				return template;
-			}
-			finally
-			{
-				s_creatingAssets--;
-			}
 		}
 
 		#endregion
@@ -925,7 +900,7 @@ namespace UnityEngine
 			ActivateTree(root);
 		}
 
-		// A scene root's (or prefab template's) behaviour gets what the engine would have read from the scene: for each
+		// A scene root's (or blank art's) behaviour gets what the engine would have read from the scene: for each
 		// null serialized field, an empty array, list or string, or, for an engine-object type, the root's own component
 		// of that type (not its Transform) or else a blank placeholder (a child object named after the field, carrying
 		// the component, of a concrete subclass for an abstract type, when the type is one).

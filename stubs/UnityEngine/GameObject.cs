@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: game objects and their components.
+// Stand-in for the Unity engine: game objects and their components; the objects of scenes and prefabs are blank art that makes the children and components asked of it.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -141,7 +141,7 @@ namespace UnityEngine
 
 		internal Component GetComponentInChildrenFor(Type type, bool includeInactive, Assembly caller)
 		{
-			return FindInChildren(type, includeInactive) ?? EngineLoop.ArtComponent(this, type, caller);
+			return FindInChildren(type, includeInactive) ?? EngineLoop.ArtComponentInChild(this, type, caller);
 		}
 
 		private Component FindInChildren(Type type, bool includeInactive)

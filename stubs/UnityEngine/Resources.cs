@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources (prefabs from EngineLoop's prefab table, text assets from files, blank art for any other asset: a placeholder of the asked type, or of the type its folder names).
+// Stand-in for the Unity engine: Resources (text assets from files, blank art for any other asset: a placeholder of the asked type, or of the type its folder names).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,11 +77,6 @@ namespace UnityEngine
 		{
 			if (path == null)
 				return null;
-			GameObject prefab = Prefab(path);
-			if (prefab != null && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject)))
-				return prefab;
-			if (prefab != null && typeof(Component).IsAssignableFrom(systemTypeInstance))
-				return prefab.FindComponent(systemTypeInstance);
 			if (systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object))
 			{
 				string file = FindFile(path);
@@ -112,19 +107,6 @@ namespace UnityEngine
 					return typeof(AudioClip);
 			}
 			return null;
-		}
-
-		// The template of a path in EngineLoop's prefab table (one per path), or null.
-		private static GameObject Prefab(string path)
-		{
-			string key = "prefab:" + path;
-			Object asset;
-			if (s_placeholders.TryGetValue(key, out asset) && asset)
-				return (GameObject)asset;
-			GameObject template = EngineLoop.BuildPrefab(path);
-			if (template != null)
-				s_placeholders[key] = template;
-			return template;
 		}
 
 		// A blank asset of the asked type, one per path and type (a prefab is a GameObject template that Instantiate copies).

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the transform tree (parent, children, local position/rotation/scale).
+// Stand-in for the Unity engine: the transform tree (parent, children, local position/rotation/scale); Find under blank art makes the missing child.
 using System;
 using System.Collections;
 using System.Collections.Generic;
