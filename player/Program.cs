@@ -95,11 +95,21 @@ public static class Program
 				}
 			}
 			string command;
-			if (mainMenuReady && commands.TryDequeue(out command))
+			if (mainMenuReady && Time.time >= readyAt && commands.TryDequeue(out command))
 			{
-				RunCommand(command);
+				// "wait N" holds the next line back for N seconds of the game's time.
+				float seconds;
+				if (command.StartsWith("wait ") && float.TryParse(command.Substring(5), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+				{
+					readyAt = Time.time + seconds;
+				}
+				else
+				{
+					RunCommand(command);
+					readyAt = Time.time;
+				}
 			}
-			// Without more input, the run ends a few seconds after the main menu is ready.
+			// Without more input, the run ends a few seconds after the last line.
 			if (mainMenuReady && inputEnded && commands.IsEmpty && Time.time - readyAt > 3)
 			{
 				break;
@@ -151,6 +161,10 @@ public static class Program
 		return start != null && start.CurrentState == AppStart.State.Complete;
 	}
 
+	// The object that a press holds, and whether it has been dragged since.
+	private static GameObject s_pressed;
+	private static bool s_dragging;
+
 	private static void RunCommand(string _command)
 	{
 		if (_command.Length == 0)
@@ -167,13 +181,107 @@ public static class Program
 			EngineLoop.PressKey(KeyCode.Escape);
 			return;
 		}
-		GameObject target = GameObject.Find(_command);
-		if (target == null)
+		if (_command == "release")
 		{
-			Console.WriteLine("player: no active object named " + _command);
+			Release();
+			return;
+		}
+		if (_command.StartsWith("press "))
+		{
+			s_pressed = Target(_command.Substring(6), _command);
+			s_dragging = false;
+			if (s_pressed != null)
+			{
+				TouchAt(s_pressed, s_pressed);
+				s_pressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			}
+			return;
+		}
+		if (_command.StartsWith("drag "))
+		{
+			GameObject over = Target(_command.Substring(5), _command);
+			if (over == null || s_pressed == null)
+			{
+				return;
+			}
+			if (!s_dragging)
+			{
+				s_dragging = true;
+				s_pressed.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+			}
+			Vector3 delta = over.transform.position - (Vector3)UICamera.lastWorldPosition;
+			TouchAt(over, over);
+			s_pressed.SendMessage("OnDrag", new Vector2(delta.x, delta.y), SendMessageOptions.DontRequireReceiver);
+			over.SendMessage("OnDragOver", s_pressed, SendMessageOptions.DontRequireReceiver);
+			return;
+		}
+		// A tap: "path" (the i-th of copies that share a name with "path[i]"), or "path at other" for a tap on path at
+		// the position of the object other.
+		int at = _command.IndexOf(" at ", StringComparison.Ordinal);
+		GameObject target = Target(at < 0 ? _command : _command.Substring(0, at), _command);
+		GameObject place = at < 0 ? target : Target(_command.Substring(at + 4), _command);
+		if (target == null || place == null)
+		{
 			return;
 		}
 		Console.WriteLine("player: tap " + _command);
-		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		s_pressed = target;
+		s_dragging = false;
+		TouchAt(target, place);
+		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Release();
+	}
+
+	// The active object at a path, the i-th of those at "path[i]"; none is logged.
+	private static GameObject Target(string _path, string _command)
+	{
+		_path = _path.Trim();
+		int index = 0;
+		int bracket = _path.LastIndexOf('[');
+		if (bracket > 0 && _path.EndsWith("]") && int.TryParse(_path.Substring(bracket + 1, _path.Length - bracket - 2), out index))
+		{
+			_path = _path.Substring(0, bracket);
+		}
+		System.Collections.Generic.List<GameObject> found = EngineLoop.FindAll(_path);
+		if (index >= found.Count)
+		{
+			Console.WriteLine("player: no active object named " + _path + (index > 0 ? " [" + index + "]" : "") + " (" + _command + ")");
+			return null;
+		}
+		return found[index];
+	}
+
+	// The touch is over target, at the position of place.
+	private static void TouchAt(GameObject _target, GameObject _place)
+	{
+		UICamera.currentTouch.current = _target;
+		UICamera.hoveredObject = _target;
+		UICamera.lastWorldPosition = _place.transform.position;
+		UICamera.lastTouchPosition = new Vector2(_place.transform.position.x, _place.transform.position.y);
+	}
+
+	// Lifts the press: a drag ends on the object under the touch, and a press that was not dragged is a click.
+	private static void Release()
+	{
+		GameObject pressed = s_pressed;
+		s_pressed = null;
+		if (pressed == null)
+		{
+			return;
+		}
+		if (s_dragging)
+		{
+			pressed.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+			if (UICamera.hoveredObject != null)
+			{
+				UICamera.hoveredObject.SendMessage("OnDrop", pressed, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		if (!s_dragging)
+		{
+			pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+		s_dragging = false;
 	}
 }

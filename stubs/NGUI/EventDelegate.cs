@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
@@ -12,6 +13,7 @@ public class EventDelegate
 	/// <summary>
 	/// A fixed argument handed to the target method when the delegate runs.
 	/// </summary>
+	[Serializable]
 	public class Parameter
 	{
 		public object value;

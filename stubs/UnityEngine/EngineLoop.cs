@@ -33,7 +33,7 @@ namespace UnityEngine
 		private static Scene s_activeScene;
 		private static int s_nextSceneHandle = 1;
 		private static int s_suspendLifecycle;
-		private static int s_creatingAssets;
+		internal static int s_creatingAssets;
 		private static int? s_creationScene;
 
 		private sealed class InvokeEntry
@@ -232,43 +232,45 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Every active object at a path (as GameObject.Find reads it), in the order they were made; makes no blank art.</summary>
+		public static List<GameObject> FindAll(string path)
+		{
+			List<GameObject> found = new List<GameObject>();
+			foreach (GameObject go in s_gameObjects.ToArray())
+				if (go.activeInHierarchy && !go.m_isAsset && FindGameObject(path, go))
+					found.Add(go);
+			return found;
+		}
+
 		private static GameObject FindGameObject(string name)
 		{
-			if (name == null)
-				return null;
+			foreach (GameObject go in s_gameObjects)
+				if (FindGameObject(name, go))
+					return go;
+			return null;
+		}
+
+		private static bool FindGameObject(string name, GameObject go)
+		{
+			if (name == null || go.m_destroyed || !go.activeInHierarchy)
+				return false;
 			if (name.IndexOf('/') < 0)
-			{
-				foreach (GameObject go in s_gameObjects)
-					if (!go.m_destroyed && go.name == name && go.activeInHierarchy)
-						return go;
-				return null;
-			}
+				return go.name == name;
 			bool rooted = name.StartsWith("/");
 			List<string> parts = new List<string>();
 			foreach (string p in name.Split('/'))
 				if (p.Length > 0)
 					parts.Add(p);
-			if (parts.Count == 0)
-				return null;
-			foreach (GameObject go in s_gameObjects)
+			if (parts.Count == 0 || go.name != parts[parts.Count - 1])
+				return false;
+			Transform t = go.transform;
+			for (int i = parts.Count - 2; i >= 0; i--)
 			{
-				if (go.m_destroyed || go.name != parts[parts.Count - 1] || !go.activeInHierarchy)
-					continue;
-				Transform t = go.transform;
-				bool match = true;
-				for (int i = parts.Count - 2; i >= 0; i--)
-				{
-					t = t.parent;
-					if (t == null || t.name != parts[i])
-					{
-						match = false;
-						break;
-					}
-				}
-				if (match && (!rooted || t.parent == null))
-					return go;
+				t = t.parent;
+				if (t == null || t.name != parts[i])
+					return false;
 			}
-			return null;
+			return !rooted || t.parent == null;
 		}
 
 		#endregion
@@ -721,6 +723,14 @@ namespace UnityEngine
 					copy.Add(CopyValue(item, map));
 				return copy;
 			}
+			// A serializable class (e.g. an event delegate) is copied with what it holds, as its owner's value.
+			if (value != null && !(value is Delegate) && value.GetType().IsClass && value.GetType().IsSerializable && value.GetType().Assembly != typeof(object).Assembly)
+			{
+				object copy = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(value.GetType());
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(copy, CopyValue(f.GetValue(value), map));
+				return copy;
+			}
 			return value;
 		}
 
@@ -770,7 +780,7 @@ namespace UnityEngine
 			if (!go.m_isArt || go.m_destroyed || IsStandIn(caller))
 				return null;
 			Type concrete = type.IsAbstract || type.IsInterface ? ConcreteTypeFor(type) : type;
-			if (concrete == null || !typeof(Component).IsAssignableFrom(concrete))
+			if (concrete == null || !typeof(Component).IsAssignableFrom(concrete) || !IsStandInType(concrete))
 				return null;
 			Component c;
 			s_suspendLifecycle++;
@@ -795,7 +805,7 @@ namespace UnityEngine
 			if (!go.m_isArt || go.m_destroyed || IsStandIn(caller))
 				return null;
 			Type concrete = type.IsAbstract || type.IsInterface ? ConcreteTypeFor(type) : type;
-			if (concrete == null || !typeof(Component).IsAssignableFrom(concrete))
+			if (concrete == null || !typeof(Component).IsAssignableFrom(concrete) || !IsStandInType(concrete))
 				return null;
 			return ArtComponent(NewArtChild(concrete.Name, go.transform), concrete, caller);
 		}
@@ -875,37 +885,56 @@ namespace UnityEngine
 
 		private static void BuildScene(Scene scene, SceneEntry entry)
 		{
-			GameObject root;
+			List<GameObject> roots;
 			s_creationScene = scene.handle;
 			s_suspendLifecycle++;
 			try
 			{
-				root = new GameObject(entry.RootName);
-				root.m_isArt = true;
+				Layout layout = Layout.ForScene(scene.name);
 				List<Component> behaviours = new List<Component>();
-				foreach (Type type in entry.Behaviours)
+				if (layout != null)
 				{
-					Component c = AddComponent(root, type);
-					if (c != null)
-						behaviours.Add(c);
+					roots = layout.BuildScene(entry.RootName, entry.Behaviours);
+					foreach (Component c in layout.Components())
+						FillPlaceholders(c, c.transform);
 				}
-				foreach (Component c in behaviours)
-					FillPlaceholders(c, root.transform);
+				else
+				{
+					GameObject root = new GameObject(entry.RootName);
+					root.m_isArt = true;
+					roots = new List<GameObject> { root };
+					foreach (Type type in entry.Behaviours)
+					{
+						Component c = AddComponent(root, type);
+						if (c != null)
+							behaviours.Add(c);
+					}
+					foreach (Component c in behaviours)
+						FillPlaceholders(c, root.transform);
+				}
 			}
 			finally
 			{
 				s_suspendLifecycle--;
 				s_creationScene = null;
 			}
-			ActivateTree(root);
+			foreach (GameObject root in roots)
+				ActivateTree(root);
 		}
 
-		// A scene root's (or blank art's) behaviour gets what the engine would have read from the scene: for each
-		// null serialized field, an empty array, list or string, or, for an engine-object type, the root's own component
-		// of that type (not its Transform) or else a blank placeholder (a child object named after the field, carrying
-		// the component, of a concrete subclass for an abstract type, when the type is one).
-		private static void FillPlaceholders(Component owner, Transform parent)
+		// A scene's (or blank art's) component gets what the engine would have read from the scene: for each null
+		// serialized field, an empty array, list or string, or, for an engine-object type of the stand-ins (never one of
+		// the program's own behaviours, which only a layout or the scene table places), the object's own component of
+		// that type (not its Transform) or else a blank placeholder (a child object named after the field, carrying the
+		// component, of a concrete subclass for an abstract type, its own null fields filled the same way).
+		internal static void FillPlaceholders(Component owner, Transform parent)
 		{
+			FillPlaceholders(owner, parent, new List<Type>());
+		}
+
+		private static void FillPlaceholders(Component owner, Transform parent, List<Type> filling)
+		{
+			filling.Add(owner.GetType());
 			for (Type t = owner.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -933,12 +962,20 @@ namespace UnityEngine
 					Object placeholder = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? owner.gameObject.FindComponent(ft) : null;
 					if (placeholder == null && ft.IsAbstract)
 						ft = ConcreteTypeFor(ft);
-					if (placeholder == null && ft != null)
+					if (placeholder == null && ft != null && IsStandInType(ft) && !filling.Contains(ft))
 					{
 						if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 						{
 							GameObject child = NewArtChild(f.Name, parent);
-							placeholder = ft == typeof(GameObject) ? (Object)child : AddComponent(child, ft);
+							if (ft == typeof(GameObject))
+								placeholder = child;
+							else
+							{
+								Component c = AddComponent(child, ft);
+								if (c != null)
+									FillPlaceholders(c, child.transform, filling);
+								placeholder = c;
+							}
 						}
 						else
 						{
@@ -949,6 +986,13 @@ namespace UnityEngine
 					f.SetValue(owner, placeholder);
 				}
 			}
+			filling.RemoveAt(filling.Count - 1);
+		}
+
+		// The engine's and the outside libraries' types, which blank art may make; not the program's own.
+		private static bool IsStandInType(Type type)
+		{
+			return type.Assembly == typeof(Object).Assembly;
 		}
 
 		// A scene holds some concrete engine object where a field or a lookup names an abstract type or an interface: the

@@ -39,6 +39,7 @@ namespace UnityEngine
 	public sealed class Resources
 	{
 		private static readonly Dictionary<string, Object> s_placeholders = new Dictionary<string, Object>();
+		private static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
 		/// <summary>UNITY_RESOURCES_PATH, else the Resources folder beside the program.</summary>
 		internal static string Root
@@ -58,7 +59,7 @@ namespace UnityEngine
 			if (string.IsNullOrEmpty(file) || !Directory.Exists(dir))
 				return null;
 			foreach (string candidate in Directory.GetFiles(dir, file + ".*"))
-				if (Path.GetFileNameWithoutExtension(candidate) == file && !candidate.EndsWith(".meta"))
+				if (Path.GetFileNameWithoutExtension(candidate) == file && !candidate.EndsWith(".meta") && !candidate.EndsWith(".layout"))
 					return candidate;
 			return null;
 		}
@@ -90,11 +91,16 @@ namespace UnityEngine
 					return null;
 				// Asked without a type, a missing asset's type comes from the program's folders (prefabs, music and
 				// sounds); anything else is absent (null), as the program expects of data that is not there.
-				systemTypeInstance = TypeFromFolders(path);
+				systemTypeInstance = File.Exists(LayoutFile(path)) ? typeof(GameObject) : TypeFromFolders(path);
 				if (systemTypeInstance == null)
 					return null;
 			}
 			return Placeholder(path, systemTypeInstance);
+		}
+
+		private static string LayoutFile(string path)
+		{
+			return Path.Combine(Root, path.Replace('\\', '/') + ".layout");
 		}
 
 		private static Type TypeFromFolders(string path)
@@ -109,7 +115,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		// A blank asset of the asked type, one per path and type (a prefab is a GameObject template that Instantiate copies).
+		// A blank asset of the asked type, one per path and type (a prefab is a GameObject template that Instantiate copies);
+		// a prefab with a layout (path.layout) is built from it, once.
 		private static Object Placeholder(string path, Type type)
 		{
 			if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type))
@@ -119,7 +126,18 @@ namespace UnityEngine
 			if (s_placeholders.TryGetValue(key, out asset) && asset)
 				return asset;
 			string name = Path.GetFileName(path);
-			if (type == typeof(GameObject))
+			string layout = LayoutFile(path);
+			if ((type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && File.Exists(layout))
+			{
+				GameObject template;
+				if (!s_prefabs.TryGetValue(path, out template) || !template)
+				{
+					template = Layout.Read(layout).BuildAsset();
+					s_prefabs[path] = template;
+				}
+				asset = type == typeof(GameObject) ? (Object)template : template.FindComponent(type);
+			}
+			else if (type == typeof(GameObject))
 			{
 				GameObject template = new GameObject(name, true);
 				template.m_isArt = true;
@@ -167,6 +185,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_placeholders.Clear();
+			s_prefabs.Clear();
 		}
 	}
 }
