@@ -66,6 +66,7 @@ public class AnagramScene : GameScene
 		}
 		CallFunc(EnableButtonControls, animsRollerStepDur);
 		ScheduleNecessaryAnimsOverTrue(animsRollerStepDur);
+		EnableControlsAfterAnims();
 		return true;
 	}
 

@@ -61,6 +61,7 @@ public class ChaseTheNumbersScene : GameScene
 		}
 
 		ScheduleNecessaryAnimsOverTrue(tileFadeDuration);
+		EnableControlsAfterAnims();
 		isTouchEnabled = true;
 		return true;
 	}

@@ -82,6 +82,7 @@ public class LogicTilesScene : GameScene
 		}
 
 		ScheduleNecessaryAnimsOverTrue(animsTilesInDur);
+		EnableControlsAfterAnims();
 		isTouchEnabled = true;
 		return true;
 	}
