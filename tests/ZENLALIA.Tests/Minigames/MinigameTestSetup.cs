@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
 using ValleRia.Events;
 using Brimenex.ConnectionMode;
 using ZENLALIA;
@@ -41,6 +43,89 @@ namespace ZENLALIA.Tests.Minigames
 			IDifficultyConfig config = factory.CreateConfig(PlayDifficultyType.SkillBased, rank);
 			InsaneActivationPolicyType insanePolicy = ValleRia.Application.ServicesByType.GetService<IDefaultInsanePolicyProvider>().InsaneActivationPolicy;
 			return MinigameFactory.CreateGame(_name, config, PlaySessionMode.QuickGame, factory.CoreVarProvider, insanePolicy);
+		}
+
+		private static bool s_sceneStarted;
+
+		/// <summary>
+		/// What the first scene brings up for every later one: GraphicLayer's shared prefabs and the sound manager.
+		/// </summary>
+		private static void StartScenes()
+		{
+			if (s_sceneStarted)
+			{
+				return;
+			}
+			Program.RegisterScenes();
+			GameObject preloading = new GameObject("Preloading");
+			UnityEngine.Object.DontDestroyOnLoad(preloading);
+			preloading.AddComponent<UIRoot>();
+			preloading.AddComponent<Camera>();
+			preloading.AddComponent<UICamera>();
+			GraphicLayer layer = preloading.AddComponent<GraphicLayer>();
+			preloading.AddComponent<SoundManager>();
+			SoundManager.instance.Initialize();
+			bool loaded = false;
+			layer.StartCoroutine(layer.InitializeAsync(() => loaded = true));
+			EngineLoop.RunUntil(() => loaded, 5);
+			s_sceneStarted = true;
+		}
+
+		/// <summary>
+		/// The game's scene, built as the engine builds it from player/'s table and the layout in Minigames/Scenes/ (the
+		/// game's frame and the parts that its scene looks up), joined to the game by its mediator as PlaySession joins
+		/// them, with a quick game's session registered as the one played; the game is started and its countdown run.
+		/// </summary>
+		public static GameMediator StartInScene(MiniGame _game)
+		{
+			StartScenes();
+			string scenes = Environment.GetEnvironmentVariable("UNITY_SCENES_PATH");
+			Environment.SetEnvironmentVariable("UNITY_SCENES_PATH", Path.Combine(AppContext.BaseDirectory, "Minigames", "Scenes"));
+			try
+			{
+				EngineLoop.LoadFirstScene(_game.GameID);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("UNITY_SCENES_PATH", scenes);
+			}
+			ServicesSetup.SetupPlaySession(PlaySessionFactory.CreateSingleGameSession(_game.GameID, PlayDifficultyType.SkillBased, new ZENLALIA.Flow.DefaultResultsButtonActionFactory(_game.GameID)));
+			GameMediator mediator = GameMediatorFactory.Create(_game, UnityEngine.Object.FindObjectOfType<GameScene>());
+			mediator.InitializeGame();
+			mediator.StartGame();
+			EngineLoop.Run(5);
+			return mediator;
+		}
+
+		/// <summary>
+		/// A tap, as player/ gives it, on the _index-th child of _panel.
+		/// </summary>
+		public static void Tap(GameObject _panel, int _index)
+		{
+			GameObject target = _panel.transform.GetChild(_index).gameObject;
+			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		public static T Scene<T>() where T : GameScene
+		{
+			return UnityEngine.Object.FindObjectOfType<T>();
+		}
+
+		/// <summary>
+		/// Runs frames until the game shows a level other than _level, then while its scene brings the level in.
+		/// </summary>
+		public static void RunToNextLevel(GameListener _listener, LevelParams _level)
+		{
+			EngineLoop.RunUntil(() => _listener.Level != _level, 10);
+			EngineLoop.Run(2);
+		}
+
+		public static void EndScene(GameMediator _mediator)
+		{
+			_mediator.Destroy();
+			ValleRia.Application.ServicesByType.RemoveService(typeof(IPlaySessionInfoProvider));
 		}
 	}
 

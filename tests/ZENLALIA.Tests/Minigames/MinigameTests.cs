@@ -8,15 +8,18 @@ namespace ZENLALIA.Tests.Minigames
 {
 	/// <summary>
 	/// Each minigame as PlaySession runs it: made by MinigameFactory, its first level, a right
-	/// answer, the next level, a wrong answer, then the result it reports.
+	/// answer, the next level, a wrong answer, then the result it reports. Anagram, ChaseTheNumbers
+	/// and LogicTiles are played through their scenes' buttons, so that a scene which ignores the
+	/// taps of a later level fails.
 	/// </summary>
 	[TestFixture]
 	public class MinigameTests
 	{
 		/// <summary>
-		/// Plays one right and one wrong level; _right and _wrong answer the level given.
+		/// Plays one right and one wrong level; _right and _wrong answer the level given. _inScene
+		/// joins the game to its scene and runs the engine's frames from the countdown on.
 		/// </summary>
-		private static GameResultInfo Play(string _name, Action<MiniGame, GameListener> _right, Action<MiniGame, GameListener> _wrong, Action<MiniGame, GameListener> _prepare = null)
+		private static GameResultInfo Play(string _name, Action<MiniGame, GameListener> _right, Action<MiniGame, GameListener> _wrong, Action<MiniGame, GameListener> _prepare = null, bool _inScene = false)
 		{
 			MiniGame game = MinigameTestSetup.CreateGame(_name);
 			Assert.IsNotNull(game, _name);
@@ -27,9 +30,17 @@ namespace ZENLALIA.Tests.Minigames
 				_prepare(game, listener);
 			}
 
-			game.Initialize();
-			game.StartGame();
-			game.Handle321CountDownOver();
+			GameMediator mediator = null;
+			if (_inScene)
+			{
+				mediator = MinigameTestSetup.StartInScene(game);
+			}
+			else
+			{
+				game.Initialize();
+				game.StartGame();
+				game.Handle321CountDownOver();
+			}
 			Assert.IsNotNull(listener.Level, _name + ": no first level");
 
 			_right(game, listener);
@@ -38,7 +49,14 @@ namespace ZENLALIA.Tests.Minigames
 			int scoreAfterRight = game.GetScore();
 			Assert.Greater(scoreAfterRight, 0, _name + ": a right answer scores");
 
-			game.MoveToNextLevel();
+			if (_inScene)
+			{
+				MinigameTestSetup.RunToNextLevel(listener, listener.Level);
+			}
+			else
+			{
+				game.MoveToNextLevel();
+			}
 			_wrong(game, listener);
 			Assert.AreEqual(1, game.Stats.WrongAnswers, _name + ": wrong answer not counted");
 			Assert.AreEqual(1, game.Stats.CorrectAnswers, _name);
@@ -50,7 +68,14 @@ namespace ZENLALIA.Tests.Minigames
 			Assert.AreEqual(1, result.correctAnswers);
 			Assert.AreEqual(1, result.wrongAnswers);
 			Assert.AreEqual(game.GetScore(), result.score);
-			game.Destroy();
+			if (mediator != null)
+			{
+				MinigameTestSetup.EndScene(mediator);
+			}
+			else
+			{
+				game.Destroy();
+			}
 			return result;
 		}
 
@@ -63,23 +88,26 @@ namespace ZENLALIA.Tests.Minigames
 		public void Anagram()
 		{
 			Play("Anagram",
-				(g, l) => ((AnagramGame)g).TouchAtButtonIndex(l.LevelAs<AnagramLevelParams>().correctIndex),
-				(g, l) => ((AnagramGame)g).TouchAtButtonIndex(Other(l.LevelAs<AnagramLevelParams>().correctIndex)));
+				(g, l) => MinigameTestSetup.Tap(MinigameTestSetup.Scene<AnagramScene>().buttonsPanel, l.LevelAs<AnagramLevelParams>().correctIndex),
+				(g, l) => MinigameTestSetup.Tap(MinigameTestSetup.Scene<AnagramScene>().buttonsPanel, Other(l.LevelAs<AnagramLevelParams>().correctIndex)),
+				null, true);
 		}
 
 		[Test]
 		public void ChaseTheNumbers()
 		{
 			Func<ChaseTheNumbersLevelParams, int, int> cellOf = (lp, n) => Array.IndexOf(lp.numbers, n);
+			Func<GameObject> grid = () => MinigameTestSetup.Scene<ChaseTheNumbersScene>().gridPanel;
 			Play("ChaseTheNumbers",
 				(g, l) => {
 					ChaseTheNumbersLevelParams lp = l.LevelAs<ChaseTheNumbersLevelParams>();
 					for (int n = 1; n <= lp.totalNumbers; n++)
 					{
-						((ChaseTheNumbersGame)g).ManageTouchAt(new List<int> { cellOf(lp, n) });
+						MinigameTestSetup.Tap(grid(), cellOf(lp, n));
 					}
 				},
-				(g, l) => ((ChaseTheNumbersGame)g).ManageTouchAt(new List<int> { cellOf(l.LevelAs<ChaseTheNumbersLevelParams>(), 2) }));
+				(g, l) => MinigameTestSetup.Tap(grid(), cellOf(l.LevelAs<ChaseTheNumbersLevelParams>(), 2)),
+				null, true);
 		}
 
 		[Test]
@@ -120,8 +148,9 @@ namespace ZENLALIA.Tests.Minigames
 		public void LogicTiles()
 		{
 			Play("LogicTiles",
-				(g, l) => ((LogicTilesGame)g).ManageTouchAt(l.LevelAs<LogicTilesLevelParams>().correctIndex),
-				(g, l) => ((LogicTilesGame)g).ManageTouchAt(Other(l.LevelAs<LogicTilesLevelParams>().correctIndex)));
+				(g, l) => MinigameTestSetup.Tap(MinigameTestSetup.Scene<LogicTilesScene>().choicesPanel, l.LevelAs<LogicTilesLevelParams>().correctIndex),
+				(g, l) => MinigameTestSetup.Tap(MinigameTestSetup.Scene<LogicTilesScene>().choicesPanel, Other(l.LevelAs<LogicTilesLevelParams>().correctIndex)),
+				null, true);
 		}
 
 		[Test]
