@@ -13,6 +13,15 @@ public class UICenterOnChild : MonoBehaviour
 	UIScrollView scrollView { get { return NGUITools.FindInParents<UIScrollView>(gameObject); } }
 
 	/// <summary>
+	/// A drag of the scroll view ends centred on the child closest to the middle.
+	/// </summary>
+	void OnEnable()
+	{
+		UIScrollView sv = scrollView;
+		if (sv != null) sv.onDragFinished = Recenter;
+	}
+
+	/// <summary>
 	/// The centre of the scroll view's visible region, in the scroll view's space.
 	/// </summary>
 	Vector3 ViewCenter(UIScrollView sv)

@@ -18,6 +18,7 @@ public class UIScrollView : MonoBehaviour
 	public OnDragNotification onStoppedMoving;
 
 	bool mStartKept;
+	bool mDragging;
 	Vector3 mStartPosition;
 	Vector2 mStartClipOffset;
 
@@ -47,9 +48,50 @@ public class UIScrollView : MonoBehaviour
 		UIPanel panel = GetComponent<UIPanel>();
 		if (panel != null) panel.clipOffset = mStartClipOffset;
 	}
+
+	/// <summary>
+	/// Moves the view (and its clip region along) with a drag of delta in world space, while enabled.
+	/// </summary>
+	public void Drag(Vector2 delta)
+	{
+		if (!enabled) return;
+		SpringPanel sp = GetComponent<SpringPanel>();
+		if (sp != null) sp.enabled = false;
+		Vector3 before = transform.localPosition;
+		transform.position += new Vector3(delta.x, delta.y, 0f);
+		Vector3 moved = transform.localPosition - before;
+		UIPanel panel = GetComponent<UIPanel>();
+		if (panel != null) panel.clipOffset = new Vector2(panel.clipOffset.x - moved.x, panel.clipOffset.y - moved.y);
+		mDragging = true;
+	}
+
+	/// <summary>
+	/// A press lifted after a drag finishes the drag.
+	/// </summary>
+	public void Press(bool pressed)
+	{
+		if (pressed || !mDragging) return;
+		mDragging = false;
+		if (onDragFinished != null) onDragFinished();
+	}
 }
 
 /// <summary>
-/// Hands the drags on its object to a scroll view.
+/// Hands the drags on its object to the scroll view above it.
 /// </summary>
-public class UIDragScrollView : MonoBehaviour { }
+public class UIDragScrollView : MonoBehaviour
+{
+	UIScrollView target { get { return NGUITools.FindInParents<UIScrollView>(gameObject); } }
+
+	void OnDrag(Vector2 delta)
+	{
+		UIScrollView sv = target;
+		if (sv != null) sv.Drag(delta);
+	}
+
+	void OnPress(bool pressed)
+	{
+		UIScrollView sv = target;
+		if (sv != null) sv.Press(pressed);
+	}
+}

@@ -647,6 +647,7 @@ namespace UnityEngine
 			GameObject copy = new GameObject(source.name);
 			copy.m_activeSelf = source.m_activeSelf;
 			copy.m_isArt = source.m_isArt;
+			copy.m_complete = source.m_complete;
 			copy.layer = source.layer;
 			copy.tag = source.tag;
 			map[source] = copy;
@@ -767,7 +768,7 @@ namespace UnityEngine
 		// Blank art answers the program's Find of a child that is not there with a new blank child of that name.
 		internal static Transform ArtChild(Transform parent, string name, Assembly caller)
 		{
-			if (!parent.gameObject.m_isArt || IsStandIn(caller))
+			if (!parent.gameObject.m_isArt || parent.gameObject.m_complete || IsStandIn(caller))
 				return null;
 			return NewArtChild(name, parent).transform;
 		}
@@ -802,7 +803,7 @@ namespace UnityEngine
 		// (named after its type), as art holds such a component on a child of the object that the program made.
 		internal static Component ArtComponentInChild(GameObject go, Type type, Assembly caller)
 		{
-			if (!go.m_isArt || go.m_destroyed || IsStandIn(caller))
+			if (!go.m_isArt || go.m_complete || go.m_destroyed || IsStandIn(caller))
 				return null;
 			Type concrete = type.IsAbstract || type.IsInterface ? ConcreteTypeFor(type) : type;
 			if (concrete == null || !typeof(Component).IsAssignableFrom(concrete) || !IsStandInType(concrete))

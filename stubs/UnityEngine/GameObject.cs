@@ -13,6 +13,8 @@ namespace UnityEngine
 		internal bool m_isAsset;
 		// Blank art: stands for an object of the engine's scenes and prefabs, whose content is not here.
 		internal bool m_isArt;
+		// Set by a layout ("complete = true"): its children are the listed ones, and blank art makes no other under it.
+		internal bool m_complete;
 		internal int m_sceneHandle;
 		private readonly Transform m_transform;
 
