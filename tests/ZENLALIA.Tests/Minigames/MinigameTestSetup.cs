@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using ValleRia.Events;
 using Brimenex.ConnectionMode;
@@ -72,23 +71,14 @@ namespace ZENLALIA.Tests.Minigames
 		}
 
 		/// <summary>
-		/// The game's scene, built as the engine builds it from player/'s table and the layout in Minigames/Scenes/ (the
-		/// game's frame and the parts that its scene looks up), joined to the game by its mediator as PlaySession joins
+		/// The game's scene, built as the engine builds it from player/'s table and the program's layout (the game's
+		/// frame and the parts that its scene looks up), joined to the game by its mediator as PlaySession joins
 		/// them, with a quick game's session registered as the one played; the game is started and its countdown run.
 		/// </summary>
 		public static GameMediator StartInScene(MiniGame _game)
 		{
 			StartScenes();
-			string scenes = Environment.GetEnvironmentVariable("UNITY_SCENES_PATH");
-			Environment.SetEnvironmentVariable("UNITY_SCENES_PATH", Path.Combine(AppContext.BaseDirectory, "Minigames", "Scenes"));
-			try
-			{
-				EngineLoop.LoadFirstScene(_game.GameID);
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("UNITY_SCENES_PATH", scenes);
-			}
+			EngineLoop.LoadFirstScene(_game.GameID);
 			ServicesSetup.SetupPlaySession(PlaySessionFactory.CreateSingleGameSession(_game.GameID, PlayDifficultyType.SkillBased, new ZENLALIA.Flow.DefaultResultsButtonActionFactory(_game.GameID)));
 			GameMediator mediator = GameMediatorFactory.Create(_game, UnityEngine.Object.FindObjectOfType<GameScene>());
 			mediator.InitializeGame();
@@ -102,7 +92,11 @@ namespace ZENLALIA.Tests.Minigames
 		/// </summary>
 		public static void Tap(GameObject _panel, int _index)
 		{
-			GameObject target = _panel.transform.GetChild(_index).gameObject;
+			Tap(_panel.transform.GetChild(_index).gameObject);
+		}
+
+		public static void Tap(GameObject target)
+		{
 			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

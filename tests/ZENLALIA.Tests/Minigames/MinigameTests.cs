@@ -8,9 +8,9 @@ namespace ZENLALIA.Tests.Minigames
 {
 	/// <summary>
 	/// Each minigame as PlaySession runs it: made by MinigameFactory, its first level, a right
-	/// answer, the next level, a wrong answer, then the result it reports. Anagram, ChaseTheNumbers
-	/// and LogicTiles are played through their scenes' buttons, so that a scene which ignores the
-	/// taps of a later level fails.
+	/// answer, the next level, a wrong answer, then the result it reports. Anagram, ChaseTheNumbers,
+	/// Directions and LogicTiles are played through the buttons of their scenes' layouts, so that a
+	/// scene which ignores the taps of a later level, or a button wired wrong, fails.
 	/// </summary>
 	[TestFixture]
 	public class MinigameTests
@@ -113,27 +113,15 @@ namespace ZENLALIA.Tests.Minigames
 		[Test]
 		public void Directions()
 		{
+			// The arrow buttons of the scene's layout: up, right, down and left are the directions 1, 2, 3 and 0.
+			Func<int, GameObject> arrow = d => {
+				DirectionsScene scene = MinigameTestSetup.Scene<DirectionsScene>();
+				return new[] { scene.button4, scene.button1, scene.button2, scene.button3 }[d].gameObject;
+			};
 			Play("Directions",
-				(g, l) => ((DirectionsGame)g).ManageTouchAt(l.LevelAs<DirectionsParams>().correctDirection),
-				(g, l) => ((DirectionsGame)g).ManageTouchAt((l.LevelAs<DirectionsParams>().correctDirection + 1) % 4),
-				// The scene hands the game its item sprites when asked, before the level is built.
-				(g, l) => l.OnEvent = e => {
-					if (e is DirectionsRequestItemSprites)
-					{
-						UISprite[][] sprites = new UISprite[6][];
-						for (int i = 0; i < sprites.Length; i++)
-						{
-							sprites[i] = new UISprite[10];
-							for (int j = 0; j < sprites[i].Length; j++)
-							{
-								sprites[i][j] = new GameObject("Item_" + (i + 1)).AddComponent<UISprite>();
-								sprites[i][j].width = 60;
-								sprites[i][j].height = 40;
-							}
-						}
-						((DirectionsGame)g).OnItemSpritesTaken(sprites);
-					}
-				});
+				(g, l) => MinigameTestSetup.Tap(arrow(l.LevelAs<DirectionsParams>().correctDirection)),
+				(g, l) => MinigameTestSetup.Tap(arrow((l.LevelAs<DirectionsParams>().correctDirection + 1) % 4)),
+				null, true);
 		}
 
 		[Test]
