@@ -80,6 +80,9 @@ public class AppStart : MonoBehaviour, IEventReceiver
 	{
 		SetState(State.InitializingCore);
 		SW.Init(AppConfig.ZENLALIA_APP_ID, AppConfig.ZENLALIA_APP_NAME, false);
+		ValleRia.Logging.SimpleUnityLogger logger = new ValleRia.Logging.SimpleUnityLogger();
+		SW.SetDefaultLogger(logger);
+		ValleRia.Logging.Logger.SetLogger(logger);
 		SW.CreatePersistentStorage(new UnityStorageFactory());
 		SW.SetPlatformDetector(new MacroPlatformDetector());
 		SW.SetAppStateChangeHelper(UnityAppStateChangeHelper.Instance);
