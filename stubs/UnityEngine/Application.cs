@@ -54,10 +54,10 @@ namespace UnityEngine
 			return fallback;
 		}
 
-		/// <summary>From UNITY_PLATFORM (a RuntimePlatform name); default IPhonePlayer, the mobile platform that needs no Android device bridge.</summary>
+		/// <summary>From UNITY_PLATFORM (a RuntimePlatform name); default Android, the build that the program is.</summary>
 		public static RuntimePlatform platform
 		{
-			get { return EnumSetting("UNITY_PLATFORM", RuntimePlatform.IPhonePlayer); }
+			get { return EnumSetting("UNITY_PLATFORM", RuntimePlatform.Android); }
 		}
 
 		/// <summary>From UNITY_PERSISTENT_DATA_PATH; default a ZENLALIA folder in the temp directory. Created on demand.</summary>

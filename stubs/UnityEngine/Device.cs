@@ -1,5 +1,8 @@
-// Stand-in for the Unity engine: the device (screen, system info, random numbers, Android bridge, immediate-mode GUI) as plain values.
+// Stand-in for the Unity engine: the device (screen, system info, random numbers, Android bridge with SharedPreferences in a file, immediate-mode GUI).
 using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -67,29 +70,132 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The Android bridge: no device here, so calls do nothing and return default values.</summary>
+	/// <summary>
+	/// The Android bridge: no device here. The activity's SharedPreferences are kept in a file
+	/// under Application.persistentDataPath; every other call does nothing and returns default values.
+	/// </summary>
 	public class AndroidJavaObject : IDisposable
 	{
+		private readonly string m_className;
+		private readonly SharedPreferencesFile m_preferences;
+
 		public AndroidJavaObject(string className, params object[] args)
 		{
+			m_className = className;
+			m_preferences = (args.Length == 1) ? args[0] as SharedPreferencesFile : null;
 		}
 
 		public void Call(string methodName, params object[] args)
 		{
+			Call<object>(methodName, args);
 		}
 
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
-			return default(ReturnType);
+			object result = null;
+			if (m_className == "android.app.Activity" && methodName == "getSharedPreferences")
+				result = new AndroidJavaObject("android.content.SharedPreferences", SharedPreferencesFile.Open((string)args[0]));
+			else if (m_preferences != null)
+				result = m_preferences.Call(this, methodName, args);
+			return result == null ? default(ReturnType) : (ReturnType)result;
 		}
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
+			if (m_className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity")
+				return (FieldType)(object)new AndroidJavaObject("android.app.Activity");
 			return default(FieldType);
 		}
 
 		public void Dispose()
 		{
+		}
+	}
+
+	/// <summary>
+	/// One SharedPreferences file (as JSON) and the edits that its editor holds until apply or commit.
+	/// </summary>
+	internal class SharedPreferencesFile
+	{
+		private static readonly Dictionary<string, SharedPreferencesFile> s_open = new Dictionary<string, SharedPreferencesFile>();
+
+		private readonly string m_path;
+		private readonly JObject m_values;
+		// A null value removes its key.
+		private JObject m_pending = new JObject();
+		private bool m_clear;
+
+		private SharedPreferencesFile(string path)
+		{
+			m_path = path;
+			m_values = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+		}
+
+		internal static SharedPreferencesFile Open(string name)
+		{
+			string path = Path.Combine(Application.persistentDataPath, "shared_prefs", name + ".json");
+			lock (s_open)
+			{
+				SharedPreferencesFile file;
+				if (!s_open.TryGetValue(path, out file))
+					s_open[path] = file = new SharedPreferencesFile(path);
+				return file;
+			}
+		}
+
+		private static readonly Dictionary<string, Type> GetTypes = new Dictionary<string, Type>
+		{
+			{ "getString", typeof(string) }, { "getInt", typeof(int) }, { "getFloat", typeof(float) },
+			{ "getLong", typeof(long) }, { "getBoolean", typeof(bool) }
+		};
+
+		internal object Call(AndroidJavaObject self, string methodName, object[] args)
+		{
+			lock (this)
+			{
+				if (GetTypes.ContainsKey(methodName))
+				{
+					JToken value = m_values[(string)args[0]];
+					return value == null ? args[1] : value.ToObject(GetTypes[methodName]);
+				}
+				switch (methodName)
+				{
+					case "contains":
+						return m_values[(string)args[0]] != null;
+					case "edit":
+						return new AndroidJavaObject("android.content.SharedPreferences$Editor", this);
+					case "putString":
+					case "putInt":
+					case "putFloat":
+					case "putLong":
+					case "putBoolean":
+						m_pending[(string)args[0]] = (args[1] == null) ? JValue.CreateNull() : JToken.FromObject(args[1]);
+						return self;
+					case "remove":
+						m_pending[(string)args[0]] = JValue.CreateNull();
+						return self;
+					case "clear":
+						m_clear = true;
+						return self;
+					case "apply":
+					case "commit":
+						if (m_clear)
+							m_values.RemoveAll();
+						foreach (JProperty edit in m_pending.Properties())
+						{
+							if (edit.Value.Type == JTokenType.Null)
+								m_values.Remove(edit.Name);
+							else
+								m_values[edit.Name] = edit.Value;
+						}
+						m_pending = new JObject();
+						m_clear = false;
+						Directory.CreateDirectory(Path.GetDirectoryName(m_path));
+						File.WriteAllText(m_path, m_values.ToString());
+						return true;
+				}
+				return null;
+			}
 		}
 	}
 
