@@ -49,6 +49,10 @@ public static class Program
 		{
 			server = StartServer();
 			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", server.Url);
+			if (Environment.GetEnvironmentVariable("ZENLALIA_CONNECTIVITY_HOST") == null)
+			{
+				Environment.SetEnvironmentVariable("ZENLALIA_CONNECTIVITY_HOST", server.Url);
+			}
 			Console.WriteLine("player: game server stand-in on " + server.Url);
 		}
 		else if (offline)

@@ -132,6 +132,15 @@ namespace GameServer
 				} catch (Exception) {
 					return;
 				}
+				// The connectivity checks' two pages, as the real check pages answer them.
+				switch (context.Request.Url.AbsolutePath) {
+					case "/generate_204":
+						Reply(context, 204, "text/plain", string.Empty);
+						continue;
+					case "/library/test/success.html":
+						Reply(context, 200, "text/html", "<HTML><HEAD><TITLE>Success</TITLE></HEAD><BODY>Success</BODY></HTML>");
+						continue;
+				}
 				JObject answer;
 				try {
 					lock (m_lock) {
@@ -141,14 +150,20 @@ namespace GameServer
 					Console.WriteLine("LocalGameServer: " + e);
 					answer = Status("SERVER_ERROR");
 				}
-				byte[] body = Encoding.UTF8.GetBytes(answer.ToString(Newtonsoft.Json.Formatting.None));
-				try {
-					context.Response.ContentType = "application/json";
-					context.Response.ContentLength64 = body.Length;
-					context.Response.OutputStream.Write(body, 0, body.Length);
-					context.Response.Close();
-				} catch (Exception) {
-				}
+				Reply(context, 200, "application/json", answer.ToString(Newtonsoft.Json.Formatting.None));
+			}
+		}
+
+		private static void Reply(HttpListenerContext _context, int _status, string _contentType, string _body)
+		{
+			byte[] body = Encoding.UTF8.GetBytes(_body);
+			try {
+				_context.Response.StatusCode = _status;
+				_context.Response.ContentType = _contentType;
+				_context.Response.ContentLength64 = body.Length;
+				_context.Response.OutputStream.Write(body, 0, body.Length);
+				_context.Response.Close();
+			} catch (Exception) {
 			}
 		}
 
@@ -164,6 +179,9 @@ namespace GameServer
 			}
 			if (path == "login") {
 				return Login(_request, form);
+			}
+			if (path == "device/retrieve") {
+				return Ok("device_id", DeviceOf(Get(form, "user_token")) ?? _request.Headers["X-device-udid"]);
 			}
 
 			Account account = GetAccount(_request.Headers["X-user-token"]);
@@ -230,6 +248,16 @@ namespace GameServer
 				{ "devices", 1 },
 				{ "device_owner", true }
 			});
+		}
+
+		/// <summary>
+		/// The device that the user logged in from without an auth method; null for a token that
+		/// names no such user (a device that never had one keeps its own id).
+		/// </summary>
+		private string DeviceOf(string _token)
+		{
+			return m_loginKeys.Where(_login => _login.Value == _token && _login.Key.StartsWith("device:"))
+				.Select(_login => _login.Key.Substring("device:".Length)).FirstOrDefault();
 		}
 
 		private JObject Transaction(Account _account, Dictionary<string, string> _form)

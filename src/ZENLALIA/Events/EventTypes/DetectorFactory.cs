@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using ValleRia.Core;
 using ValleRia.Network.Connectivity;
@@ -9,8 +10,9 @@ namespace ZENLALIA.Events.EventTypes
 	/// <summary>
 	/// Builds the connectivity detectors that ServicesSetup registers. A zero TimeSpan given to a
 	/// Create method takes the matching default below. The default check URLs are sent to the
-	/// host named by the environment variable ZENLALIA_CONNECTIVITY_HOST (127.0.0.1 when unset),
-	/// never to the outside hosts of ConnectivityConsts.
+	/// host named by the environment variable ZENLALIA_CONNECTIVITY_HOST (127.0.0.1 when unset; a
+	/// URL such as http://127.0.0.1:8787/ gives scheme, host and port), never to the outside hosts
+	/// of ConnectivityConsts.
 	/// </summary>
 	public static class DetectorFactory
 	{
@@ -33,11 +35,17 @@ namespace ZENLALIA.Events.EventTypes
 		}
 
 		/// <summary>
-		/// Online when any of the given detectors is, checked again every redetection interval.
+		/// Online when any of the given detectors is. Each detector checks again every redetection
+		/// interval; the composite's status is broadcast every update interval, so the result of a
+		/// DetectNow reaches the listeners within one update.
 		/// </summary>
 		public static IBroadcastingDetector CreateCompositeDetector(List<IConnectivityDetector> _detectors, TimeSpan _redetectionInterval, TimeSpan _updateInterval, TimeSpan _timeout)
 		{
-			return new BroadcastingDetector(new CompositeDetector(1, _detectors), CreateScheduler(_redetectionInterval));
+			List<IConnectivityDetector> scheduled = _detectors.Select(_detector => (_detector is IBroadcastingDetector)
+				? new ScheduledDetector((IBroadcastingDetector)_detector, CreateScheduler(_redetectionInterval))
+				: _detector).ToList();
+			TimeSpan update = _updateInterval > TimeSpan.Zero ? _updateInterval : TimeSpan.FromSeconds(UpdateIntervalSec);
+			return new BroadcastingDetector(new CompositeDetector(1, scheduled), new TickBasedScheduler(SW.TickAgent, update));
 		}
 
 		/// <summary>
@@ -79,7 +87,17 @@ namespace ZENLALIA.Events.EventTypes
 		{
 			UriBuilder uri = new UriBuilder(_url);
 			string host = Environment.GetEnvironmentVariable(HostVariable);
-			uri.Host = string.IsNullOrEmpty(host) ? "127.0.0.1" : host;
+			Uri server;
+			if (host != null && host.Contains("://") && Uri.TryCreate(host, UriKind.Absolute, out server))
+			{
+				uri.Scheme = server.Scheme;
+				uri.Host = server.Host;
+				uri.Port = server.Port;
+			}
+			else
+			{
+				uri.Host = string.IsNullOrEmpty(host) ? "127.0.0.1" : host;
+			}
 			if (AlwaysSecureDefaultURLs || (SecureDefaultURLsOnIOS && SW.PlatformIsIOS))
 			{
 				uri.Scheme = "https";
