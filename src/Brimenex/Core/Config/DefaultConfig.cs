@@ -107,7 +107,8 @@ namespace Brimenex.Core.Config
 					"UserTokenApplied",
 					"DeviceIDRetrieved",
 					"StandardContentLoaded",
-					"AvailableUserTokens"
+					"AvailableUserTokens",
+					"ResourcesUpdated"
 				}
 			));
 			Add (new AuthenticationRecipe (_writablePath, _authsByPriority));
