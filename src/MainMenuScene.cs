@@ -774,6 +774,9 @@ public class MainMenuScene : GraphicLayer
 		// Startup Action
 		m_stepActions.Add(new PredicateAction(ExecuteStartupAction));
 
+		// Check for daily reward
+		m_stepActions.Add(new PredicateAction(CheckDailyReward));
+
 		// Check for promo event
 		m_stepActions.Add(new PredicateAction(CheckShowEventPromo));
 

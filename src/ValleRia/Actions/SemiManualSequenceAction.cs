@@ -6,8 +6,8 @@ using ValleRia.Events;
 namespace ValleRia.Actions
 {
   /// <summary>
-  /// Sequence of predicate actions where an action that reports finished right after Execute holds
-  /// the sequence until Next is called; unfinished ones are skipped past at once.
+  /// Sequence of predicate actions where an action that reports ongoing right after Execute holds
+  /// the sequence until Next is called; finished ones are stepped past at once.
   /// </summary>
   public sealed class SemiManualSequenceAction : AbstractAction
   {
@@ -54,9 +54,9 @@ namespace ValleRia.Actions
       IPredicateAction currentAction = Actions[m_currentIndex];
       currentAction.Execute();
 
-      // An action still unfinished after Execute is stepped over immediately; a finished one waits
+      // An action finished right after Execute is stepped over immediately; an ongoing one waits
       // for an explicit Next.
-      if (currentAction.IsFinished != PredicateActionResult.Finished) {
+      if (currentAction.IsFinished == PredicateActionResult.Finished) {
         OnActionComplete();
       } else {
         // await external complete call
