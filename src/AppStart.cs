@@ -93,6 +93,7 @@ public class AppStart : MonoBehaviour, IEventReceiver
 				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_successful")),
 				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_delivered"))),
 			new ResourceBasedProductOwnershipProvider()));
+		SW.AppHelper.SetVersionProvider(new ValleRia.Application.Unity.AppVersionProvider());
 		SW.AppHelper.LoadState();
 		UnityConnectivity.Init();
 		ServicesSetup.SetupCoreUtils();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the application (platform, paths, URLs, quitting, log callback), set from environment variables.
+// Stand-in for the Unity engine: the application (platform, version, paths, URLs, quitting, log callback), set from environment variables.
 using System;
 using System.IO;
 
@@ -83,6 +83,16 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage
 		{
 			get { return EnumSetting("UNITY_SYSTEM_LANGUAGE", SystemLanguage.English); }
+		}
+
+		/// <summary>From UNITY_APP_VERSION; default the project's bundle version, 0.9.8.6.</summary>
+		public static string version
+		{
+			get
+			{
+				string value = Environment.GetEnvironmentVariable("UNITY_APP_VERSION");
+				return string.IsNullOrEmpty(value) ? "0.9.8.6" : value;
+			}
 		}
 
 		public static bool isPlaying { get { return true; } }

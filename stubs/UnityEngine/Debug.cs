@@ -14,9 +14,14 @@ namespace UnityEngine
 
 	public sealed class Debug
 	{
+		/// <summary>From UNITY_DEVELOPMENT_BUILD ("1" or "true"); off by default, a release build.</summary>
 		public static bool isDebugBuild
 		{
-			get { return false; }
+			get
+			{
+				string value = Environment.GetEnvironmentVariable("UNITY_DEVELOPMENT_BUILD");
+				return value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+			}
 		}
 
 		public static void Log(object message)

@@ -1,10 +1,13 @@
 namespace ValleRia.AssetManagement.VersionControl
 {
 	/// <summary>
-	/// The bundle version of the Android build (the current one of TrackedBundleVersion).
+	/// The bundle version of the Android build, as the engine gives it.
 	/// </summary>
 	public static class AppVersionAndroid
 	{
-		public const string VERSION = "0.9.8.6";
+		public static string VERSION
+		{
+			get { return UnityEngine.Application.version; }
+		}
 	}
 }
