@@ -4,14 +4,14 @@ using Brimenex.ConnectionMode;
 using Brimenex.Core;
 using Brimenex.Events;
 using ValleRia.Application;
-using ValleRia.Utils.Date;
+using Brimenex.Resources;
 using ZENLALIA.Tests.Backend;
 
 namespace ZENLALIA.Tests.Game
 {
 	/// <summary>
 	/// The lucky spin through LuckySpinStateMgr as ServicesSetup.SetupLuckySpin creates it: the
-	/// wheel and the prize come from the server's spin rules, which refuse offline.
+	/// wheel and the prize come from the server's spin rules; the game's own refuse offline.
 	/// </summary>
 	[TestFixture]
 	public class LuckySpinTests
@@ -28,35 +28,16 @@ namespace ZENLALIA.Tests.Game
 			}
 		}
 
-		private static string Now
-		{
-			get { return DateUtils.GetUNIXTimestampUTC().ToString(); }
-		}
-
 		/// <summary>
-		/// A server whose spin rules draw the first slot, worth 50 tokens, and the game logged in
-		/// to it with its services up.
+		/// The server stand-in as the program starts it, whose own spin rules draw the wheel and the
+		/// prize, and the game logged in to it with its services up.
 		/// </summary>
 		private Luminus StartOnline()
 		{
-			m_server = new LocalGameServer();
-			m_server.Rules["get_lucky_spin_wheel"] = (_rule, _resources, _parameters, _account) => {
-				_account.Metrics["lucky_spin_wheel"] = "tokens:50,tokens:10,tokens:20,tokens:30,tokens:40,tokens:60,tokens:70,tokens:80,tokens:90#" + Now;
-				return true;
-			};
-			m_server.Rules["get_lucky_spin_prize"] = (_rule, _resources, _parameters, _account) => {
-				_account.Metrics["lucky_spin_prize"] = "0#" + Now;
-				return true;
-			};
-			m_server.Rules["collect_lucky_spin_prize"] = (_rule, _resources, _parameters, _account) => {
-				int tokens;
-				_account.State.TryGetValue("tokens", out tokens);
-				_account.State["tokens"] = tokens + 50;
-				_account.Metrics["lucky_spin_prize"] = "collected#" + Now;
-				return true;
-			};
+			m_server = Program.StartServer();
 			Luminus lum = GameTestSetup.StartOnline(m_server);
 			GameTestSetup.StartEnergy();
+			ServicesSetup.SetupAdPublisher();
 			return lum;
 		}
 
@@ -72,12 +53,15 @@ namespace ZENLALIA.Tests.Game
 			Luminus lum = StartOnline();
 			LuckySpinStateMgr spin = StartSpin();
 			GameTestSetup.WaitUntil(() => spin.CurrentState == LuckySpinState.WheelKnown, "the wheel");
+			GameTestSetup.RunAndWait<SpinAdFailed>(spin, () => spin.HandleSpinPressed());
+			ResourceSnip prize = LuckySpinUtils.GetPrize(LuckySpinUtils.GetWheel(), LuckySpinUtils.GetPrize());
+			int before = lum.GetResourceCount(prize.Name);
 
 			spin.HandleSpinWheel();
-			PrizeCollected collected = GameTestSetup.RunAndWait<PrizeCollected>(spin, () => spin.HandleWheelSpinComplete());
+			GameTestSetup.RunAndWait<PrizeCollected>(spin, () => spin.HandleWheelSpinComplete());
 
 			Assert.AreEqual(LuckySpinState.PrizeCollected, spin.CurrentState);
-			Assert.AreEqual(50, lum.GetResourceCount("tokens"));
+			Assert.AreEqual(before + prize.Count, lum.GetResourceCount(prize.Name));
 			Assert.IsFalse(spin.CanSpinNow);
 		}
 
@@ -85,14 +69,13 @@ namespace ZENLALIA.Tests.Game
 		public void WithoutAnAdToWatchTheDrawnPrizeWaitsForTheNextSpin()
 		{
 			StartOnline();
-			ServicesSetup.SetupAdPublisher();
 			LuckySpinStateMgr spin = StartSpin();
 			GameTestSetup.WaitUntil(() => spin.CurrentState == LuckySpinState.WheelKnown, "the wheel");
 
 			GameTestSetup.RunAndWait<SpinAdFailed>(spin, () => spin.HandleSpinPressed());
 
 			Assert.AreEqual(LuckySpinState.PrizeKnown, spin.CurrentState);
-			Assert.AreEqual(0, LuckySpinUtils.GetPrize().PrizeIndex);
+			Assert.IsTrue(LuckySpinUtils.GetPrize().IsKnown);
 		}
 
 		[Test]

@@ -12,14 +12,24 @@ namespace ZENLALIA.Tests.Start
 	[TestFixture]
 	public class StartTests
 	{
+		private static string NewDataPath()
+		{
+			return Path.Combine(Path.GetTempPath(), "zenlalia-start-tests", Guid.NewGuid().ToString("N"));
+		}
+
 		private static string RunPlayer(string _arguments, out int _exitCode)
+		{
+			return RunPlayer(_arguments, NewDataPath(), out _exitCode);
+		}
+
+		private static string RunPlayer(string _arguments, string _dataPath, out int _exitCode)
 		{
 			ProcessStartInfo info = new ProcessStartInfo("dotnet", "player.dll " + _arguments);
 			info.WorkingDirectory = AppContext.BaseDirectory;
 			info.RedirectStandardInput = true;
 			info.RedirectStandardOutput = true;
 			info.RedirectStandardError = true;
-			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(Path.GetTempPath(), "zenlalia-start-tests", Guid.NewGuid().ToString("N"));
+			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = _dataPath;
 			info.Environment.Remove("ZENLALIA_SERVER_URL");
 			using (Process player = Process.Start(info))
 			{
@@ -57,6 +67,22 @@ namespace ZENLALIA.Tests.Start
 			AssertInOrder(output, "AppStart: InitializingCore", "AppStart: LoadingContent", "AppStart: Authenticating",
 				"AppStart: Authenticated", "AppStart: RetrievingResources", "AppStart: UserStateRetrieved",
 				"AppStart: Complete", "player: scene ready: MainMenu");
+			// The legacy device id migration ends at once, through the framework's log.
+			StringAssert.Contains("[INFO] DeviceIDRetrieved retrieved", output);
+			StringAssert.DoesNotContain("Retrying", output);
+		}
+
+		[Test]
+		public void ASecondLaunchKeepsWhatTheFirstStored()
+		{
+			string path = NewDataPath();
+			int exitCode;
+			string first = RunPlayer(string.Empty, path, out exitCode);
+			string second = RunPlayer(string.Empty, path, out exitCode);
+
+			StringAssert.Contains("[FirstLaunch]", first);
+			StringAssert.DoesNotContain("[FirstLaunch]", second);
+			StringAssert.Contains("\"session\": \"2\"", second);
 		}
 
 		[Test]

@@ -1,0 +1,78 @@
+using System.Linq;
+using NUnit.Framework;
+using GameServer;
+using Brimenex.ConnectionMode;
+using Brimenex.Content.Core;
+using Brimenex.Core;
+using Brimenex.Events;
+using Brimenex.Resources;
+using ValleRia.Application;
+using ZENLALIA.Perks;
+
+namespace ZENLALIA.Tests.Game
+{
+	/// <summary>
+	/// The game online against the server stand-in as the program starts it (Program.StartServer),
+	/// which applies the game's own rules and its own daily reward.
+	/// </summary>
+	[TestFixture]
+	public class ServerRulesTests
+	{
+		private LocalGameServer m_server;
+		private Luminus m_lum;
+
+		[SetUp]
+		public void SetUp()
+		{
+			m_server = Program.StartServer();
+			m_lum = GameTestSetup.StartLuminus(m_server.Url, AbstractConnectionMode.Mode.Online);
+			// As the start does: the services first, then the login and the player's content.
+			GameTestSetup.StartServices();
+			GameTestSetup.RunAndWait<UserTokenApplied>(m_lum, () => m_lum.Login());
+			GameTestSetup.RunAndWait<StandardContentLoaded>(m_lum, () => m_lum.RequestStandardUserContent());
+		}
+
+		[TearDown]
+		public void TearDown()
+		{
+			Luminus.Reset();
+			m_server.Dispose();
+		}
+
+		[Test]
+		public void APerkIsUpgradedOnTheServerOnlyWithItsPerkPoints()
+		{
+			// The perk panel unlocks the rank after the one owned; the second rank costs perk points.
+			Perk perk = ServicesByType.GetService<IPerkInfoProvider>().AllItems.First(_perk => m_lum.GetResource(PerkUtils.GetPerkNameByRank(_perk.ID, 2)) != null);
+			string rank = PerkUtils.GetPerkNameByRank(perk.ID, 2);
+			BuyableContext buyable = m_lum.GetResource(rank).GetContext<BuyableContext>(ContextConsts.kTraitBuyable);
+			LocalGameServer.Account account = m_server.GetAccount(m_lum.UserToken);
+			account.State[PerkUtils.GetPerkNameByRank(perk.ID, 1)] = 1;
+			foreach (string requirement in buyable.Requirements.GetResourceNames()) {
+				account.State[requirement] = buyable.Requirements.GetResourceCount(requirement);
+			}
+
+			TransactionComplete refused = GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.UnlockResource(rank));
+			account.State["perk_points"] = buyable.Cost.GetResourceCount("perk_points");
+			TransactionComplete accepted = GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.UnlockResource(rank));
+
+			Assert.IsFalse(refused.Success);
+			Assert.IsTrue(accepted.Success);
+			Assert.AreEqual(2, ServicesByType.GetService<IPerkStateProvider>().GetOwnedPerkRank(perk.ID));
+			Assert.AreEqual(0, m_lum.GetResourceCount("perk_points"));
+		}
+
+		[Test]
+		public void TheDailyRewardGivesTheFirstDaysTokensOnceADay()
+		{
+			TransactionComplete first = GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecuteDailyRewardRule());
+			TransactionComplete again = GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecuteDailyRewardRule());
+
+			Assert.AreEqual(ZENLALIALumHelper.Instance.GetDailyRewardTokens()[0], first.Results.DiffState.GetResourceCount("tokens"));
+			Assert.AreEqual(1, m_lum.GameMetricsMgr.GetMetric("dailyreward_current_reward_index_norm", -1));
+			Assert.IsTrue(again.Success);
+			Assert.AreEqual(0, again.Results.DiffState.GetResourceCount("tokens"));
+			Assert.AreEqual(0, m_lum.GameMetricsMgr.GetMetric("dailyreward_last_cycle_pos", -1));
+		}
+	}
+}
