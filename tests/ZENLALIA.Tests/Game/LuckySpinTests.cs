@@ -48,12 +48,15 @@ namespace ZENLALIA.Tests.Game
 		}
 
 		[Test]
-		public void TheSpunWheelGivesThePrizeTheServerDrew()
+		public void TheDrawnPrizeWaitsForAnAdAndTheSpunWheelGivesIt()
 		{
 			Luminus lum = StartOnline();
 			LuckySpinStateMgr spin = StartSpin();
 			GameTestSetup.WaitUntil(() => spin.CurrentState == LuckySpinState.WheelKnown, "the wheel");
+
+			// No ad is ever available: the drawn prize waits for the next spin.
 			GameTestSetup.RunAndWait<SpinAdFailed>(spin, () => spin.HandleSpinPressed());
+			Assert.AreEqual(LuckySpinState.PrizeKnown, spin.CurrentState);
 			ResourceSnip prize = LuckySpinUtils.GetPrize(LuckySpinUtils.GetWheel(), LuckySpinUtils.GetPrize());
 			int before = lum.GetResourceCount(prize.Name);
 
@@ -63,19 +66,6 @@ namespace ZENLALIA.Tests.Game
 			Assert.AreEqual(LuckySpinState.PrizeCollected, spin.CurrentState);
 			Assert.AreEqual(before + prize.Count, lum.GetResourceCount(prize.Name));
 			Assert.IsFalse(spin.CanSpinNow);
-		}
-
-		[Test]
-		public void WithoutAnAdToWatchTheDrawnPrizeWaitsForTheNextSpin()
-		{
-			StartOnline();
-			LuckySpinStateMgr spin = StartSpin();
-			GameTestSetup.WaitUntil(() => spin.CurrentState == LuckySpinState.WheelKnown, "the wheel");
-
-			GameTestSetup.RunAndWait<SpinAdFailed>(spin, () => spin.HandleSpinPressed());
-
-			Assert.AreEqual(LuckySpinState.PrizeKnown, spin.CurrentState);
-			Assert.IsTrue(LuckySpinUtils.GetPrize().IsKnown);
 		}
 
 		[Test]
