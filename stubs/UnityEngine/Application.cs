@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the application (platform, paths, URLs, quitting, log callback), set from environment variables.
+// Stand-in for the Unity engine: the application (platform, version, paths, URLs, quitting, log callback), set from environment variables.
 using System;
 using System.IO;
 
@@ -54,10 +54,10 @@ namespace UnityEngine
 			return fallback;
 		}
 
-		/// <summary>From UNITY_PLATFORM (a RuntimePlatform name); default IPhonePlayer, the mobile platform that needs no Android device bridge.</summary>
+		/// <summary>From UNITY_PLATFORM (a RuntimePlatform name); default Android, the build that the program is.</summary>
 		public static RuntimePlatform platform
 		{
-			get { return EnumSetting("UNITY_PLATFORM", RuntimePlatform.IPhonePlayer); }
+			get { return EnumSetting("UNITY_PLATFORM", RuntimePlatform.Android); }
 		}
 
 		/// <summary>From UNITY_PERSISTENT_DATA_PATH; default a ZENLALIA folder in the temp directory. Created on demand.</summary>
@@ -83,6 +83,16 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage
 		{
 			get { return EnumSetting("UNITY_SYSTEM_LANGUAGE", SystemLanguage.English); }
+		}
+
+		/// <summary>From UNITY_APP_VERSION; default the project's bundle version, 0.9.8.6.</summary>
+		public static string version
+		{
+			get
+			{
+				string value = Environment.GetEnvironmentVariable("UNITY_APP_VERSION");
+				return string.IsNullOrEmpty(value) ? "0.9.8.6" : value;
+			}
 		}
 
 		public static bool isPlaying { get { return true; } }
