@@ -179,6 +179,11 @@ public class AppStart : MonoBehaviour, IEventReceiver
 
 	public void notify(ValleRia.Events.Event _event)
 	{
+		// Once complete, the backend's later events (a game's new state) are no step of the start.
+		if (m_state == State.Complete)
+		{
+			return;
+		}
 		switch (_event.type)
 		{
 		case UserTokenApplied.EVENT_ID:

@@ -12,6 +12,7 @@ namespace ZENLALIA.Tests.Screens
 	/// after what it prints.
 	/// </summary>
 	[TestFixture]
+	[Parallelizable(ParallelScope.Children)]
 	public class ScreensTests
 	{
 		private static string RunPlayer(params string[] _taps)
@@ -60,7 +61,8 @@ namespace ZENLALIA.Tests.Screens
 		[Test]
 		public void TheTutorialOverlayLeadsAFirstPlayerToTheQuickGame()
 		{
-			string output = RunPlayer(PlayButton, "wait 4",
+			// The play button waits for Sprocket's first greeting.
+			string output = RunPlayer("wait 15", PlayButton, "wait 4",
 				"UI Root/SemiTransparentOverlay/top/widget", "UI Root/SemiTransparentOverlay/bottom/widget", "UI Root/TutorialHand/hand",
 				QuickGameButton, "wait 10",
 				"UI Root/Scene/SemiTransparentOverlay/left/widget", "UI Root/Scene/TutorialHand/tap");
@@ -71,6 +73,21 @@ namespace ZENLALIA.Tests.Screens
 				"player: scene ready: FreePlayMenuScene", "player: tap UI Root/Scene/SemiTransparentOverlay/left/widget",
 				"player: tap UI Root/Scene/TutorialHand/tap");
 			StringAssert.DoesNotContain("[Exception]", output);
+		}
+
+		[Test]
+		public void AGameEndsOnItsResultsWhoseBackButtonLeadsToTheMainMenu()
+		{
+			const string Card = "UI Root/Scene/scrollView/scrollGrid/Solo";
+			const string Play = "UI Root/Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn";
+			const string ResultsBack = "UI Root/ResultsScreenFreePlay/Buttons/ButtonBack/Arrow";
+			// The first game (the tutorial's) runs out of time after its countdown and its minute.
+			string output = RunPlayer("wait 15", PlayButton, "wait 4", QuickGameButton, "wait 10", Card, "wait 12", Play, "wait 80",
+				ResultsBack, "wait 10", "UI Root/Scene/ButtonBack", "wait 8");
+
+			AssertInOrder(output, "player: tap " + Play, "player: scene ready: Solo", "player: scene ready: FreePlayResultsScene",
+				"player: tap " + ResultsBack, "player: scene ready: FreePlayMenuScene", "player: tap UI Root/Scene/ButtonBack",
+				"player: scene ready: MainMenu");
 		}
 	}
 }
