@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using GameServer;
+using NUnit.Framework;
+using ZENLALIA.Content;
+
+namespace ZENLALIA.Tests.Screens
+{
+	/// <summary>
+	/// Opens and uses the panels and side screens as a user does, through player/ in a process of its own, on the layouts
+	/// that the program loads. A tap on an object that is not there is printed as such, so "player: tap" shows that the
+	/// panel holds the object; a message shown is logged as "Panel created" or "Generic alert".
+	/// </summary>
+	[TestFixture]
+	[Parallelizable(ParallelScope.Children)]
+	public class PanelsTests
+	{
+		// The main menu's buttons; the first taps wait for Sprocket's greeting.
+		private const string MenuButtons = "UI Root/Panel/panel_back_clip/panel_back/buttons-grid/";
+		private const string Greeting = "wait 12";
+
+		private static string RunPlayer(string _dataPath, IDictionary<string, string> _settings, params string[] _taps)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("dotnet", "player.dll");
+			info.WorkingDirectory = AppContext.BaseDirectory;
+			info.RedirectStandardInput = true;
+			info.RedirectStandardOutput = true;
+			info.RedirectStandardError = true;
+			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = _dataPath;
+			info.Environment.Remove("ZENLALIA_SERVER_URL");
+			foreach (KeyValuePair<string, string> setting in _settings)
+			{
+				info.Environment[setting.Key] = setting.Value;
+			}
+			using (Process player = Process.Start(info))
+			{
+				player.StandardInput.Write(string.Join("\n", _taps) + "\n");
+				player.StandardInput.Close();
+				player.ErrorDataReceived += (_sender, _line) => {};
+				player.BeginErrorReadLine();
+				string output = player.StandardOutput.ReadToEnd();
+				if (!player.WaitForExit(300000))
+				{
+					player.Kill();
+				}
+				return output;
+			}
+		}
+
+		private static string RunPlayer(params string[] _taps)
+		{
+			return RunPlayer(NewDataPath(), new Dictionary<string, string>(), _taps);
+		}
+
+		private static string NewDataPath()
+		{
+			return Path.Combine(Path.GetTempPath(), "zenlalia-panels-tests", Guid.NewGuid().ToString("N"));
+		}
+
+		private static void AssertInOrder(string _output, params string[] _lines)
+		{
+			int at = 0;
+			foreach (string line in _lines)
+			{
+				int found = _output.IndexOf(line, at, StringComparison.Ordinal);
+				Assert.GreaterOrEqual(found, 0, line + " missing or out of order in:\n" + _output);
+				at = found + line.Length;
+			}
+			StringAssert.DoesNotContain("[Exception]", _output);
+		}
+
+		[Test]
+		public void TheEnergyAndTokensShopsAnswerTheirTiers()
+		{
+			const string Energy = "EnergyShopPanel/store-contents_panel/grid-layout/";
+			string output = RunPlayer(Greeting, "UI Root/panel-top/energy-area", "wait 2", Energy + "VideoEnergyReward/store_btn",
+				"wait 2", Energy + "EnergyRefill/store_btn", "wait 2", "StatusPanel/add-tokens", "wait 2",
+				"TokensShopPanel/store-contents_panel/grid-layout/TokensHandful/store_btn", "wait 2",
+				"TokensShopPanel/solidBlackFullScreenBG", "wait 1");
+
+			AssertInOrder(output, "player: tap UI Root/panel-top/energy-area", "player: tap " + Energy + "VideoEnergyReward/store_btn",
+				"Your energy is already full.", "player: tap " + Energy + "EnergyRefill/store_btn", "Energy Refill cannot be bought",
+				"player: tap StatusPanel/add-tokens", "player: tap TokensShopPanel/store-contents_panel/grid-layout/TokensHandful/store_btn",
+				"Purchases are not available right now.", "player: tap TokensShopPanel/solidBlackFullScreenBG", "removed <color=#ffffff>TokensPanel");
+		}
+
+		[Test]
+		public void TheSignInPanelFindsNobodySignedIn()
+		{
+			string output = RunPlayer(Greeting, MenuButtons + "btn-signin", "wait 2", "SignInPanel/footer_widget/footer_tbl/fb_btn", "wait 2");
+
+			AssertInOrder(output, "player: tap " + MenuButtons + "btn-signin", "player: tap SignInPanel/footer_widget/footer_tbl/fb_btn",
+				"Could not connect to Facebook.");
+		}
+
+		[Test]
+		public void TheProfileShowsThatAPetbotUnlocksWithTheLevels()
+		{
+			const string Frame = "ProfilePanel/frame-panel/";
+			const string Petbot = Frame + "petbot_panel/available-petbots_panel/petbots_grid_1/petbot[0]";
+			const string Equip = Frame + "petbot_panel/PetbotInformationPanel/frame-sprite/equip_btn";
+			string output = RunPlayer(Greeting, "UI Root/panel-top/profile", "wait 2",
+				Frame + "footer_widget/bottom_buttons_panel/bottom_buttons_grid/perks_btn", "wait 1", Petbot, "wait 2", Equip, "wait 1");
+
+			AssertInOrder(output, "player: tap UI Root/panel-top/profile", "added <color=#ffffff>ProfilePanel", "player: tap " + Petbot,
+				"added <color=#ffffff>PetbotInfoPanel", "player: tap " + Equip, "This petbot is not unlocked yet.");
+		}
+
+		[Test]
+		public void TheSettingsTakeAVolumeAndShowTheCredits()
+		{
+			string dataPath = NewDataPath();
+			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting,
+				"UI Root/optionsPanel/BG/buttons_tbl/settings_btn", "wait 3", "Scene/MusicSlider", "Scene/flagGrid/flag-en/sprite",
+				"Scene/credits_btn", "wait 2", "Scene/credits/0_BG/btn_close", "back", "wait 3");
+
+			AssertInOrder(output, "player: scene ready: SettingsScene", "player: tap Scene/MusicSlider", "player: tap Scene/flagGrid/flag-en/sprite",
+				"player: tap Scene/credits_btn", "tokens for watching the credits!", "player: tap Scene/credits/0_BG/btn_close",
+				"player: scene ready: MainMenu");
+			// A tap at the slider's middle sets half the volume, kept in the device's storage.
+			StringAssert.Contains("\"music_volume\": 0.5", File.ReadAllText(Path.Combine(dataPath, "shared_prefs", "SW_SharedPreferencesFile.json")));
+		}
+
+		[Test]
+		public void ADevelopmentBuildsCheatsAndPerksScreenAnswer()
+		{
+			const string Rows = "UI Root/allPerksRowPrefab/";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, Greeting,
+				"UI Root/btnDev", "wait 2", "UI Root/xp_btn", "back", "wait 2", "UI Root/btnPerks", "wait 2",
+				Rows + "perk-equip-btn[0]", "wait 3", Rows + "perk-addrank-btn[0]", "wait 3");
+
+			AssertInOrder(output, "player: tap UI Root/xp_btn", "XP is now 349, just before Level 2", "player: tap UI Root/btnPerks",
+				"player: tap " + Rows + "perk-equip-btn[0]", "You must first upgrade the perk to at least Rank 1",
+				"player: tap " + Rows + "perk-addrank-btn[0]", "Failed to unlock");
+		}
+
+		[Test]
+		public void TheDailyAwardsAfterFiveGamesOfferAVideoThatIsNotThere()
+		{
+			// The developer panel counts five games; the main menu's next opening runs the daily reward.
+			const string Metric = "UI Root/metric_up_btn";
+			const string Yes = "TokensInfoPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/yes";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, Greeting,
+				"UI Root/btnDev", "wait 1", Metric, Metric, Metric, Metric, Metric, "back", "wait 1",
+				"UI Root/optionsPanel/BG/buttons_tbl/settings_btn", "wait 3", "back", "wait 4", "UI Root/DailyAwardsPanel/solidBGButton",
+				"wait 3", Yes, "wait 2");
+
+			AssertInOrder(output, "player: scene ready: SettingsScene", "player: scene ready: MainMenu",
+				"player: tap UI Root/DailyAwardsPanel/solidBGButton", "Watch a video to get", "player: tap " + Yes, "No more videos right now.");
+		}
+
+		[Test]
+		public void AfterFourQuickGamesTheLuckySpinWaitsForAnAd()
+		{
+			using (LocalGameServer server = Program.StartServer())
+			{
+				Dictionary<string, string> settings = new Dictionary<string, string> {
+					{ "ZENLALIA_SERVER_URL", server.Url }, { "ZENLALIA_CONNECTIVITY_HOST", server.Url } };
+				string dataPath = NewDataPath();
+				RunPlayer(dataPath, settings);
+				// The player's account on the server has four quick game sessions behind it at the next launch.
+				server.GetAccount("user-1").Metrics[GameScoreConsts.GetTotalSessionsID(PlaySessionMode.QuickGame)] = 4;
+
+				// The session's first check of the server's connectivity finds it unknown yet and says so; the second opens
+				// the panel.
+				const string Button = "UI Root/Scene/luckySpinPanel/LuckySpinButton";
+				const string Ok = "GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok";
+				string output = RunPlayer(dataPath, settings, Greeting, MenuButtons + "btn-play", "wait 3",
+					"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", Button, "wait 3", Ok, Button, "wait 3",
+					"LuckySpinPanel/handle", "wait 8");
+
+				AssertInOrder(output, "player: scene ready: FreePlayMenuScene", "player: tap " + Button, "player: tap LuckySpinPanel/handle",
+					"The video could not be shown.");
+			}
+		}
+	}
+}
