@@ -1,4 +1,4 @@
-// Stand-in for the NGUI widget library: centres its scroll view on one of its children.
+// Stand-in for the NGUI widget library: centres its scroll view on one of its children, the nearest one when a drag ends.
 using UnityEngine;
 
 public class UICenterOnChild : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI widget library: a scrollable panel; it keeps its settings and can go back to where it started.
+// Stand-in for the NGUI widget library: a scrollable panel that moves with the drags handed to it and can go back to where it started.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
