@@ -75,12 +75,12 @@ namespace ZENLALIA.Tests.Screens
 		public void TheEnergyAndTokensShopsAnswerTheirTiers()
 		{
 			const string Energy = "EnergyShopPanel/store-contents_panel/grid-layout/";
-			string output = RunPlayer(Greeting, "UI Root/panel-top/energy-area", "wait 2", Energy + "VideoEnergyReward/store_btn",
+			string output = RunPlayer(Greeting, "UI Root/energy_area", "wait 2", Energy + "VideoEnergyReward/store_btn",
 				"wait 2", Energy + "EnergyRefill/store_btn", "wait 2", "StatusPanel/add-tokens", "wait 2",
 				"TokensShopPanel/store-contents_panel/grid-layout/TokensHandful/store_btn", "wait 2",
 				"TokensShopPanel/solidBlackFullScreenBG", "wait 1");
 
-			AssertInOrder(output, "player: tap UI Root/panel-top/energy-area", "player: tap " + Energy + "VideoEnergyReward/store_btn",
+			AssertInOrder(output, "player: tap UI Root/energy_area", "player: tap " + Energy + "VideoEnergyReward/store_btn",
 				"Your energy is already full.", "player: tap " + Energy + "EnergyRefill/store_btn", "Energy Refill cannot be bought",
 				"player: tap StatusPanel/add-tokens", "player: tap TokensShopPanel/store-contents_panel/grid-layout/TokensHandful/store_btn",
 				"Purchases are not available right now.", "player: tap TokensShopPanel/solidBlackFullScreenBG", "removed <color=#ffffff>TokensPanel");
@@ -128,10 +128,10 @@ namespace ZENLALIA.Tests.Screens
 		{
 			const string Rows = "UI Root/allPerksRowPrefab/";
 			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, Greeting,
-				"UI Root/btnDev", "wait 2", "UI Root/xp_btn", "back", "wait 2", "UI Root/btnPerks", "wait 2",
+				"UI Root/btn_dev", "wait 2", "UI Root/xp_btn", "back", "wait 2", "UI Root/btn_perks", "wait 2",
 				Rows + "perk-equip-btn[0]", "wait 3", Rows + "perk-addrank-btn[0]", "wait 3");
 
-			AssertInOrder(output, "player: tap UI Root/xp_btn", "XP is now 349, just before Level 2", "player: tap UI Root/btnPerks",
+			AssertInOrder(output, "player: tap UI Root/xp_btn", "XP is now 349, just before Level 2", "player: tap UI Root/btn_perks",
 				"player: tap " + Rows + "perk-equip-btn[0]", "You must first upgrade the perk to at least Rank 1",
 				"player: tap " + Rows + "perk-addrank-btn[0]", "Failed to unlock");
 		}
@@ -143,7 +143,7 @@ namespace ZENLALIA.Tests.Screens
 			const string Metric = "UI Root/metric_up_btn";
 			const string Yes = "TokensInfoPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/yes";
 			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, Greeting,
-				"UI Root/btnDev", "wait 1", Metric, Metric, Metric, Metric, Metric, "back", "wait 1",
+				"UI Root/btn_dev", "wait 1", Metric, Metric, Metric, Metric, Metric, "back", "wait 1",
 				"UI Root/optionsPanel/BG/buttons_tbl/settings_btn", "wait 3", "back", "wait 4", "UI Root/DailyAwardsPanel/solidBGButton",
 				"wait 3", Yes, "wait 2");
 
