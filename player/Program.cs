@@ -130,15 +130,13 @@ public static class Program
 
 	/// <summary>
 	/// The game server's stand-in, serving the game's built-in resource catalogue and runtime
-	/// environment, with the shop's daily boost entry and the store's latest version (the one
-	/// run), and applying the game's rules.
+	/// environment, with the store's latest version (the one run), and applying the game's rules.
 	/// </summary>
 	public static GameServer.LocalGameServer StartServer()
 	{
 		GameServer.LocalGameServer server = new GameServer.LocalGameServer();
 		ZENLALIA.ZENLALIADefaultsCacheStore defaults = new ZENLALIA.ZENLALIADefaultsCacheStore();
 		server.Resources = (JArray)JObject.Parse(defaults["get_resource_list"].SerializedObject)["resources"];
-		server.Resources.Add(JObject.Parse("{\"name\": \"DailyBoost\", \"version\": 1, \"traits\": [\"non-consumable\", \"DailyBoost\"]}"));
 		server.RuntimeEnvironment = (JObject)JObject.Parse(defaults["get_game_state"].SerializedObject)["runtime_environment"];
 		server.RuntimeEnvironment["latest_version_android"] = UnityEngine.Application.version;
 		GameServer.ServerRules.AddGameRules(server);

@@ -4746,6 +4746,14 @@ namespace ZENLALIA
       ""metadata"": {
         ""min_app_version"": ""2.0.7""
       }
+    },
+    {
+      ""name"": ""DailyBoost"",
+      ""version"": 1,
+      ""traits"": [
+        ""non-consumable"",
+        ""DailyBoost""
+      ]
     }
   ]
 }";

@@ -76,14 +76,27 @@ namespace ZENLALIA.Tests.Screens
 		{
 			const string Energy = "EnergyShopPanel/store-contents_panel/grid-layout/";
 			string output = RunPlayer(Greeting, "UI Root/energy_area", "wait 2", Energy + "VideoEnergyReward/store_btn",
-				"wait 2", Energy + "EnergyRefill/store_btn", "wait 2", "StatusPanel/add-tokens", "wait 2",
+				"wait 2", Energy + "EnergyExtension/store_btn", "wait 2", "StatusPanel/add-tokens", "wait 2",
 				"TokensShopPanel/store-contents_panel/grid-layout/TokensHandful/store_btn", "wait 2",
 				"TokensShopPanel/solidBlackFullScreenBG", "wait 1");
 
 			AssertInOrder(output, "player: tap UI Root/energy_area", "player: tap " + Energy + "VideoEnergyReward/store_btn",
-				"Your energy is already full.", "player: tap " + Energy + "EnergyRefill/store_btn", "Energy Refill cannot be bought",
+				"Your energy is already full.", "player: tap " + Energy + "EnergyExtension/store_btn", "Purchases are not available right now.",
 				"player: tap StatusPanel/add-tokens", "player: tap TokensShopPanel/store-contents_panel/grid-layout/TokensHandful/store_btn",
 				"Purchases are not available right now.", "player: tap TokensShopPanel/solidBlackFullScreenBG", "removed <color=#ffffff>TokensPanel");
+		}
+
+		[Test]
+		public void OfflineTheUpgradesShopListsTheDailyBoostFromTheBuiltInCatalogue()
+		{
+			// Nothing listens at the server's address: the backend answers from its built-in catalogue.
+			const string Tier = "UpgradesShopPanel/store-contents_panel/grid-layout/DailyBoost/store_btn";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "ZENLALIA_SERVER_URL", "http://127.0.0.1:9/" } },
+				Greeting, MenuButtons + "btn-play", "wait 3", "UI Root/panel_front/panel_container/buttons-grid/btn-workout", "wait 3",
+				"GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok", Tier, "wait 2");
+
+			AssertInOrder(output, "added <color=#ffffff>UpgradesPanel", "The server is not available", "player: tap " + Tier,
+				"added <color=#ffffff>CreateAccountPanel");
 		}
 
 		[Test]
@@ -163,12 +176,9 @@ namespace ZENLALIA.Tests.Screens
 				// The player's account on the server has four quick game sessions behind it at the next launch.
 				server.GetAccount("user-1").Metrics[GameScoreConsts.GetTotalSessionsID(PlaySessionMode.QuickGame)] = 4;
 
-				// The session's first check of the server's connectivity finds it unknown yet and says so; the second opens
-				// the panel.
 				const string Button = "UI Root/Scene/luckySpinPanel/LuckySpinButton";
-				const string Ok = "GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok";
 				string output = RunPlayer(dataPath, settings, Greeting, MenuButtons + "btn-play", "wait 3",
-					"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", Button, "wait 3", Ok, Button, "wait 3",
+					"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", Button, "wait 3",
 					"LuckySpinPanel/handle", "wait 8");
 
 				AssertInOrder(output, "player: scene ready: FreePlayMenuScene", "player: tap " + Button, "player: tap LuckySpinPanel/handle",

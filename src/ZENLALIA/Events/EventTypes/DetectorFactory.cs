@@ -42,7 +42,7 @@ namespace ZENLALIA.Events.EventTypes
 		public static IBroadcastingDetector CreateCompositeDetector(List<IConnectivityDetector> _detectors, TimeSpan _redetectionInterval, TimeSpan _updateInterval, TimeSpan _timeout)
 		{
 			List<IConnectivityDetector> scheduled = _detectors.Select(_detector => (_detector is IBroadcastingDetector)
-				? new ScheduledDetector((IBroadcastingDetector)_detector, CreateScheduler(_redetectionInterval))
+				? CreateScheduledDetector((IBroadcastingDetector)_detector, _redetectionInterval)
 				: _detector).ToList();
 			TimeSpan update = _updateInterval > TimeSpan.Zero ? _updateInterval : TimeSpan.FromSeconds(UpdateIntervalSec);
 			return new BroadcastingDetector(new CompositeDetector(1, scheduled), new TickBasedScheduler(SW.TickAgent, update));
@@ -61,14 +61,25 @@ namespace ZENLALIA.Events.EventTypes
 		}
 
 		/// <summary>
-		/// Online when the URL answers with the given status.
+		/// Online when the URL answers with the given status, checked again every redetection interval.
 		/// </summary>
 		public static IBroadcastingDetector CreateCustomDetector(string _url, HttpStatusCode _status, TimeSpan _redetectionInterval, TimeSpan _updateInterval, TimeSpan _timeout)
 		{
-			return new BroadcastingDetector(CreateWebDetector(_url, new WebResponseInspectorStatus(_status), _timeout), CreateScheduler(_redetectionInterval));
+			return new BroadcastingDetector(CreateScheduledDetector(CreateWebDetector(_url, new WebResponseInspectorStatus(_status), _timeout), _redetectionInterval), CreateScheduler(_redetectionInterval));
 		}
 
-		private static IConnectivityDetector CreateWebDetector(string _url, IWebResponseInspector _inspector, TimeSpan _timeout)
+		/// <summary>
+		/// The detector checked every redetection interval from now on: its first check runs here,
+		/// since a web detector's first check only reports that it has never detected (offline).
+		/// </summary>
+		private static IBroadcastingDetector CreateScheduledDetector(IBroadcastingDetector _detector, TimeSpan _redetectionInterval)
+		{
+			ScheduledDetector scheduled = new ScheduledDetector(_detector, CreateScheduler(_redetectionInterval));
+			scheduled.DetectNow();
+			return scheduled;
+		}
+
+		private static IBroadcastingDetector CreateWebDetector(string _url, IWebResponseInspector _inspector, TimeSpan _timeout)
 		{
 			TimeSpan timeout = _timeout > TimeSpan.Zero ? _timeout : TimeSpan.FromSeconds(TimeoutSec);
 			return new WebRequestDetector(
