@@ -165,6 +165,20 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
+		public void WhatsNewShowsOnceOnTheFirstLaunchOfANewVersion()
+		{
+			string dataPath = NewDataPath();
+			string installed = RunPlayer(dataPath, new Dictionary<string, string> { { "UNITY_APP_VERSION", "0.9.8" } });
+			string updated = RunPlayer(dataPath, new Dictionary<string, string>(), "wait 1", "WhatsNewPanel/panel-frame/btn");
+			string again = RunPlayer(dataPath, new Dictionary<string, string>());
+
+			StringAssert.DoesNotContain("WhatsNewPanel", installed);
+			AssertInOrder(updated, "added <color=#ffffff>WhatsNewPanel", "player: tap WhatsNewPanel/panel-frame/btn",
+				"removed <color=#ffffff>WhatsNewPanel");
+			StringAssert.DoesNotContain("WhatsNewPanel", again);
+		}
+
+		[Test]
 		public void AfterFourQuickGamesTheLuckySpinWaitsForAnAd()
 		{
 			using (LocalGameServer server = Program.StartServer())
