@@ -187,6 +187,27 @@ public static class Program
 			EngineLoop.PressKey(KeyCode.Escape);
 			return;
 		}
+		if (_command.StartsWith("show "))
+		{
+			// What the screen shows in text: each active label under the object, with its path below it.
+			GameObject shown = Target(_command.Substring(5), _command);
+			if (shown != null)
+			{
+				foreach (UILabel label in shown.GetComponentsInChildren<UILabel>())
+				{
+					string path = label.name;
+					for (Transform t = label.transform.parent; t != null && t != shown.transform; t = t.parent)
+					{
+						path = t.name + "/" + path;
+					}
+					if (label.text.Length > 0)
+					{
+						Console.WriteLine("player: show " + path + ": " + label.text);
+					}
+				}
+			}
+			return;
+		}
 		if (_command == "release")
 		{
 			Release();
