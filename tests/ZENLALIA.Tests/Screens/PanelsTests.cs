@@ -112,7 +112,7 @@ namespace ZENLALIA.Tests.Screens
 		public void TheProfileShowsThatAPetbotUnlocksWithTheLevels()
 		{
 			const string Frame = "ProfilePanel/frame-panel/";
-			const string Petbot = Frame + "petbot_panel/available-petbots_panel/petbots_grid_1/petbot[0]";
+			const string Petbot = Frame + "petbot_panel/available-petbots_panel/petbots_grid_1/PetbotPanel_petbotSelection-TimeExtraSecondsEnd";
 			const string Equip = Frame + "petbot_panel/PetbotInformationPanel/frame-sprite/equip_btn";
 			string output = RunPlayer(Greeting, "UI Root/panel-top/profile", "wait 2",
 				Frame + "footer_widget/bottom_buttons_panel/bottom_buttons_grid/perks_btn", "wait 1", Petbot, "wait 2", Equip, "wait 1");
