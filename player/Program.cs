@@ -251,9 +251,11 @@ public static class Program
 		return found[index];
 	}
 
-	// The touch is over target, at the position of place.
+	// The touch is down over target, at the position of place; UICamera counts it and keeps what it hit.
 	private static void TouchAt(GameObject _target, GameObject _place)
 	{
+		UICamera.touchCount = 1;
+		UICamera.lastTouchObjects.Add(new System.Collections.Generic.List<GameObject> { _target });
 		UICamera.currentTouch.current = _target;
 		UICamera.hoveredObject = _target;
 		UICamera.lastWorldPosition = _place.transform.position;
@@ -283,5 +285,6 @@ public static class Program
 			pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 		s_dragging = false;
+		UICamera.touchCount = 0;
 	}
 }
