@@ -80,6 +80,9 @@ public class AppStart : MonoBehaviour, IEventReceiver
 	{
 		SetState(State.InitializingCore);
 		SW.Init(AppConfig.ZENLALIA_APP_ID, AppConfig.ZENLALIA_APP_NAME, false);
+		ValleRia.Logging.SimpleUnityLogger logger = new ValleRia.Logging.SimpleUnityLogger();
+		SW.SetDefaultLogger(logger);
+		ValleRia.Logging.Logger.SetLogger(logger);
 		SW.CreatePersistentStorage(new UnityStorageFactory());
 		SW.SetPlatformDetector(new MacroPlatformDetector());
 		SW.SetAppStateChangeHelper(UnityAppStateChangeHelper.Instance);
@@ -90,6 +93,7 @@ public class AppStart : MonoBehaviour, IEventReceiver
 				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_successful")),
 				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_delivered"))),
 			new ResourceBasedProductOwnershipProvider()));
+		SW.AppHelper.SetVersionProvider(new ValleRia.Application.Unity.AppVersionProvider());
 		SW.AppHelper.LoadState();
 		UnityConnectivity.Init();
 		ServicesSetup.SetupCoreUtils();
