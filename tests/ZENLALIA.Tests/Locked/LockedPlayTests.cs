@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using NUnit.Framework;
+using GameServer;
+using UnityEngine;
+using Brimenex.Core;
+using Brimenex.Events;
+using ValleRia.Events;
+using ZENLALIA.Content;
+using ZENLALIA.Events;
+using ZENLALIA.Flow;
+
+namespace ZENLALIA.Tests.Locked
+{
+	/// <summary>
+	/// What a purchase or a sign-in locks, played behind the lock: the program started in this process (its first
+	/// scene, the server stand-in as player/ starts it, the main menu), the access granted by the test's own call,
+	/// then the session started as the program starts it, from the instructions' play button through the games'
+	/// scenes (their layouts in src/Scenes) to the results and the session's game_score on the server.
+	/// </summary>
+	[TestFixture]
+	public class LockedPlayTests
+	{
+		private LocalGameServer m_server;
+
+		private static string Level
+		{
+			get { return ZENLALIA.Scenes.Scenes.Instance.CurrentScene != null ? ZENLALIA.Scenes.Scenes.Instance.CurrentLevelName : null; }
+		}
+
+		/// <summary>
+		/// Runs frames (with the backend's answers arriving in between) until the condition holds.
+		/// </summary>
+		private static void RunUntil(Func<bool> _condition, string _what, int _seconds = 120)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(_seconds);
+			while (!_condition())
+			{
+				Assert.Less(DateTime.UtcNow, end, "timed out waiting for " + _what);
+				EngineLoop.Step();
+				Thread.Sleep(1);
+			}
+		}
+
+		private static void Run(float _seconds)
+		{
+			float end = Time.time + _seconds;
+			RunUntil(() => Time.time >= end, _seconds + " s of the game");
+		}
+
+		/// <summary>
+		/// Taps an answer once the game's scene takes one and its collider is on.
+		/// </summary>
+		private static void Answer(Func<GameObject> _answer)
+		{
+			RunUntil(() => {
+				GameScene scene = ZENLALIA.Scenes.Scenes.Instance.CurrentScene as GameScene;
+				GameObject answer = _answer();
+				Collider2D collider = answer != null ? answer.GetComponent<Collider2D>() : null;
+				return scene != null && scene.AreInteractionsAllowed() && scene.IsTouchEnabled() && collider != null && collider.enabled;
+			}, "the scene to take an answer");
+			Tap(_answer());
+		}
+
+		private static void Answer(string _path)
+		{
+			Answer(() => EngineLoop.FindAll(_path).Find(_go => true));
+		}
+
+		/// <summary>
+		/// A tap as player/ gives it: the touch goes down on the active object at the path, comes up, and clicks.
+		/// </summary>
+		private static void Tap(string _path)
+		{
+			List<GameObject> found = EngineLoop.FindAll(_path);
+			Assert.IsNotEmpty(found, "no active object " + _path);
+			Tap(found[0]);
+		}
+
+		private static void Tap(GameObject target)
+		{
+			UICamera.touchCount = 1;
+			UICamera.lastTouchObjects.Add(new List<GameObject> { target });
+			UICamera.currentTouch.current = target;
+			UICamera.hoveredObject = target;
+			UICamera.lastWorldPosition = target.transform.position;
+			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			UICamera.touchCount = 0;
+		}
+
+		[OneTimeSetUp]
+		public void StartTheProgram()
+		{
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "zenlalia-locked-tests", Guid.NewGuid().ToString("N")));
+			m_server = Program.StartServer();
+			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", m_server.Url);
+			Program.RegisterScenes();
+			EngineLoop.LoadFirstScene("StartScene0");
+			RunUntil(() => Level == "MainMenu", "the main menu");
+		}
+
+		[OneTimeTearDown]
+		public void EndTheProgram()
+		{
+			EngineLoop.Reset();
+			Luminus.Reset();
+			m_server.Dispose();
+			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", null);
+		}
+
+		/// <summary>
+		/// The test's own grant: the server gives the player the resource, and the program loads the player's state.
+		/// </summary>
+		private void Grant(string _resource)
+		{
+			m_server.GetAccount(Luminus.Instance.UserToken).State[_resource] = 1;
+			bool loaded = false;
+			EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _ev => loaded = true);
+			Luminus.Instance.RequestStandardUserContent();
+			RunUntil(() => loaded, "the player's state");
+		}
+
+		/// <summary>
+		/// A premium game, open with the eternal heart: from its instructions' play button, _play answers in its scene,
+		/// and the time runs out to the results and the session's game_score.
+		/// </summary>
+		private GameResultInfo PlayPremiumGame(string _game, Action _play)
+		{
+			Assert.IsTrue(GameAvailUtils.IsPremiumOnly(_game), _game + " is premium-only for a new player");
+			Grant("FreePass");
+
+			ActionFactory.CreateStartQuickGame(_game).Execute();
+			RunUntil(() => EngineLoop.FindAll("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn").Count > 0, "the play button of the instructions");
+			// The button slides in.
+			Run(5);
+			IPlaySessionInfoProvider session = ValleRia.Application.ServicesByType.GetService<IPlaySessionInfoProvider>();
+			GameResultInfo result = null;
+			EventReceiver<PlaySessionMiniGameCompleted>.ListenOnce(session, _ev => result = _ev.Results);
+			Tap("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn");
+			RunUntil(() => ZENLALIA.Scenes.Scenes.Instance.CurrentScene is GameScene, "the scene of " + _game);
+			Assert.AreEqual(_game, Level);
+			// The countdown.
+			Run(4);
+			_play();
+			RunUntil(() => result != null && ZENLALIA.Scenes.Scenes.Instance.CurrentScene is FreePlayResult, "the results");
+
+			Assert.AreEqual(_game, result.gameId);
+			Assert.Greater(result.correctAnswers + result.wrongAnswers, 0, "answers counted");
+			// The server applied the session's game_score, and the player holds what it gave.
+			LocalGameServer.Account account = m_server.GetAccount(Luminus.Instance.UserToken);
+			Assert.AreEqual(1, (int)account.Metrics[GameScoreConsts.GetMiniGameSpecificMetric(GameScoreConsts.kTotal_games_by_minigame, _game)]);
+			int xp;
+			account.State.TryGetValue("xp", out xp);
+			Assert.AreEqual(xp, Luminus.Instance.GetResourceCount("xp"));
+			return result;
+		}
+
+		[Test]
+		public void MatchingEndsBehindTheEternalHeart()
+		{
+			GameResultInfo result = PlayPremiumGame("MatchingEnds", () => {
+				Answer("UI Root/Scene/optionLeft");
+				Answer("UI Root/Scene/optionRight");
+			});
+
+			Assert.AreEqual(2, result.correctAnswers + result.wrongAnswers);
+		}
+
+		[Test]
+		public void ScrambledWordsBehindTheEternalHeart()
+		{
+			// Each round opens the windows of its answers only.
+			GameResultInfo result = PlayPremiumGame("ScrambledWords", () => {
+				Func<GameObject> open = () => {
+					ScrambledWordsButton button = Array.Find(UnityEngine.Object.FindObjectsOfType<ScrambledWordsButton>(), _b => !_b.isClosed);
+					return button != null ? button.gameObject : null;
+				};
+				Answer(open);
+				Answer(open);
+			});
+
+			Assert.AreEqual(2, result.correctAnswers + result.wrongAnswers);
+		}
+
+		[Test]
+		public void SizeMattersBehindTheEternalHeart()
+		{
+			GameResultInfo result = PlayPremiumGame("SizeMatters", () => {
+				Answer("UI Root/Scene/up");
+				Answer("UI Root/Scene/down");
+			});
+
+			Assert.AreEqual(2, result.correctAnswers + result.wrongAnswers);
+		}
+
+		[Test]
+		public void WheelOfColorsBehindTheEternalHeart()
+		{
+			// The right button of the round shown, then a wrong one of the next.
+			GameResultInfo result = PlayPremiumGame("WheelOfColors", () => {
+				WheelOfColorsScene scene = UnityEngine.Object.FindObjectOfType<WheelOfColorsScene>();
+				Answer(() => scene.colliders[scene.lp.rightIndex].gameObject);
+				Answer(() => scene.colliders[scene.lp.wrongIndices[0]].gameObject);
+			});
+
+			Assert.AreEqual(1, result.correctAnswers);
+			Assert.AreEqual(1, result.wrongAnswers);
+		}
+	}
+}
