@@ -210,5 +210,52 @@ namespace ZENLALIA.Tests.Locked
 			Assert.AreEqual(1, result.correctAnswers);
 			Assert.AreEqual(1, result.wrongAnswers);
 		}
+
+		/// <summary>
+		/// Plays each game of a session of several games from its instructions' play button, each game's results
+		/// going on to the next, to the session's results.
+		/// </summary>
+		private void PlaySession(IList<string> _games)
+		{
+			for (int i = 0; i < _games.Count; i++)
+			{
+				RunUntil(() => EngineLoop.FindAll("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn").Count > 0, "the play button of the instructions");
+				Run(5);
+				Tap("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn");
+				RunUntil(() => ZENLALIA.Scenes.Scenes.Instance.CurrentScene is GameScene, "the scene of " + _games[i]);
+				Assert.AreEqual(_games[i], Level);
+				RunUntil(() => ZENLALIA.Scenes.Scenes.Instance.CurrentScene is FreePlayResult, "the results of " + _games[i]);
+				Run(10);
+				Tap("ResultsScreenFreePlay/Buttons/ButtonPlay/Button");
+			}
+			RunUntil(() => ZENLALIA.Scenes.Scenes.Instance.CurrentScene is ChallengeGameResultScene, "the session's results");
+		}
+
+		/// <summary>
+		/// The server applied the session's game_score: one session of the mode, one game of each.
+		/// </summary>
+		private void AssertSessionScored(PlaySessionMode _mode, IList<string> _games)
+		{
+			LocalGameServer.Account account = m_server.GetAccount(Luminus.Instance.UserToken);
+			RunUntil(() => account.Metrics[GameScoreConsts.GetTotalSessionsID(_mode)] != null, "the session's game_score");
+			Assert.AreEqual(1, (int)account.Metrics[GameScoreConsts.GetTotalSessionsID(_mode)]);
+			foreach (string game in _games)
+			{
+				Assert.AreEqual(1, (int)account.Metrics[GameScoreConsts.GetMiniGameSpecificMetric(GameScoreConsts.kTotal_games_by_minigame, game)], game);
+			}
+		}
+
+		[Test]
+		public void ACustomWorkoutBehindItsPurchase()
+		{
+			Assert.IsFalse(ZENLALIALumHelper.Instance.IsCustomWorkoutUnlocked);
+			Grant("CustomWorkout");
+			IList<string> games = new List<string> { "Solo", "SpeedMatch", "WordLength", "WhatHasChanged" };
+			// As the main menu starts it with the games chosen on the workout panel.
+			ActionFactory.CreateStartCustomWorkout(games).Execute();
+			PlaySession(games);
+
+			AssertSessionScored(PlaySessionMode.CustomWorkout, games);
+		}
 	}
 }
