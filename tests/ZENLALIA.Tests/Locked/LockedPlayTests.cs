@@ -103,6 +103,21 @@ namespace ZENLALIA.Tests.Locked
 			RunUntil(() => Level == "MainMenu", "the main menu");
 		}
 
+		/// <summary>
+		/// Each session starts from the main menu, where what a results screen had begun (the tutorial's next steps)
+		/// stops.
+		/// </summary>
+		[SetUp]
+		public void BackToTheMainMenu()
+		{
+			if (Level != "MainMenu")
+			{
+				ZENLALIA.Scenes.Scenes.Instance.GoToScene("MainMenu");
+				RunUntil(() => Level == "MainMenu", "the main menu");
+			}
+			Run(3);
+		}
+
 		[OneTimeTearDown]
 		public void EndTheProgram()
 		{
