@@ -50,12 +50,16 @@ namespace Brimenex.Leaderboards
 		}
 
 		/// <summary>
-		/// The ranking of a new score; not asked again while a stored ranking is close enough to it.
+		/// The ranking of a new score; while a stored ranking is close enough to it, that one answers without asking
+		/// again.
 		/// </summary>
 		public void RequestRankings(string _leaderboard, float _score)
 		{
 			RankingInfo closest = GetClosestRanking(_leaderboard, _score);
 			if (closest != null && !m_config.RequestOptimizer.ShouldRefreshRankings(_leaderboard, _score, closest.Score)) {
+				RankingInfoContainer stored = new RankingInfoContainer();
+				stored.Add(closest);
+				DispatchEvent(new RankingsReceived(stored, LeaderboardRankingParams.RequestType.NewScoreOnLeaderboard));
 				return;
 			}
 			RunRequest(new LeaderboardRankingParams(_leaderboard, _score));

@@ -214,6 +214,24 @@ namespace ZENLALIA.Tests.Backend
 			Assert.AreEqual(3, lum.LeaderboardsMgr.GetRanking("memory_score").TotalScores);
 		}
 
+		/// <summary>
+		/// A game's results wait for the ranking of its score: a score close to a stored ranking is answered by that
+		/// ranking, without asking the server again.
+		/// </summary>
+		[Test]
+		public void ANewScoreCloseToAStoredRankingIsAnsweredByIt()
+		{
+			Luminus lum = SetUpOnline(0);
+			m_server.CreateAccount().Metrics["memory_score"] = 300;
+			LuminusTestSetup.RunAndWait<RankingsReceived>(lum.LeaderboardsMgr, () => lum.LeaderboardsMgr.RequestRankings("memory_score", 200f));
+			int asked = m_server.Requests.Count(_request => _request.Contains("leaderboards/"));
+
+			RankingsReceived again = LuminusTestSetup.RunAndWait<RankingsReceived>(lum.LeaderboardsMgr, () => lum.LeaderboardsMgr.RequestRankings("memory_score", 201f));
+
+			Assert.AreEqual(200f, again.Rankings.Rankings.Single().Score);
+			Assert.AreEqual(asked, m_server.Requests.Count(_request => _request.Contains("leaderboards/")));
+		}
+
 		[Test]
 		public void UnreachableServerSwitchesToOfflineAndTheTransactionRunsByTheLocalRule()
 		{
