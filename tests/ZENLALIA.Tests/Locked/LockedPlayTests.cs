@@ -133,6 +133,11 @@ namespace ZENLALIA.Tests.Locked
 		private void Grant(string _resource)
 		{
 			m_server.GetAccount(Luminus.Instance.UserToken).State[_resource] = 1;
+			LoadPlayersState();
+		}
+
+		private void LoadPlayersState()
+		{
 			bool loaded = false;
 			EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _ev => loaded = true);
 			Luminus.Instance.RequestStandardUserContent();
@@ -167,7 +172,7 @@ namespace ZENLALIA.Tests.Locked
 			Assert.Greater(result.correctAnswers + result.wrongAnswers, 0, "answers counted");
 			// The server applied the session's game_score, and the player holds what it gave.
 			LocalGameServer.Account account = m_server.GetAccount(Luminus.Instance.UserToken);
-			Assert.AreEqual(1, (int)account.Metrics[GameScoreConsts.GetMiniGameSpecificMetric(GameScoreConsts.kTotal_games_by_minigame, _game)]);
+			Assert.AreEqual(1, ServerMetric(GamesPlayed(_game)));
 			int xp;
 			account.State.TryGetValue("xp", out xp);
 			Assert.AreEqual(xp, Luminus.Instance.GetResourceCount("xp"));
@@ -230,10 +235,14 @@ namespace ZENLALIA.Tests.Locked
 		/// Plays each game of a session of several games from its instructions' play button, each game's results
 		/// going on to the next, to the session's results.
 		/// </summary>
-		private void PlaySession(IList<string> _games)
+		private void PlaySession(IList<string> _games, Action _beforeEachGame = null)
 		{
 			for (int i = 0; i < _games.Count; i++)
 			{
+				if (_beforeEachGame != null)
+				{
+					_beforeEachGame();
+				}
 				RunUntil(() => EngineLoop.FindAll("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn").Count > 0, "the play button of the instructions");
 				Run(5);
 				Tap("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn");
@@ -247,16 +256,39 @@ namespace ZENLALIA.Tests.Locked
 		}
 
 		/// <summary>
-		/// The server applied the session's game_score: one session of the mode, one game of each.
+		/// A metric of the player's on the server (0 while there is none).
 		/// </summary>
-		private void AssertSessionScored(PlaySessionMode _mode, IList<string> _games)
+		private int ServerMetric(string _name)
 		{
-			LocalGameServer.Account account = m_server.GetAccount(Luminus.Instance.UserToken);
-			RunUntil(() => account.Metrics[GameScoreConsts.GetTotalSessionsID(_mode)] != null, "the session's game_score");
-			Assert.AreEqual(1, (int)account.Metrics[GameScoreConsts.GetTotalSessionsID(_mode)]);
+			Newtonsoft.Json.Linq.JToken value = m_server.GetAccount(Luminus.Instance.UserToken).Metrics[_name];
+			return value != null ? (int)value : 0;
+		}
+
+		private static string GamesPlayed(string _game)
+		{
+			return GameScoreConsts.GetMiniGameSpecificMetric(GameScoreConsts.kTotal_games_by_minigame, _game);
+		}
+
+		/// <summary>
+		/// Plays the session (PlaySession) and checks that the server applied its game_score: one more session of the
+		/// mode, one more game of each.
+		/// </summary>
+		private void PlayScoredSession(PlaySessionMode _mode, IList<string> _games, Action _beforeEachGame = null)
+		{
+			int sessions = ServerMetric(GameScoreConsts.GetTotalSessionsID(_mode));
+			List<int> played = new List<int>();
 			foreach (string game in _games)
 			{
-				Assert.AreEqual(1, (int)account.Metrics[GameScoreConsts.GetMiniGameSpecificMetric(GameScoreConsts.kTotal_games_by_minigame, game)], game);
+				played.Add(ServerMetric(GamesPlayed(game)));
+			}
+
+			PlaySession(_games, _beforeEachGame);
+
+			RunUntil(() => ServerMetric(GameScoreConsts.GetTotalSessionsID(_mode)) > sessions, "the session's game_score");
+			Assert.AreEqual(sessions + 1, ServerMetric(GameScoreConsts.GetTotalSessionsID(_mode)));
+			for (int i = 0; i < _games.Count; i++)
+			{
+				Assert.AreEqual(played[i] + 1, ServerMetric(GamesPlayed(_games[i])), _games[i]);
 			}
 		}
 
@@ -268,9 +300,25 @@ namespace ZENLALIA.Tests.Locked
 			IList<string> games = new List<string> { "Solo", "SpeedMatch", "WordLength", "WhatHasChanged" };
 			// As the main menu starts it with the games chosen on the workout panel.
 			ActionFactory.CreateStartCustomWorkout(games).Execute();
-			PlaySession(games);
+			PlayScoredSession(PlaySessionMode.CustomWorkout, games);
+		}
 
-			AssertSessionScored(PlaySessionMode.CustomWorkout, games);
+		[Test]
+		public void ADailyBoostBehindItsSignIn()
+		{
+			Assert.IsFalse(ZENLALIALumHelper.Instance.IsDailyBoostUnlocked);
+			// The test's own call opens the sign-in's lock; the server names the first daily boost's games.
+			ValleRia.Application.ServicesByType.GetService<ModifiableFeatureAccessProvider>().SetEnabled(GameFeature.DailyBoost, true);
+			IList<string> games = new List<string> { "Solo", "SpeedMatch", "WordLength", "WhatHasChanged" };
+			m_server.RuntimeEnvironment["daily_boost_initial_sessions"] = string.Join(",", games);
+			LoadPlayersState();
+			// As the main menu starts it; the reel rolls the session's games and its play button goes on to each.
+			ActionFactory.CreateStartDailyBoost(new ValleRia.Actions.NullAction()).Execute();
+			PlayScoredSession(PlaySessionMode.DailyBoost, games, () => {
+				RunUntil(() => EngineLoop.FindAll("DailyBoost/ButtonPlay/Button").Count > 0, "the daily boost's reel");
+				Run(15);
+				Tap("DailyBoost/ButtonPlay/Button");
+			});
 		}
 	}
 }
