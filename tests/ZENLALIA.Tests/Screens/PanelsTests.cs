@@ -150,6 +150,21 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
+		public void WithNoEnergyLeftACardOpensTheEnergyShop()
+		{
+			// The developer panel turns off the tutorial, which tops the energy up, and uses the five units.
+			const string Consume = "UI Root/consume_energy_btn";
+			const string Card = "UI Root/Scene/scrollView/scrollGrid/Solo";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, Greeting,
+				"UI Root/btn_dev", "wait 1", "UI Root/ftue_btn", Consume, Consume, Consume, Consume, Consume, "back", "wait 2",
+				MenuButtons + "btn-play", "wait 3", "UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8",
+				Card, "wait 3");
+
+			AssertInOrder(output, "player: scene ready: FreePlayMenuScene", "player: tap " + Card, "\"energy\": \"0\"",
+				"added <color=#ffffff>EnergyPanel");
+		}
+
+		[Test]
 		public void TheDailyAwardsAfterFiveGamesOfferAVideoThatIsNotThere()
 		{
 			// The developer panel counts five games; the main menu's next opening runs the daily reward.
