@@ -24,6 +24,7 @@ namespace ZENLALIA.Tests.Locked
 	public class LockedPlayTests
 	{
 		private LocalGameServer m_server;
+		private readonly List<string> m_exceptions = new List<string>();
 
 		private static string Level
 		{
@@ -92,6 +93,45 @@ namespace ZENLALIA.Tests.Locked
 			UICamera.touchCount = 0;
 		}
 
+		/// <summary>
+		/// A drag as player/ gives it (press, drag, release): the item is pressed, dragged to the place, and let go there
+		/// over the surface.
+		/// </summary>
+		private static void Drag(GameObject _item, GameObject _surface, GameObject _place)
+		{
+			UICamera.touchCount = 1;
+			UICamera.lastWorldPosition = _item.transform.position;
+			_item.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			_item.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+			Vector3 delta = _place.transform.position - _item.transform.position;
+			UICamera.hoveredObject = _surface;
+			UICamera.lastWorldPosition = _place.transform.position;
+			_item.SendMessage("OnDrag", new Vector2(delta.x, delta.y), SendMessageOptions.DontRequireReceiver);
+			_surface.SendMessage("OnDragOver", _item, SendMessageOptions.DontRequireReceiver);
+			_item.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+			_surface.SendMessage("OnDrop", _item, SendMessageOptions.DontRequireReceiver);
+			_item.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			UICamera.touchCount = 0;
+		}
+
+		/// <summary>
+		/// The main menu built again, as after another screen (its play panel shows the locks as they now stand), its
+		/// play button, and a button of the play panel.
+		/// </summary>
+		private void TapOnThePlayPanel(string _button)
+		{
+			ZENLALIA.Scenes.Scenes.Instance.GoToScene("FreePlayMenuScene");
+			RunUntil(() => Level == "FreePlayMenuScene", "the free-play menu");
+			Run(3);
+			ZENLALIA.Scenes.Scenes.Instance.GoToScene("MainMenu");
+			RunUntil(() => Level == "MainMenu", "the main menu");
+			Run(5);
+			m_exceptions.Clear();
+			Tap("UI Root/Panel/panel_back_clip/panel_back/buttons-grid/btn-play");
+			Run(2);
+			Tap("UI Root/panel_front/panel_container/buttons-grid/" + _button);
+		}
+
 		[OneTimeSetUp]
 		public void StartTheProgram()
 		{
@@ -99,6 +139,9 @@ namespace ZENLALIA.Tests.Locked
 			m_server = Program.StartServer();
 			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", m_server.Url);
 			Program.RegisterScenes();
+			UnityEngine.Application.logMessageReceived += (_text, _stack, _type) => {
+				if (_type == LogType.Exception) m_exceptions.Add(_text + _stack);
+			};
 			EngineLoop.LoadFirstScene("StartScene0");
 			RunUntil(() => Level == "MainMenu", "the main menu");
 		}
@@ -235,14 +278,10 @@ namespace ZENLALIA.Tests.Locked
 		/// Plays each game of a session of several games from its instructions' play button, each game's results
 		/// going on to the next, to the session's results.
 		/// </summary>
-		private void PlaySession(IList<string> _games, Action _beforeEachGame = null)
+		private void PlaySession(IList<string> _games)
 		{
 			for (int i = 0; i < _games.Count; i++)
 			{
-				if (_beforeEachGame != null)
-				{
-					_beforeEachGame();
-				}
 				RunUntil(() => EngineLoop.FindAll("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn").Count > 0, "the play button of the instructions");
 				Run(5);
 				Tap("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn");
@@ -253,6 +292,9 @@ namespace ZENLALIA.Tests.Locked
 				Tap("ResultsScreenFreePlay/Buttons/ButtonPlay/Button");
 			}
 			RunUntil(() => ZENLALIA.Scenes.Scenes.Instance.CurrentScene is ChallengeGameResultScene, "the session's results");
+			// Its rollers and skill sliders run; nothing threw since the play panel.
+			Run(15);
+			Assert.IsEmpty(m_exceptions);
 		}
 
 		/// <summary>
@@ -273,7 +315,7 @@ namespace ZENLALIA.Tests.Locked
 		/// Plays the session (PlaySession) and checks that the server applied its game_score: one more session of the
 		/// mode, one more game of each.
 		/// </summary>
-		private void PlayScoredSession(PlaySessionMode _mode, IList<string> _games, Action _beforeEachGame = null)
+		private void PlayScoredSession(PlaySessionMode _mode, IList<string> _games)
 		{
 			int sessions = ServerMetric(GameScoreConsts.GetTotalSessionsID(_mode));
 			List<int> played = new List<int>();
@@ -282,7 +324,7 @@ namespace ZENLALIA.Tests.Locked
 				played.Add(ServerMetric(GamesPlayed(game)));
 			}
 
-			PlaySession(_games, _beforeEachGame);
+			PlaySession(_games);
 
 			RunUntil(() => ServerMetric(GameScoreConsts.GetTotalSessionsID(_mode)) > sessions, "the session's game_score");
 			Assert.AreEqual(sessions + 1, ServerMetric(GameScoreConsts.GetTotalSessionsID(_mode)));
@@ -297,9 +339,27 @@ namespace ZENLALIA.Tests.Locked
 		{
 			Assert.IsFalse(ZENLALIALumHelper.Instance.IsCustomWorkoutUnlocked);
 			Grant("CustomWorkout");
+			TapOnThePlayPanel("btn-workout");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CreateSessionPanel>() != null, "the workout panel");
+			Run(2);
+			CreateSessionPanel panel = UnityEngine.Object.FindObjectOfType<CreateSessionPanel>();
+			// Play with its slots empty says so.
+			Tap("WorkoutCreateSessionPanel/playButton/Button");
+			RunUntil(() => EngineLoop.FindAll("GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok").Count > 0, "the empty slots' notice");
+			Tap("GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok");
+			Run(2);
+
+			// Each game's tile dragged into a slot.
 			IList<string> games = new List<string> { "Solo", "SpeedMatch", "WordLength", "WhatHasChanged" };
-			// As the main menu starts it with the games chosen on the workout panel.
-			ActionFactory.CreateStartCustomWorkout(games).Execute();
+			GameIconFrame[] slots = panel.selectedPanel.GetComponentsInChildren<GameIconFrame>();
+			for (int i = 0; i < games.Count; i++)
+			{
+				GameIconTile tile = Array.Find(UnityEngine.Object.FindObjectsOfType<GameIconTile>(), _tile => _tile.GameID == games[i]);
+				Drag(tile.gameObject, panel.selectedPanel.gameObject, slots[i].gameObject);
+				Run(1);
+				Assert.AreEqual(i, panel.GetSelectionIndex(tile), games[i]);
+			}
+			Tap("WorkoutCreateSessionPanel/playButton/Button");
 			PlayScoredSession(PlaySessionMode.CustomWorkout, games);
 		}
 
@@ -307,18 +367,16 @@ namespace ZENLALIA.Tests.Locked
 		public void ADailyBoostBehindItsSignIn()
 		{
 			Assert.IsFalse(ZENLALIALumHelper.Instance.IsDailyBoostUnlocked);
-			// The test's own call opens the sign-in's lock; the server names the first daily boost's games.
+			// The test's own call opens the sign-in's lock.
 			ValleRia.Application.ServicesByType.GetService<ModifiableFeatureAccessProvider>().SetEnabled(GameFeature.DailyBoost, true);
-			IList<string> games = new List<string> { "Solo", "SpeedMatch", "WordLength", "WhatHasChanged" };
-			m_server.RuntimeEnvironment["daily_boost_initial_sessions"] = string.Join(",", games);
-			LoadPlayersState();
-			// As the main menu starts it; the reel rolls the session's games and its play button goes on to each.
-			ActionFactory.CreateStartDailyBoost(new ValleRia.Actions.NullAction()).Execute();
-			PlayScoredSession(PlaySessionMode.DailyBoost, games, () => {
-				RunUntil(() => EngineLoop.FindAll("DailyBoost/ButtonPlay/Button").Count > 0, "the daily boost's reel");
-				Run(15);
-				Tap("DailyBoost/ButtonPlay/Button");
-			});
+			TapOnThePlayPanel("btn-daily_boost");
+			// The reel rolls the session's games, and its play button goes on to the first; it goes on by itself to the
+			// others.
+			RunUntil(() => EngineLoop.FindAll("DailyBoost/ButtonPlay/Button").Count > 0, "the daily boost's reel");
+			Run(15);
+			IList<string> games = new List<string>(ValleRia.Application.ServicesByType.GetService<IPlaySessionInfoProvider>().AllGames);
+			Tap("DailyBoost/ButtonPlay/Button");
+			PlayScoredSession(PlaySessionMode.DailyBoost, games);
 		}
 	}
 }
