@@ -17,6 +17,7 @@ using ValleRia.Unity.Games.Gamification;
 using ValleRia.Unity.Network.Connectivity;
 using ValleRia.Unity.Social;
 using ValleRia.Network.Connectivity;
+using ValleRia.Network.Connectivity.Events;
 using ValleRia.Social;
 using Brimenex.Core;
 using Brimenex.Content.Core;
@@ -87,7 +88,10 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		SW.SetPlatformDetector(new MacroPlatformDetector());
 		SW.SetAppStateChangeHelper(UnityAppStateChangeHelper.Instance);
 		SW.SetAlerts(new NativeAlertsUI());
-		SW.SetSharerFactory(new ServiceBasedSharerFactory());
+		ServiceBasedSharerFactory sharers = new ServiceBasedSharerFactory();
+		sharers.Add("email", new MailtoEmailSharer());
+		sharers.Add(ZENLALIAAuthHelper.AUTH_FACEBOOK, new FacebookSharer());
+		SW.SetSharerFactory(sharers);
 		SW.SetAppStore(new UniBillStore(
 			StandardPurchaseHistoryStorageFactory.CreateStorage(
 				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_successful")),
@@ -98,6 +102,14 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		UnityConnectivity.Init();
 		ServicesSetup.SetupCoreUtils();
 		ServicesSetup.SetupNotifications();
+		// Facebook's start asks the detector once, and until the checks' first answer it reports no connection.
+		bool connectivityKnown = false;
+		EventReceiver<ConnectivityResult>.ListenOnce(ServicesByType.GetService<IBroadcastingDetector>(), _ev => connectivityKnown = true,
+			_ev => _ev.Status == ConnectionStatus.Online || _ev.Status == ConnectionStatus.Offline);
+		while (!connectivityKnown)
+		{
+			yield return null;
+		}
 		FBHelper.Init(ServicesByType.GetService<IBroadcastingDetector>(), new PlatformFBWrapperFactory(), AppConfig.ZENLALIA_FACEBOOK_APP_ID, null);
 		ZENLALIAAnalytics.instance.AppStarted();
 		yield return null;
@@ -121,7 +133,7 @@ public class AppStart : MonoBehaviour, IEventReceiver
 
 		SetState(State.Authenticating);
 		Luminus.Instance.AddListener(this);
-		Luminus.Instance.Setup(ZENLALIAConfig.GetStandardConfig(Path.Combine(Application.persistentDataPath, "lum")));
+		Luminus.Instance.Setup(ZENLALIAConfig.GetStandardConfig(Application.persistentDataPath));
 		ServicesSetup.SetupAll();
 		ZENLALIAAccountSwitchSupervisor.Instance.Init();
 		AnalyticsSetup.SetupServices();

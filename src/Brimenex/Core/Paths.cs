@@ -3,10 +3,11 @@ using ValleRia.IO;
 namespace Brimenex.Core
 {
 	/// <summary>
-	/// Where Luminus keeps its files under the writable path of the app.
+	/// Where Luminus keeps its files under the writable path of the app: in its own folder there.
 	/// </summary>
 	public static class Paths
 	{
+		private const string kLuminusFolder = "lum";
 		private const string kProfileFolder = "profile";
 		private const string kAuthFile = "auth.json";
 		private const string kPersistentStorageFolder = "storage";
@@ -16,7 +17,7 @@ namespace Brimenex.Core
 		/// </summary>
 		public static string GetProfilePath(string _writablePath)
 		{
-			return PathUtils.Combine(_writablePath, kProfileFolder);
+			return PathUtils.Combine(_writablePath, kLuminusFolder, kProfileFolder);
 		}
 
 		/// <summary>
@@ -24,7 +25,7 @@ namespace Brimenex.Core
 		/// </summary>
 		public static string GetAuthPath(string _writablePath)
 		{
-			return PathUtils.Combine(_writablePath, kAuthFile);
+			return PathUtils.Combine(_writablePath, kLuminusFolder, kAuthFile);
 		}
 
 		/// <summary>
@@ -32,7 +33,7 @@ namespace Brimenex.Core
 		/// </summary>
 		public static string GetPersistentStoragePath(string _writablePath)
 		{
-			return PathUtils.Combine(_writablePath, kPersistentStorageFolder);
+			return PathUtils.Combine(_writablePath, kLuminusFolder, kPersistentStorageFolder);
 		}
 	}
 }
