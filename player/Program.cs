@@ -48,6 +48,8 @@ public static class Program
 		if (!offline && Environment.GetEnvironmentVariable("ZENLALIA_SERVER_URL") == null)
 		{
 			server = StartServer();
+			// The server's accounts stay beside the device's data, so a second launch on that data finds its player there.
+			server.KeepAccountsIn(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "game_server.json"));
 			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", server.Url);
 			if (Environment.GetEnvironmentVariable("ZENLALIA_CONNECTIVITY_HOST") == null)
 			{
@@ -90,7 +92,9 @@ public static class Program
 			{
 				// The scene manager sets its current scene once that scene's Ready has run.
 				shownScene = scene;
-				string level = ZENLALIA.Scenes.Scenes.Instance.CurrentLevelName;
+				// A pushed scene keeps the level's name: the table names the scene by its root behaviour.
+				object[] row = Array.Find(Scenes, _row => Array.IndexOf(_row, scene.GetType(), 1) > 0);
+				string level = row != null ? (string)row[0] : ZENLALIA.Scenes.Scenes.Instance.CurrentLevelName;
 				Console.WriteLine("player: scene ready: " + level);
 				if (level == "MainMenu" && !mainMenuReady)
 				{

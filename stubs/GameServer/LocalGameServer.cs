@@ -47,6 +47,7 @@ namespace GameServer
 		private Dictionary<string, string> m_loginKeys = new Dictionary<string, string>();
 		private int m_nextId = 1;
 		private List<string> m_requests = new List<string>();
+		private string m_accountsFile;
 
 		public JArray Resources = new JArray();
 		public JObject RuntimeEnvironment = new JObject();
@@ -105,6 +106,22 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>
+		/// Keeps the accounts in a file, as a server keeps them on its disk: read now, written after each request.
+		/// </summary>
+		public void KeepAccountsIn(string _file)
+		{
+			lock (m_lock) {
+				m_accountsFile = _file;
+				if (File.Exists(_file)) {
+					JObject saved = JObject.Parse(File.ReadAllText(_file));
+					m_accounts = saved["accounts"].ToObject<Dictionary<string, Account>>();
+					m_loginKeys = saved["logins"].ToObject<Dictionary<string, string>>();
+					m_nextId = saved.Value<int>("next");
+				}
+			}
+		}
+
 		public void Dispose()
 		{
 			try {
@@ -145,6 +162,10 @@ namespace GameServer
 				try {
 					lock (m_lock) {
 						answer = Answer(context.Request);
+						if (m_accountsFile != null) {
+							File.WriteAllText(m_accountsFile, new JObject { { "accounts", JObject.FromObject(m_accounts) },
+								{ "logins", JObject.FromObject(m_loginKeys) }, { "next", m_nextId } }.ToString());
+						}
 					}
 				} catch (Exception e) {
 					Console.WriteLine("LocalGameServer: " + e);

@@ -26,6 +26,8 @@ namespace GameServer
 	public static class ServerRules
 	{
 		private const long kSecondsPerDay = 24 * 60 * 60;
+		// The grand prize that a player's first wheel holds: resource, count, days, the last day counted.
+		private const string kFirstGrandPrize = ZENLALIAConsts.GRAND_TOKEN_PRIZE_15K_RESOURCE_ID + ",1,0#0";
 
 		private static readonly Random s_random = new Random();
 
@@ -142,7 +144,7 @@ namespace GameServer
 
 		/// <summary>
 		/// A wheel of token amounts drawn at random, the first (mystery) slot the largest; a player
-		/// whose energy is not full also finds a full energy refill on it.
+		/// whose energy is not full also finds a full energy refill on it. The first wheel comes with its grand prize.
 		/// </summary>
 		private static bool LuckySpinWheel(JObject _parameters, LocalGameServer.Account _account)
 		{
@@ -154,6 +156,9 @@ namespace GameServer
 				slots[s_random.Next(1, slots.Count)] = ZENLALIAConsts.FREE_ENERGY_REFILL_RESOURCE_ID + ":1";
 			}
 			_account.Metrics[LuckySpinConsts.kWheelMetric] = string.Join(",", slots) + "#" + Now;
+			if (_account.Metrics[LuckySpinConsts.kGrandPrizeMetric] == null) {
+				_account.Metrics[LuckySpinConsts.kGrandPrizeMetric] = kFirstGrandPrize;
+			}
 			return true;
 		}
 
@@ -221,8 +226,7 @@ namespace GameServer
 		/// </summary>
 		private static string[] GrandPrize(LocalGameServer.Account _account)
 		{
-			string grand = _account.Metrics.Value<string>(LuckySpinConsts.kGrandPrizeMetric)
-				?? ZENLALIAConsts.GRAND_TOKEN_PRIZE_15K_RESOURCE_ID + ",1,0#0";
+			string grand = _account.Metrics.Value<string>(LuckySpinConsts.kGrandPrizeMetric) ?? kFirstGrandPrize;
 			string[] parts = grand.Split('#');
 			return parts[0].Split(',').Concat(new[] { parts[1] }).ToArray();
 		}

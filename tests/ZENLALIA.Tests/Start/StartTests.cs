@@ -70,6 +70,8 @@ namespace ZENLALIA.Tests.Start
 			// The legacy device id migration ends at once, through the framework's log.
 			StringAssert.Contains("[INFO] DeviceIDRetrieved retrieved", output);
 			StringAssert.DoesNotContain("Retrying", output);
+			// Facebook starts once the connectivity checks have found the server.
+			StringAssert.DoesNotContain("therefore Facebook was not initialized", output);
 		}
 
 		[Test]
@@ -83,6 +85,9 @@ namespace ZENLALIA.Tests.Start
 			StringAssert.Contains("[FirstLaunch]", first);
 			StringAssert.DoesNotContain("[FirstLaunch]", second);
 			StringAssert.Contains("\"session\": \"2\"", second);
+			// The server stand-in keeps the player too: the second login finds the first launch's transactions.
+			StringAssert.Contains("\"profile\":\"user-1\"", second);
+			StringAssert.DoesNotContain("\"transactions\":0,", second);
 		}
 
 		[Test]
