@@ -87,7 +87,11 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		SW.SetPlatformDetector(new MacroPlatformDetector());
 		SW.SetAppStateChangeHelper(UnityAppStateChangeHelper.Instance);
 		SW.SetAlerts(new NativeAlertsUI());
-		SW.SetSharerFactory(new ServiceBasedSharerFactory());
+		// The results' share asks for the Facebook sharer, the main menu's and settings' mails for the email one.
+		SW.SetSharerFactory(new ServiceBasedSharerFactory(new System.Collections.Generic.Dictionary<string, ISharer> {
+			{ ValleRia.Sharing.Consts.Facebook.ServiceName, new FacebookSharer() },
+			{ ValleRia.Sharing.Consts.Email.ServiceName, new MailtoEmailSharer() }
+		}));
 		SW.SetAppStore(new UniBillStore(
 			StandardPurchaseHistoryStorageFactory.CreateStorage(
 				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_successful")),
