@@ -7,7 +7,7 @@ namespace ZENLALIA.Flow
     public static class FlowConsts
     {
         public const string TIER_ID_QUICK_GAME = "tier_SingleGameMode";
-        public const string TIER_ID_DUPLICATOR = "tier-TokensDuplicator";
+        public const string TIER_ID_DUPLICATOR = "TokensDuplicator";
         
         public const string BTN_ID_FTUE_INSTRUCTIONS_PLAY = "play_btn";
         public const string BTN_ID_FTUE_RELAXED_TRIAL = "trial_btn";

@@ -201,7 +201,7 @@ namespace ZENLALIA.Flow
                     );
                 }),
 
-                ActionFactory.CreateShowBlockingOverlay("tier-TokensDuplicator", true, false, Interpolation.type.SineOut),
+                ActionFactory.CreateShowBlockingOverlay(FlowConsts.TIER_ID_DUPLICATOR, true, false, Interpolation.type.SineOut),
                 new Delay(2f),
                 ActionFactory.CreateHideBlockingOverlay()
             );
