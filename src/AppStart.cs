@@ -88,10 +88,11 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		SW.SetPlatformDetector(new MacroPlatformDetector());
 		SW.SetAppStateChangeHelper(UnityAppStateChangeHelper.Instance);
 		SW.SetAlerts(new NativeAlertsUI());
-		ServiceBasedSharerFactory sharers = new ServiceBasedSharerFactory();
-		sharers.Add("email", new MailtoEmailSharer());
-		sharers.Add(ZENLALIAAuthHelper.AUTH_FACEBOOK, new FacebookSharer());
-		SW.SetSharerFactory(sharers);
+		// The results' share asks for the Facebook sharer, the main menu's and settings' mails for the email one.
+		SW.SetSharerFactory(new ServiceBasedSharerFactory(new System.Collections.Generic.Dictionary<string, ISharer> {
+			{ ValleRia.Sharing.Consts.Facebook.ServiceName, new FacebookSharer() },
+			{ ValleRia.Sharing.Consts.Email.ServiceName, new MailtoEmailSharer() }
+		}));
 		SW.SetAppStore(new UniBillStore(
 			StandardPurchaseHistoryStorageFactory.CreateStorage(
 				new FixedPathProvider(Path.Combine(Application.persistentDataPath, "purchases_successful")),
