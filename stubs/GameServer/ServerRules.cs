@@ -154,6 +154,9 @@ namespace GameServer
 				slots[s_random.Next(1, slots.Count)] = ZENLALIAConsts.FREE_ENERGY_REFILL_RESOURCE_ID + ":1";
 			}
 			_account.Metrics[LuckySpinConsts.kWheelMetric] = string.Join(",", slots) + "#" + Now;
+			// The wheel's panel shows the grand prize from the first wheel on.
+			string[] grand = GrandPrize(_account);
+			_account.Metrics[LuckySpinConsts.kGrandPrizeMetric] = grand[0] + "," + grand[1] + "," + grand[2] + "#" + grand[3];
 			return true;
 		}
 

@@ -137,16 +137,37 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
-		public void ADevelopmentBuildsCheatsAndPerksScreenAnswer()
+		public void ADevelopmentBuildsPerksScreenUpgradesAndEquipsAPerk()
 		{
-			const string Rows = "UI Root/allPerksRowPrefab/";
-			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, Greeting,
-				"UI Root/btn_dev", "wait 2", "UI Root/xp_btn", "back", "wait 2", "UI Root/btn_perks", "wait 2",
-				Rows + "perk-equip-btn[0]", "wait 3", Rows + "perk-addrank-btn[0]", "wait 3");
+			using (LocalGameServer server = Program.StartServer())
+			{
+				Dictionary<string, string> settings = new Dictionary<string, string> { { "ZENLALIA_SERVER_URL", server.Url },
+					{ "ZENLALIA_CONNECTIVITY_HOST", server.Url }, { "UNITY_DEVELOPMENT_BUILD", "1" } };
+				string dataPath = NewDataPath();
+				RunPlayer(dataPath, settings);
+				// The player's account on the server has reached level 9 with three perk points at the next launch.
+				LocalGameServer.Account account = server.GetAccount("user-1");
+				for (int level = 2; level <= 9; level++)
+				{
+					account.State["Level_" + level] = 1;
+				}
+				account.Metrics["player_level"] = 9;
+				account.State["perk_points"] = 3;
 
-			AssertInOrder(output, "player: tap UI Root/xp_btn", "XP is now 349, just before Level 2", "player: tap UI Root/btn_perks",
-				"player: tap " + Rows + "perk-equip-btn[0]", "You must first upgrade the perk to at least Rank 1",
-				"player: tap " + Rows + "perk-addrank-btn[0]", "Failed to unlock");
+				const string Rows = "UI Root/allPerksRowPrefab/";
+				// At that level the petbots' promotion opens first; the back key closes it.
+				string output = RunPlayer(dataPath, settings, Greeting, "back", "wait 2", "UI Root/btn_dev", "wait 2", "UI Root/xp_btn", "back", "wait 2",
+					"UI Root/btn_perks", "wait 2", "UI Root/add_slot_btn", Rows + "perk-addrank-btn[1]", "wait 3", Rows + "perk-addrank-btn[1]",
+					"wait 3", Rows + "perk-equip-btn[1]", "wait 2", Rows + "perk-equip-btn[0]", "wait 1", Rows + "perk-addrank-btn[1]", "wait 3",
+					"show UI Root");
+
+				// MistakeRegularSave's first rank is free from level 4, its second costs the three points (level 9), its third
+				// needs level 16 and four points.
+				AssertInOrder(output, "player: tap UI Root/xp_btn", "XP is now", "player: tap UI Root/btn_perks",
+					"player: tap " + Rows + "perk-equip-btn[0]", "You must first upgrade the perk to at least Rank 1",
+					"player: tap " + Rows + "perk-addrank-btn[1]", "Failed to unlock 'MistakeRegularSave_3'",
+					"perkPointsLabel: 0", "inventoryContentsLabel: MistakeRegularSave: 2,");
+			}
 		}
 
 		[Test]
@@ -208,10 +229,11 @@ namespace ZENLALIA.Tests.Screens
 				const string Button = "UI Root/Scene/luckySpinPanel/LuckySpinButton";
 				string output = RunPlayer(dataPath, settings, Greeting, MenuButtons + "btn-play", "wait 3",
 					"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", Button, "wait 3",
-					"LuckySpinPanel/handle", "wait 8");
+					"LuckySpinPanel/handle", "wait 8", "GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok",
+					"LuckySpinPanel/m_backBtn", "wait 2");
 
 				AssertInOrder(output, "player: scene ready: FreePlayMenuScene", "player: tap " + Button, "player: tap LuckySpinPanel/handle",
-					"The video could not be shown.");
+					"The video could not be shown.", "player: tap LuckySpinPanel/m_backBtn", "removed <color=#ffffff>LuckySpinPanel");
 			}
 		}
 	}
