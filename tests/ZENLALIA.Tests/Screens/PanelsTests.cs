@@ -109,6 +109,25 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
+		public void TheRelaxedModesUpsellAsksForTokensAndHasNoVideo()
+		{
+			// With the tutorial off (developer panel), the instructions' mode button picks the relaxed mode, which a new
+			// player has not unlocked: the play button shows its upsell.
+			const string Instructions = "UI Root/Scene/MinigameInstructions/";
+			const string Footer = "RelaxedUpsellPanel/footer_widget/footer_tbl/";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, Greeting,
+				"UI Root/btn_dev", "wait 1", "UI Root/ftue_btn", "back", "wait 3", MenuButtons + "btn-play", "wait 3",
+				"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", "UI Root/Scene/scrollView/scrollGrid/Solo", "wait 3",
+				"UI Root/Scene/scrollView/scrollGrid/Solo", "wait 10", Instructions + "modeButtonCont/gameModeButton",
+				Instructions + "ButtonPlay/play_btn_cont/play_btn", "wait 3", Footer + "unlock_btn", "wait 3",
+				"GenericPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/no", Footer + "video_btn", "wait 5");
+
+			AssertInOrder(output, "player: tap " + Instructions + "ButtonPlay/play_btn_cont/play_btn", "added <color=#ffffff>RelaxedUpsellPanel",
+				"player: tap " + Footer + "unlock_btn", "You need 12000 more tokens to unlock Relaxed Mode",
+				"player: tap " + Footer + "video_btn", "No more videos right now.");
+		}
+
+		[Test]
 		public void TheProfileShowsThatAPetbotUnlocksWithTheLevels()
 		{
 			const string Frame = "ProfilePanel/frame-panel/";
