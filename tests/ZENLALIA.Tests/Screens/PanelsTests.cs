@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using GameServer;
 using NUnit.Framework;
+using static ZENLALIA.Tests.PlayerProcess;
 using ZENLALIA.Content;
 
 namespace ZENLALIA.Tests.Screens
@@ -20,56 +20,6 @@ namespace ZENLALIA.Tests.Screens
 		// The main menu's buttons; the first taps wait for Sprocket's greeting.
 		private const string MenuButtons = "UI Root/Panel/panel_back_clip/panel_back/buttons-grid/";
 		private const string Greeting = "wait 12";
-
-		private static string RunPlayer(string _dataPath, IDictionary<string, string> _settings, params string[] _taps)
-		{
-			ProcessStartInfo info = new ProcessStartInfo("dotnet", "player.dll");
-			info.WorkingDirectory = AppContext.BaseDirectory;
-			info.RedirectStandardInput = true;
-			info.RedirectStandardOutput = true;
-			info.RedirectStandardError = true;
-			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = _dataPath;
-			info.Environment.Remove("ZENLALIA_SERVER_URL");
-			foreach (KeyValuePair<string, string> setting in _settings)
-			{
-				info.Environment[setting.Key] = setting.Value;
-			}
-			using (Process player = Process.Start(info))
-			{
-				player.StandardInput.Write(string.Join("\n", _taps) + "\n");
-				player.StandardInput.Close();
-				player.ErrorDataReceived += (_sender, _line) => {};
-				player.BeginErrorReadLine();
-				string output = player.StandardOutput.ReadToEnd();
-				if (!player.WaitForExit(300000))
-				{
-					player.Kill();
-				}
-				return output;
-			}
-		}
-
-		private static string RunPlayer(params string[] _taps)
-		{
-			return RunPlayer(NewDataPath(), new Dictionary<string, string>(), _taps);
-		}
-
-		private static string NewDataPath()
-		{
-			return Path.Combine(Path.GetTempPath(), "zenlalia-panels-tests", Guid.NewGuid().ToString("N"));
-		}
-
-		private static void AssertInOrder(string _output, params string[] _lines)
-		{
-			int at = 0;
-			foreach (string line in _lines)
-			{
-				int found = _output.IndexOf(line, at, StringComparison.Ordinal);
-				Assert.GreaterOrEqual(found, 0, line + " missing or out of order in:\n" + _output);
-				at = found + line.Length;
-			}
-			StringAssert.DoesNotContain("[Exception]", _output);
-		}
 
 		[Test]
 		public void TheEnergyAndTokensShopsAnswerTheirTiers()

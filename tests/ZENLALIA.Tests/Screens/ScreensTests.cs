@@ -1,60 +1,17 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using NUnit.Framework;
+using static ZENLALIA.Tests.PlayerProcess;
 
 namespace ZENLALIA.Tests.Screens
 {
 	/// <summary>
-	/// Opens and uses screens as a user does: player/ in a process of its own (the start runs once a process) builds
-	/// them from the layouts that the program loads, and taps their objects. A tap on an object that is not there is
-	/// printed as such, so a tap also shows that the screen holds that object. What the engine logs as an error comes
-	/// after what it prints.
+	/// Opens and uses screens as a user does (PlayerProcess), on the layouts that the program loads.
 	/// </summary>
 	[TestFixture]
 	[Parallelizable(ParallelScope.Children)]
 	public class ScreensTests
 	{
-		private static string RunPlayer(params string[] _taps)
-		{
-			ProcessStartInfo info = new ProcessStartInfo("dotnet", "player.dll");
-			info.WorkingDirectory = AppContext.BaseDirectory;
-			info.RedirectStandardInput = true;
-			info.RedirectStandardOutput = true;
-			info.RedirectStandardError = true;
-			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(Path.GetTempPath(), "zenlalia-screens-tests", Guid.NewGuid().ToString("N"));
-			info.Environment.Remove("ZENLALIA_SERVER_URL");
-			using (Process player = Process.Start(info))
-			{
-				player.StandardInput.Write(string.Join("\n", _taps) + "\n");
-				player.StandardInput.Close();
-				System.Text.StringBuilder errors = new System.Text.StringBuilder();
-				player.ErrorDataReceived += (_sender, _line) => { lock (errors) errors.AppendLine(_line.Data); };
-				player.BeginErrorReadLine();
-				string output = player.StandardOutput.ReadToEnd();
-				if (!player.WaitForExit(300000))
-				{
-					player.Kill();
-				}
-				player.WaitForExit();
-				lock (errors)
-				{
-					return output + errors;
-				}
-			}
-		}
-
-		private static void AssertInOrder(string _output, params string[] _lines)
-		{
-			int at = 0;
-			foreach (string line in _lines)
-			{
-				int found = _output.IndexOf(line, at, StringComparison.Ordinal);
-				Assert.GreaterOrEqual(found, 0, line + " missing or out of order in:\n" + _output);
-				at = found + line.Length;
-			}
-		}
-
 		private const string PlayButton = "UI Root/Panel/panel_back_clip/panel_back/buttons-grid/btn-play";
 		private const string QuickGameButton = "UI Root/panel_front/panel_container/buttons-grid/btn-quick_game";
 
@@ -72,7 +29,6 @@ namespace ZENLALIA.Tests.Screens
 				"player: tap UI Root/TutorialHand/hand", "player: tap " + QuickGameButton,
 				"player: scene ready: FreePlayMenuScene", "player: tap UI Root/Scene/SemiTransparentOverlay/left/widget",
 				"player: tap UI Root/Scene/TutorialHand/tap");
-			StringAssert.DoesNotContain("[Exception]", output);
 		}
 
 		[Test]
@@ -95,7 +51,6 @@ namespace ZENLALIA.Tests.Screens
 				"player: tap " + Duplicator, "GenericPanelMgr added <color=#ffffff>TokensPanel",
 				"player: tap " + ResultsBack, "player: scene ready: FreePlayMenuScene", "player: tap UI Root/Scene/ButtonBack",
 				"player: scene ready: MainMenu");
-			StringAssert.DoesNotContain("[Exception]", output);
 		}
 	}
 }

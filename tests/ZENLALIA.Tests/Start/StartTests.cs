@@ -1,7 +1,8 @@
 using System;
-using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
 using NUnit.Framework;
+using static ZENLALIA.Tests.PlayerProcess;
 
 namespace ZENLALIA.Tests.Start
 {
@@ -12,56 +13,11 @@ namespace ZENLALIA.Tests.Start
 	[TestFixture]
 	public class StartTests
 	{
-		private static string NewDataPath()
-		{
-			return Path.Combine(Path.GetTempPath(), "zenlalia-start-tests", Guid.NewGuid().ToString("N"));
-		}
-
-		private static string RunPlayer(string _arguments, out int _exitCode)
-		{
-			return RunPlayer(_arguments, NewDataPath(), out _exitCode);
-		}
-
-		private static string RunPlayer(string _arguments, string _dataPath, out int _exitCode)
-		{
-			ProcessStartInfo info = new ProcessStartInfo("dotnet", "player.dll " + _arguments);
-			info.WorkingDirectory = AppContext.BaseDirectory;
-			info.RedirectStandardInput = true;
-			info.RedirectStandardOutput = true;
-			info.RedirectStandardError = true;
-			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = _dataPath;
-			info.Environment.Remove("ZENLALIA_SERVER_URL");
-			using (Process player = Process.Start(info))
-			{
-				player.StandardInput.Close();
-				player.ErrorDataReceived += (_sender, _line) => {};
-				player.BeginErrorReadLine();
-				string output = player.StandardOutput.ReadToEnd();
-				if (!player.WaitForExit(120000))
-				{
-					player.Kill();
-				}
-				_exitCode = player.ExitCode;
-				return output;
-			}
-		}
-
-		private static void AssertInOrder(string _output, params string[] _lines)
-		{
-			int at = 0;
-			foreach (string line in _lines)
-			{
-				int found = _output.IndexOf(line, at, StringComparison.Ordinal);
-				Assert.GreaterOrEqual(found, 0, line + " missing or out of order in:\n" + _output);
-				at = found + line.Length;
-			}
-		}
-
 		[Test]
 		public void StartsOnlineAndOpensTheMainMenu()
 		{
 			int exitCode;
-			string output = RunPlayer(string.Empty, out exitCode);
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string>(), string.Empty, out exitCode);
 
 			Assert.AreEqual(0, exitCode, output);
 			AssertInOrder(output, "AppStart: InitializingCore", "AppStart: LoadingContent", "AppStart: Authenticating",
@@ -79,8 +35,8 @@ namespace ZENLALIA.Tests.Start
 		{
 			string path = NewDataPath();
 			int exitCode;
-			string first = RunPlayer(string.Empty, path, out exitCode);
-			string second = RunPlayer(string.Empty, path, out exitCode);
+			string first = RunPlayer(path, new Dictionary<string, string>(), string.Empty, out exitCode);
+			string second = RunPlayer(path, new Dictionary<string, string>(), string.Empty, out exitCode);
 
 			StringAssert.Contains("[FirstLaunch]", first);
 			StringAssert.DoesNotContain("[FirstLaunch]", second);
@@ -94,7 +50,7 @@ namespace ZENLALIA.Tests.Start
 		public void StartsOfflineWhenTheServerIsUnreachable()
 		{
 			int exitCode;
-			string output = RunPlayer("--offline", out exitCode);
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string>(), "--offline", out exitCode);
 
 			Assert.AreEqual(0, exitCode, output);
 			AssertInOrder(output, "AppStart: Authenticating", "AppStart: NewLuminusConnectionModeApplied",
