@@ -221,15 +221,16 @@ namespace Brimenex.Core
 		/// </summary>
 		public void Login()
 		{
+			m_authFlow.CurrentAuthMethod = null;
 			ExecuteCommand(new BasicCommand("login", new LoginParams(m_selectedAuthMethodProvider.AuthenticationInfo, false)));
 		}
 
 		/// <summary>
-		/// Activates the auth method and logs in with it.
+		/// Logs in with the auth method; it becomes active once the server gives a token for it (a refused
+		/// login leaves it inactive).
 		/// </summary>
 		public void LoginWithAuthMethod(AuthMethodInfo _info)
 		{
-			m_authStorage.ActivateMethod(_info.Method, _info.UUID);
 			m_authFlow.CurrentAuthMethod = _info;
 			ExecuteCommand(new BasicCommand("login", new LoginParams(_info, false)));
 		}
@@ -374,18 +375,23 @@ namespace Brimenex.Core
 			} else if (_tokens.Count > 1) {
 				DispatchEvent(new AvailableUserTokens(_tokens));
 			} else {
+				m_authFlow.CurrentAuthMethod = null;
 				m_authFlow.CurrentToken = null;
 				m_authFlow.GetDispatchTokenEventLazy(this, false).Execute();
 			}
 		}
 
 		/// <summary>
-		/// Makes the token the current one (UserTokenApplied) and releases the waiting login
-		/// (UserTokenHandled).
+		/// Makes the token the current one (UserTokenApplied), with the auth method that the login named
+		/// active, and releases the waiting login (UserTokenHandled).
 		/// </summary>
 		private void ApplyToken(Token _token)
 		{
 			string previousToken = UserToken;
+			if (m_authFlow.CurrentAuthMethod != null) {
+				m_authStorage.ActivateMethod(m_authFlow.CurrentAuthMethod.Method, m_authFlow.CurrentAuthMethod.UUID);
+				m_authFlow.CurrentAuthMethod = null;
+			}
 			m_authFlow.CurrentToken = _token;
 			DispatchEvent(new UserTokenApplied(_token, previousToken));
 			m_authFlow.GetDispatchTokenEventLazy(this, true).Execute();
