@@ -134,14 +134,17 @@ public static class Program
 
 	/// <summary>
 	/// The game server's stand-in, serving the game's built-in resource catalogue and runtime
-	/// environment, with the store's latest version (the one run), and applying the game's rules.
+	/// environment, with the store's latest version (the one run), starting each new account with the
+	/// game's new-user state, and applying the game's rules.
 	/// </summary>
 	public static GameServer.LocalGameServer StartServer()
 	{
 		GameServer.LocalGameServer server = new GameServer.LocalGameServer();
 		ZENLALIA.ZENLALIADefaultsCacheStore defaults = new ZENLALIA.ZENLALIADefaultsCacheStore();
 		server.Resources = (JArray)JObject.Parse(defaults["get_resource_list"].SerializedObject)["resources"];
-		server.RuntimeEnvironment = (JObject)JObject.Parse(defaults["get_game_state"].SerializedObject)["runtime_environment"];
+		JObject stateAndEnvironment = JObject.Parse(defaults["get_game_state"].SerializedObject);
+		server.RuntimeEnvironment = (JObject)stateAndEnvironment["runtime_environment"];
+		server.NewAccountState = (JObject)stateAndEnvironment["game_state"]["state"];
 		server.RuntimeEnvironment["latest_version_android"] = UnityEngine.Application.version;
 		GameServer.ServerRules.AddGameRules(server);
 		return server;

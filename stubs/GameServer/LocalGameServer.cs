@@ -14,10 +14,11 @@ namespace GameServer
 {
 	/// <summary>
 	/// A plain game server on a loopback port. It keeps one account per user token (resource counts,
-	/// metrics) and answers login, resources, user state, metrics, metric updates, transactions and
-	/// leaderboard rankings. The resource catalogue, the runtime environment and the transaction rules
-	/// are whatever its owner puts in <see cref="Resources"/>, <see cref="RuntimeEnvironment"/> and
-	/// <see cref="Rules"/>; a rule it does not know fails.
+	/// metrics, devices) and answers login, resources, user state, metrics, metric updates, transactions and
+	/// leaderboard rankings. The resource catalogue, the runtime environment, a new account's state and the
+	/// transaction rules are whatever its owner puts in <see cref="Resources"/>, <see cref="RuntimeEnvironment"/>,
+	/// <see cref="NewAccountState"/> and <see cref="Rules"/>; a rule it does not know fails. It cannot verify an
+	/// identity (Facebook, Google, ...): a login or auth request that names one fails, unless a test let it through.
 	/// </summary>
 	public class LocalGameServer : IDisposable
 	{
@@ -31,6 +32,11 @@ namespace GameServer
 			public JObject Metrics = new JObject();
 			public int StateVersion;
 			public int Transactions;
+			public int Iaps;
+			/// <summary>
+			/// The devices that logged in as this user, the first one its owner.
+			/// </summary>
+			public List<string> Devices = new List<string>();
 			public DateTime Created = DateTime.UtcNow;
 		}
 
@@ -48,9 +54,14 @@ namespace GameServer
 		private int m_nextId = 1;
 		private List<string> m_requests = new List<string>();
 		private string m_accountsFile;
+		private HashSet<string> m_authLetThroughByTests = new HashSet<string>();
 
 		public JArray Resources = new JArray();
 		public JObject RuntimeEnvironment = new JObject();
+		/// <summary>
+		/// The game state ("state" of the user state answer: resource -> {count}) that a new account starts with.
+		/// </summary>
+		public JObject NewAccountState = new JObject();
 		public Dictionary<string, RuleHandler> Rules = new Dictionary<string, RuleHandler>();
 		/// <summary>
 		/// The metric that holds a user's score on a leaderboard.
@@ -101,8 +112,22 @@ namespace GameServer
 			lock (m_lock) {
 				Account account = new Account();
 				account.Token = "user-" + (m_nextId++);
+				foreach (JProperty resource in NewAccountState.Properties()) {
+					account.State[resource.Name] = resource.Value.Value<int>("count");
+				}
 				m_accounts[account.Token] = account;
 				return account;
+			}
+		}
+
+		/// <summary>
+		/// For tests only: logins with this auth method and id are accepted, as if the server had verified
+		/// the identity. Nothing else in the stand-in ever accepts one.
+		/// </summary>
+		public void LetAuthLoginThroughForTests(string _method, string _id)
+		{
+			lock (m_lock) {
+				m_authLetThroughByTests.Add(_method + ":" + _id);
 			}
 		}
 
@@ -229,8 +254,9 @@ namespace GameServer
 				case "leaderboards/rankings":
 					return Ok("data", Rankings(account, Get(query, "leaderboards")));
 				case "auth/submit":
+					return Status(m_authLetThroughByTests.Contains(Get(form, "auth_method") + ":" + Get(form, "auth_uuid")) ? "OK" : "FAIL");
 				case "auth/switch":
-					return Status("OK");
+					return Status("FAIL");
 			}
 
 			if (path.StartsWith("leaderboards/") && path.EndsWith("/ranking")) {
@@ -242,32 +268,39 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One account per auth method and id when the login names one, else per device.
+		/// One account per device; a login that names an auth method fails (FAIL, no profile), unless a test let
+		/// that method and id through, which then have their own account.
 		/// </summary>
 		private JObject Login(HttpListenerRequest _request, Dictionary<string, string> _form)
 		{
 			JObject data = JObject.Parse(Get(_form, "login_data"));
 			JObject auth = data["auth"] as JObject;
-			string key = (auth != null)
-				? "auth:" + auth.Value<string>("method") + ":" + auth.Value<string>("id")
-				: "device:" + _request.Headers["X-device-udid"];
+			string device = _request.Headers["X-device-udid"];
+			string key = "device:" + device;
+			if (auth != null) {
+				key = auth.Value<string>("method") + ":" + auth.Value<string>("id");
+				if (!m_authLetThroughByTests.Contains(key)) {
+					return Status("FAIL");
+				}
+				key = "auth:" + key;
+			}
 
 			string token;
 			if (!m_loginKeys.TryGetValue(key, out token)) {
-				Account account = new Account();
-				account.Token = "user-" + (m_nextId++);
-				m_accounts[account.Token] = account;
-				m_loginKeys[key] = account.Token;
-				token = account.Token;
+				token = CreateAccount().Token;
+				m_loginKeys[key] = token;
 			}
 			Account user = m_accounts[token];
+			if (!user.Devices.Contains(device)) {
+				user.Devices.Add(device);
+			}
 			return Ok("profile", new JObject {
 				{ "profile", user.Token },
 				{ "created", (long)(user.Created - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds },
 				{ "transactions", user.Transactions },
-				{ "iaps", 0 },
-				{ "devices", 1 },
-				{ "device_owner", true }
+				{ "iaps", user.Iaps },
+				{ "devices", user.Devices.Count },
+				{ "device_owner", user.Devices[0] == device }
 			});
 		}
 
@@ -294,6 +327,9 @@ namespace GameServer
 			}
 
 			_account.Transactions++;
+			if (rule == "buy_iap") {
+				_account.Iaps++;
+			}
 			_account.StateVersion++;
 			JObject diff = new JObject();
 			foreach (string name in _account.State.Keys.Union(before.Keys)) {

@@ -271,6 +271,7 @@ namespace ZENLALIA.Tests.Backend
 		{
 			Luminus lum = SetUpOnline(0);
 			string deviceToken = lum.UserToken;
+			m_server.LetAuthLoginThroughForTests("facebook", "fb-1");
 
 			UserTokenApplied applied = LuminusTestSetup.RunAndWait<UserTokenApplied>(lum,
 				() => lum.LoginWithAuthMethod(new AuthMethodInfo("facebook", "fb-1")));
@@ -283,6 +284,20 @@ namespace ZENLALIA.Tests.Backend
 
 			Assert.IsFalse(lum.IsAuthMethodActive("facebook"));
 			Assert.IsTrue(lum.GetPastAuthMethods().Any(_info => _info.Method == "facebook"));
+		}
+
+		[Test]
+		public void LoginWithAnAuthMethodTheServerCannotVerifyFailsAndLeavesItInactive()
+		{
+			Luminus lum = SetUpOnline(0);
+			string deviceToken = lum.UserToken;
+
+			UserTokenHandled handled = LuminusTestSetup.RunAndWait<UserTokenHandled>(lum,
+				() => lum.LoginWithAuthMethod(new AuthMethodInfo("facebook", "fb-1")));
+
+			Assert.IsFalse(handled.ShouldUpdateToken);
+			Assert.AreEqual(deviceToken, lum.UserToken);
+			Assert.IsFalse(lum.IsAuthMethodActive("facebook"));
 		}
 	}
 }
