@@ -43,6 +43,8 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
+		// The engine's version is one that the bundle tracks: its history, ending with its own.
+		UnityEngine.Application.SetBundleVersions(Array.ConvertAll(new TrackedBundleVersion().history.ToArray(), _info => ((Brimenex.Core.TrackedBundleVersionInfo)_info).version));
 		bool offline = Array.IndexOf(args, "--offline") >= 0;
 		GameServer.LocalGameServer server = null;
 		if (!offline && Environment.GetEnvironmentVariable("ZENLALIA_SERVER_URL") == null)

@@ -85,14 +85,25 @@ namespace UnityEngine
 			get { return EnumSetting("UNITY_SYSTEM_LANGUAGE", SystemLanguage.English); }
 		}
 
-		/// <summary>From UNITY_APP_VERSION; default the project's bundle version, 0.9.8.6.</summary>
+		private static string s_version = "0.9.8.6";
+
+		/// <summary>The bundle's versions, which the program hands over at the start, its own last (the default, 0.9.8.6 until then):
+		/// UNITY_APP_VERSION takes one of them; any other value is refused with a line saying so, and the default stays.</summary>
+		public static void SetBundleVersions(string[] versions)
+		{
+			s_version = versions[versions.Length - 1];
+			string value = Environment.GetEnvironmentVariable("UNITY_APP_VERSION");
+			if (string.IsNullOrEmpty(value))
+				return;
+			if (Array.IndexOf(versions, value) >= 0)
+				s_version = value;
+			else
+				Debug.LogWarning("UNITY_APP_VERSION=" + value + " refused: the bundle's versions are " + string.Join(", ", versions) + "; the version stays " + s_version);
+		}
+
 		public static string version
 		{
-			get
-			{
-				string value = Environment.GetEnvironmentVariable("UNITY_APP_VERSION");
-				return string.IsNullOrEmpty(value) ? "0.9.8.6" : value;
-			}
+			get { return s_version; }
 		}
 
 		public static bool isPlaying { get { return true; } }
