@@ -87,6 +87,8 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		SW.CreatePersistentStorage(new UnityStorageFactory());
 		SW.SetPlatformDetector(new MacroPlatformDetector());
 		SW.SetAppStateChangeHelper(UnityAppStateChangeHelper.Instance);
+		// The app helper keeps the session's run time on the helper's quit (sw_appRuntime).
+		SW.AppHelper.SetAppStateChangeHelper(SW.AppStateHelper);
 		SW.SetAlerts(new NativeAlertsUI());
 		// The results' share asks for the Facebook sharer, the main menu's and settings' mails for the email one.
 		SW.SetSharerFactory(new ServiceBasedSharerFactory(new System.Collections.Generic.Dictionary<string, ISharer> {

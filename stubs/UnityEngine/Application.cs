@@ -124,6 +124,9 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Debug.Log("Application.Quit");
+			// As the engine does before it ends, every live behaviour hears OnApplicationQuit (here at once: the loop may end before another frame).
+			foreach (GameObject go in EngineLoop.LiveGameObjects())
+				EngineLoop.SendMessageTo(go, "OnApplicationQuit", null);
 			PlayerPrefs.Save();
 			EngineLoop.QuitRequested = true;
 		}
