@@ -1,4 +1,4 @@
-// Stand-in for the Unibill billing plugin: a product the store knows; no price is known without the store.
+// Stand-in for the Unibill billing plugin: a product the store knows; no price is known without the store, and its receipt is empty until it is bought.
 namespace Unibill
 {
 	public class PurchasableItem
@@ -9,6 +9,7 @@ namespace Unibill
 			PurchaseType = purchaseType;
 			localizedPriceString = string.Empty;
 			isoCurrencySymbol = string.Empty;
+			receipt = string.Empty;
 		}
 
 		public string Id { get; private set; }

@@ -74,7 +74,7 @@ public static class Unibiller
 	{
 		foreach(PurchasableItem item in items)
 		{
-			item.receipt = null;
+			item.receipt = string.Empty;
 		}
 	}
 
