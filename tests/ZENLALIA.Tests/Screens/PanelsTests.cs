@@ -95,14 +95,17 @@ namespace ZENLALIA.Tests.Screens
 		{
 			string dataPath = NewDataPath();
 			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting,
-				"UI Root/optionsPanel/BG/buttons_tbl/settings_btn", "wait 3", "Scene/MusicSlider", "Scene/flagGrid/flag-en/sprite",
-				"Scene/credits_btn", "wait 2", "Scene/credits/0_BG/btn_close", "back", "wait 3");
+				"UI Root/optionsPanel/BG/buttons_tbl/settings_btn", "wait 3", "Scene/MusicSlider", "Scene/SoundSlider at Scene/like_us_btn",
+				"Scene/flagGrid/flag-en/sprite", "Scene/credits_btn", "wait 2", "Scene/credits/0_BG/btn_close", "back", "wait 3");
 
 			AssertInOrder(output, "player: scene ready: SettingsScene", "player: tap Scene/MusicSlider", "player: tap Scene/flagGrid/flag-en/sprite",
 				"player: tap Scene/credits_btn", "tokens for watching the credits!", "player: tap Scene/credits/0_BG/btn_close",
 				"player: scene ready: MainMenu");
-			// A tap at the slider's middle sets half the volume, kept in the device's storage.
-			StringAssert.Contains("\"music_volume\": 0.5", File.ReadAllText(Path.Combine(dataPath, "shared_prefs", "SW_SharedPreferencesFile.json")));
+			// A tap at the slider's middle sets half the volume, one at its left end (under the left column of buttons)
+			// none, kept in the device's storage.
+			string stored = File.ReadAllText(Path.Combine(dataPath, "shared_prefs", "SW_SharedPreferencesFile.json"));
+			StringAssert.Contains("\"music_volume\": 0.5", stored);
+			StringAssert.Contains("\"sound_volume\": 0.0", stored);
 		}
 
 		[Test]
