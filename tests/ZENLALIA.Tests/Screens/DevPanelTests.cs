@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using NUnit.Framework;
+using static ZENLALIA.Tests.PlayerProcess;
+
+namespace ZENLALIA.Tests.Screens
+{
+	/// <summary>
+	/// The developer panel of a development build, opened from the main menu as a user does, on the layout that the
+	/// program loads: its cheats step their values, stop at their ends, and its labels show them.
+	/// </summary>
+	[TestFixture]
+	public class DevPanelTests
+	{
+		[Test]
+		public void TheDeveloperPanelsCheatsStepTheirValuesAndStopAtTheirEnds()
+		{
+			const string Root = "UI Root/";
+			const string RoundLess = Root + "autoplay_rounds_down_btn";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, "wait 12",
+				Root + "btn_dev", "wait 1", Root + "perk_points_btn", Root + "perk_points_btn", Root + "perk_points_down_btn",
+				Root + "difficulty_btn", Root + "difficulty_btn", Root + "metric_down_btn", Root + "consume_energy_btn",
+				Root + "cycle_offers_btn", Root + "daily_reward_btn", RoundLess, RoundLess, RoundLess, RoundLess,
+				Root + "auth_method_btn", Root + "auth_user_btn", "wait 1", "show UI Root");
+
+			// A new player's 5 energy units and no games played; four autoplay rounds, and 1 is the fewest.
+			AssertInOrder(output, "player: scene ready: DevPanel", "perkPoints: 1 Perk Points", "difficulty_btn/UILabel: Insane",
+				"metricLabel: -1", "energy: 4 Energy Units", "cycle_offers_btn/UILabel: FreePass-offer-retained-med",
+				"dailyRewardButton: DailyReward test: Day 1", "[rounds: 1]", "auth_method_btn/UILabel: Method: Facebook",
+				"auth_user_btn/UILabel: fb-0");
+		}
+	}
+}
