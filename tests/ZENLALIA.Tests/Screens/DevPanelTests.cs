@@ -6,7 +6,7 @@ namespace ZENLALIA.Tests.Screens
 {
 	/// <summary>
 	/// The developer panel of a development build, opened from the main menu as a user does, on the layout that the
-	/// program loads: its cheats step their values, stop at their ends, and its labels show them.
+	/// program loads: its cheats step their values, stop at their ends, and its labels show them; a test id's login is refused.
 	/// </summary>
 	[TestFixture]
 	public class DevPanelTests
@@ -20,13 +20,15 @@ namespace ZENLALIA.Tests.Screens
 				Root + "btn_dev", "wait 1", Root + "perk_points_btn", Root + "perk_points_btn", Root + "perk_points_down_btn",
 				Root + "difficulty_btn", Root + "difficulty_btn", Root + "metric_down_btn", Root + "consume_energy_btn",
 				Root + "cycle_offers_btn", Root + "daily_reward_btn", RoundLess, RoundLess, RoundLess, RoundLess,
-				Root + "auth_method_btn", Root + "auth_user_btn", "wait 1", "show UI Root");
+				Root + "auth_method_btn", Root + "auth_user_btn", Root + "login_btn", "wait 2", "show UI Root");
 
-			// A new player's 5 energy units and no games played; four autoplay rounds, and 1 is the fewest.
-			AssertInOrder(output, "player: scene ready: DevPanel", "perkPoints: 1 Perk Points", "difficulty_btn/UILabel: Insane",
-				"metricLabel: -1", "energy: 4 Energy Units", "cycle_offers_btn/UILabel: FreePass-offer-retained-med",
+			// A new player's 5 energy units and no games played; four autoplay rounds, and 1 is the fewest. The server
+			// refuses the Facebook test id that it cannot verify: the player stays on the device's account.
+			AssertInOrder(output, "player: scene ready: DevPanel", "player: tap UI Root/login_btn", "{\"status\":\"FAIL\"}",
+				"perkPoints: 1 Perk Points", "difficulty_btn/UILabel: Insane", "metricLabel: -1", "energy: 4 Energy Units", "cycle_offers_btn/UILabel: FreePass-offer-retained-med",
 				"dailyRewardButton: DailyReward test: Day 1", "[rounds: 1]", "auth_method_btn/UILabel: Method: Facebook",
 				"auth_user_btn/UILabel: fb-0");
+			StringAssert.DoesNotContain("New user token", output);
 		}
 	}
 }
