@@ -15,11 +15,6 @@ public abstract class AbstractItemTag
 		name = _name;
 	}
 
-	public bool IsAbstract
-	{
-		get { return _isAbstract; }
-	}
-
 	public virtual string TagType()
 	{
 		return "AbstractItemTag";

@@ -1,4 +1,3 @@
 public interface IRewardLabelProviderFactory
 {
-    IRewardLabelProvider Create(string _resourceID);
 }

@@ -1,4 +1,3 @@
 public interface ITitleLabelProviderFactory
 {
-    ITitleLabelProvider Create(string _resourceID);
 }

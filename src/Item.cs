@@ -26,11 +26,6 @@ public class Item
 		{
 			return _tag != null && m_tags.Contains(_tag);
 		}
-
-		public IList<AbstractItemTag> Tags
-		{
-			get { return m_tags; }
-		}
 	}
 
 	public const string IMAGES_PATH = "Items/";

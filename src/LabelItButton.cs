@@ -22,11 +22,6 @@ public class LabelItButton : MonoBehaviour
 		m_label = GetComponentInChildren<UILabel>();
 	}
 
-	public string Word
-	{
-		get { return m_word; }
-	}
-
 	public void SetNewWord(string _word)
 	{
 		m_word = _word;

@@ -6,18 +6,9 @@ public class LevelParams
 {
 	private IImmutableGameStats m_stats;
 
-	public LevelParams()
-	{
-	}
-
 	public void SetStats(IImmutableGameStats _stats)
 	{
 		m_stats = _stats;
-	}
-
-	public IImmutableGameStats Stats
-	{
-		get { return m_stats; }
 	}
 
 	/// <summary>

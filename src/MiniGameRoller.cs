@@ -14,18 +14,12 @@ namespace ZENLALIA.Flow
 		private UISprite m_icon;
 		private UILabel m_label;
 		private double m_value;
-		private string m_current;
 
 		public void Initialize()
 		{
 			m_icon = GetComponentInChildren<UISprite>();
 			m_label = GetComponentInChildren<UILabel>();
 			Value = 0;
-		}
-
-		public string Current
-		{
-			get { return m_current; }
 		}
 
 		public double Value
@@ -50,7 +44,6 @@ namespace ZENLALIA.Flow
 
 		private void Show(string _minigame)
 		{
-			m_current = _minigame;
 			if (m_icon != null)
 			{
 				m_icon.spriteName = _minigame;

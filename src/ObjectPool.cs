@@ -15,11 +15,6 @@ public class ObjectPool
 		m_parent = _parent;
 	}
 
-	public int Count
-	{
-		get { return m_pooled.Count; }
-	}
-
 	public void PoolObject(GameObject _object)
 	{
 		_object.SetActive(false);

@@ -13,13 +13,11 @@ namespace ZENLALIA.Utils
 		private const string TILE_HIGHLIGHT_SPRITE = "tile-highlight";
 		private const float REDUCED_SCALE = 0.9f;
 
-		private GameScene m_scene;
 		private UIAtlas m_tilesAtlas;
 		private UIAtlas m_itemsAtlas;
 		private GameObject m_floorContainer;
 		private GameObject m_spriteContainer;
 		private Point2 m_area;
-		private int m_maxGridSize;
 		private float[] m_paddings;
 
 		private List<UISprite> m_tiles = new List<UISprite>();
@@ -33,13 +31,11 @@ namespace ZENLALIA.Utils
 
 		public SoloBoardView(GameScene _scene, UIAtlas _tilesAtlas, UIAtlas _itemsAtlas, GameObject _floorContainer, GameObject _spriteContainer, Point2 _area, int _maxGridSize, float[] _paddings)
 		{
-			m_scene = _scene;
 			m_tilesAtlas = _tilesAtlas;
 			m_itemsAtlas = _itemsAtlas;
 			m_floorContainer = _floorContainer;
 			m_spriteContainer = _spriteContainer;
 			m_area = _area;
-			m_maxGridSize = _maxGridSize;
 			m_paddings = _paddings;
 		}
 

@@ -7,7 +7,6 @@ namespace ZENLALIA.Utils
 	/// </summary>
 	public class SoloDoors
 	{
-		private GameScene m_scene;
 		private UISprite m_doorDown;
 		private UISprite m_doorUp;
 		private UISprite m_teethUp;
@@ -19,7 +18,6 @@ namespace ZENLALIA.Utils
 
 		public SoloDoors(GameScene _scene, UISprite _doorDown, UISprite _doorUp, UISprite _teethUp, AudioClip _closeSound, AudioClip _openSound)
 		{
-			m_scene = _scene;
 			m_doorDown = _doorDown;
 			m_doorUp = _doorUp;
 			m_teethUp = _teethUp;

@@ -17,7 +17,7 @@ using ValleRia.Tick;
 /// Top status bar. It shows the energy source, level progress and token balance, and listens to
 /// service events while enabled.
 /// </summary>
-public partial class StatusPanel : MonoBehaviour, IEventReceiver
+public class StatusPanel : MonoBehaviour, IEventReceiver
 {
     private const string LVL_FRAME_VIP = "lvl-frame_vip";
     private const string LVL_FRAME_VIP_PRESSED = "lvl-frame_vip_d";

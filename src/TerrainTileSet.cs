@@ -22,9 +22,6 @@ public class TerrainTileSet
 		}
 	}
 
-	public int Rows { get { return m_rows; } }
-	public int Columns { get { return m_cols; } }
-
 	public void AddTransitionWeight(int _weight, int _tileType)
 	{
 		m_transitionWeights[_tileType] = _weight;

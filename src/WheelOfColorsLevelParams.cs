@@ -27,7 +27,6 @@ public partial class WheelOfColorsLevelParams : LevelParams
         this.wrongIndices = wrongIndices;
         this.correct = correct;
         this.wrong = wrong;
-        this.revealCorrect = revealCorrect;
         this.originalColorSequence = originalColorSequence;
         this.sliceOffset = sliceOffset;
         this.wheelRotationSpeed = wheelRotationSpeed;
@@ -54,5 +53,4 @@ public partial class WheelOfColorsLevelParams : LevelParams
     /// </summary>
     public bool isWheelRotating;
     public readonly bool lightBursting;
-    public readonly bool revealCorrect;
 }

@@ -10,8 +10,6 @@ using UnityEngine;
 public class ZENLALIAGameSceneTextureMgr
 {
 	private Func<UISprite> m_getSprite;
-	// Takes back sprites the scene no longer shows (kept for the scene's own pooling).
-	private Action<UISprite> m_releaseSprite;
 	private Dictionary<int, string> m_typeNames = new Dictionary<int, string>();
 
 	public TerrainTileSet tileSet;
@@ -19,7 +17,6 @@ public class ZENLALIAGameSceneTextureMgr
 	public ZENLALIAGameSceneTextureMgr(Func<UISprite> _getSprite, Action<UISprite> _releaseSprite)
 	{
 		m_getSprite = _getSprite;
-		m_releaseSprite = _releaseSprite;
 	}
 
 	public void AddTileTypeName(string _name, int _tileType)

@@ -54,7 +54,6 @@ namespace Brimenex.Core
 		private IUserTokenStorage m_userTokenStorage;
 		private IUserTokenProvider m_mostRecentUserTokenProvider;
 		private ICommandProcessorRunner m_runner;
-		private Synchronizer m_synchronizer;
 		private AuthFlowHelper m_authFlow;
 		private AbstractConnectionMode.Mode m_connectionMode;
 
@@ -132,7 +131,7 @@ namespace Brimenex.Core
 
 			m_runner = _config.GetProcessorRunner(this);
 			m_runner.SetCommandProcessor(_config.GetProcessor(this));
-			m_synchronizer = _config.GetSynchronizer(this, m_runner);
+			_config.GetSynchronizer(this, m_runner);
 			m_leaderboardsMgr = _config.GetLeaderboardsMgr(this, m_runner);
 		}
 

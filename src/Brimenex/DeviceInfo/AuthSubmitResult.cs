@@ -9,13 +9,8 @@ namespace Brimenex.DeviceInfo
 	{
 		public const string EVENT_ID = "AuthSubmitResult";
 
-		private bool m_success;
-
 		public AuthSubmitResult(bool _success) : base(EVENT_ID)
 		{
-			m_success = _success;
 		}
-
-		public bool Success { get { return m_success; } }
 	}
 }

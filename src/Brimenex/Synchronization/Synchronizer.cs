@@ -19,10 +19,8 @@ namespace Brimenex.Synchronization
 	{
 		protected IEventDispatcher m_eventDispatcher;
 		protected ICommandStorage m_commands;
-		protected ICommandProcessorRunner m_luminusRunner;
 		protected ICommandProcessor m_commandProcessor;
 		protected IEventDispatcher m_commandEventDispatcher;
-		protected IIdentificationInfoProvider m_idProvider;
 
 		/// <summary>
 		/// Cleared by HandleError when the command being replayed must not be dropped.
@@ -37,10 +35,8 @@ namespace Brimenex.Synchronization
 		{
 			m_eventDispatcher = _eventDispatcher;
 			m_commands = _commands;
-			m_luminusRunner = _luminusRunner;
 			m_commandProcessor = _commandProcessor;
 			m_commandEventDispatcher = _commandEventDispatcher;
-			m_idProvider = _idProvider;
 			m_synchronizing = false;
 			m_abort = false;
 
@@ -48,11 +44,6 @@ namespace Brimenex.Synchronization
 			// Ahead of the error handlers of the replay dispatcher, so the decision is taken before
 			// the failed command returns.
 			m_commandEventDispatcher.AddListener(new EventReceiver<ServerError>(_ev => HandleError(_ev)), int.MaxValue);
-		}
-
-		public bool IsSynchronizing
-		{
-			get { lock (m_lock) { return m_synchronizing; } }
 		}
 
 		public void notify(Event _event)

@@ -10,7 +10,6 @@ namespace ZENLALIA.History
 	{
 		private const float kCountDuration = 1f;
 
-		private string m_skillID;
 		private UILabel m_valueLabel;
 		private float m_shownValue;
 		private int m_targetValue;
@@ -18,7 +17,6 @@ namespace ZENLALIA.History
 
 		public void Initialize(string _skillID)
 		{
-			m_skillID = _skillID;
 			m_valueLabel = GetComponentInChildren<UILabel>();
 		}
 

@@ -82,7 +82,7 @@ namespace ZENLALIA.Store
 			// shows the purchase while the panel is open.
 			return new SequencialCompositeAction (new List<IAction> {
 				ActionFactory.CreateHideLoadingGears (),
-				GetDispatch (new Event ("UpdateAllElements")),
+				GetDispatch (new NamedEvent ("UpdateAllElements")),
 				new ShowNotificationPanel (string.Format (message, GetOriginalItemName (_event.ResourceID)), TextManager.Translate ("btnOK"),
 					delegate {
 						if (_onConfirmationClosed != null) {
@@ -217,7 +217,7 @@ namespace ZENLALIA.Store
 		{
 			return new SequencialCompositeAction (new List<IAction> {
 				ActionFactory.CreateHideLoadingGears (),
-				GetDispatch (new Event ("UpdateAllElements")),
+				GetDispatch (new NamedEvent ("UpdateAllElements")),
 				StandardActionFactory.CreateDelegate (delegate {
 					if (_onConfirmationClosed != null) {
 						_onConfirmationClosed.Execute ();
@@ -281,7 +281,7 @@ namespace ZENLALIA.Store
 
 			return new SequencialCompositeAction (new List<IAction> {
 				ActionFactory.CreateHideLoadingGears (),
-				GetDispatch (new Event ("UpdateAllElements")),
+				GetDispatch (new NamedEvent ("UpdateAllElements")),
 				new ShowTokenInfoPanel (string.Format (TextManager.Translate ("msgVideoAdWatchedSuccess"), tokencount), "+ " + tokencount, TextManager.Translate ("btnYes"), TextManager.Translate ("btnNo"),
 					delegate(GenericPanel.Notification n) {
 						if(n.accepted)

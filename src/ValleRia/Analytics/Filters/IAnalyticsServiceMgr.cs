@@ -7,8 +7,5 @@ namespace ValleRia.Analytics.Filters
 	/// </summary>
 	public interface IAnalyticsServiceMgr : IAnalyticsMgr, IMgr
 	{
-		IEventFilter EventFilter { set; }
-
-		bool AllowEvent(string _eventID, object _params);
 	}
 }

@@ -13,11 +13,6 @@ namespace ValleRia.Unity.Actions
   {
     IList<GameObject> m_objects = null;
 
-    public ActivateGameObject(IList<GameObject> _objects)
-    {
-      m_objects = _objects;
-    }
-
     public ActivateGameObject(GameObject _object)
     {
       m_objects = new List<GameObject>{_object};
