@@ -8,21 +8,18 @@ using ZENLALIA;
 /// </summary>
 public class ScrambledWordsButton : MonoBehaviour
 {
-	private GameScene m_scene;
 	private Size2D m_size;
 	private Action<ScrambledWordsButton> m_onTouchOff;
 	private Func<bool> m_canPress;
 	private float m_fadeInValue;
 	private float m_fadeDuration;
 	private UITexture m_texture;
-	private Item m_item;
 	private bool m_pressed;
 
 	public bool isClosed = true;
 
 	public void SetValues(GameScene _scene, Size2D _size, Action<ScrambledWordsButton> _onTouchOff, Func<bool> _canPress, float _fadeInValue, float _fadeDuration)
 	{
-		m_scene = _scene;
 		m_size = _size;
 		m_onTouchOff = _onTouchOff;
 		m_canPress = _canPress;
@@ -36,29 +33,20 @@ public class ScrambledWordsButton : MonoBehaviour
 		get { return m_pressed; }
 	}
 
-	public Item CurrentItem
-	{
-		get { return m_item; }
-	}
-
 	public void ShowNewItem(Texture2D _texture, Item _item, Rect _frame, float _scale, bool _silhouette, bool _randomRotation, float _rotation, float _secondsOpen, int _silhouetteChance)
 	{
-		m_item = _item;
 		isClosed = false;
 		m_pressed = false;
-		if (m_texture != null)
-		{
-			m_texture.mainTexture = _texture;
-			float width = Mathf.Min(_frame.width, m_size.width);
-			float height = _item.ratioWtH > 0f ? width / _item.ratioWtH : width;
-			m_texture.width = Mathf.RoundToInt(width * _scale);
-			m_texture.height = Mathf.RoundToInt(height * _scale);
-			float rotation = _randomRotation ? _rotation + UnityEngine.Random.Range(-15f, 15f) : _rotation;
-			m_texture.transform.localEulerAngles = new Vector3(0f, 0f, rotation);
-			m_texture.color = _silhouette ? Color.black : Color.white;
-			m_texture.alpha = 0f;
-			Anims.Perform(new Anims.FadeTo(m_fadeDuration, 1f), m_texture);
-		}
+		m_texture.mainTexture = _texture;
+		float width = Mathf.Min(_frame.width, m_size.width);
+		float height = _item.ratioWtH > 0f ? width / _item.ratioWtH : width;
+		m_texture.width = Mathf.RoundToInt(width * _scale);
+		m_texture.height = Mathf.RoundToInt(height * _scale);
+		float rotation = _randomRotation ? _rotation + UnityEngine.Random.Range(-15f, 15f) : _rotation;
+		m_texture.transform.localEulerAngles = new Vector3(0f, 0f, rotation);
+		m_texture.color = _silhouette ? Color.black : Color.white;
+		m_texture.alpha = 0f;
+		Anims.Perform(new Anims.FadeTo(m_fadeDuration, 1f), m_texture);
 	}
 
 	/// <summary>
@@ -68,40 +56,27 @@ public class ScrambledWordsButton : MonoBehaviour
 	{
 		isClosed = true;
 		m_pressed = false;
-		if (m_texture != null)
-		{
-			Anims.Perform(new Anims.FadeTo(m_fadeDuration, 0f), m_texture);
-		}
+		Anims.Perform(new Anims.FadeTo(m_fadeDuration, 0f), m_texture);
 	}
 
 	public void CloseNow()
 	{
 		isClosed = true;
 		m_pressed = false;
-		if (m_texture != null)
-		{
-			Anims.Cancel(m_texture);
-			m_texture.alpha = 0f;
-		}
+		Anims.Cancel(m_texture);
+		m_texture.alpha = 0f;
 	}
 
 	public void AnimateOnUntouch(float _duration, bool _correct)
 	{
 		m_pressed = false;
-		if (m_texture == null)
-		{
-			return;
-		}
 		m_texture.color = _correct ? Color.green : Color.red;
 		Anims.Perform(new Anims.ScaleTo(_duration, 1.1f), m_texture);
 	}
 
 	public void ClearTexture()
 	{
-		if (m_texture != null)
-		{
-			m_texture.mainTexture = null;
-		}
+		m_texture.mainTexture = null;
 	}
 
 	void OnPress(bool _isPressed)
@@ -117,18 +92,12 @@ public class ScrambledWordsButton : MonoBehaviour
 				return;
 			}
 			m_pressed = true;
-			if (m_texture != null)
-			{
-				m_texture.alpha = m_fadeInValue;
-			}
+			m_texture.alpha = m_fadeInValue;
 		}
 		else if (m_pressed)
 		{
 			m_pressed = false;
-			if (m_texture != null)
-			{
-				m_texture.alpha = 1f;
-			}
+			m_texture.alpha = 1f;
 			if (m_onTouchOff != null)
 			{
 				m_onTouchOff(this);

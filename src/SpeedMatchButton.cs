@@ -11,25 +11,17 @@ namespace ZENLALIA.Utils
 	{
 		public float itemZoomOutDur = 0.2f;
 
-		private GameScene m_scene;
 		private Size2D m_size;
 		private Action<SpeedMatchButton> m_onTouchOff;
 		private UITexture m_texture;
-		private Item m_item;
 		private bool m_open;
 		private bool m_touchEnabled;
 
 		public void SetValues(GameScene _scene, Size2D _size, Action<SpeedMatchButton> _onTouchOff)
 		{
-			m_scene = _scene;
 			m_size = _size;
 			m_onTouchOff = _onTouchOff;
 			m_texture = GetComponentInChildren<UITexture>();
-		}
-
-		public Item CurrentItem
-		{
-			get { return m_item; }
 		}
 
 		/// <summary>
@@ -38,33 +30,25 @@ namespace ZENLALIA.Utils
 		/// </summary>
 		public void ShowNewItem(Texture2D _texture, Item _item, Rect _frame, float _scale, bool _silhouette, bool _allowInvert, float _rotation, float _secondsOpen, int _silhouetteChance)
 		{
-			m_item = _item;
 			m_open = true;
 			m_touchEnabled = true;
-			if (m_texture != null)
-			{
-				m_texture.mainTexture = _texture;
-				float width = Mathf.Min(_frame.width, m_size.width);
-				float height = _item.ratioWtH > 0f ? width / _item.ratioWtH : width;
-				m_texture.width = Mathf.RoundToInt(width * _scale);
-				m_texture.height = Mathf.RoundToInt(height * _scale);
-				bool invert = _allowInvert && UnityEngine.Random.Range(0, 2) == 1;
-				m_texture.transform.localEulerAngles = new Vector3(0f, 0f, invert ? _rotation + 180f : _rotation);
-				bool asSilhouette = _silhouette || UnityEngine.Random.Range(0, 100) < _silhouetteChance;
-				m_texture.color = asSilhouette ? Color.black : Color.white;
-				m_texture.alpha = 1f;
-			}
+			m_texture.mainTexture = _texture;
+			float width = Mathf.Min(_frame.width, m_size.width);
+			float height = _item.ratioWtH > 0f ? width / _item.ratioWtH : width;
+			m_texture.width = Mathf.RoundToInt(width * _scale);
+			m_texture.height = Mathf.RoundToInt(height * _scale);
+			bool invert = _allowInvert && UnityEngine.Random.Range(0, 2) == 1;
+			m_texture.transform.localEulerAngles = new Vector3(0f, 0f, invert ? _rotation + 180f : _rotation);
+			bool asSilhouette = _silhouette || UnityEngine.Random.Range(0, 100) < _silhouetteChance;
+			m_texture.color = asSilhouette ? Color.black : Color.white;
+			m_texture.alpha = 1f;
 		}
 
 		public void Close()
 		{
 			m_open = false;
 			m_touchEnabled = false;
-			m_item = null;
-			if (m_texture != null)
-			{
-				m_texture.alpha = 0f;
-			}
+			m_texture.alpha = 0f;
 		}
 
 		public bool IsTouchEnabled()
@@ -78,10 +62,7 @@ namespace ZENLALIA.Utils
 		public void AnimateOnResult(float _duration)
 		{
 			m_touchEnabled = false;
-			if (m_texture != null)
-			{
-				Anims.Perform(new Anims.FadeTo(_duration, 0f), m_texture);
-			}
+			Anims.Perform(new Anims.FadeTo(_duration, 0f), m_texture);
 		}
 
 		/// <summary>
@@ -90,10 +71,6 @@ namespace ZENLALIA.Utils
 		public void AnimateOnUntouch(float _duration, bool _correct)
 		{
 			m_touchEnabled = false;
-			if (m_texture == null)
-			{
-				return;
-			}
 			if (!_correct)
 			{
 				m_texture.color = Color.red;
@@ -105,10 +82,7 @@ namespace ZENLALIA.Utils
 
 		public void ClearTexture()
 		{
-			if (m_texture != null)
-			{
-				m_texture.mainTexture = null;
-			}
+			m_texture.mainTexture = null;
 		}
 
 		void OnClick()
