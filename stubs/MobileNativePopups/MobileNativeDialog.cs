@@ -7,11 +7,5 @@ public class MobileNativeDialog : MobileNativePopup
 
 	public MobileNativeDialog(string title, string message, string yes, string no) : base(title, message)
 	{
-		Show();
-	}
-
-	protected override void Complete(MNDialogResult result)
-	{
-		if(OnComplete != null) { OnComplete(result); }
 	}
 }

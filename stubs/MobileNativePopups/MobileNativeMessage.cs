@@ -7,11 +7,5 @@ public class MobileNativeMessage : MobileNativePopup
 
 	public MobileNativeMessage(string title, string message, string ok) : base(title, message)
 	{
-		Show();
-	}
-
-	protected override void Complete(MNDialogResult result)
-	{
-		if(OnComplete != null) { OnComplete(); }
 	}
 }

@@ -11,11 +11,5 @@ public class MobileNativeRateUs : MobileNativePopup
 
 	public void Start()
 	{
-		Show();
-	}
-
-	protected override void Complete(MNDialogResult result)
-	{
-		if(OnComplete != null) { OnComplete(result); }
 	}
 }

@@ -18,14 +18,11 @@ public class EventDelegate
 	{
 		public object value;
 
-		public Parameter() { }
-
 		public Parameter(object val) { value = val; }
 	}
 
 	Callback mCallback;
 	MonoBehaviour mTarget;
-	string mMethodName;
 	MethodInfo mMethod;
 	Parameter[] mParameters;
 
@@ -37,7 +34,6 @@ public class EventDelegate
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;
-		mMethodName = methodName;
 		if (target != null && !string.IsNullOrEmpty(methodName))
 		{
 			for (Type t = target.GetType(); t != null && mMethod == null; t = t.BaseType)

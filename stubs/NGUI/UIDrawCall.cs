@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class UIDrawCall : MonoBehaviour
 {
-	public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
-
 	public delegate void OnRenderCallback(Material mat);
 
 	/// <summary>

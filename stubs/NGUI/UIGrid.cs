@@ -6,9 +6,6 @@ public class UIGrid : UIWidgetContainer
 {
 	public delegate void OnReposition();
 
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
@@ -42,18 +39,16 @@ public class UIGrid : UIWidgetContainer
 		int lines = (list.Count + perLine - 1) / perLine;
 		int along = Mathf.Min(list.Count, perLine);
 
-		float blockWidth = (arrangement == Arrangement.Horizontal ? along - 1 : lines - 1) * cellWidth;
-		float blockHeight = (arrangement == Arrangement.Horizontal ? lines - 1 : along - 1) * cellHeight;
+		float blockWidth = (along - 1) * cellWidth;
+		float blockHeight = (lines - 1) * cellHeight;
 		Vector2 po = NGUIMath.GetPivotOffset(pivot);
 		float shiftX = Mathf.Lerp(0f, blockWidth, po.x);
 		float shiftY = Mathf.Lerp(-blockHeight, 0f, po.y);
 
 		for (int i = 0; i < list.Count; ++i)
 		{
-			int inLine = i % perLine;
-			int line = i / perLine;
-			int col = arrangement == Arrangement.Horizontal ? inLine : line;
-			int row = arrangement == Arrangement.Horizontal ? line : inLine;
+			int col = i % perLine;
+			int row = i / perLine;
 			Transform t = list[i];
 			t.localPosition = new Vector3(col * cellWidth - shiftX, -row * cellHeight - shiftY, t.localPosition.z);
 		}

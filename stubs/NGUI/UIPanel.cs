@@ -11,8 +11,6 @@ public class UIPanel : UIRect
 	Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
 	Vector2 mClipOffset = Vector2.zero;
 
-	public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
-
 	/// <summary>
 	/// One above the highest depth of the enabled panels.
 	/// </summary>
@@ -57,29 +55,24 @@ public class UIPanel : UIRect
 	}
 
 	/// <summary>
-	/// The clip region moved by the clip offset; an unclipped panel covers the view.
+	/// The view moved by the clip offset: no panel clips here, so each covers the view.
 	/// </summary>
 	public Vector4 finalClipRegion
 	{
 		get
 		{
-			if (clipping == UIDrawCall.Clipping.None)
-			{
-				Vector2 size = GetViewSize();
-				return new Vector4(mClipOffset.x, mClipOffset.y, size.x, size.y);
-			}
-			return new Vector4(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y, mClipRange.z, mClipRange.w);
+			Vector2 size = GetViewSize();
+			return new Vector4(mClipOffset.x, mClipOffset.y, size.x, size.y);
 		}
 	}
 
 	public float width { get { return GetViewSize().x; } }
 
 	/// <summary>
-	/// The clip region's size, or for an unclipped panel the screen scaled to its UIRoot's height.
+	/// The screen scaled to the panel's UIRoot's height.
 	/// </summary>
 	public Vector2 GetViewSize()
 	{
-		if (clipping != UIDrawCall.Clipping.None) return new Vector2(mClipRange.z, mClipRange.w);
 		Vector2 size = new Vector2(Screen.width, Screen.height);
 		UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
 		if (root != null && size.y > 0f) size *= root.manualHeight / size.y;

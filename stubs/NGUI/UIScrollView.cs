@@ -5,7 +5,7 @@ public class UIScrollView : MonoBehaviour
 {
 	public delegate void OnDragNotification();
 
-	public enum DragEffect { None, Momentum, MomentumAndSpring }
+	public enum DragEffect { MomentumAndSpring }
 
 	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
 	public bool constrainOnDrag = false;

@@ -3,9 +3,9 @@ using UnityEngine;
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, Bottom, BottomRight }
 
-	public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
+	public enum AspectRatioSource { Free }
 
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
 
@@ -82,7 +82,7 @@ public class UIWidget : UIRect
 
 public abstract class UIBasicSprite : UIWidget
 {
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Flip { Nothing, Horizontally }
 
 	protected Flip mFlip = Flip.Nothing;
 	protected float mFillAmount = 1f;

@@ -1,34 +1,23 @@
-// Stand-in for the Prime31 Etcetera Android plugin: keeps the scheduled local notifications in memory (no device shows them) and grants the permissions asked for.
-using System.Collections.Generic;
+// Stand-in for the Prime31 Etcetera Android plugin: numbers the local notifications scheduled (no device shows them) and grants the permissions asked for.
 
 namespace Prime31
 {
 	public static class EtceteraAndroid
 	{
-		private static readonly Dictionary<int, AndroidNotificationConfiguration> scheduled = new Dictionary<int, AndroidNotificationConfiguration>();
 		private static int lastId;
-
-		/// <summary>The notifications scheduled and not cancelled, by the id scheduleNotification returned.</summary>
-		public static IDictionary<int, AndroidNotificationConfiguration> ScheduledNotifications
-		{
-			get { return scheduled; }
-		}
 
 		public static int scheduleNotification(AndroidNotificationConfiguration config)
 		{
 			lastId++;
-			scheduled[lastId] = config;
 			return lastId;
 		}
 
 		public static void cancelNotification(int notificationId)
 		{
-			scheduled.Remove(notificationId);
 		}
 
 		public static void cancelAllNotifications()
 		{
-			scheduled.Clear();
 		}
 
 		/// <summary>No notification is ever delivered here, so there is nothing to report.</summary>

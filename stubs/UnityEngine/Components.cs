@@ -92,10 +92,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 	}
 
-	public class BoxCollider : Collider
-	{
-	}
-
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset { get; set; }

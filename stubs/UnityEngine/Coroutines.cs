@@ -26,7 +26,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour m_owner;
-		internal readonly IEnumerator m_routine;
 		internal readonly string m_methodName;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_finished;
@@ -37,7 +36,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			m_owner = owner;
-			m_routine = routine;
 			m_methodName = methodName;
 			m_stack.Push(routine);
 		}
@@ -162,13 +160,6 @@ namespace UnityEngine
 					Advance(c);
 			}
 			s_running.RemoveAll(c => c.m_finished);
-		}
-
-		internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine c in s_running)
-				if (ReferenceEquals(c.m_owner, owner) && c.m_routine == routine)
-					Finish(c);
 		}
 
 		internal static void Stop(MonoBehaviour owner, Coroutine routine)

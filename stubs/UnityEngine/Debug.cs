@@ -29,11 +29,6 @@ namespace UnityEngine
 			Write(LogType.Log, message);
 		}
 
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write(LogType.Log, string.Format(format, args));
-		}
-
 		public static void LogWarning(object message)
 		{
 			Write(LogType.Warning, message);

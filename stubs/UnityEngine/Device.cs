@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		public int value { get; set; }
 
-		public static implicit operator int(LayerMask mask) { return mask.value; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
 	}
 
@@ -51,11 +50,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		private static System.Random s_random = new System.Random();
-
-		public static void InitState(int seed)
-		{
-			s_random = new System.Random(seed);
-		}
 
 		/// <summary>A float from min to max, both inclusive.</summary>
 		public static float Range(float min, float max)

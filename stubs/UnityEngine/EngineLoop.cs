@@ -41,7 +41,6 @@ namespace UnityEngine
 			public MonoBehaviour Target;
 			public string Method;
 			public float Due;
-			public float Repeat;
 			public int Frame;
 		}
 
@@ -182,18 +181,6 @@ namespace UnityEngine
 			Input.QueueRelease(key);
 		}
 
-		/// <summary>Sets the touches that Input reports from the next frame on (none to lift all).</summary>
-		public static void SetTouches(params Touch[] touches)
-		{
-			Input.QueueTouches(touches);
-		}
-
-		/// <summary>Sets the mouse position and which buttons are held, from the next frame on.</summary>
-		public static void SetMouse(Vector3 position, params int[] buttonsHeld)
-		{
-			Input.QueueMouse(position, buttonsHeld);
-		}
-
 		#endregion
 
 		#region Registry
@@ -287,9 +274,8 @@ namespace UnityEngine
 			if (type == typeof(Transform))
 				return go.transform;
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type required in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (required != null && go.FindComponent(required) == null)
-						AddComponent(go, required);
+				if (go.FindComponent(req.m_Type0) == null)
+					AddComponent(go, req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = go;
 			go.m_components.Add(c);
@@ -483,19 +469,14 @@ namespace UnityEngine
 
 		#region Invoke
 
-		internal static void AddInvoke(MonoBehaviour target, string methodName, float time, float repeatRate)
+		internal static void AddInvoke(MonoBehaviour target, string methodName, float time)
 		{
-			s_invokes.Add(new InvokeEntry { Target = target, Method = methodName, Due = Time.time + time, Repeat = repeatRate, Frame = Time.frameCount });
+			s_invokes.Add(new InvokeEntry { Target = target, Method = methodName, Due = Time.time + time, Frame = Time.frameCount });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour target, string methodName)
 		{
 			s_invokes.RemoveAll(e => ReferenceEquals(e.Target, target) && (methodName == null || e.Method == methodName));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string methodName)
-		{
-			return s_invokes.Exists(e => ReferenceEquals(e.Target, target) && (methodName == null || e.Method == methodName));
 		}
 
 		private static void RunInvokes()
@@ -511,10 +492,7 @@ namespace UnityEngine
 				}
 				if (Time.time < e.Due || Time.frameCount <= e.Frame)
 					continue;
-				if (e.Repeat > 0f)
-					e.Due += e.Repeat;
-				else
-					s_invokes.Remove(e);
+				s_invokes.Remove(e);
 				CallByName(e.Target, e.Method, null, false);
 			}
 		}

@@ -129,13 +129,6 @@ namespace UnityEngine
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			Component c = GetComponentInChildrenFor(typeof(T), includeInactive, Assembly.GetCallingAssembly());
-			return c == null ? default(T) : (T)(object)c;
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Component GetComponentInChildren(Type type)
 		{
 			return GetComponentInChildrenFor(type, false, Assembly.GetCallingAssembly());
@@ -188,41 +181,12 @@ namespace UnityEngine
 				m_transform.GetChild(i).gameObject.CollectInChildren(type, includeInactive, result);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			Component c = GetComponentInParent(typeof(T));
-			return c == null ? default(T) : (T)(object)c;
-		}
-
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; t != null; t = t.parent)
-			{
-				if (!t.gameObject.activeInHierarchy)
-					continue;
-				Component c = t.gameObject.FindComponent(type);
-				if (c != null)
-					return c;
-			}
-			return null;
-		}
-
 		private static T[] ToArray<T>(Component[] components)
 		{
 			T[] result = new T[components.Length];
 			for (int i = 0; i < components.Length; i++)
 				result[i] = (T)(object)components[i];
 			return result;
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
@@ -235,41 +199,6 @@ namespace UnityEngine
 			bool received = EngineLoop.SendMessageTo(this, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			bool received = Broadcast(methodName, parameter);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		private bool Broadcast(string methodName, object parameter)
-		{
-			if (!activeInHierarchy)
-				return false;
-			bool received = EngineLoop.SendMessageTo(this, methodName, parameter);
-			Transform[] children = new Transform[m_transform.childCount];
-			for (int i = 0; i < children.Length; i++)
-				children[i] = m_transform.GetChild(i);
-			foreach (Transform child in children)
-				received |= child.gameObject.Broadcast(methodName, parameter);
-			return received;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -33,11 +33,6 @@ namespace UnityEngine
 			return Coroutines.Start(this, routine, methodName);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Coroutines.Stop(this, routine);
-		}
-
 		public void StopCoroutine(Coroutine routine)
 		{
 			Coroutines.Stop(this, routine);
@@ -55,32 +50,12 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			EngineLoop.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			EngineLoop.CancelInvoke(this, null);
+			EngineLoop.AddInvoke(this, methodName, time);
 		}
 
 		public void CancelInvoke(string methodName)
 		{
 			EngineLoop.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return EngineLoop.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineLoop.IsInvoking(this, methodName);
 		}
 
 		public static void print(object message)

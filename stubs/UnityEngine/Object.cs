@@ -96,13 +96,6 @@ namespace UnityEngine
 			EngineLoop.ScheduleDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj))
-				return;
-			EngineLoop.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
@@ -111,11 +104,6 @@ namespace UnityEngine
 			if (go == null)
 				return;
 			go.transform.root.gameObject.m_sceneHandle = EngineLoop.DontDestroyOnLoadScene;
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return EngineLoop.Clone(original);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object

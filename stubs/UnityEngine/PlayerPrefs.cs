@@ -8,13 +8,6 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-	public class PlayerPrefsException : Exception
-	{
-		public PlayerPrefsException(string error) : base(error)
-		{
-		}
-	}
-
 	public sealed class PlayerPrefs
 	{
 		private const string FileName = "PlayerPrefs.json";
