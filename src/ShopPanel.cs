@@ -789,8 +789,8 @@ public abstract class ShopPanel : AbstractPanel, IEventReceiver, IEventDispatche
         else if(_event.type == "PurchaseResult")
         {
 			PurchaseResult purchaseResult = _event as PurchaseResult;
-			// Only results other than OK and Fail hide the gears here, which covers cancellation;
-			// OK and Fail are left to the IAPSuccess and IAPFailure events.
+			// Only results other than Success and Fail hide the gears here, which covers cancellation;
+			// Success and Fail are left to the IAPSuccess and IAPFailure events.
 			if(purchaseResult.Result != PurchaseResult.Purchase.Success && purchaseResult.Result != PurchaseResult.Purchase.Fail)
 			{
                 HideLoadingGears();

@@ -335,7 +335,7 @@ namespace ZENLALIA
         /// </summary>
         public static string ItemType( Brimenex.Resources.IResource _resource )
         {
-            // Traits are read from the Dradatia copy looked up by name, not from the resource
+            // Traits are read from the Luminus copy looked up by name, not from the resource
             // passed in, so state on the passed object does not affect the category.
             Brimenex.Content.Core.FriendlyGameResource resource = GetResource( _resource );
 

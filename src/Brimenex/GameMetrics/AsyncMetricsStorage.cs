@@ -16,7 +16,7 @@ namespace Brimenex.GameMetrics
 		public void AddMetric (string _metricID, object _value, MetricType _type)
 		{
 			// Each write is a REPLACE with the value converted to text. It uses the global
-			// Dradatia instance.
+			// Luminus instance.
 			Luminus.Instance.ExecuteCommand(new BasicCommand("update_user_metric",
 				new MetricStateParams(MetricModifyAction.REPLACE, _metricID, GetMetricValue(_value, _type))));
 		}

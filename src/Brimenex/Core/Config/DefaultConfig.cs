@@ -18,10 +18,10 @@ using Brimenex.Servercomm.Serialization;
 namespace Brimenex.Core.Config
 {
 	/// <summary>
-	/// Default configuration of <c>Dradatia</c> instance.
+	/// Default configuration of <c>Luminus</c> instance.
 	/// </summary>
 	/// The default configuration sets up everything necessary to have client-server communication working. 
-	/// Utilizing this class you tell Dradatia to use default implementations for everything including 
+	/// Utilizing this class you tell Luminus to use default implementations for everything including 
 	/// parsers, http connections, serialization etc. This might be handy if you are planning to make 
 	/// changes of only few components. 
 	/// 

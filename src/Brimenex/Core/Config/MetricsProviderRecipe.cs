@@ -6,16 +6,16 @@ namespace Brimenex.Core.Config
 {
 	/// <summary>
 	/// Configures the provider of metrics. If you will not add this recipe, the default 
-	/// <see cref="Dradatia"/> instance will be used to provide metrics and events.
+	/// <see cref="Luminus"/> instance will be used to provide metrics and events.
 	/// </summary>
-	/// \see Dradatia
+	/// \see Luminus
 	/// \see IMetricsProvider
 	public class MetricsProviderRecipe : AbstractConfigRecipe
 	{
 		public const string MetricsProviderKey = "metrics_provider";
 
 		/// <summary>
-		/// Reads the metrics manager of the shared Dradatia instance when the recipe is
+		/// Reads the metrics manager of the shared Luminus instance when the recipe is
 		/// constructed, not when the key is resolved.
 		/// </summary>
 		public MetricsProviderRecipe () : this (Luminus.Instance.GameMetricsMgr)

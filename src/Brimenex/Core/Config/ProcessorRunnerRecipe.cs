@@ -3,12 +3,12 @@ using Brimenex.Commands;
 namespace Brimenex.Core.Config
 {
 	/// <summary>
-	/// Configures the executor of tasks in Dradatia.
+	/// Configures the executor of tasks in Luminus.
 	/// An example of executor configuration is below.
 	/// 
 	/// <code>
 	/// <![CDATA[
-	/// Dradatia.Instance.SetUp (
+	/// Luminus.Instance.Setup (
 	///   new DefaultConfig () {
 	///	    new ProcessorRunnerRecipe (
 	/// 	  (container, parameters) =>

@@ -5,7 +5,7 @@ using ValleRia.Events;
 namespace Brimenex.Core.Config
 {
 	/// <summary>
-	/// Configures the component deciding which events from single <see cref="Dradatia"/> instances will 
+	/// Configures the component deciding which events from single <see cref="Luminus"/> instances will 
 	/// be processed globally (further relayed).
 	/// </summary>
 	/// \see IRelayDecisionMaker

@@ -6,16 +6,16 @@ namespace Brimenex.Core.Config
 {
 	/// <summary>
 	/// Configures the provider of resource operations. If you will not add this recipe, the default 
-	/// <see cref="Dradatia"/> instance will be used to provide resources and events.
+	/// <see cref="Luminus"/> instance will be used to provide resources and events.
 	/// </summary>
-	/// \see Dradatia
+	/// \see Luminus
 	/// \see IResourceMgr
 	public class ResourceMgrRecipe : AbstractConfigRecipe
 	{
 		public const string ResourceMgrKey = "resource_mgr";
 
 		/// <summary>
-		/// Reads the resource manager of the shared Dradatia instance at construction time.
+		/// Reads the resource manager of the shared Luminus instance at construction time.
 		/// </summary>
 		public ResourceMgrRecipe () : this (Luminus.Instance.ResourceMgr)
 		{

@@ -6,9 +6,9 @@ namespace Brimenex.Core.Config
 {
 	/// <summary>
 	/// Configures the provider of runtime state operations. If you will not add this recipe, the default 
-	/// <see cref="Dradatia"/> instance will be used to provide runtime state operations and events.
+	/// <see cref="Luminus"/> instance will be used to provide runtime state operations and events.
 	/// </summary>
-	/// \see Dradatia
+	/// \see Luminus
 	/// \see IRuntimeEnvMgr
 	public class RuntimeEnvironmentRecipe : AbstractConfigRecipe
 	{

@@ -9,7 +9,7 @@ using ValleRia.Serialization;
 namespace Brimenex.Core.Config
 {
 	/// <summary>
-	/// Configures the serializer used for server communication in <see cref="Dradatia"/>.
+	/// Configures the serializer used for server communication in <see cref="Luminus"/>.
 	/// </summary>
 	public class SerializerRecipe : AbstractConfigRecipe
 	{

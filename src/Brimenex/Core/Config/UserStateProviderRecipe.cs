@@ -5,10 +5,10 @@ using ValleRia.Events;
 namespace Brimenex.Core.Config
 {
 	/// <summary> 
-	/// Configures the provider of user state. If you will not add this recipe, the default <see cref="Dradatia"/> 
+	/// Configures the provider of user state. If you will not add this recipe, the default <see cref="Luminus"/> 
 	/// instance will be used to provide user state and events.
 	/// </summary>
-	/// \see Dradatia
+	/// \see Luminus
 	/// \see IUserStateProvider
 	public class UserStateProviderRecipe : AbstractConfigRecipe
 	{

@@ -11,7 +11,7 @@ namespace Brimenex.Extensions.DeltaDNA
 {
     /// <summary>
     /// Creates a DDNA Product from a collection of IStatefulResources by examining the "traits" of each resource, obtained
-    /// from Dradatia.
+    /// from Luminus.
     /// </summary>    
     public class BrimenexBasedDDNAProductCreator : IDeltaDNAProductCreator
     {
@@ -73,7 +73,7 @@ namespace Brimenex.Extensions.DeltaDNA
 
         private DeltaDNAConsts.ProductType GetResourceProductType(IResource _resource)
         {
-            // The type is read from the Dradatia copy looked up by name, matching how ItemType
+            // The type is read from the Luminus copy looked up by name, matching how ItemType
             // finds its traits.
             return this.GetResourceProductType((GameResource)this.GetResource( _resource ));
         }

@@ -6,7 +6,7 @@ using Brimenex.GameMetrics;
 namespace Brimenex.Content.Core.Rules
 {
     /// <summary>
-    /// Shortcuts that wrap rule runs and metric updates as commands sent through Dradatia.
+    /// Shortcuts that wrap rule runs and metric updates as commands sent through Luminus.
     /// </summary>
     public static class RuleHelper
     {
