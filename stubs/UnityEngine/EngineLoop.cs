@@ -80,6 +80,10 @@ namespace UnityEngine
 				if (!mb.m_destroyed && !mb.m_started && mb.m_awoken && mb.m_enabled && mb.m_gameObject.IsLive)
 				{
 					mb.m_started = true;
+					// As the engine does when a behaviour starts (after Awake), it hears that the app is not paused.
+					MethodInfo pause = FindMessageMethod(mb.GetType(), "OnApplicationPause", false);
+					if (pause != null)
+						Call(mb, pause, new object[] { false });
 					object result = Call(mb, LifecycleOf(mb.GetType()).Start);
 					IEnumerator routine = result as IEnumerator;
 					if (routine != null && !mb.m_destroyed && mb.m_gameObject.IsLive)
