@@ -18,7 +18,8 @@ namespace GooglePlayGames
 
 		public void Authenticate(Action<bool> callback, bool silent)
 		{
-			if(callback != null) { callback(false); }
+			// As the service does, it answers later, on a frame of the engine's.
+			if(callback != null) { UnityEngine.EngineLoop.AnswerNextFrame(() => callback(false)); }
 		}
 
 		public bool IsAuthenticated()

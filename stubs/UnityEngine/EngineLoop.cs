@@ -26,6 +26,7 @@ namespace UnityEngine
 		private static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		private static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
+		private static readonly List<Action> s_pluginAnswers = new List<Action>();
 		private static readonly Dictionary<string, SceneEntry> s_sceneTable = new Dictionary<string, SceneEntry>();
 		private static readonly List<PendingLoad> s_pendingLoads = new List<PendingLoad>();
 		private static readonly Dictionary<Type, Lifecycle> s_lifecycle = new Dictionary<Type, Lifecycle>();
@@ -74,6 +75,19 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameStep);
 			Input.BeginFrame();
+			// What a native plug-in answered since the last frame reaches the program now.
+			foreach (Action answer in s_pluginAnswers.ToArray())
+			{
+				s_pluginAnswers.Remove(answer);
+				try
+				{
+					answer();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+			}
 
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 			{
@@ -148,6 +162,7 @@ namespace UnityEngine
 			s_behaviours.Clear();
 			s_destroyQueue.Clear();
 			s_invokes.Clear();
+			s_pluginAnswers.Clear();
 			s_pendingLoads.Clear();
 			Coroutines.Clear();
 			s_activeScene = new Scene(0, "");
@@ -472,6 +487,12 @@ namespace UnityEngine
 		#endregion
 
 		#region Invoke
+
+		/// <summary>A native plug-in's answer, which reaches the program on the next frame, not within the call that asked.</summary>
+		internal static void AnswerNextFrame(Action answer)
+		{
+			s_pluginAnswers.Add(answer);
+		}
 
 		internal static void AddInvoke(MonoBehaviour target, string methodName, float time)
 		{
