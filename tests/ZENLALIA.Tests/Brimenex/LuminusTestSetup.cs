@@ -34,33 +34,34 @@ namespace ZENLALIA.Tests.Backend
 		}
 
 		/// <summary>
-		/// Ticks the framework on a thread of its own, as the engine's frames do in the game (the
-		/// command runner waits for ticks between commands).
+		/// Ticks the framework when the test says so, on the test's own thread, as the engine's
+		/// frames do in the game; the waits below tick it while they wait.
 		/// </summary>
-		private class ThreadTickAgent : AbstractTickAgent
+		private class TestTickAgent : AbstractTickAgent
 		{
-			private volatile bool m_running;
-
 			public override void Start()
 			{
-				m_running = true;
-				Thread thread = new Thread(() => {
-					while (m_running) {
-						SendTick(0.01f);
-						Thread.Sleep(10);
-					}
-				});
-				thread.IsBackground = true;
-				thread.Start();
 			}
 
 			public override void Stop()
 			{
-				m_running = false;
+			}
+
+			public void Tick()
+			{
+				SendTick(0.01f);
 			}
 		}
 
-		private static ThreadTickAgent s_tickAgent;
+		private static readonly TestTickAgent s_tickAgent = new TestTickAgent();
+
+		/// <summary>
+		/// The tick agent that the waits below tick.
+		/// </summary>
+		public static AbstractTickAgent TickAgent
+		{
+			get { return s_tickAgent; }
+		}
 
 		public static string NewWritablePath()
 		{
@@ -75,10 +76,15 @@ namespace ZENLALIA.Tests.Backend
 		/// </summary>
 		public static Luminus SetUp(string _serverUrl, AbstractConnectionMode.Mode _mode, string _writablePath)
 		{
-			if (s_tickAgent == null) {
-				s_tickAgent = new ThreadTickAgent();
-				s_tickAgent.Start();
-			}
+			return SetUp(_mode, (_deviceInfo, _leaderboards) => new DefaultConfig(_serverUrl, "test-game", "android", _writablePath,
+				new MockPersistentStorage(), new FixedVersionProvider(), new List<string>() { "facebook" }, _deviceInfo, _mode, _leaderboards));
+		}
+
+		/// <summary>
+		/// A fresh Luminus set up with the config that _config makes from the test device and leaderboards.
+		/// </summary>
+		public static Luminus SetUp(AbstractConnectionMode.Mode _mode, Func<ILuminusDeviceInfoProvider, LeaderboardsConfig, DefaultConfig> _config)
+		{
 			SW.SetTickAgent(s_tickAgent);
 			Luminus.Reset();
 			ILuminusDeviceInfoProvider deviceInfo = new LuminusDeviceInfoProvider(new MockDeviceInfoProvider(new Dictionary<string, object>() {
@@ -89,8 +95,7 @@ namespace ZENLALIA.Tests.Backend
 			LeaderboardsConfig leaderboards = new LeaderboardsConfig(
 				new MetricsBasedBestScoreProvider(Luminus.Instance.GameMetricsMgr, new SimpleMetricNameTransformer(_id => _id)),
 				new ThresholdBasedRankingRequestOptimizer(1000f, 15000f, 1.2f));
-			DefaultConfig config = new DefaultConfig(_serverUrl, "test-game", "android", _writablePath, new MockPersistentStorage(),
-				new FixedVersionProvider(), new List<string>() { "facebook" }, deviceInfo, _mode, leaderboards);
+			DefaultConfig config = _config(deviceInfo, leaderboards);
 			if (_mode == AbstractConnectionMode.Mode.Offline) {
 				config.Add(new ComposableConfigContainer("connection_mode", (IComposableConfigContainer _container, ConfigParameters _parameters) => {
 					return new BaseConnectionMode(_parameters.EventDispatcher, AbstractConnectionMode.Mode.Offline);
@@ -101,16 +106,28 @@ namespace ZENLALIA.Tests.Backend
 		}
 
 		/// <summary>
-		/// Runs the action and waits for the first event of type E (that _pred accepts) on the
+		/// Ticks the framework until the condition holds; Luminus's answers reach the game on a tick.
+		/// </summary>
+		public static void WaitUntil(Func<bool> _condition, string _what)
+		{
+			DateTime end = DateTime.UtcNow + Timeout;
+			while (!_condition()) {
+				Assert.Less(DateTime.UtcNow, end, "timed out waiting for " + _what);
+				s_tickAgent.Tick();
+				Thread.Sleep(5);
+			}
+		}
+
+		/// <summary>
+		/// Runs the action and ticks the framework until the first event of type E (that _pred accepts) comes from the
 		/// dispatcher.
 		/// </summary>
-		public static E RunAndWait<E>(IEventDispatcher _ed, Action _action, Func<E, bool> _pred = null) where E : Event
+		public static E RunAndWait<E>(IEventDispatcher _dispatcher, Action _action, Func<E, bool> _pred = null) where E : Event
 		{
 			E received = null;
-			ManualResetEvent done = new ManualResetEvent(false);
-			EventReceiver<E>.ListenOnce(_ed, _ev => { received = _ev; done.Set(); }, _ev => _pred == null || _pred(_ev));
+			EventReceiver<E>.ListenOnce(_dispatcher, _ev => { received = _ev; }, _ev => _pred == null || _pred(_ev));
 			_action();
-			Assert.IsTrue(done.WaitOne(Timeout), "no " + typeof(E).Name + " came");
+			WaitUntil(() => received != null, typeof(E).Name);
 			return received;
 		}
 	}

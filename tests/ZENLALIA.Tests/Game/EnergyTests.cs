@@ -55,7 +55,7 @@ namespace ZENLALIA.Tests.Game
 
 			Assert.IsTrue(energy.Consume(3));
 			Assert.AreEqual(energy.MaxEnergy - 3, energy.Energy);
-			EnergyFilledUp filled = GameTestSetup.RunAndWait<EnergyFilledUp>(ServicesByType.GetService<IEnergySupervisor>(),
+			EnergyFilledUp filled = LuminusTestSetup.RunAndWait<EnergyFilledUp>(ServicesByType.GetService<IEnergySupervisor>(),
 				() => ZENLALIALumHelper.Instance.UnlockResource("EnergyRefill"));
 
 			Assert.AreEqual(EnergyFilledUp.Source.Purchase, filled.RefillSource);
@@ -75,7 +75,7 @@ namespace ZENLALIA.Tests.Game
 			int maxBefore = energy.MaxEnergy;
 			energy.Consume(2);
 
-			GameTestSetup.RunAndWait<EnergyFilledUp>(ServicesByType.GetService<IEnergySupervisor>(),
+			LuminusTestSetup.RunAndWait<EnergyFilledUp>(ServicesByType.GetService<IEnergySupervisor>(),
 				() => ZENLALIALumHelper.Instance.UnlockResource("EnergyExtension"));
 
 			Assert.Greater(energy.MaxEnergy, maxBefore);
@@ -88,7 +88,7 @@ namespace ZENLALIA.Tests.Game
 			m_lum.RuntimeEnvMgr.AddVar("nrg_refill_delays_sec", "0,0,0,0,0");
 			IEnergyMgr energy = GameTestSetup.StartEnergy();
 
-			GameTestSetup.RunAndWait<EnergyFullyRestored>(energy, () => Assert.IsTrue(energy.Consume(2)));
+			LuminusTestSetup.RunAndWait<EnergyFullyRestored>(energy, () => Assert.IsTrue(energy.Consume(2)));
 
 			Assert.AreEqual(5, energy.MaxEnergy);
 			Assert.AreEqual(5, energy.Energy);

@@ -52,16 +52,16 @@ namespace ZENLALIA.Tests.Game
 		{
 			Luminus lum = StartOnline();
 			LuckySpinStateMgr spin = StartSpin();
-			GameTestSetup.WaitUntil(() => spin.CurrentState == LuckySpinState.WheelKnown, "the wheel");
+			LuminusTestSetup.WaitUntil(() => spin.CurrentState == LuckySpinState.WheelKnown, "the wheel");
 
 			// No ad is ever available: the drawn prize waits for the next spin.
-			GameTestSetup.RunAndWait<SpinAdFailed>(spin, () => spin.HandleSpinPressed());
+			LuminusTestSetup.RunAndWait<SpinAdFailed>(spin, () => spin.HandleSpinPressed());
 			Assert.AreEqual(LuckySpinState.PrizeKnown, spin.CurrentState);
 			ResourceSnip prize = LuckySpinUtils.GetPrize(LuckySpinUtils.GetWheel(), LuckySpinUtils.GetPrize());
 			int before = lum.GetResourceCount(prize.Name);
 
 			spin.HandleSpinWheel();
-			GameTestSetup.RunAndWait<PrizeCollected>(spin, () => spin.HandleWheelSpinComplete());
+			LuminusTestSetup.RunAndWait<PrizeCollected>(spin, () => spin.HandleWheelSpinComplete());
 
 			Assert.AreEqual(LuckySpinState.PrizeCollected, spin.CurrentState);
 			Assert.AreEqual(before + prize.Count, lum.GetResourceCount(prize.Name));
@@ -75,7 +75,7 @@ namespace ZENLALIA.Tests.Game
 			GameTestSetup.StartEnergy();
 			LuckySpinStateMgr spin = StartSpin();
 
-			GameTestSetup.RunAndWait<PrizeRequestFailed>(spin, () => spin.HandleSpinPressed());
+			LuminusTestSetup.RunAndWait<PrizeRequestFailed>(spin, () => spin.HandleSpinPressed());
 
 			Assert.IsFalse(LuckySpinUtils.GetPrize().IsValid);
 		}

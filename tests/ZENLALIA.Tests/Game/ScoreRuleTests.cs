@@ -70,7 +70,7 @@ namespace ZENLALIA.Tests.Game
 
 		private TransactionComplete Run(Dictionary<string, string> _params)
 		{
-			return GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecuteGameScoreRule(_params));
+			return LuminusTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecuteGameScoreRule(_params));
 		}
 
 		private int Metric(string _format, string _minigame)

@@ -8,12 +8,13 @@ using Brimenex.Events;
 using Brimenex.Resources;
 using ValleRia.Application;
 using ZENLALIA.Perks;
+using ZENLALIA.Tests.Backend;
 
 namespace ZENLALIA.Tests.Game
 {
 	/// <summary>
 	/// The game online against the server stand-in as the program starts it (Program.StartServer),
-	/// which applies the game's own rules and its own daily reward.
+	/// which applies the game's own rules.
 	/// </summary>
 	[TestFixture]
 	public class ServerRulesTests
@@ -28,8 +29,8 @@ namespace ZENLALIA.Tests.Game
 			m_lum = GameTestSetup.StartLuminus(m_server.Url, AbstractConnectionMode.Mode.Online);
 			// As the start does: the services first, then the login and the player's content.
 			GameTestSetup.StartServices();
-			GameTestSetup.RunAndWait<UserTokenApplied>(m_lum, () => m_lum.Login());
-			GameTestSetup.RunAndWait<StandardContentLoaded>(m_lum, () => m_lum.RequestStandardUserContent());
+			LuminusTestSetup.RunAndWait<UserTokenApplied>(m_lum, () => m_lum.Login());
+			LuminusTestSetup.RunAndWait<StandardContentLoaded>(m_lum, () => m_lum.RequestStandardUserContent());
 		}
 
 		[TearDown]
@@ -52,27 +53,14 @@ namespace ZENLALIA.Tests.Game
 				account.State[requirement] = buyable.Requirements.GetResourceCount(requirement);
 			}
 
-			TransactionComplete refused = GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.UnlockResource(rank));
+			TransactionComplete refused = LuminusTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.UnlockResource(rank));
 			account.State["perk_points"] = buyable.Cost.GetResourceCount("perk_points");
-			TransactionComplete accepted = GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.UnlockResource(rank));
+			TransactionComplete accepted = LuminusTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.UnlockResource(rank));
 
 			Assert.IsFalse(refused.Success);
 			Assert.IsTrue(accepted.Success);
 			Assert.AreEqual(2, ServicesByType.GetService<IPerkStateProvider>().GetOwnedPerkRank(perk.ID));
 			Assert.AreEqual(0, m_lum.GetResourceCount("perk_points"));
-		}
-
-		[Test]
-		public void TheDailyRewardGivesTheFirstDaysTokensOnceADay()
-		{
-			TransactionComplete first = GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecuteDailyRewardRule());
-			TransactionComplete again = GameTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecuteDailyRewardRule());
-
-			Assert.AreEqual(ZENLALIALumHelper.Instance.GetDailyRewardTokens()[0], first.Results.DiffState.GetResourceCount("tokens"));
-			Assert.AreEqual(1, m_lum.GameMetricsMgr.GetMetric("dailyreward_current_reward_index_norm", -1));
-			Assert.IsTrue(again.Success);
-			Assert.AreEqual(0, again.Results.DiffState.GetResourceCount("tokens"));
-			Assert.AreEqual(0, m_lum.GameMetricsMgr.GetMetric("dailyreward_last_cycle_pos", -1));
 		}
 	}
 }

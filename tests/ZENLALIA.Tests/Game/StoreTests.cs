@@ -58,7 +58,7 @@ namespace ZENLALIA.Tests.Game
 		[Test]
 		public void APurchaseTheBillingDoesNotPayForFailsAndGivesNothing()
 		{
-			IAPFailure failure = GameTestSetup.RunAndWait<IAPFailure>(m_client, () => m_client.BuyIAP(new Product(true, kProductID, 0.99f)));
+			IAPFailure failure = LuminusTestSetup.RunAndWait<IAPFailure>(m_client, () => m_client.BuyIAP(new Product(true, kProductID, 0.99f)));
 
 			Assert.AreEqual(kPack, failure.ResourceID);
 			Assert.AreEqual(0, m_lum.GetResourceCount("tokens"));
@@ -79,7 +79,7 @@ namespace ZENLALIA.Tests.Game
 			};
 			Unibiller.SetNextPurchaseAsPaidForTests(kProductID);
 
-			IAPSuccess success = GameTestSetup.RunAndWait<IAPSuccess>(m_client, () => m_client.BuyIAP(new Product(true, kProductID, 0.99f)));
+			IAPSuccess success = LuminusTestSetup.RunAndWait<IAPSuccess>(m_client, () => m_client.BuyIAP(new Product(true, kProductID, 0.99f)));
 
 			Assert.AreEqual(kPack, success.ResourceID);
 			Assert.AreEqual(100, m_lum.GetResourceCount("tokens"));

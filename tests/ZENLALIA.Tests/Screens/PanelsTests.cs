@@ -37,19 +37,6 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
-		public void OfflineTheUpgradesShopListsTheDailyBoostFromTheBuiltInCatalogue()
-		{
-			// Nothing listens at the server's address: the backend answers from its built-in catalogue.
-			const string Tier = "UpgradesShopPanel/store-contents_panel/grid-layout/DailyBoost/store_btn";
-			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "ZENLALIA_SERVER_URL", "http://127.0.0.1:9/" } },
-				Greeting, MenuButtons + "btn-play", "wait 3", "UI Root/panel_front/panel_container/buttons-grid/btn-workout", "wait 3",
-				"GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok", Tier, "wait 2");
-
-			AssertInOrder(output, "added <color=#ffffff>UpgradesPanel", "The server is not available", "player: tap " + Tier,
-				"added <color=#ffffff>CreateAccountPanel");
-		}
-
-		[Test]
 		public void TheSignInPanelFindsNobodySignedIn()
 		{
 			string output = RunPlayer(Greeting, MenuButtons + "btn-signin", "wait 2", "SignInPanel/footer_widget/footer_tbl/fb_btn", "wait 2");

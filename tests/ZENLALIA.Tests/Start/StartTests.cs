@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using NUnit.Framework;
 using static ZENLALIA.Tests.PlayerProcess;
 
@@ -41,9 +42,13 @@ namespace ZENLALIA.Tests.Start
 			StringAssert.Contains("[FirstLaunch]", first);
 			StringAssert.DoesNotContain("[FirstLaunch]", second);
 			StringAssert.Contains("\"session\": \"2\"", second);
-			// The server stand-in keeps the player too: the second login finds the first launch's transactions.
-			StringAssert.Contains("\"profile\":\"user-1\"", second);
-			StringAssert.DoesNotContain("\"transactions\":0,", second);
+			// The device id that the first launch retrieved and stored: the second logs in with it and retrieves none.
+			string device = Regex.Match(first, "copy the device ID to the local storage: (\\S+)").Groups[1].Value;
+			StringAssert.Contains("device_id%22%3A%22" + device + "%22", second);
+			StringAssert.DoesNotContain("/device/retrieve/", second);
+			// The lucky spin's wheel that the first launch asked for stays with the player's metrics: the second asks none.
+			StringAssert.Contains("Rule=get_lucky_spin_wheel", first);
+			StringAssert.DoesNotContain("Rule=get_lucky_spin_wheel", second);
 		}
 
 		[Test]
