@@ -47,15 +47,7 @@ public static class Program
 		GameServer.LocalGameServer server = null;
 		if (!offline && Environment.GetEnvironmentVariable("ZENLALIA_SERVER_URL") == null)
 		{
-			server = StartServer();
-			// The server's accounts stay beside the device's data, so a second launch on that data finds its player there.
-			server.KeepAccountsIn(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "game_server.json"));
-			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", server.Url);
-			if (Environment.GetEnvironmentVariable("ZENLALIA_CONNECTIVITY_HOST") == null)
-			{
-				Environment.SetEnvironmentVariable("ZENLALIA_CONNECTIVITY_HOST", server.Url);
-			}
-			Console.WriteLine("player: game server stand-in on " + server.Url);
+			server = StartServerForTheProgram();
 		}
 		else if (offline)
 		{
@@ -130,6 +122,24 @@ public static class Program
 		// As the engine does on quitting, the process ends with the backend's worker threads.
 		Environment.Exit(mainMenuReady ? 0 : 1);
 		return 0;
+	}
+
+	/// <summary>
+	/// The server stand-in (StartServer) with its accounts beside the device's data, and the program pointed at it, its
+	/// connectivity checks too.
+	/// </summary>
+	public static GameServer.LocalGameServer StartServerForTheProgram()
+	{
+		GameServer.LocalGameServer server = StartServer();
+		// The server's accounts stay beside the device's data, so a second launch on that data finds its player there.
+		server.KeepAccountsIn(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "game_server.json"));
+		Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", server.Url);
+		if (Environment.GetEnvironmentVariable("ZENLALIA_CONNECTIVITY_HOST") == null)
+		{
+			Environment.SetEnvironmentVariable("ZENLALIA_CONNECTIVITY_HOST", server.Url);
+		}
+		Console.WriteLine("player: game server stand-in on " + server.Url);
+		return server;
 	}
 
 	/// <summary>

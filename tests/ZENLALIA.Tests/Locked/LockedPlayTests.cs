@@ -17,8 +17,9 @@ namespace ZENLALIA.Tests.Locked
 	/// <summary>
 	/// What a purchase or a sign-in locks, played behind the lock: the program started in this process (its first
 	/// scene, the server stand-in as player/ starts it, the main menu), the access granted by the test's own call,
-	/// then the session started as the program starts it, from the instructions' play button through the games'
-	/// scenes (their layouts in src/Scenes) to the results and the session's game_score on the server.
+	/// then the session started as a player starts it, from the play panel or the game's card and the instructions'
+	/// play button through the games' scenes (their layouts in src/Scenes) to the results and the session's
+	/// game_score on the server, with no exception logged by the program.
 	/// </summary>
 	[TestFixture]
 	public class LockedPlayTests
@@ -126,7 +127,6 @@ namespace ZENLALIA.Tests.Locked
 			ZENLALIA.Scenes.Scenes.Instance.GoToScene("MainMenu");
 			RunUntil(() => Level == "MainMenu", "the main menu");
 			Run(5);
-			m_exceptions.Clear();
 			Tap("UI Root/Panel/panel_back_clip/panel_back/buttons-grid/btn-play");
 			Run(2);
 			Tap("UI Root/panel_front/panel_container/buttons-grid/" + _button);
@@ -136,8 +136,7 @@ namespace ZENLALIA.Tests.Locked
 		public void StartTheProgram()
 		{
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "zenlalia-locked-tests", Guid.NewGuid().ToString("N")));
-			m_server = Program.StartServer();
-			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", m_server.Url);
+			m_server = Program.StartServerForTheProgram();
 			Program.RegisterScenes();
 			UnityEngine.Application.logMessageReceived += (_text, _stack, _type) => {
 				if (_type == LogType.Exception) m_exceptions.Add(_text + _stack);
@@ -168,6 +167,17 @@ namespace ZENLALIA.Tests.Locked
 			Luminus.Reset();
 			m_server.Dispose();
 			Environment.SetEnvironmentVariable("ZENLALIA_SERVER_URL", null);
+			Environment.SetEnvironmentVariable("ZENLALIA_CONNECTIVITY_HOST", null);
+		}
+
+		/// <summary>
+		/// The program logged no exception since the last look (the set-up's return to the main menu included).
+		/// </summary>
+		private void AssertNoException()
+		{
+			List<string> exceptions = new List<string>(m_exceptions);
+			m_exceptions.Clear();
+			Assert.IsEmpty(exceptions);
 		}
 
 		/// <summary>
@@ -188,15 +198,26 @@ namespace ZENLALIA.Tests.Locked
 		}
 
 		/// <summary>
-		/// A premium game, open with the eternal heart: from its instructions' play button, _play answers in its scene,
-		/// and the time runs out to the results and the session's game_score.
+		/// A premium game, open with the eternal heart: its card in the free-play menu is brought to the centre and
+		/// tapped, then from its instructions' play button _play answers in its scene, and the time runs out to the
+		/// results (let finish) and the session's game_score.
 		/// </summary>
 		private GameResultInfo PlayPremiumGame(string _game, Action _play)
 		{
 			Assert.IsTrue(GameAvailUtils.IsPremiumOnly(_game), _game + " is premium-only for a new player");
+			// The player is past the tutorial's guided quick games (the server's count), so the free-play menu scrolls.
+			m_server.GetAccount(Luminus.Instance.UserToken).Metrics[GameScoreConsts.GetTotalSessionsID(PlaySessionMode.QuickGame)] = 4;
 			Grant("FreePass");
 
-			ActionFactory.CreateStartQuickGame(_game).Execute();
+			TapOnThePlayPanel("btn-quick_game");
+			RunUntil(() => Level == "FreePlayMenuScene", "the free-play menu");
+			Run(5);
+			// As player/'s press, drag and release: the card dragged over the centred one comes to the centre.
+			GameObject card = GameObject.Find("UI Root/Scene/scrollView/scrollGrid/" + _game);
+			GameObject centred = GameObject.Find("UI Root/Scene/scrollView/scrollGrid").GetComponent<UICenterOnChild>().centeredObject;
+			Drag(card, centred, centred);
+			Run(3);
+			Tap(card);
 			RunUntil(() => EngineLoop.FindAll("MinigameInstructions/ButtonPlay/play_btn_cont/play_btn").Count > 0, "the play button of the instructions");
 			// The button slides in.
 			Run(5);
@@ -210,6 +231,11 @@ namespace ZENLALIA.Tests.Locked
 			Run(4);
 			_play();
 			RunUntil(() => result != null && ZENLALIA.Scenes.Scenes.Instance.CurrentScene is FreePlayResult, "the results");
+			// The results take no taps while they roll in, then take them once they have shown all.
+			UIButton share = GameObject.Find("ResultsScreenFreePlay/common-results/btn-fb").GetComponent<UIButton>();
+			RunUntil(() => !share.enabled, "the results rolling in");
+			RunUntil(() => share.enabled, "the results shown");
+			AssertNoException();
 
 			Assert.AreEqual(_game, result.gameId);
 			Assert.Greater(result.correctAnswers + result.wrongAnswers, 0, "answers counted");
@@ -292,9 +318,9 @@ namespace ZENLALIA.Tests.Locked
 				Tap("ResultsScreenFreePlay/Buttons/ButtonPlay/Button");
 			}
 			RunUntil(() => ZENLALIA.Scenes.Scenes.Instance.CurrentScene is ChallengeGameResultScene, "the session's results");
-			// Its rollers and skill sliders run; nothing threw since the play panel.
+			// Its rollers and skill sliders run.
 			Run(15);
-			Assert.IsEmpty(m_exceptions);
+			AssertNoException();
 		}
 
 		/// <summary>
