@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using GameServer;
+using Newtonsoft.Json.Linq;
 using NUnit.Framework;
 using static ZENLALIA.Tests.PlayerProcess;
 using ZENLALIA.Content;
@@ -191,6 +192,79 @@ namespace ZENLALIA.Tests.Screens
 				AssertInOrder(output, "player: scene ready: FreePlayMenuScene", "player: tap " + Button, "player: tap LuckySpinPanel/handle",
 					"The video could not be shown.", "player: tap LuckySpinPanel/m_backBtn", "removed <color=#ffffff>LuckySpinPanel");
 			}
+		}
+
+		/// <summary>
+		/// The file in which player/'s server stand-in keeps its accounts, in the data path (the player is user-1).
+		/// </summary>
+		private static string ServerAccounts(string _dataPath)
+		{
+			return Path.Combine(_dataPath, "game_server.json");
+		}
+
+		[Test]
+		public void TheOptionsShareMailsAFriendAndCollectsTheTellAFriendTokens()
+		{
+			const string Options = "UI Root/optionsPanel/BG/buttons_tbl/";
+			string dataPath = NewDataPath();
+			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting, Options + "slide_buttons/expand_btn", "wait 2",
+				Options + "share_btn", "wait 4");
+
+			AssertInOrder(output, "player: tap " + Options + "share_btn", "Application.OpenURL: mailto:", "100 tokens for telling a friend!");
+			JToken state = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)))["accounts"]["user-1"]["State"];
+			Assert.AreEqual(1, (int)state["TellAFriend"]);
+			Assert.AreEqual(100, (int)state["tokens"]);
+		}
+
+		[Test]
+		public void TheStatsUpsellAsksForTheTokensThatItLacks()
+		{
+			const string Stats = "UI Root/Scene/minigameStatsButton/StatsIconSprite";
+			const string Unlock = "StatsUpsellPanel/footer_widget/footer_tbl/unlock_btn";
+			string output = RunPlayer(Greeting, MenuButtons + "btn-play", "wait 3", "UI Root/panel_front/panel_container/buttons-grid/btn-quick_game",
+				"wait 8", Stats, "wait 3", Unlock, "wait 3");
+
+			AssertInOrder(output, "player: tap " + Stats, "added <color=#ffffff>StatsUpsellPanel", "player: tap " + Unlock,
+				"You need 20000 more tokens to unlock Stats. Get more tokens?");
+		}
+
+		[Test]
+		public void TheCreateAccountPanelsGuestButtonAsksFirst()
+		{
+			const string Guest = "CreateAccountPanel/account-connect-upsell/guest_btn";
+			const string Answer = "GenericPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/";
+			string output = RunPlayer(Greeting, MenuButtons + "btn-play", "wait 3", "UI Root/panel_front/panel_container/buttons-grid/btn-daily_boost",
+				"wait 4", Guest, "wait 2", Answer + "no", "wait 1", Guest, "wait 2", Answer + "yes", "wait 2");
+
+			AssertInOrder(output, "added <color=#ffffff>CreateAccountPanel", "player: tap " + Guest,
+				"'If you play as a guest, your progress is kept on this device only.'", "player: tap " + Answer + "no", "player: tap " + Guest,
+				"player: tap " + Answer + "yes", "removed <color=#ffffff>CreateAccountPanel");
+		}
+
+		[Test]
+		public void TheFourthTutorialGameThatReachesLevelTwoShowsItsReward()
+		{
+			string dataPath = NewDataPath();
+			RunPlayer(dataPath, new Dictionary<string, string>());
+			// At the next launch the player's account on the server has the tutorial's first three quick games behind it
+			// and one XP to go to level 2 (350 XP).
+			JObject saved = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)));
+			saved["accounts"]["user-1"]["Metrics"][GameScoreConsts.GetTotalSessionsID(PlaySessionMode.QuickGame)] = 3;
+			saved["accounts"]["user-1"]["State"]["xp"] = 349;
+			File.WriteAllText(ServerAccounts(dataPath), saved.ToString());
+
+			// TopView, the fourth game, shows a new player two stacks a level: of ten taps one at least is right (all ten miss
+			// once in a thousand runs), and a right answer earns XP.
+			const string A = "midLayer/buttons0\nwait 3\nmidLayer/buttons1\nwait 3";
+			const string Collect = "LevelUpRewardPanel/panel-frame/panel-contents-grid/buttons-container/notification/btnOk";
+			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting, MenuButtons + "btn-play", "wait 3",
+				"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", "UI Root/Scene/scrollView/scrollGrid/TopView", "wait 12",
+				"UI Root/Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn", "wait 8", A, A, A, A, A, "wait 50",
+				"show LevelUpRewardPanel", Collect, "wait 8", "show UI Root/StatusPanel");
+
+			AssertInOrder(output, "player: scene ready: FreePlayResultsScene", "added <color=#ffffff>LevelUpPanel", "label: You reached level 2!",
+				"name_lbl: Tokens", "count_lbl: x250", "player: tap " + Collect, "Rule=collect, Resources=[List:1] {Level_2}",
+				"removed <color=#ffffff>LevelUpPanel", "player: scene ready: FreePlayMenuScene", "levelLabel: Level 2");
 		}
 	}
 }

@@ -32,25 +32,46 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
-		public void AGameEndsOnItsResultsWhoseShareDuplicatorAndBackButtonsAnswer()
+		public void AGamePausesRestartsAndEndsOnItsResultsWhoseButtonsAnswerAndTheNextGameIsLeft()
 		{
-			const string Card = "UI Root/Scene/scrollView/scrollGrid/Solo";
+			const string Cards = "UI Root/Scene/scrollView/scrollGrid/";
 			const string Play = "UI Root/Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn";
+			const string Pause = "UI Root/topUI/Static/Pause";
+			const string Menu = "UI Root/GameSceneHelper/inGameMenu/";
 			const string ResultsBack = "UI Root/ResultsScreenFreePlay/Buttons/ButtonBack/Arrow";
 			const string Share = "UI Root/ResultsScreenFreePlay/common-results/btn-fb";
 			const string Duplicator = "UI Root/ResultsScreenFreePlay/common-results/btn-duplicator";
 			const string Cancel = "UI Root/ResultsScreenFreePlay/GenericPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/no";
-			// The first game (the tutorial's) runs out of time after its countdown and its minute. Nobody is signed in
-			// to share; the back key closes the tokens shop.
-			string output = RunPlayer("wait 15", PlayButton, "wait 4", QuickGameButton, "wait 10", Card, "wait 12", Play, "wait 80",
-				Share, "wait 4", Cancel, Duplicator, "wait 4", "back", "wait 2",
-				ResultsBack, "wait 10", "UI Root/Scene/ButtonBack", "wait 8");
+			// The first game (the tutorial's) is paused and resumed, paused by the back key and restarted, and runs out of
+			// time after its countdown and its minute. Nobody is signed in to share; the back key closes the tokens shop.
+			// The second game is paused and left, after a no to the question.
+			string output = RunPlayer("wait 15", PlayButton, "wait 4", QuickGameButton, "wait 10", Cards + "Solo", "wait 12", Play, "wait 8",
+				Pause, "wait 1", Menu + "resume", "wait 2", "back", "wait 1", Menu + "restart", "wait 80",
+				Share, "wait 4", Cancel, Duplicator, "wait 4", "back", "wait 2", ResultsBack, "wait 10",
+				Cards + "SpeedMatch", "wait 12", Play, "wait 8", Pause, "wait 1", Menu + "exit", "show " + Menu + "confirmationPanel",
+				Menu + "confirmationPanel/no", Menu + "exit", Menu + "confirmationPanel/yes", "wait 10", "UI Root/Scene/ButtonBack", "wait 8");
 
-			AssertInOrder(output, "player: tap " + Play, "player: scene ready: Solo", "player: scene ready: FreePlayResultsScene",
+			AssertInOrder(output, "player: tap " + Play, "player: scene ready: Solo", "player: tap " + Pause, "player: tap " + Menu + "resume",
+				"[ResumeGame]", "player: tap " + Menu + "restart", "RestartGame", "player: scene ready: FreePlayResultsScene",
 				"player: tap " + Share, "FB Share Finished. Result: Failure", "player: tap " + Cancel,
 				"player: tap " + Duplicator, "GenericPanelMgr added <color=#ffffff>TokensPanel",
-				"player: tap " + ResultsBack, "player: scene ready: FreePlayMenuScene", "player: tap UI Root/Scene/ButtonBack",
-				"player: scene ready: MainMenu");
+				"player: tap " + ResultsBack, "player: scene ready: FreePlayMenuScene", "player: scene ready: SpeedMatch",
+				"player: tap " + Pause, "label: Do you want to leave this game?", "player: tap " + Menu + "confirmationPanel/no",
+				"player: tap " + Menu + "exit", "player: tap " + Menu + "confirmationPanel/yes", "player: scene ready: FreePlayMenuScene",
+				"player: tap UI Root/Scene/ButtonBack", "player: scene ready: MainMenu");
+		}
+
+		[Test]
+		public void TheMainMenusBackKeyAsksToQuitAndYesEndsTheRun()
+		{
+			const string Yes = "GenericPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/yes";
+			const string No = "GenericPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/no";
+			string output = RunPlayer("back", "wait 2", No, "wait 1", "back", "wait 2", Yes, "wait 3", PlayButton);
+
+			AssertInOrder(output, "'Do you want to quit the game?'", "player: tap " + No, "'Do you want to quit the game?'",
+				"player: tap " + Yes, "Application.Quit");
+			// The run ends there: the next tap is never taken.
+			StringAssert.DoesNotContain("player: tap " + PlayButton, output);
 		}
 	}
 }
