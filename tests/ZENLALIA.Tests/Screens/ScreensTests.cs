@@ -66,12 +66,15 @@ namespace ZENLALIA.Tests.Screens
 		{
 			const string Yes = "GenericPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/yes";
 			const string No = "GenericPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/no";
-			string output = RunPlayer("back", "wait 2", No, "wait 1", "back", "wait 2", Yes, "wait 3", PlayButton);
+			string dataPath = NewDataPath();
+			string output = RunPlayer(dataPath, new System.Collections.Generic.Dictionary<string, string>(), "back", "wait 2", No,
+				"wait 1", "back", "wait 2", Yes, "wait 3", PlayButton);
 
 			AssertInOrder(output, "'Do you want to quit the game?'", "player: tap " + No, "'Do you want to quit the game?'",
 				"player: tap " + Yes, "Application.Quit");
-			// The run ends there: the next tap is never taken.
+			// The run ends there: the next tap is never taken. Quitting stores the session's run time, in seconds.
 			StringAssert.DoesNotContain("player: tap " + PlayButton, output);
+			StringAssert.IsMatch("\"sw_appRuntime\": [1-9]", File.ReadAllText(Path.Combine(dataPath, "shared_prefs", "SW_SharedPreferencesFile.json")));
 		}
 	}
 }
