@@ -40,10 +40,12 @@ namespace ZENLALIA.Tests.Screens
 		[Test]
 		public void TheSignInPanelFindsNobodySignedIn()
 		{
-			string output = RunPlayer(Greeting, MenuButtons + "btn-signin", "wait 2", "SignInPanel/footer_widget/footer_tbl/fb_btn", "wait 2");
+			string output = RunPlayer(Greeting, MenuButtons + "btn-signin", "wait 2", "SignInPanel/footer_widget/footer_tbl/fb_btn", "wait 2",
+				"GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok", "wait 1", MenuButtons + "btn-signin", "wait 2",
+				"SignInPanel/footer_widget/footer_tbl/gpgs_btn", "wait 2");
 
 			AssertInOrder(output, "player: tap " + MenuButtons + "btn-signin", "player: tap SignInPanel/footer_widget/footer_tbl/fb_btn",
-				"Could not connect to Facebook.");
+				"Could not connect to Facebook.", "player: tap SignInPanel/footer_widget/footer_tbl/gpgs_btn", "Could not sign in to Google Play Games.");
 		}
 
 		[Test]
