@@ -20,11 +20,14 @@ namespace ZENLALIA.Tests.Screens
 				Root + "btn_dev", "wait 1", Root + "perk_points_btn", Root + "perk_points_btn", Root + "perk_points_down_btn",
 				Root + "difficulty_btn", Root + "difficulty_btn", Root + "metric_down_btn", Root + "consume_energy_btn",
 				Root + "cycle_offers_btn", Root + "daily_reward_btn", RoundLess, RoundLess, RoundLess, RoundLess,
-				Root + "auth_method_btn", Root + "auth_user_btn", Root + "login_btn", "wait 2", "show UI Root");
+				Root + "auth_method_btn", Root + "auth_user_btn", Root + "login_btn", "wait 2",
+				Root + "gaming_network_btn", "wait 2", "show UI Root");
 
 			// A new player's 5 energy units and no games played; four autoplay rounds, and 1 is the fewest. The server
-			// refuses the Facebook test id that it cannot verify: the player stays on the device's account.
+			// refuses the Facebook test id that it cannot verify: the player stays on the device's account. Nobody signs in to
+			// the gaming network either.
 			AssertInOrder(output, "player: scene ready: DevPanel", "player: tap UI Root/login_btn", "{\"status\":\"FAIL\"}",
+				"player: tap UI Root/gaming_network_btn", "'Could not sign in.'",
 				"perkPoints: 1 Perk Points", "difficulty_btn/UILabel: Insane", "metricLabel: -1", "energy: 4 Energy Units", "cycle_offers_btn/UILabel: FreePass-offer-retained-med",
 				"dailyRewardButton: DailyReward test: Day 1", "[rounds: 1]", "auth_method_btn/UILabel: Method: Facebook",
 				"auth_user_btn/UILabel: fb-0");
