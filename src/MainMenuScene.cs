@@ -34,7 +34,7 @@ using Logger = ValleRia.Logging.Logger;
 
 public class MainMenuScene : GraphicLayer
 {
-	private const string TIER_CUSTOM_WORKOUT = "tier_CustomWorkout";
+	private const string TIER_CUSTOM_WORKOUT = "CustomWorkout";
 	private const string kBtnSignIn = "btnSignIn";
 	private const string kBtnLogout = "btnLogout";
 	private const string kMainMenuFirstTime = "main_menu_first_time";
