@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using NUnit.Framework;
 using Brimenex.ConnectionMode;
+using Brimenex.Content.Core;
 using Brimenex.Core;
 using Brimenex.Events;
+using Brimenex.ExpiringAccess;
 using Brimenex.Resources;
+using ValleRia.Application;
 using ZENLALIA.Content;
 using ZENLALIA.Tests.Backend;
 
@@ -109,6 +112,27 @@ namespace ZENLALIA.Tests.Game
 			Assert.AreEqual(80, m_lum.GetResourceCount("tokens"));
 			Assert.AreEqual(2, m_lum.GameMetricsMgr.GetMetric<int>(GameScoreConsts.kTotal_games, 0));
 			Assert.AreEqual(700, Metric(GameScoreConsts.kBest_score_by_minigame, "LabelIt"));
+		}
+
+		[Test]
+		public void DoubleTokensDoubleAGamesTokensUntilTheyEnd()
+		{
+			GameResource day = new GameResource("DoubleTokensDay", 1);
+			day.AddContext(new ExpiringAccessContext(new List<string> { "double-tokens" }, 1f));
+			m_lum.ResourceMgr.AddResource(day);
+			OfflineExpiringAccessProviderActivator activator = ServicesByType.GetService<OfflineExpiringAccessProviderActivator>();
+			Dictionary<string, string> session = Session(PlaySessionMode.QuickGame, 1);
+			AddGame(session, -1, "Directions", true, "1000");
+			activator.ActivateFeature("DoubleTokensDay");
+
+			Run(session);
+			activator.DeactivateFeature("DoubleTokensDay");
+			int ticks = 0;
+			GameTestSetup.WaitUntil(() => ticks++ > 0, "a tick past the end");
+			Run(session);
+
+			// 25 doubled while they last, then 25.
+			Assert.AreEqual(50 + 25, m_lum.GetResourceCount("tokens"));
 		}
 
 		[Test]

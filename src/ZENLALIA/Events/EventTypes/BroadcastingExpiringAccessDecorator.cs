@@ -7,8 +7,8 @@ namespace ZENLALIA.Events.EventTypes
 {
 	/// <summary>
 	/// Checks the decorated provider on every tick and dispatches "ExpiringAccessChange" when the
-	/// set of active features changes. A feature counts as recently active while it is active and
-	/// until the next change after it ended.
+	/// set of active features changes. A feature counts as recently active while it is active, or
+	/// if it was active at the last tick.
 	/// </summary>
 	public class BroadcastingExpiringAccessDecorator : EventDispatcher, IBroadcastingExpiringAccessProvider, ITickListener
 	{
@@ -16,7 +16,6 @@ namespace ZENLALIA.Events.EventTypes
 
 		private IExpiringAccessProvider m_provider;
 		private IList<string> m_activeIDs = new List<string>();
-		private IList<string> m_previouslyActiveIDs = new List<string>();
 
 		public BroadcastingExpiringAccessDecorator(IExpiringAccessProvider _provider, ITickAgent _tickAgent)
 		{
@@ -46,7 +45,7 @@ namespace ZENLALIA.Events.EventTypes
 
 		public bool WasFeatureRecentlyActive(string _featureID)
 		{
-			return IsFeatureActive(_featureID) || m_activeIDs.Contains(_featureID) || m_previouslyActiveIDs.Contains(_featureID);
+			return IsFeatureActive(_featureID) || m_activeIDs.Contains(_featureID);
 		}
 
 		public void Tick(float _dt)
@@ -56,7 +55,6 @@ namespace ZENLALIA.Events.EventTypes
 			{
 				return;
 			}
-			m_previouslyActiveIDs = m_activeIDs;
 			m_activeIDs = activeIDs;
 			DispatchEvent(new Event(EVENT_ID));
 		}
