@@ -193,7 +193,7 @@ public static class Program
 		}
 		if (_command.StartsWith("show "))
 		{
-			// What the screen shows in text: each active label under the object, with its path below it.
+			// What the screen shows in text: each active label under the object, with its path below it (and its colour, if not white).
 			GameObject shown = Target(_command.Substring(5), _command);
 			if (shown != null)
 			{
@@ -206,7 +206,7 @@ public static class Program
 					}
 					if (label.text.Length > 0)
 					{
-						Console.WriteLine("player: show " + path + ": " + label.text);
+						Console.WriteLine("player: show " + path + ": " + label.text + (label.color == Color.white ? "" : " " + label.color));
 					}
 				}
 			}

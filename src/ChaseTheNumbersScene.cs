@@ -5,7 +5,7 @@ using ZENLALIA.Events;
 
 /// <summary>
 /// Screen of ChaseTheNumbers: a grid of number tiles. A tapped tile goes to the game as a touch on
-/// its cell; tiles taken in turn fade out, a tile tapped out of turn turns red.
+/// its cell; tiles taken in turn fade out, a tile tapped out of turn turns red until the next level.
 /// </summary>
 public class ChaseTheNumbersScene : GameScene
 {
@@ -19,6 +19,7 @@ public class ChaseTheNumbersScene : GameScene
 	private float tileSize;
 	private float tilePadding;
 	private float tileFadeDuration;
+	private Color numberColor;
 
 	protected override void InitUICustom()
 	{
@@ -39,6 +40,7 @@ public class ChaseTheNumbersScene : GameScene
 		{
 			LabelItButton tile = NGUITools.AddChild(gridPanel, tilePrefab.gameObject).GetComponent<LabelItButton>();
 			tile.SetValues(0, 0f, OnTouchOff);
+			numberColor = tile.GetComponentInChildren<UILabel>().color;
 			tiles.Add(tile);
 		}
 
@@ -57,6 +59,7 @@ public class ChaseTheNumbersScene : GameScene
 			tile.transform.localScale = Vector3.one;
 			tile.SetNewWord(lp.numbers[i].ToString());
 			tile.Restart();
+			tile.GetComponentInChildren<UILabel>().color = numberColor;
 			tile.EnableTouch();
 		}
 
