@@ -79,6 +79,8 @@ namespace ZENLALIA.Tests.Minigames
 		{
 			StartScenes();
 			EngineLoop.LoadFirstScene(_game.GameID);
+			// The scene starts, as in the program, before its game does.
+			EngineLoop.Step();
 			ServicesSetup.SetupPlaySession(PlaySessionFactory.CreateSingleGameSession(_game.GameID, PlayDifficultyType.SkillBased, new ZENLALIA.Flow.DefaultResultsButtonActionFactory(_game.GameID)));
 			GameMediator mediator = GameMediatorFactory.Create(_game, UnityEngine.Object.FindObjectOfType<GameScene>());
 			mediator.InitializeGame();
