@@ -824,9 +824,8 @@ public class ProfilePanel : AbstractPanel, IEventDispatcher, IEventReceiver
         // label instead of flooring. Example: with 40-unit labels and a 25-unit drag, (25 + 20) /
         // 40 gives 1.
         float y = m_graphLblScrollView.transform.localPosition.y + m_scrollOffsetDiv2 - m_scrollInitialPosition.y;
-        // The index is not clamped. A drag beyond the last label gives an index that CurrentSkill
-        // would read past the end of m_skillIDs.
-        int i = (int)(y / m_scrollOffset);
+        // A drag beyond the last label snaps back to the last skill.
+        int i = Mathf.Min((int)(y / m_scrollOffset), m_skillIDs.Length - 1);
 
         return i;
     }

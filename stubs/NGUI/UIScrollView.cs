@@ -1,4 +1,4 @@
-// Stand-in for the NGUI widget library: a scrollable panel that moves with the drags handed to it and can go back to where it started.
+// Stand-in for the NGUI widget library: a scrollable panel that moves with the drags handed to it, telling when a drag starts and finishes, and can go back to where it started.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
@@ -50,7 +50,8 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves the view (and its clip region along) with a drag of delta in world space, while enabled.
+	/// Moves the view (and its clip region along) with a drag of delta in world space, while enabled; the first
+	/// drag of a press starts the drag.
 	/// </summary>
 	public void Drag(Vector2 delta)
 	{
@@ -62,7 +63,9 @@ public class UIScrollView : MonoBehaviour
 		Vector3 moved = transform.localPosition - before;
 		UIPanel panel = GetComponent<UIPanel>();
 		if (panel != null) panel.clipOffset = new Vector2(panel.clipOffset.x - moved.x, panel.clipOffset.y - moved.y);
+		if (mDragging) return;
 		mDragging = true;
+		if (onDragStarted != null) onDragStarted();
 	}
 
 	/// <summary>

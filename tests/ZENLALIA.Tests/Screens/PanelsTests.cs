@@ -68,15 +68,18 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
-		public void TheProfileShowsThatAPetbotUnlocksWithTheLevels()
+		public void TheProfileShowsVisualsGraphAndThatAPetbotUnlocksWithTheLevels()
 		{
 			const string Frame = "ProfilePanel/frame-panel/";
 			const string Petbot = Frame + "petbot_panel/available-petbots_panel/petbots_grid_1/PetbotPanel_petbotSelection-TimeExtraSecondsEnd";
 			const string Equip = Frame + "petbot_panel/PetbotInformationPanel/frame-sprite/equip_btn";
-			string output = RunPlayer(Greeting, "UI Root/panel-top/profile", "wait 2",
+			const string Skill = Frame + "performance_panel/content_panel/overall-performance/scroll/Grid/skill_lbl";
+			// The last skill's name, dragged over the first's, shows Visual's graph.
+			string output = RunPlayer(Greeting, "UI Root/panel-top/profile", "wait 2", "press " + Skill + "[6]", "drag " + Skill + "[0]", "release",
 				Frame + "footer_widget/bottom_buttons_panel/bottom_buttons_grid/perks_btn", "wait 1", Petbot, "wait 2", Equip, "wait 1");
 
-			AssertInOrder(output, "player: tap UI Root/panel-top/profile", "added <color=#ffffff>ProfilePanel", "player: tap " + Petbot,
+			AssertInOrder(output, "player: tap UI Root/panel-top/profile", "added <color=#ffffff>ProfilePanel",
+				"\"custom_param_value\": \"visual\"", "player: tap " + Petbot,
 				"added <color=#ffffff>PetbotInfoPanel", "player: tap " + Equip, "This petbot is not unlocked yet.");
 		}
 
