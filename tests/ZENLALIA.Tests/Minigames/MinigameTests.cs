@@ -106,7 +106,13 @@ namespace ZENLALIA.Tests.Minigames
 						MinigameTestSetup.Tap(grid(), cellOf(lp, n));
 					}
 				},
-				(g, l) => MinigameTestSetup.Tap(grid(), cellOf(l.LevelAs<ChaseTheNumbersLevelParams>(), 2)),
+				(g, l) => {
+					int cell = cellOf(l.LevelAs<ChaseTheNumbersLevelParams>(), 2);
+					MinigameTestSetup.Tap(grid(), cell);
+					// The tile tapped out of turn stays red while the lost level fades out.
+					EngineLoop.Step();
+					Assert.AreEqual(Color.red, grid().transform.GetChild(cell).GetComponentInChildren<UILabel>().color);
+				},
 				null, true);
 		}
 
