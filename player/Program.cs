@@ -227,6 +227,19 @@ public static class Program
 			}
 			return;
 		}
+		if (_command.StartsWith("gui "))
+		{
+			// A press of the immediate-mode GUI's button that shows this text, in the next frame's OnGUI.
+			string text = _command.Substring(4).Trim();
+			Console.WriteLine("player: " + _command);
+			EngineLoop.PressGUIButton(text, _shown => {
+				if (!_shown)
+				{
+					Console.WriteLine("player: no button shows " + text + " (" + _command + ")");
+				}
+			});
+			return;
+		}
 		if (_command == "release")
 		{
 			Release();

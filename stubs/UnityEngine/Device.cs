@@ -202,12 +202,15 @@ namespace UnityEngine
 
 	public class GUIContent
 	{
+		public string text;
+
 		public GUIContent(string text)
 		{
+			this.text = text;
 		}
 	}
 
-	/// <summary>Immediate-mode GUI: nothing is drawn and no button is ever pressed.</summary>
+	/// <summary>Immediate-mode GUI: nothing is drawn; a button is pressed when player/ or a test asks for its text.</summary>
 	public class GUI
 	{
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
@@ -227,14 +230,21 @@ namespace UnityEngine
 		{
 		}
 
+		// The text of the button pressed in this frame's OnGUI (EngineLoop.PressGUIButton), and whether a button showed it.
+		internal static string s_pressing;
+		internal static bool s_pressed;
+
 		public static bool Button(string text, params object[] options)
 		{
-			return false;
+			if (s_pressing == null || s_pressed || text != s_pressing)
+				return false;
+			s_pressed = true;
+			return true;
 		}
 
 		public static bool Button(GUIContent content, params object[] options)
 		{
-			return false;
+			return Button(content.text, options);
 		}
 	}
 }

@@ -36,6 +36,8 @@ namespace UnityEngine
 		private static int s_suspendLifecycle;
 		internal static int s_creatingAssets;
 		private static int? s_creationScene;
+		private static string s_guiPress;
+		private static Action<bool> s_guiPressed;
 
 		private sealed class InvokeEntry
 		{
@@ -60,7 +62,7 @@ namespace UnityEngine
 
 		private sealed class Lifecycle
 		{
-			public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy;
+			public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy;
 		}
 
 		static EngineLoop()
@@ -70,7 +72,7 @@ namespace UnityEngine
 
 		#region Public loop API
 
-		/// <summary>Runs one frame: time, pending Start, Update, Invoke, coroutines, LateUpdate, end of frame, destroys, scene loads.</summary>
+		/// <summary>Runs one frame: time, pending Start, Update, Invoke, coroutines, LateUpdate, OnGUI, end of frame, destroys, scene loads.</summary>
 		public static void Step()
 		{
 			Time.Advance(FrameStep);
@@ -114,6 +116,17 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (!mb.m_destroyed && mb.m_started && mb.m_enabled && mb.m_gameObject.IsLive)
 					Call(mb, LifecycleOf(mb.GetType()).LateUpdate);
+
+			// The immediate-mode GUI, once a frame: a button press asked for reaches this frame's OnGUI.
+			GUILayout.s_pressing = s_guiPress;
+			GUILayout.s_pressed = false;
+			s_guiPress = null;
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (!mb.m_destroyed && mb.m_started && mb.m_enabled && mb.m_gameObject.IsLive)
+					Call(mb, LifecycleOf(mb.GetType()).OnGUI);
+			if (GUILayout.s_pressing != null && s_guiPressed != null)
+				s_guiPressed(GUILayout.s_pressed);
+			GUILayout.s_pressing = null;
 
 			Coroutines.RunFrame(true);
 			RunDestroys();
@@ -164,6 +177,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_pluginAnswers.Clear();
 			s_pendingLoads.Clear();
+			s_guiPress = null;
 			Coroutines.Clear();
 			s_activeScene = new Scene(0, "");
 			s_suspendLifecycle = 0;
@@ -191,6 +205,13 @@ namespace UnityEngine
 				return;
 			}
 			DoLoad(new PendingLoad { Name = sceneName, Mode = LoadSceneMode.Single, Operation = new AsyncOperation() });
+		}
+
+		/// <summary>Presses the immediate-mode GUI's button with this text in the next frame's OnGUI; pressed then hears whether a button showed it.</summary>
+		public static void PressGUIButton(string text, Action<bool> pressed)
+		{
+			s_guiPress = text;
+			s_guiPressed = pressed;
 		}
 
 		/// <summary>Presses a key for the next frame only (down in that frame, up in the frame after).</summary>
@@ -402,6 +423,7 @@ namespace UnityEngine
 					Start = FindMethod(type, "Start", 0),
 					Update = FindMethod(type, "Update", 0),
 					LateUpdate = FindMethod(type, "LateUpdate", 0),
+					OnGUI = FindMethod(type, "OnGUI", 0),
 					OnDisable = FindMethod(type, "OnDisable", 0),
 					OnDestroy = FindMethod(type, "OnDestroy", 0)
 				};

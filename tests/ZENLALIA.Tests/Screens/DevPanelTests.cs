@@ -33,5 +33,21 @@ namespace ZENLALIA.Tests.Screens
 				"auth_user_btn/UILabel: fb-0");
 			StringAssert.DoesNotContain("New user token", output);
 		}
+
+		[Test]
+		public void TheInGameTestMenusButtonsAnswerAddTimeAndEndTheGame()
+		{
+			const string Root = "UI Root/";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, "wait 12",
+				Root + "btn_dev", "wait 1", Root + "ftue_btn", Root + "dev_menu_btn", Root + "launch_game_btn", "wait 10",
+				Root + "Scene/scrollView/scrollGrid/Solo", "wait 12", Root + "Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn",
+				"wait 8", "gui Correct answer", "wait 1", "gui Wrong answer", "wait 1", "gui +10 s", "wait 1", "show UI Root/topUI",
+				"gui Time complete", "wait 10");
+
+			// Solo's minute less the seconds played, and ten more.
+			AssertInOrder(output, "player: scene ready: Solo", "player: gui Correct answer", "--> final=1",
+				"player: gui Wrong answer", "--> final=-", "player: gui +10 s", "player: show Watch/time: 6",
+				"player: gui Time complete", "\"hits\": \"1\", \"misses\": \"1\"", "player: scene ready: FreePlayResultsScene");
+		}
 	}
 }
