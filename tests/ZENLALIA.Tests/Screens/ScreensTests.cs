@@ -59,6 +59,8 @@ namespace ZENLALIA.Tests.Screens
 				"player: tap " + Pause, "label: Do you want to leave this game?", "player: tap " + Menu + "confirmationPanel/no",
 				"player: tap " + Menu + "exit", "player: tap " + Menu + "confirmationPanel/yes", "player: scene ready: FreePlayMenuScene",
 				"player: tap UI Root/Scene/ButtonBack", "player: scene ready: MainMenu");
+			// In the Christmas range (HolidayMgr), Solo's background takes the holiday's atlas.
+			StringAssert.DoesNotContain("Cannot replace dummy atlas", output);
 		}
 
 		[Test]
