@@ -10,6 +10,7 @@ public class LabelItButton : MonoBehaviour
 	private float m_rollerStepDuration;
 	private Action<GameObject> m_onTouchOff;
 	private UILabel m_label;
+	private Vector3 m_labelHome;
 	private bool m_touchEnabled;
 	private bool m_pressed;
 	private string m_word = string.Empty;
@@ -20,15 +21,28 @@ public class LabelItButton : MonoBehaviour
 		m_rollerStepDuration = _rollerStepDuration;
 		m_onTouchOff = _onTouchOff;
 		m_label = GetComponentInChildren<UILabel>();
-	}
-
-	public void SetNewWord(string _word)
-	{
-		m_word = _word;
+		if (m_label != null)
+		{
+			m_labelHome = m_label.transform.localPosition;
+		}
 	}
 
 	/// <summary>
-	/// Rolls the new word in from above and shows the button.
+	/// Shows the button and rolls the new word in from above.
+	/// </summary>
+	public void SetNewWord(string _word)
+	{
+		m_word = _word;
+		Restart();
+		if (m_label != null)
+		{
+			m_label.transform.localPosition = m_labelHome + Vector3.up * m_labelTravel;
+			Anims.Perform(new Anims.MoveTo(m_rollerStepDuration, m_labelHome), m_label.gameObject);
+		}
+	}
+
+	/// <summary>
+	/// Shows the button with its word in place, without animation.
 	/// </summary>
 	public void Restart()
 	{
@@ -36,10 +50,9 @@ public class LabelItButton : MonoBehaviour
 		m_pressed = false;
 		if (m_label != null)
 		{
+			Anims.Cancel(m_label);
 			m_label.text = m_word;
-			Vector3 end = m_label.transform.localPosition;
-			m_label.transform.localPosition = new Vector3(end.x, end.y + m_labelTravel, end.z);
-			Anims.Perform(new Anims.MoveTo(m_rollerStepDuration, end), m_label.gameObject);
+			m_label.transform.localPosition = m_labelHome;
 		}
 	}
 

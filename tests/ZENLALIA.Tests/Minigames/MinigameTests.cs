@@ -9,7 +9,7 @@ namespace ZENLALIA.Tests.Minigames
 	/// <summary>
 	/// Each minigame as PlaySession runs it: made by MinigameFactory, its first level, a right
 	/// answer, the next level, a wrong answer, then the result it reports. Anagram, ChaseTheNumbers,
-	/// Directions and LogicTiles are played through the buttons of their scenes' layouts, so that a
+	/// Directions, LabelIt and LogicTiles are played through the buttons of their scenes' layouts, so that a
 	/// scene which ignores the taps of a later level, or a button wired wrong, fails.
 	/// </summary>
 	[TestFixture]
@@ -127,9 +127,16 @@ namespace ZENLALIA.Tests.Minigames
 		[Test]
 		public void LabelIt()
 		{
+			// Each level's names are on its buttons, so the player taps the words that the game scores.
+			Action<LabelItLevelParams, int> tap = (lp, i) => {
+				GameObject button = MinigameTestSetup.Scene<LabelItScene>().buttonsPanel.transform.GetChild(i).gameObject;
+				Assert.AreEqual(lp.displayedNames[i], button.GetComponentInChildren<UILabel>().text, "LabelIt: the button shows another level's word");
+				MinigameTestSetup.Tap(button);
+			};
 			Play("LabelIt",
-				(g, l) => ((LabelItGame)g).TouchAtButtonIndex(l.LevelAs<LabelItLevelParams>().correctIndex),
-				(g, l) => ((LabelItGame)g).TouchAtButtonIndex(Other(l.LevelAs<LabelItLevelParams>().correctIndex)));
+				(g, l) => tap(l.LevelAs<LabelItLevelParams>(), l.LevelAs<LabelItLevelParams>().correctIndex),
+				(g, l) => tap(l.LevelAs<LabelItLevelParams>(), Other(l.LevelAs<LabelItLevelParams>().correctIndex)),
+				null, true);
 		}
 
 		[Test]
