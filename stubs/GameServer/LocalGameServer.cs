@@ -73,11 +73,19 @@ namespace GameServer
 		/// </summary>
 		public LocalGameServer(int _port = 0)
 		{
-			int port = (_port != 0) ? _port : FreePort();
-			Url = "http://127.0.0.1:" + port + "/";
-			m_listener = new HttpListener();
-			m_listener.Prefixes.Add(Url);
-			m_listener.Start();
+			// A free port can be taken by another socket before the listener binds it: then try another.
+			for (int attempt = 1; ; attempt++) {
+				int port = (_port != 0) ? _port : FreePort();
+				Url = "http://127.0.0.1:" + port + "/";
+				m_listener = new HttpListener();
+				m_listener.Prefixes.Add(Url);
+				try {
+					m_listener.Start();
+					break;
+				} catch (HttpListenerException) when (_port == 0 && attempt < 5) {
+					m_listener.Close();
+				}
+			}
 			m_thread = new Thread(Serve);
 			m_thread.IsBackground = true;
 			m_thread.Start();
