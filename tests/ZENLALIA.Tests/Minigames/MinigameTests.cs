@@ -193,7 +193,7 @@ namespace ZENLALIA.Tests.Minigames
 		public void ScrollingSilhouettes()
 		{
 			Func<Item, List<ScrollingItem>> touchOn = item => {
-				ScrollingItem scrolling = new GameObject("item").AddComponent<ScrollingItem>();
+				ScrollingItem scrolling = new GameObject("item").AddComponent<UISprite>().gameObject.AddComponent<ScrollingItem>();
 				scrolling.item = item;
 				return new List<ScrollingItem> { scrolling };
 			};
