@@ -27,6 +27,14 @@ public class UIAtlas : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The names of the atlas's sprites, as its layout lists them (their rectangles are missing art).
+	/// </summary>
+	List<string> spriteNames
+	{
+		set { foreach (string n in value) mSprites.Add(new UISpriteData { name = n }); }
+	}
+
 	public List<UISpriteData> spriteList
 	{
 		get { return mReplacement != null ? mReplacement.spriteList : mSprites; }

@@ -87,10 +87,22 @@ namespace ZENLALIA.Tests.Minigames
 		[Test]
 		public void Anagram()
 		{
-			Play("Anagram",
-				(g, l) => MinigameTestSetup.Tap(MinigameTestSetup.Scene<AnagramScene>().buttonsPanel, l.LevelAs<AnagramLevelParams>().correctIndex),
-				(g, l) => MinigameTestSetup.Tap(MinigameTestSetup.Scene<AnagramScene>().buttonsPanel, Other(l.LevelAs<AnagramLevelParams>().correctIndex)),
-				null, true);
+			// The countdown's borders find their sprites in the theme's border atlas.
+			string borderErrors = string.Empty;
+			Application.LogCallback onLog = (_text, _stack, _type) => { if (_text.Contains("border for this scene")) borderErrors += _text; };
+			Application.logMessageReceived += onLog;
+			try
+			{
+				Play("Anagram",
+					(g, l) => MinigameTestSetup.Tap(MinigameTestSetup.Scene<AnagramScene>().buttonsPanel, l.LevelAs<AnagramLevelParams>().correctIndex),
+					(g, l) => MinigameTestSetup.Tap(MinigameTestSetup.Scene<AnagramScene>().buttonsPanel, Other(l.LevelAs<AnagramLevelParams>().correctIndex)),
+					null, true);
+			}
+			finally
+			{
+				Application.logMessageReceived -= onLog;
+			}
+			Assert.IsEmpty(borderErrors);
 		}
 
 		[Test]
