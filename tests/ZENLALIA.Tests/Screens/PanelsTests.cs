@@ -255,19 +255,18 @@ namespace ZENLALIA.Tests.Screens
 			string dataPath = NewDataPath();
 			RunPlayer(dataPath, new Dictionary<string, string>());
 			// At the next launch the player's account on the server has the tutorial's first three quick games behind it
-			// and one XP to go to level 2 (350 XP).
+			// (three sessions, three games) and one XP to go to level 2 (350 XP). The fourth game brings a player still at
+			// level 1 to level 2 whatever it earns (Level2ForcedXPReward), so the game is left to run out.
 			JObject saved = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)));
 			saved["accounts"]["user-1"]["Metrics"][GameScoreConsts.GetTotalSessionsID(PlaySessionMode.QuickGame)] = 3;
+			saved["accounts"]["user-1"]["Metrics"][GameScoreConsts.kTotal_games] = 3;
 			saved["accounts"]["user-1"]["State"]["xp"] = 349;
 			File.WriteAllText(ServerAccounts(dataPath), saved.ToString());
 
-			// TopView, the fourth game, shows a new player two stacks a level: of ten taps one at least is right (all ten miss
-			// once in a thousand runs), and a right answer earns XP.
-			const string A = "midLayer/buttons0\nwait 3\nmidLayer/buttons1\nwait 3";
 			const string Collect = "LevelUpRewardPanel/panel-frame/panel-contents-grid/buttons-container/notification/btnOk";
 			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting, MenuButtons + "btn-play", "wait 3",
 				"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", "UI Root/Scene/scrollView/scrollGrid/TopView", "wait 12",
-				"UI Root/Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn", "wait 8", A, A, A, A, A, "wait 50",
+				"UI Root/Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn", "wait 88",
 				"show LevelUpRewardPanel", Collect, "wait 8", "show UI Root/StatusPanel");
 
 			AssertInOrder(output, "player: scene ready: FreePlayResultsScene", "added <color=#ffffff>LevelUpPanel", "label: You reached level 2!",
