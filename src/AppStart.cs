@@ -138,7 +138,6 @@ public class AppStart : MonoBehaviour, IEventReceiver
 		Luminus.Instance.AddListener(this);
 		Luminus.Instance.Setup(ZENLALIAConfig.GetStandardConfig(Application.persistentDataPath));
 		ServicesSetup.SetupAll();
-		ZENLALIAAccountSwitchSupervisor.Instance.Init();
 		AnalyticsSetup.SetupServices();
 		Luminus.Instance.Login();
 		while (!m_loggedIn)
@@ -183,6 +182,16 @@ public class AppStart : MonoBehaviour, IEventReceiver
 
 		SetState(State.Complete);
 		ZENLALIAAnalytics.instance.AppReady();
+		// The migrations after the login (a new player's first petbot slot, ...) run on the player's
+		// state, the loading bar showing them; the account switch's supervisor then listens for a switch's own.
+		migrated = false;
+		EventReceiver<MigrationQueueComplete>.ListenOnce(ZENLALIAMigrationHelper.Instance, _ev => migrated = true);
+		ZENLALIAMigrationHelper.Instance.RunMigrations(MigrationLoginPolicy.PostLogin);
+		while (!migrated)
+		{
+			yield return null;
+		}
+		ZENLALIAAccountSwitchSupervisor.Instance.Init();
 		Scenes.Instance.GoToScene("MainMenu");
 	}
 

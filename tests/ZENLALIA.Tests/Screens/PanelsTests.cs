@@ -84,6 +84,48 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
+		public void ANewPlayersFirstPetbotIsEquippedInTheSlotThatTheStartGives()
+		{
+			string dataPath = NewDataPath();
+			RunPlayer(dataPath, new Dictionary<string, string>());
+			// The petbot that the tutorial gives after the second game, owned at the next launch.
+			JObject saved = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)));
+			saved["accounts"]["user-1"]["State"]["TimeExtraSecondsEnd_1"] = 1;
+			File.WriteAllText(ServerAccounts(dataPath), saved.ToString());
+
+			const string Frame = "ProfilePanel/frame-panel/";
+			const string Petbot = Frame + "petbot_panel/available-petbots_panel/petbots_grid_1/PetbotPanel_petbotSelection-TimeExtraSecondsEnd";
+			const string Equip = Frame + "petbot_panel/PetbotInformationPanel/frame-sprite/equip_btn";
+			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting, "UI Root/panel-top/profile", "wait 2",
+				Frame + "footer_widget/bottom_buttons_panel/bottom_buttons_grid/perks_btn", "wait 1", Petbot, "wait 2", Equip, "wait 3");
+
+			AssertInOrder(output, "player: tap " + Petbot, "added <color=#ffffff>PetbotInfoPanel", "player: tap " + Equip,
+				"removed <color=#ffffff>PetbotInfoPanel");
+			StringAssert.DoesNotContain("All your petbot slots are in use.", output);
+		}
+
+		[Test]
+		public void AnEquippedPetbotsExtraSecondsShowWhenTheTimeIsUp()
+		{
+			string dataPath = NewDataPath();
+			RunPlayer(dataPath, new Dictionary<string, string>());
+			// At the next launch the tutorial's petbot is owned and equipped; its first use is sure.
+			JObject saved = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)));
+			saved["accounts"]["user-1"]["State"]["TimeExtraSecondsEnd_1"] = 1;
+			saved["accounts"]["user-1"]["Metrics"]["perk_inventory"] = "TimeExtraSecondsEnd";
+			File.WriteAllText(ServerAccounts(dataPath), saved.ToString());
+
+			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting, MenuButtons + "btn-play", "wait 3",
+				"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", "UI Root/Scene/scrollView/scrollGrid/Solo",
+				"wait 10", "UI Root/Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn", "wait 85");
+
+			AssertInOrder(output, "player: scene ready: Solo", "ShowAppliedPerk: TimeExtraSecondsEnd, time-extension-end",
+				"Perk_fullscreen_TimeExtraSecondsEnd[time-extension-end]", "notification animation complete",
+				"player: scene ready: FreePlayResultsScene");
+			StringAssert.DoesNotContain("[Exception]", output);
+		}
+
+		[Test]
 		public void TheSettingsTakeAVolumeAndShowTheCredits()
 		{
 			string dataPath = NewDataPath();
