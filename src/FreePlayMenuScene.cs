@@ -616,7 +616,8 @@ public class FreePlayMenuScene : GraphicLayer, IScrollableScene
 		float descaledPosition = -Mathf.Abs(LocalScrollviewPos.x) - itemWidth/2;
 		float descaledPositionPercentage = descaledPosition / fullWidth;
 
-		return Mathf.Abs((int)(descaledPositionPercentage * itemsCount));
+		// A drag past the last card (the spring brings it back) still centres the last one.
+		return Mathf.Min(Mathf.Abs((int)(descaledPositionPercentage * itemsCount)), itemsCount - 1);
 	}
 
 	IEnumerator DragWheelWhileDragging()
