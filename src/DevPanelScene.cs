@@ -1475,7 +1475,7 @@ public class DevPanelScene : GraphicLayer, IEventReceiver
             },
             error =>
             {
-                ActionFactory.CreateShowNotificationPanel("Error while signing in with Google: " + error, "OK");
+                ActionFactory.CreateShowNotificationPanel("Error while signing in with Google: " + error, "OK").Execute();
             });
     }
 

@@ -35,6 +35,18 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
+		public void ARealGoogleLoginThatFailsSaysWhyOnceItsNoticeCloses()
+		{
+			const string Root = "UI Root/";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, "wait 12",
+				Root + "btn_dev", "wait 1", Root + "auth_method_btn", Root + "auth_method_btn", Root + "login_btn", "wait 3",
+				"GenericPanel/panel-frame/panel-contents-grid/buttons-container/notification/ok", "wait 2");
+
+			AssertInOrder(output, "player: tap UI Root/login_btn", "'Could not sign in to Google Play Games.'",
+				"player: tap GenericPanel/", "'Error while signing in with Google: LoginFailed'");
+		}
+
+		[Test]
 		public void TheInGameTestMenusButtonsAnswerAddTimeAndEndTheGame()
 		{
 			const string Root = "UI Root/";
