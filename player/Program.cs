@@ -97,7 +97,13 @@ public static class Program
 				}
 			}
 			string command;
-			if (mainMenuReady && Time.time >= readyAt && commands.TryDequeue(out command))
+			if (s_tapping)
+			{
+				// A tap's touch is down for a frame, as a finger's is, and lifts on the next.
+				s_tapping = false;
+				Release();
+			}
+			else if (mainMenuReady && Time.time >= readyAt && commands.TryDequeue(out command))
 			{
 				// "wait N" holds the next line back for N seconds of the game's time.
 				float seconds;
@@ -189,6 +195,8 @@ public static class Program
 	// The object that a press holds, and whether it has been dragged since.
 	private static GameObject s_pressed;
 	private static bool s_dragging;
+	// A tap whose touch lifts on the next frame.
+	private static bool s_tapping;
 
 	private static void RunCommand(string _command)
 	{
@@ -288,7 +296,7 @@ public static class Program
 		s_dragging = false;
 		TouchAt(target, place);
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		Release();
+		s_tapping = true;
 	}
 
 	// The active object at a path, the i-th of those at "path[i]"; none is logged.

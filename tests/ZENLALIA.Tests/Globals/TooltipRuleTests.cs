@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using NUnit.Framework;
+using static ZENLALIA.Tests.PlayerProcess;
 
 namespace ZENLALIA.Tests.Globals
 {
@@ -28,6 +29,22 @@ namespace ZENLALIA.Tests.Globals
 			Assert.IsTrue(insane.ShouldShow(new List<string>(), vars));
 
 			Assert.IsFalse(TooltipPredicateFactory.CreatePredicate(DisplayPredicate.Never).ShouldShow(new List<string>(), vars));
+		}
+
+		[Test]
+		public void TheResultsDifficultyTooltipShowsOnItsHookAndATouchElsewhereHidesIt()
+		{
+			// A development build's test menu ends the game at once.
+			const string Root = "UI Root/", Results = "UI Root/ResultsScreenFreePlay";
+			string output = RunPlayer(NewDataPath(), new Dictionary<string, string> { { "UNITY_DEVELOPMENT_BUILD", "1" } }, "wait 12",
+				Root + "btn_dev", "wait 1", Root + "ftue_btn", Root + "dev_menu_btn", Root + "launch_game_btn", "wait 10",
+				Root + "Scene/scrollView/scrollGrid/Solo", "wait 12", Root + "Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn",
+				"wait 8", "gui Time complete", "wait 10", Results + "/single-results/TooltipHook_difficulty", "wait 1", "show " + Results,
+				Results + "/single-results", "wait 1", "show " + Results);
+
+			AssertInOrder(output, "player: scene ready: FreePlayResultsScene", "player: tap " + Results + "/single-results/TooltipHook_difficulty",
+				"Tooltip_difficulty/main/lbl_text: Your difficulty level in Solo", "player: tap " + Results + "/single-results\n");
+			StringAssert.DoesNotContain("Tooltip_difficulty", output.Substring(output.LastIndexOf("player: tap " + Results + "/single-results\n")));
 		}
 
 		[Test]
