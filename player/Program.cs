@@ -152,7 +152,7 @@ public static class Program
 
 	/// <summary>
 	/// The game server's stand-in, serving the game's built-in resource catalogue and runtime
-	/// environment, with the store's latest version (the one run), starting each new account with the
+	/// environment, with the store's latest version (the bundle's own), starting each new account with the
 	/// game's new-user state, and applying the game's rules.
 	/// </summary>
 	public static GameServer.LocalGameServer StartServer()
@@ -163,7 +163,7 @@ public static class Program
 		JObject stateAndEnvironment = JObject.Parse(defaults["get_game_state"].SerializedObject);
 		server.RuntimeEnvironment = (JObject)stateAndEnvironment["runtime_environment"];
 		server.NewAccountState = (JObject)stateAndEnvironment["game_state"]["state"];
-		server.RuntimeEnvironment["latest_version_android"] = UnityEngine.Application.version;
+		server.RuntimeEnvironment["latest_version_android"] = new TrackedBundleVersion().current.version;
 		GameServer.ServerRules.AddGameRules(server);
 		return server;
 	}

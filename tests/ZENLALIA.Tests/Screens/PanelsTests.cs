@@ -166,14 +166,17 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
-		public void WhatsNewShowsOnceOnTheFirstLaunchOfANewVersion()
+		public void AnOlderVersionAsksForTheStoresAndWhatsNewShowsOnceOnTheFirstLaunchOfANewVersion()
 		{
 			string dataPath = NewDataPath();
 			string installed = RunPlayer(dataPath, new Dictionary<string, string> { { "UNITY_APP_VERSION", "0.9.8" } });
 			string updated = RunPlayer(dataPath, new Dictionary<string, string>(), "wait 1", "WhatsNewPanel/panel-frame/btn");
 			string again = RunPlayer(dataPath, new Dictionary<string, string>());
 
+			// The store's latest version is the bundle's own, so the older one asks to be updated.
+			StringAssert.Contains("'A new version of the game is available.'", installed);
 			StringAssert.DoesNotContain("WhatsNewPanel", installed);
+			StringAssert.DoesNotContain("A new version", updated);
 			AssertInOrder(updated, "added <color=#ffffff>WhatsNewPanel", "player: tap WhatsNewPanel/panel-frame/btn",
 				"removed <color=#ffffff>WhatsNewPanel");
 			StringAssert.DoesNotContain("WhatsNewPanel", again);
