@@ -86,12 +86,8 @@ namespace ZENLALIA.Tests.Screens
 		[Test]
 		public void ANewPlayersFirstPetbotIsEquippedInTheSlotThatTheStartGives()
 		{
-			string dataPath = NewDataPath();
-			RunPlayer(dataPath, new Dictionary<string, string>());
 			// The petbot that the tutorial gives after the second game, owned at the next launch.
-			JObject saved = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)));
-			saved["accounts"]["user-1"]["State"]["TimeExtraSecondsEnd_1"] = 1;
-			File.WriteAllText(ServerAccounts(dataPath), saved.ToString());
+			string dataPath = DataPathAfterAFirstLaunch(_account => _account["State"]["TimeExtraSecondsEnd_1"] = 1);
 
 			const string Frame = "ProfilePanel/frame-panel/";
 			const string Petbot = Frame + "petbot_panel/available-petbots_panel/petbots_grid_1/PetbotPanel_petbotSelection-TimeExtraSecondsEnd";
@@ -107,13 +103,11 @@ namespace ZENLALIA.Tests.Screens
 		[Test]
 		public void AnEquippedPetbotsExtraSecondsShowWhenTheTimeIsUp()
 		{
-			string dataPath = NewDataPath();
-			RunPlayer(dataPath, new Dictionary<string, string>());
 			// At the next launch the tutorial's petbot is owned and equipped; its first use is sure.
-			JObject saved = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)));
-			saved["accounts"]["user-1"]["State"]["TimeExtraSecondsEnd_1"] = 1;
-			saved["accounts"]["user-1"]["Metrics"]["perk_inventory"] = "TimeExtraSecondsEnd";
-			File.WriteAllText(ServerAccounts(dataPath), saved.ToString());
+			string dataPath = DataPathAfterAFirstLaunch(_account => {
+				_account["State"]["TimeExtraSecondsEnd_1"] = 1;
+				_account["Metrics"]["perk_inventory"] = "TimeExtraSecondsEnd";
+			});
 
 			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting, MenuButtons + "btn-play", "wait 3",
 				"UI Root/panel_front/panel_container/buttons-grid/btn-quick_game", "wait 8", "UI Root/Scene/scrollView/scrollGrid/Solo",
@@ -255,6 +249,19 @@ namespace ZENLALIA.Tests.Screens
 			return Path.Combine(_dataPath, "game_server.json");
 		}
 
+		/// <summary>
+		/// A data path after a first launch, with the server stand-in's account of the player (user-1) edited for the next.
+		/// </summary>
+		private static string DataPathAfterAFirstLaunch(Action<JToken> _editAccount)
+		{
+			string dataPath = NewDataPath();
+			RunPlayer(dataPath, new Dictionary<string, string>());
+			JObject saved = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)));
+			_editAccount(saved["accounts"]["user-1"]);
+			File.WriteAllText(ServerAccounts(dataPath), saved.ToString());
+			return dataPath;
+		}
+
 		[Test]
 		public void TheOptionsShareMailsAFriendAndCollectsTheTellAFriendTokens()
 		{
@@ -297,16 +304,14 @@ namespace ZENLALIA.Tests.Screens
 		[Test]
 		public void TheFourthTutorialGameThatReachesLevelTwoShowsItsReward()
 		{
-			string dataPath = NewDataPath();
-			RunPlayer(dataPath, new Dictionary<string, string>());
 			// At the next launch the player's account on the server has the tutorial's first three quick games behind it
 			// (three sessions, three games) and one XP to go to level 2 (350 XP). The fourth game brings a player still at
 			// level 1 to level 2 whatever it earns (Level2ForcedXPReward), so the game is left to run out.
-			JObject saved = JObject.Parse(File.ReadAllText(ServerAccounts(dataPath)));
-			saved["accounts"]["user-1"]["Metrics"][GameScoreConsts.GetTotalSessionsID(PlaySessionMode.QuickGame)] = 3;
-			saved["accounts"]["user-1"]["Metrics"][GameScoreConsts.kTotal_games] = 3;
-			saved["accounts"]["user-1"]["State"]["xp"] = 349;
-			File.WriteAllText(ServerAccounts(dataPath), saved.ToString());
+			string dataPath = DataPathAfterAFirstLaunch(_account => {
+				_account["Metrics"][GameScoreConsts.GetTotalSessionsID(PlaySessionMode.QuickGame)] = 3;
+				_account["Metrics"][GameScoreConsts.kTotal_games] = 3;
+				_account["State"]["xp"] = 349;
+			});
 
 			const string Collect = "LevelUpRewardPanel/panel-frame/panel-contents-grid/buttons-container/notification/btnOk";
 			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting, MenuButtons + "btn-play", "wait 3",
