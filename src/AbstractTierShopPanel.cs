@@ -234,6 +234,8 @@ public abstract class AbstractTierShopPanel : ShopPanel {
 				break;
 			}
 		}
+
+		EnableTierShopCustom();
 	}
 
 	protected sealed override void DisableShopCustom() {
