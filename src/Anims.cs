@@ -141,11 +141,12 @@ public class Anims : MonoBehaviour {
   }
 
   void RunAction(Action action, object sprite) {
-    // A single instant action runs at once, without the target object, and the component removes
+    // A single instant action runs at once on the target object, and the component removes
     // itself. Timed actions go through the normal sequence.
     if (!(action is TimeAction)) {
-      action.Init();
+      action.Init(sprite);
       action.DoAction();
+      action.FinishAction();
       Destroy(this);
     }
     else {
@@ -221,7 +222,9 @@ public class Anims : MonoBehaviour {
         // object ends in the sequence's final state without the in-between frames.
         animationToCancel.actions[animationToCancel.counter++].FinishAction();
         for (var j = animationToCancel.counter; j < animationToCancel.actions.Length; j++) {
+          if (animationToCancel.actions[j] == null) continue;
           animationToCancel.actions[j].Init(animationToCancel.sprite);
+          if (!(animationToCancel.actions[j] is TimeAction)) animationToCancel.actions[j].DoAction();
           animationToCancel.actions[j].FinishAction();
         }
         animationToCancel.counter = animationToCancel.actions.Length - 1;
@@ -570,7 +573,7 @@ public class Anims : MonoBehaviour {
     }
     
     internal override void FinishAction() {
-      sprite.color = to;
+      sprite.color = new Color(to.r, to.g, to.b, sprite.color.a);
     }
     
     protected override void PostInit() {
@@ -710,11 +713,12 @@ public class Anims : MonoBehaviour {
 
   public class MoveBy : TimeAction {
     Transform sprite;
-    Vector3 totalChange, to, from;
+    Vector3 totalChange, to, from, by;
     
     public MoveBy(float time, Vector3 value) {
       totalTime = time;
       to = value;
+      by = value;
     }
     
     internal override void DoAction(float state) {
@@ -737,7 +741,7 @@ public class Anims : MonoBehaviour {
       from = sprite.localPosition;
       // The offset becomes an absolute target at start. From (1,0,0), MoveBy(t, (2,0,0)) ends at
       // (3,0,0).
-      to += from;
+      to = from + by;
       totalChange = to - from;
     }
   }
@@ -745,11 +749,12 @@ public class Anims : MonoBehaviour {
 
   public class RotateBy : TimeAction {
     Transform sprite;
-    float totalChange, to, from;
+    float totalChange, to, from, by;
     
     public RotateBy(float time, float value) {
       totalTime = time;
       to = value;
+      by = value;
     }
     
     internal override void DoAction(float state) {
@@ -772,7 +777,7 @@ public class Anims : MonoBehaviour {
       
       from = sprite.eulerAngles.z;
       // The rotation is relative to the current Z angle: from 30, RotateBy(t, 90) ends at 120.
-      to += from;
+      to = from + by;
       totalChange = to - from;
     }
   }
