@@ -73,9 +73,9 @@ public class Aperture {
 	
 	public void CloseImmediately() {
 		foreach (UISprite aperture in m_appertures) {
-			// Only the position is reset, not the rotation, so Open's relative rotation adds to
-			// whatever rotation is left.
+			// Position and rotation are both reset, so Open's relative rotation starts from zero.
 			aperture.transform.localPosition = Vector3.zero;
+			aperture.transform.localRotation = Quaternion.identity;
 		}
 	}
 
