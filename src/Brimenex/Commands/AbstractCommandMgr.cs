@@ -282,9 +282,9 @@ namespace Brimenex.Commands
 		/// </summary>
 		public void updateGameMetricsBatch(BatchMetricsStateParams _params)
 		{
-			// This queues the type "update_user_metric" with batch parameters, so it reaches
-			// executeUpdateUserMetric, not executeUpdateUserMetricsBatch.
-			addCommandToQueue("update_user_metric", _params);
+			// This queues the type "update_user_metrics_batch" with batch parameters, so it reaches
+			// executeUpdateUserMetricsBatch.
+			addCommandToQueue("update_user_metrics_batch", _params);
 		}
 
 		/// <summary>
