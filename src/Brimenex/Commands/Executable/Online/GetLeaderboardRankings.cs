@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Brimenex.Core;
 using Brimenex.Resources;
 using Brimenex.Servercomm;
@@ -70,9 +71,9 @@ namespace Brimenex.Commands.Executable.Online {
 						return item.First; // negative score should not be submitted to the server
 					}
 					
-					// The score goes through String.Format without an explicit culture, so the
-					// current culture sets the decimal separator.
-					return String.Format(CUSTOM_SCORE_FORMAT, item.First, item.Second);
+					// The score goes through String.Format with the invariant culture, so the
+					// decimal separator is always a period.
+					return String.Format(CultureInfo.InvariantCulture, CUSTOM_SCORE_FORMAT, item.First, item.Second);
 				}).ToArray();
 			
 			return new Dictionary<string, string> {
@@ -83,7 +84,7 @@ namespace Brimenex.Commands.Executable.Online {
 		private Dictionary<string, string> GetDataForNewScore(LeaderboardRankingParams _params)
 		{
 			return new Dictionary<string, string> {
-				{ "score", _params.LeaderboardParams[0].Second.ToString("0.0000") }
+				{ "score", _params.LeaderboardParams[0].Second.ToString("0.0000", CultureInfo.InvariantCulture) }
 			};
 		}
 	}
