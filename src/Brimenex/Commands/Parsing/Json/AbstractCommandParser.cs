@@ -59,7 +59,7 @@ namespace Brimenex.Commands.Parsing.Json
 			// yields a command, with whatever that parser returns.
 			return new BasicCommand(
 				type, 
-				ParseParameters(type, _jsonData[ParamsKey])
+				ParseParameters(type, _jsonData.HasKey(ParamsKey) ? _jsonData[ParamsKey] : null)
 			);
 		}
 
