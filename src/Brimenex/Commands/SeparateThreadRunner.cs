@@ -80,8 +80,9 @@ namespace Brimenex.Commands
                     break;
 
                 case Sync.Type.End:
-                    // A new thread is started on Sync end, while the stopped one has already left
-                    // its loop.
+                    // A new thread is started on Sync end; the old one is cancelled so that it
+                    // leaves its loop once its current command finishes.
+                    m_processingThread.Cancel();
                     StartProcessingThread();
                     
                     break;
@@ -105,9 +106,9 @@ namespace Brimenex.Commands
                 {
                     this.WaitForItemInQueue(()=> { return _thisThread.IsCancelled || m_destroyed; });
 
-                    // A cancel can end the wait with the queue empty, so the loop is left here
-                    // before any command is taken.
-                    if (_thisThread.IsCancelled)
+                    // A cancel or destroy can end the wait with the queue empty, so the loop is
+                    // left here before any command is taken.
+                    if (_thisThread.IsCancelled || m_destroyed)
                     {
                         break;
                     }
