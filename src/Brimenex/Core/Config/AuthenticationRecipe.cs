@@ -13,9 +13,9 @@ namespace Brimenex.Core.Config
 				return new FileBasedAuthStorage(Paths.GetAuthPath(_basePath));
 			});
 			m_container[ComposableConfig.SelectedAuthProviderKey] = new ComposableConfigContainer.Creator(delegate(IComposableConfigContainer container, ConfigParameters parameters)  {
-				// Reads from this recipe's own container, not the composed one, so an auth storage
-				// supplied by another recipe never reaches the provider.
-				return new PriorityAuthMethodProvider(_authsByPriority, (m_container[ComposableConfig.AuthStorageKey] as IAuthStorage));
+				// Reads from the composed container, so an auth storage
+				// supplied by another recipe reaches the provider.
+				return new PriorityAuthMethodProvider(_authsByPriority, (container[ComposableConfig.AuthStorageKey] as IAuthStorage));
 			});
 		}
 	}
