@@ -95,7 +95,8 @@ namespace Brimenex.Core.Config
 				}
 				
 				foreach (KeyValuePair<string,object> pair in m_cachedObjects) {
-					newContainer.m_cachedObjects[pair.Key] = pair.Value;
+					if (!other.m_creators.ContainsKey(pair.Key))
+						newContainer.m_cachedObjects[pair.Key] = pair.Value;
 				}
 
 				foreach (KeyValuePair<string,object> pair in other.m_cachedObjects) {
