@@ -66,6 +66,7 @@ namespace Brimenex.Core.Config
 			                         _initialConnMode,
 			                         _leaderboardsConfig,
 			                         _persistentStorage);
+			AddExtra (m_container);
 			// Adds this config as its own recipe, after all defaults have been added.
 			Add (this);
 		}
