@@ -1,5 +1,6 @@
 using Brimenex.Core;
 using Brimenex.Commands;
+using System.Globalization;
 
 namespace Brimenex.GameMetrics
 {
@@ -38,8 +39,8 @@ namespace Brimenex.GameMetrics
 				// The cast unboxes, so the value must really be of that type. A boxed double under
 				// FLOAT throws InvalidCastException.
 				case MetricType.INT: return ((int)_value).ToString();
-				// Four decimals in the current culture, for example 1.5 gives "1.5000".
-				case MetricType.FLOAT: return ((float)_value).ToString("0.0000");
+				// Four decimals in the invariant culture, for example 1.5 gives "1.5000".
+				case MetricType.FLOAT: return ((float)_value).ToString("0.0000", CultureInfo.InvariantCulture);
 				case MetricType.STRING: return (string)_value;
 			}
 			return string.Empty;
