@@ -1,6 +1,7 @@
 namespace Brimenex.GameMetrics
 {
     using System.Collections.Generic;
+    using System.Globalization;
     using ValleRia.Serialization;
     using UnityEngine;
 
@@ -256,8 +257,8 @@ namespace Brimenex.GameMetrics
                 if (!result.ContainsKey(kvp.Key))
                 {
                     // Floats are written with seven decimals, so 1.5f becomes "1.5000000". The
-                    // current culture decides the decimal separator here.
-                    result.Add(kvp.Key, kvp.Value.ToString("0.0000000"));
+                    // invariant culture decides the decimal separator here.
+                    result.Add(kvp.Key, kvp.Value.ToString("0.0000000", CultureInfo.InvariantCulture));
                 }
             }
 
