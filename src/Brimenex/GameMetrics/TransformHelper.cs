@@ -43,6 +43,7 @@ namespace Brimenex.GameMetrics
             {
                 case MetricModifyAction.REPLACE:
                     result = GetReplaceValue(_modData.Value, type, out _success);
+                    result = _success ? result : _currentVal;
                     break;
                 case MetricModifyAction.ADD:
                     result = GetAddValue(_currentVal, _modData.Value, type, out _success);
