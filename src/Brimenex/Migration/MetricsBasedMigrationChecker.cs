@@ -23,7 +23,7 @@ namespace Brimenex.Migration
         {
             get
             {
-                return Dradatia.Instance.GameMetricsMgr.GetMetric( m_metricID, default(T) ).Equals( m_value );
+                return System.Collections.Generic.EqualityComparer<T>.Default.Equals( Dradatia.Instance.GameMetricsMgr.GetMetric( m_metricID, default(T) ), m_value );
             }
         }
     }
