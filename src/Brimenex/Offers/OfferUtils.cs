@@ -169,10 +169,10 @@ namespace Brimenex.Offers
 	differences.AddResourceCount (curResource.Name, curResource.Count - _offer.GetResourceCount (curResource.Name));
       }
 
-      // This sorts in ascending order, so element 0 holds the smallest difference. For an original
+      // This sorts in descending order, so element 0 holds the largest difference. For an original
       // of 100 gold and 10 gems against an offer of 80 gold and 10 gems, the differences are 20
-      // and 0, and "gems" is returned. An empty original cost throws.
-      var largest = differences.AllResources().OrderBy (item => item.Count).ToList();
+      // and 0, and "gold" is returned. An empty original cost throws.
+      var largest = differences.AllResources().OrderByDescending (item => item.Count).ToList();
       
       return largest[0].Name;
     }
