@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using TinyJSON;
 using Brimenex.GameMetrics;
@@ -47,7 +48,7 @@ namespace Brimenex.Servercomm.Json
                     // FloatMetrics, "7" to IntMetrics and "abc" to StringMetrics.
                     switch(strValue.GetNumberType())
                     {
-                        case NumberType.DECIMAL: container.FloatMetrics.AddMetric(name, Convert.ToSingle(strValue)); break;
+                        case NumberType.DECIMAL: container.FloatMetrics.AddMetric(name, Convert.ToSingle(strValue, CultureInfo.InvariantCulture)); break;
                         case NumberType.INT: container.IntMetrics.AddMetric(name, Convert.ToInt32(strValue)); break;
                         default: container.StringMetrics.AddMetric(name, value.ToString()); break;
                     }

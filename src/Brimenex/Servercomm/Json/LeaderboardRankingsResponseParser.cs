@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using TinyJSON;
 using static Brimenex.Core.Luminus;
@@ -78,7 +79,7 @@ namespace Brimenex.Servercomm.Json
             try
             {
                 string leaderboardID = _obj.GetValue("leaderboard").ToString();
-                float score = Convert.ToSingle(_obj.GetValue("score").ToString());
+                float score = Convert.ToSingle(_obj.GetValue("score").ToString(), CultureInfo.InvariantCulture);
                 int rank = Convert.ToInt32(_obj.GetValue("rank").ToString());
                 int total = Convert.ToInt32(_obj.GetValue("total").ToString());
 
