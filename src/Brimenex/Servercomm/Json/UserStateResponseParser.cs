@@ -80,6 +80,7 @@ namespace Brimenex.Servercomm.Json
             if(!_data.HasKey(UserData)) { return userRes; }
             // A "user_data" node that is not an object leaves userData null.
             ProxyObject userData = _data.GetValue(UserData) as ProxyObject;
+            if(userData == null) { return userRes; }
             foreach(var data in userData)
             {
                 // Each user-data value is stored as an int, float or string, following the Convert
