@@ -44,7 +44,7 @@ namespace Brimenex.State {
 		/// Copy Constructor
 		/// </summary>
 		/// <param name="_resource">Resource to copy</param>
-		public UserResourceSnip(UserResourceSnip _resource) : this(_resource.Name, _resource.Count, _resource.GetUserData()) {
+		public UserResourceSnip(UserResourceSnip _resource) : this(_resource.Name, _resource.Count, new Dictionary<string, object>(_resource.GetUserData())) {
 			// Nothing to be done.
 		}
 
