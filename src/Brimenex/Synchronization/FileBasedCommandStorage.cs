@@ -98,6 +98,7 @@ namespace Brimenex.Synchronization
         
         public void Reload()
         {
+            m_lastHead = null;
             LoadCommands();
         }
 
