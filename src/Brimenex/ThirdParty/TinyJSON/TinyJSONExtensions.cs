@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using TinyJSON;
 using ValleRia.Utils.String;
@@ -43,8 +44,8 @@ namespace Brimenex.ThirdParty.TinyJSON
             string value = (string)_variant;
             switch(value.GetNumberType())
             {
-                case NumberType.INT: return System.Convert.ToInt32(value);
-                case NumberType.DECIMAL: return System.Convert.ToSingle(value);
+                case NumberType.INT: return System.Convert.ToInt32(value, CultureInfo.InvariantCulture);
+                case NumberType.DECIMAL: return System.Convert.ToSingle(value, CultureInfo.InvariantCulture);
                 default: return (string)_variant;
             }
         }
