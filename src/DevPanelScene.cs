@@ -104,6 +104,7 @@ public class DevPanelScene : GraphicLayer, IEventReceiver
     private string[] testAchievementsNames;
     private string[] testLeaderboardsIds;
     private string[] testLeaderboardsNames;
+    private EventReceiver<ValleRia.Events.Event> m_gameServicesAuthListener;
 	#endregion
 	#region Methods
 	public override void OnKeyBack() {
@@ -149,6 +150,11 @@ public class DevPanelScene : GraphicLayer, IEventReceiver
         // stop receiving events.
         LuminusDispatchProxy.Instance.RemoveListener(this);
         EnergyMgr.RemoveListener(this);
+        if (m_gameServicesAuthListener != null)
+        {
+            SW.GameServices.RemoveListener(m_gameServicesAuthListener);
+            m_gameServicesAuthListener = null;
+        }
     }
 
     private void InitAuthLists()
@@ -947,9 +953,9 @@ public class DevPanelScene : GraphicLayer, IEventReceiver
             GraphicLayer.ins.ShowLoadingGears();
             SW.GameServices.GetManagerByID(DefaultGamingNetwork).AuthenticatePlayer();
             
-            // A new listener is added on every login attempt and is never removed, so later auth
-            // results will reach every earlier listener.
-            SW.GameServices.AddListener(new EventReceiver<ValleRia.Events.Event>((_ev) =>
+            // A single auth listener is kept per panel and removed when the panel is destroyed.
+            if (m_gameServicesAuthListener == null)
+            SW.GameServices.AddListener(m_gameServicesAuthListener = new EventReceiver<ValleRia.Events.Event>((_ev) =>
             {
                 if (_ev.type == "GameServiceAuthResult")
                 {

@@ -63,6 +63,8 @@ public class SettingsScene : MonoBehaviour {
 
     private bool m_cameraMultiTargetEnabled;
 
+    private EventReceiver<ValleRia.Events.Event> m_gameServicesAuthListener;
+
     //ANRD-8434 :
     private const string kWordLangNoticeShown = "word_lang_notice_shown";
     #endregion
@@ -450,7 +452,7 @@ public class SettingsScene : MonoBehaviour {
 
     /// <summary>
     /// When not authenticated, this registers a listener that reports the auth result, and the
-    /// dashboard is not opened. A new listener is added on every press.
+    /// dashboard is not opened. A single listener is kept and removed when the scene is destroyed.
     /// </summary>
     public void LeaderBoardBtnPressed() {
         SoundManager.instance.PlaySoundOnce(SND_ID_BTN_CLICK);
@@ -463,7 +465,8 @@ public class SettingsScene : MonoBehaviour {
 
         if (!serviceIsAuthenticated)
         {
-            SW.GameServices.AddListener(new EventReceiver<ValleRia.Events.Event>((_ev) =>
+            if (m_gameServicesAuthListener == null)
+            SW.GameServices.AddListener(m_gameServicesAuthListener = new EventReceiver<ValleRia.Events.Event>((_ev) =>
            {
                if (_ev.type == "GameServiceAuthResult")
                {
@@ -478,6 +481,12 @@ public class SettingsScene : MonoBehaviour {
         }
         else
             service.ShowDashboard();
+    }
+
+    void OnDestroy()
+    {
+        if (m_gameServicesAuthListener != null)
+            SW.GameServices.RemoveListener(m_gameServicesAuthListener);
     }
     #endregion
 }

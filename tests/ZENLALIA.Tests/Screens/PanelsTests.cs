@@ -125,11 +125,15 @@ namespace ZENLALIA.Tests.Screens
 			string dataPath = NewDataPath();
 			string output = RunPlayer(dataPath, new Dictionary<string, string>(), Greeting,
 				"UI Root/optionsPanel/BG/buttons_tbl/settings_btn", "wait 3", "Scene/MusicSlider", "Scene/SoundSlider at Scene/like_us_btn",
-				"Scene/flagGrid/flag-en/sprite", "Scene/credits_btn", "wait 2", "Scene/credits/0_BG/btn_close", "back", "wait 3");
+				"Scene/flagGrid/flag-en/sprite", "Scene/credits_btn", "wait 2", "Scene/credits/0_BG/btn_close", "Scene/leaderboard_btn",
+				"Scene/leaderboard_btn", "back", "wait 3", MenuButtons + "btn-signin", "wait 2", "SignInPanel/footer_widget/footer_tbl/gpgs_btn", "wait 2");
 
 			AssertInOrder(output, "player: scene ready: SettingsScene", "player: tap Scene/MusicSlider", "player: tap Scene/flagGrid/flag-en/sprite",
 				"player: tap Scene/credits_btn", "tokens for watching the credits!", "player: tap Scene/credits/0_BG/btn_close",
-				"player: scene ready: MainMenu");
+				"player: scene ready: MainMenu", "player: tap SignInPanel/footer_widget/footer_tbl/gpgs_btn", "'Could not sign in to Google Play Games.'");
+			// The leaderboard button waits for a sign-in while the settings are open; once they are left, a later sign-in
+			// answers only where it was asked.
+			StringAssert.DoesNotContain("'Could not sign in.'", output);
 			// A tap at the slider's middle sets half the volume, one at its left end (under the left column of buttons)
 			// none, kept in the device's storage.
 			string stored = File.ReadAllText(Path.Combine(dataPath, "shared_prefs", "SW_SharedPreferencesFile.json"));
