@@ -600,7 +600,7 @@ public class DirectionsGame : MiniGame
                                             shiftTo.y = pastRect.yMax;
                                             break;
                                         case DirectionsGame.directions.DIRECTION_D: // down
-                                            shiftTo.y = pastRect.yMin + pastRect.height;
+                                            shiftTo.y = pastRect.yMin - rForThisItem.height;
                                             break;
                                         case DirectionsGame.directions.DIRECTION_R: // right
                                             shiftTo.x = pastRect.xMax;
