@@ -328,6 +328,10 @@ public class DirectionsScene : GameScene
         buttonS2.enabled = true;
         buttonS3.enabled = true;
         buttonS4.enabled = true;
+        button1.transform.GetChild(0).gameObject.SetActive(true);
+        button2.transform.GetChild(0).gameObject.SetActive(true);
+        button3.transform.GetChild(0).gameObject.SetActive(true);
+        button4.transform.GetChild(0).gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -497,8 +501,8 @@ public class DirectionsScene : GameScene
 
         if (button != null)
         {
-            // Child 0 of the arrow button is hidden as the pressed look, and ResetKeypad does not
-            // restore it.
+            // Child 0 of the arrow button is hidden as the pressed look, and ResetKeypad
+            // restores it.
             button.transform.GetChild(0).gameObject.SetActive(false);
             soundManager.PlaySoundOnce(SND_ID_DIRECTIONS_BTN_TAP);
         }

@@ -138,7 +138,11 @@ namespace ZENLALIA.Tests.Minigames
 			};
 			Play("Directions",
 				(g, l) => MinigameTestSetup.Tap(arrow(l.LevelAs<DirectionsParams>().correctDirection)),
-				(g, l) => MinigameTestSetup.Tap(arrow((l.LevelAs<DirectionsParams>().correctDirection + 1) % 4)),
+				(g, l) => {
+					// The arrow pressed in the level before is shown unpressed again.
+					for (int d = 0; d < 4; d++) Assert.IsTrue(arrow(d).transform.GetChild(0).gameObject.activeSelf, "Directions: an arrow stays pressed");
+					MinigameTestSetup.Tap(arrow((l.LevelAs<DirectionsParams>().correctDirection + 1) % 4));
+				},
 				null, true);
 		}
 
