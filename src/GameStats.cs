@@ -181,6 +181,7 @@ public class GameStats : EventDispatcher, IImmutableGameStats
 		this.m_insaneRoundsWon = 0;
 		this.m_history.Reset();
 		this.m_starState.Reset();
+		this.m_reactionFactors.Clear();
 	}
 
 	public int IncreaseLevel()
