@@ -401,7 +401,7 @@ public class InstructionsScreen : GraphicLayer
 
     public void PlayBtnTapped()
     {
-        if (isTouchEnabled)
+        if (isTouchEnabled && !m_isHiding)
         {
             PlayIfCurrentModeIsAvailable();
         }

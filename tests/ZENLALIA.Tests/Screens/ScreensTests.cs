@@ -64,6 +64,18 @@ namespace ZENLALIA.Tests.Screens
 		}
 
 		[Test]
+		public void APlayTapWhileTheInstructionsCloseStartsNoGame()
+		{
+			const string Play = "UI Root/Scene/MinigameInstructions/ButtonPlay/play_btn_cont/play_btn";
+			string output = RunPlayer("wait 15", PlayButton, "wait 4", QuickGameButton, "wait 10", "UI Root/Scene/scrollView/scrollGrid/Solo",
+				"wait 12", "back", Play, "wait 10");
+
+			// The back key closes the instructions; a tap on play during their closing leaves the game unstarted.
+			StringAssert.DoesNotContain("player: scene ready: Solo", output);
+			AssertInOrder(output, "player: scene ready: FreePlayMenuScene", "player: tap " + Play, "ExitScene");
+		}
+
+		[Test]
 		public void TheMainMenusBackKeyAsksToQuitAndYesEndsTheRun()
 		{
 			const string Yes = "GenericPanel/panel-frame/panel-contents-grid/buttons-container/confirmation/yes";
