@@ -28,8 +28,8 @@ public static class Interpolation
         BackIn  = (int)typeOnly.Back    + (int)ease.In,
         BackOut  = (int)typeOnly.Back   + (int)ease.Out,
         /// <summary>
-        /// These two take the opposite ease offsets to their names, so Parse-built numbers do not
-        /// map to the matching names for Elastic.
+        /// These two take the opposite ease offsets to their names, so Parse swaps the built numbers
+        /// for Elastic to map to the matching names.
         /// </summary>
         ElasticIn = (int)typeOnly.Elastic + (int)ease.Out,
         ElasticOut = (int)typeOnly.Elastic + (int)ease.In,
@@ -168,9 +168,9 @@ public static class Interpolation
                 if ((amount = amount / (maxRange / 2f)) < 1f) return -to / 2f * ((amount -= 1f) * amount - 1f) + from;
                 return to / 2f * ((amount -= 1f) * amount + 1f) + from;
             default:
-                // Type values with no case, such as parsed ones absent from the list, return 0
-                // rather than a value in the range.
-                return 0f;
+                // Type values with no case, such as parsed ones absent from the list, fall back to
+                // linear so the value stays in the range.
+                return to * amount / maxRange + from;
 		}
 	}
 	
@@ -190,7 +190,7 @@ public static class Interpolation
 		int i = 0;
 		if(split.Length == 2)
         {
-			// Back and Elastic are not recognised here, so their names parse as family 0.
+			// Family names are matched case-insensitively; unknown ones parse as family 0.
 			switch(split[0].ToUpper().Trim())
             {
 				case "LINEAR":
@@ -209,6 +209,12 @@ public static class Interpolation
 					break;
 				case "QUART":
 					i = (int)typeOnly.Quart;
+					break;
+				case "BACK":
+					i = (int)typeOnly.Back;
+					break;
+				case "ELASTIC":
+					i = (int)typeOnly.Elastic;
 					break;
 				case "BOUNCE":
 					i = (int)typeOnly.Bounce;
@@ -234,9 +240,12 @@ public static class Interpolation
                     i += 4;
                     break;
             }
+			// Elastic members carry swapped ease offsets, so the sum is swapped to match the names.
+			if(i == (int)type.ElasticOut) i = (int)type.ElasticIn;
+			else if(i == (int)type.ElasticIn) i = (int)type.ElasticOut;
 		}
 		// The cast does not validate, so sums with no named member reach Interpolate's default and
-		// return 0.
+		// fall back to linear.
 		return (type)i;
 	}
 
