@@ -140,6 +140,15 @@ public class LabelItGame : MiniGame
 			}
 		}
 
+		for (int i = 0; i < totalItems && itemsWithShortLeema.Count < shownChoices; i++)
+		{
+			int seed = arrayFiller[i];
+			if (itemLeemas[seed].Length < maxItemNameLength && !itemsWithShortLeema.Exists(s => itemLeemas[s].Equals(itemLeemas[seed])))
+			{
+				itemsWithShortLeema.Add(seed);
+			}
+		}
+
 		chosenIds = new int[shownChoices];
 
 		for (int i = 0; i < shownChoices; i++)
@@ -157,7 +166,7 @@ public class LabelItGame : MiniGame
             if (canUse[toLabel])
             {
                 // The target is marked unusable, so it is never the target again this session and
-                // is dropped from future choice lists.
+                // is dropped from future choice lists unless too few short names remain.
                 canUse[toLabel] = false;
                 break;
             }
