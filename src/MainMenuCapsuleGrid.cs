@@ -76,9 +76,9 @@ public class MainMenuCapsuleGrid : MonoBehaviour, ValleRia.Events.IEventReceiver
         if(m_updateCapsules)
         {
             int numEnergy = ValleRia.Application.ServicesByType.GetService<IEnergyMgr>().Energy;
-            // Assumes Energy never exceeds the number of child capsules; a larger value indexes
-            // past the array.
-            for (int i = 0; i < numEnergy; ++i)
+            // Energy above the number of child capsules fills every capsule and the rest is not
+            // shown.
+            for (int i = 0; i < numEnergy && i < m_capsules.Length; ++i)
             {
                 MainMenuCapsule capsule = m_capsules[i];
                 double prevFill = capsule.FillPercent;
