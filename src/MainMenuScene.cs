@@ -1049,6 +1049,7 @@ public class MainMenuScene : GraphicLayer
             }
             else
             {
+                ActionFactory.CreateHideLoadingGears().Execute();
                 Logger.Warning("We just switched to another user account, therefore DailyBoost won't start.");
             }
         });
