@@ -115,6 +115,7 @@ public class PetbotInformationPanel : MonoBehaviour, IPanel
     Vector3 m_origRankDescrTablePosition;
     Vector3 m_origNextRankContainerPosition;
     Vector3 m_origRequirementsLblPosition;
+    Vector3 m_origUpgradeBtnPosition;
     int m_origSubPanelBevelHeight;
 
 
@@ -280,6 +281,7 @@ public class PetbotInformationPanel : MonoBehaviour, IPanel
         m_origRankDescrTablePosition = m_rankDescriptionTable.transform.localPosition;
         m_origNextRankContainerPosition = m_nextRankContainer.transform.localPosition;
         m_origRequirementsLblPosition = m_requirementsLbl.transform.localPosition;
+        m_origUpgradeBtnPosition = m_upgradeButton.transform.localPosition;
         m_origSubPanelBevelHeight = m_subPanelBevel.height;
         m_originalPerkDescriptionHeight = m_petbotGenDescrLbl.height;
         m_originalPerkCurrRankDescrHeight = m_currentRankDescription.height;
@@ -800,6 +802,7 @@ public class PetbotInformationPanel : MonoBehaviour, IPanel
         m_nextRankContainer.transform.localPosition = m_origNextRankContainerPosition;
 
         m_requirementsLbl.transform.localPosition = m_origRequirementsLblPosition;
+        m_upgradeButton.transform.localPosition = m_origUpgradeBtnPosition;
         m_subPanelBevel.height = m_origSubPanelBevelHeight;
         m_frameSprite.height = m_origFrameSpriteHeight;
         m_background.height = m_origBackgroundHeight;
@@ -819,9 +822,10 @@ public class PetbotInformationPanel : MonoBehaviour, IPanel
 
         string nextRankID = GetNextPerkUpgradeID( _perkID );
 
-        // With no next rank the method returns early, leaving the loading gears shown.
+        // With no next rank the method hides the loading gears and returns early.
         if( nextRankID == null )
         {
+            ActionFactory.CreateHideLoadingGears().Execute();
             string msg = "Max rank (" + m_stateProvider.GetOwnedPerkRank( _perkID ) + ") reached for perk '" + _perkID + "'";
             SW.Logger.Debug( msg, null );
             return;
@@ -852,8 +856,13 @@ public class PetbotInformationPanel : MonoBehaviour, IPanel
                 SW.Logger.Debug( "Failed to unlock '" + nextRankID + "'.", null );
             }
 
-            // Re-reads all flags from the services whether or not the unlock succeeded.
+            // Re-reads all flags from the services whether or not the unlock succeeded; a
+            // successful unlock keeps the locally set ranked flag.
             SetupStateVariables();
+            if( _event.Success )
+            {
+                m_isRanked = true;
+            }
         });
 
         ZENLALIALumHelper.Instance.UnlockResource( nextRankID );
