@@ -428,7 +428,7 @@ public class PetbotSelection : MonoBehaviour
 		// Next rank 1 means nothing is owned yet, so the base is rank 0 at 0 XP.
 		int rankCurrent 				= rankPrevious == 1 ? 0 : rankPrevious - 1;
 		// At or beyond the final rank, the bar is shown full.
-		if(rankCurrent < perkInfo.TotalRanks)
+		if(rankPrevious != -1 && rankCurrent < perkInfo.TotalRanks)
 		{
 			int perkLevelNextRank 			= perkInfo.GetUnlockAvailabilityLevel(rankPrevious);
 			int perkLevelCurrentRank 		= rankCurrent == 0 ? 0 : perkInfo.GetUnlockAvailabilityLevel(rankCurrent);
