@@ -29,8 +29,8 @@ public static class ResourceCache<T> where T : MonoBehaviour
         s_cache = new Dictionary<T, int>();
         s_allKeys = new HashSet<string>();
         s_toNullify = new List<T>();
-        // Pending replacements are handled on each tick; the pending list is never emptied here,
-        // so entries are revisited every tick.
+        // Pending replacements are handled on each tick; the pending list is emptied once
+        // processed.
         s_tickListener = new TickReceiver(delegate
         {
             NullifyResources();
@@ -97,6 +97,7 @@ public static class ResourceCache<T> where T : MonoBehaviour
                     uIAtlas.replacement = null;
                 }
             }
+            s_toNullify.Clear();
         }
         else
         {
@@ -112,6 +113,7 @@ public static class ResourceCache<T> where T : MonoBehaviour
                     uIFont.replacement = null;
                 }
             }
+            s_toNullify.Clear();
         }
     }
 
