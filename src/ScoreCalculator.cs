@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Brimenex.Core;
 using ValleRia.Logging;
 using ValleRia.Application;
@@ -172,7 +173,7 @@ public class ScoreCalculator
         string timeMode = m_difficultyConfig.IsTimed() ? "timed" : "untimed";
         // Falls back to "1.0" when the environment variable is missing, leaving the score
         // unchanged.
-        float timeModeFactor = Convert.ToSingle(Brimenex.Core.Luminus.Instance.GetRuntimeEnvironmentVar(ZENLALIARuleConsts.GetScoreCalcFactor(timeMode), "1.0"));
+        float timeModeFactor = Convert.ToSingle(Brimenex.Core.Luminus.Instance.GetRuntimeEnvironmentVar(ZENLALIARuleConsts.GetScoreCalcFactor(timeMode), "1.0"), CultureInfo.InvariantCulture);
 
         _newScore = _newScore * timeModeFactor;
         

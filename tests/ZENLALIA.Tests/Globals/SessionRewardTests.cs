@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using NUnit.Framework;
 using ValleRia.Application;
@@ -73,6 +74,24 @@ namespace ZENLALIA.Tests.Globals
 
 			Assert.Greater(slow, 0);
 			Assert.Greater(fast, slow);
+		}
+
+		[Test]
+		public void AWonLevelScoresTheSameOnAPhoneThatWritesDecimalsWithAComma()
+		{
+			ScoreCalculator calculator = new ScoreCalculator(GAME, m_config, m_vars);
+			int score = calculator.CalculateLevelScore(LevelResult.Won, TimeSpan.FromSeconds(3), NewScoreParams(), 2, NewStats());
+
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.AreEqual(score, calculator.CalculateLevelScore(LevelResult.Won, TimeSpan.FromSeconds(3), NewScoreParams(), 2, NewStats()));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Test]
