@@ -338,7 +338,7 @@ public class ScrambledWordsScene : GameScene
 		bool result = true;
 		for (int i = 0; i < windows.Length; i++)
 		{
-			if (!windows[i].isClosed && windows[i].CurrentlyPressed)
+			if (windows[i] != null && !windows[i].isClosed && windows[i].CurrentlyPressed)
 			{
 				return false;
 			}
@@ -353,6 +353,7 @@ public class ScrambledWordsScene : GameScene
 		{
 			return;
 		}
+		DisableTouch();
 		SoundManager.instance.PlaySoundOnce(SND_SCRAMBLEDWORDS_BUTTON_CLICK);
 		for (int i = 0; i < windows.Length; i++)
 		{
@@ -397,7 +398,10 @@ public class ScrambledWordsScene : GameScene
 		ScrambledWordsButton[] array = windows;
 		foreach (ScrambledWordsButton scrambledWordsButton in array)
 		{
-			scrambledWordsButton.ClearTexture();
+			if (scrambledWordsButton != null)
+			{
+				scrambledWordsButton.ClearTexture();
+			}
 		}
 		// This unloads the textures that were released by ClearTexture above.
 		Resources.UnloadUnusedAssets();
