@@ -193,7 +193,7 @@ public class ScrollingItem : MonoBehaviour {
 		else
 		{
 			//strict and true distance mode
-			calculatedMvmnt = Mathf.Abs(totalMvmntWithWantedGroupDist);
+			calculatedMvmnt = velocity < 0 ? totalMvmntWithWantedGroupDist : -totalMvmntWithWantedGroupDist;
 		}
 		
 		if(velocity < 0)
