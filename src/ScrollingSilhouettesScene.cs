@@ -295,7 +295,7 @@ public class ScrollingSilhouettesScene : GameScene {
         levelEnded = true;
 
         SetNecessaryAnimsOverFalse();
-        ScheduleNecessaryAnimsOverTrue(gameOverItemDecceleration);
+        ScheduleNecessaryAnimsOverTrue(animsIntervalsGameOverDecceleration);
     }
 
     public void SetAllItems(List<Item> allItems) {
@@ -635,8 +635,8 @@ public class ScrollingSilhouettesScene : GameScene {
         } else {
             int j = rowItems.Count - 1;
 
-            // Found discs are skipped by walking backward. If every disc in the row is found, j
-            // stays clamped at 0 and this loop never ends.
+            // Found discs are skipped by walking backward. If every disc in the row is found, the
+            // last disc in the row list is used.
             while (true) {
                 lastActiveItem = rowItems[j];
 
@@ -646,7 +646,8 @@ public class ScrollingSilhouettesScene : GameScene {
 
                 --j;
                 if (j < 0) {
-                    j = 0;
+                    lastActiveItem = rowItems[rowItems.Count - 1];
+                    break;
                 }
             }
         }
@@ -721,10 +722,12 @@ public class ScrollingSilhouettesScene : GameScene {
             case introTypes.kCGInputMethod_fillRowsAndAnimate:
                 for (int i = 0; i < tileRows; i++) {
                     // Each row is pre-filled with enough discs to span the screen plus one, for
-                    // example floor(1024 / 150) + 1 = 7. Each disc is placed one screen width plus
+                    // example floor(1024 / 150) + 1 = 7, but never more than the row's items.
+                    // Each disc is placed one screen width plus
                     // one gap away and then slides into place.
                     for (int j = 0;
-                         j < Mathf.FloorToInt(ResolutionHelper.screenWidth / inBetweenItemDist) + 1;
+                         j < Mathf.FloorToInt(ResolutionHelper.screenWidth / inBetweenItemDist) + 1 &&
+                         j < maxItemTypesPerRow;
                          j++) {
                         SpawnNewTile(i);
                         ScrollingItem tileMover = itemsPool[i * maxItemTypesPerRow + j];
