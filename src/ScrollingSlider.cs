@@ -186,6 +186,10 @@ public class ScrollingSlider : MonoBehaviour
         {
             SnappedToPageWithAnim(true);
         }
+        else if(isTouchEnabled == true && itemTappedCallback != null)
+        {
+            itemTappedCallback(items[currentAnchor]);
+        }
     }
 
     //Set corresponding ligth on, and turn off all the others
