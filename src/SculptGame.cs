@@ -373,8 +373,9 @@ public class SculptGame : MiniGame
 			int row = (int) pos.x;
 			int col = (int) pos.y;
 			
-			// Negative coordinates are clamped to 0. Only the lower bound is clamped here.
+			// Negative coordinates are clamped to 0, and ones past the edge to the last row or column.
 			if (row < 0) row = 0; if (col < 0) col = 0;
+			if (row >= GRID_ROWS) row = GRID_ROWS - 1; if (col >= GRID_COLS) col = GRID_COLS - 1;
 
 			int val = shapeMatrix [row * GRID_COLS + col];
 			if (val == TileTypeSculpt.ToChange) 
