@@ -18,6 +18,7 @@ public class SequencialLightSequence : AbstractLightSequence, IEventReceiver
 	
 	protected override void RunCustom()
 	{
+		m_currentIndex = 0;
 		ExecuteNext();
 	}
 	
