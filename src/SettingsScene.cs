@@ -208,7 +208,8 @@ public class SettingsScene : MonoBehaviour {
         flagScroller.onStoppedMoving = OnStoppedMoving;
         flagScroller.constrainOnDrag = true;
 
-        m_scrollerInitialPosition = flagScroller.transform.localPosition;
+        if (!initializedFlags)
+            m_scrollerInitialPosition = flagScroller.transform.localPosition;
     }
 
     /// <summary>
