@@ -216,7 +216,7 @@ public class ShopItem : MonoBehaviour
     {
         // A missing provider or empty text leaves the current label untouched;
         // HideAvailabilityLabel is what clears it.
-        if (m_availabilityLabelProvider != null && !string.IsNullOrEmpty(m_availabilityLabelProvider.Text))
+        if (m_availabilityLabel != null && m_availabilityTier != null && m_availabilityLabelProvider != null && !string.IsNullOrEmpty(m_availabilityLabelProvider.Text))
         {
             m_availabilityLabel.text = m_availabilityLabelProvider.Text;
             m_availabilityTier.alpha = 1.0f;
@@ -225,8 +225,10 @@ public class ShopItem : MonoBehaviour
 
     public void HideAvailabilityLabel()
     {
-        m_availabilityLabel.text = string.Empty;
-        m_availabilityTier.alpha = 0.0f;
+        if (m_availabilityLabel != null)
+            m_availabilityLabel.text = string.Empty;
+        if (m_availabilityTier != null)
+            m_availabilityTier.alpha = 0.0f;
     }
 
     public void RefreshCostLabel()
