@@ -88,11 +88,10 @@ public static class ShopUtils
 			if (_priceLabel != _ownedLabel) {
 				_priceLabel.gameObject.SetActive(false);
 				_ownedLabel.gameObject.SetActive(true);
-				_ownedRibbonSprite.gameObject.SetActive(true);
+				if (_ownedRibbonSprite != null) _ownedRibbonSprite.gameObject.SetActive(true);
 			} else	_priceLabel.text = TextManager.Translate("msgOwned");
 			
-			// Null checks let callers pass no ribbon. The non-shared-label branch above still
-			// dereferences it, though.
+			// Null checks let callers pass no ribbon.
 			if (_ownedRibbonSprite != null) _ownedRibbonSprite.alpha = 1;
 
 			return true; // Updated
