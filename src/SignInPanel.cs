@@ -51,6 +51,7 @@ public class SignInPanel : AbstractPanel {
 		// Footer
 		UnityEngine.Transform footerContainer = transform.Find("footer_widget/footer_tbl");
 		m_footerTable = footerContainer.GetComponent<UITable>();
+		m_initialFooterPos = footerContainer.localPosition;
 		
 		// Footer layout is re-centred on each table reposition, around m_initialFooterPos.
 		m_footerTable.onReposition = RepositionFooterElements;
