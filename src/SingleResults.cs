@@ -89,6 +89,10 @@ public class SingleResults : MonoBehaviour {
 		HardKeyInput.instance.RemoveBackHandler(OnBackButtonTouchedOff);
 	}
 
+	private void OnDestroy() {
+		Destroy();
+	}
+
 	private void OnKeyBack() {
 		// The first back press skips the animations. Only after they complete does back leave the
 		// screen.
@@ -122,7 +126,9 @@ public class SingleResults : MonoBehaviour {
 		// rank before the round.
 		m_stars = GetStars(this.m_gameResultInfo.SkillRankBefore);
 
-		m_resultsHeartPanel.SetMinigame(m_gameResultInfo.gameId);
+		if (m_resultsHeartPanel != null) {
+			m_resultsHeartPanel.SetMinigame(m_gameResultInfo.gameId);
+		}
 
 		// Refresh
 		Refresh();

@@ -217,7 +217,7 @@ namespace ZENLALIA.Flow
             animAction.AddIfNotNull(ActionFactory.CreateFFProtect(gameflowAction));
 
             // A NullAction keeps the concurrent group the same shape when the panel is not shown.
-            IAction heartAction = ShouldShowHeartPanel ? m_actionFactory.CreateResultsHeartPanelAction(m_heartPanel, m_allResults[0].gameId) : new NullAction();
+            IAction heartAction = ShouldShowHeartPanel && m_heartPanel != null ? m_actionFactory.CreateResultsHeartPanelAction(m_heartPanel, m_allResults[0].gameId) : new NullAction();
             //buttons
             animAction.Add(new ConcurrentCompositeAction(ActionFactory.CreateFFProtect(SprocketActionFactory.HideSprocket()), 
                                                          heartAction, 
