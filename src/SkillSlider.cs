@@ -109,10 +109,9 @@ public class SkillSlider : MonoBehaviour, IEventDispatcher
             slideMaxSize = m_fillOriginalWidth;
         }
 
-        // The division is an integer division by the truncated multiplier. For example, a 240 fill
-        // with a 1.5 multiplier becomes 240 / 1 = 240. A multiplier below 1 truncates to 0 and
-        // throws.
-        slideMaxSize /= (int)ResolutionHelper.GetSizeMultiplierFromXHDPI();
+        // The division is by the full multiplier, with the result truncated. For example, a 240 fill
+        // with a 1.5 multiplier becomes 240 / 1.5 = 160. A multiplier below 1 enlarges the fill.
+        slideMaxSize = (int)(slideMaxSize / (float)ResolutionHelper.GetSizeMultiplierFromXHDPI());
 
         Vector2 toScale = new Vector2(slideMaxSize, m_slideColor.height);
         Anims.Perform(new Anims.ActionEase(new Anims.SetDimensions(TransitionDuration, toScale), Easing), m_slideColor.gameObject);
