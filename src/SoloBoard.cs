@@ -173,7 +173,7 @@ public class SoloBoard
 	
 	public int GetItemAt (int _x, int _y)
 	{
-		return m_Items[((_y * m_MaximumDimension) + _x)];
+		return m_Items[((_y * m_CurrentDimension) + _x)];
 	}
 	
 	public void Reset ()
