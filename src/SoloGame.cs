@@ -290,6 +290,10 @@ public class SoloGame : MiniGame
 			// progress.
 			m_UniqueItems = unique_items_range.RandomValueInt();
 			m_ItemsTotal = total_items_range.RandomValueInt();
+			if (m_ItemsTotal > GRID_COLS * GRID_ROWS)
+			{
+				m_ItemsTotal = GRID_COLS * GRID_ROWS;
+			}
 
 			m_MaxDistanceBetweenGroupItems = max_distance.RandomValueInt();
 
