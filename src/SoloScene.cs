@@ -133,7 +133,7 @@ public class SoloScene : GameScene {
 		Vector2[] gridPositions = m_SoloBoardView.gridPositions;
 		for ( int row = 0; row < GRID_ROWS; ++row ) {
 			for ( int col = 0; col < GRID_COLS; ++col ) {
-				Vector2 originalCellPosition = gridPositions[col * GRID_COLS + row];
+				Vector2 originalCellPosition = gridPositions[col * GRID_ROWS + row];
 				if ( worldPosition.x > originalCellPosition.x - max_dist_to_desired_cell && worldPosition.x < originalCellPosition.x + max_dist_to_desired_cell &&
 				     worldPosition.y > originalCellPosition.y - max_dist_to_desired_cell && worldPosition.y < originalCellPosition.y + max_dist_to_desired_cell ) {
 					allTouchedCells.Add(new Vector2(row, col));
@@ -188,7 +188,7 @@ public class SoloScene : GameScene {
 		Vector2[] gridPositions = m_SoloBoardView.gridPositions;
 		for ( int row = 0; row < GRID_ROWS; ++row ) {
 			for ( int col = 0; col < GRID_COLS; ++col ) {
-				Vector2 originalCellPosition = gridPositions[col * GRID_COLS + row];
+				Vector2 originalCellPosition = gridPositions[col * GRID_ROWS + row];
 				if ( worldPosition.x > originalCellPosition.x - max_dist_to_desired_cell && worldPosition.x < originalCellPosition.x + max_dist_to_desired_cell &&
 				     worldPosition.y > originalCellPosition.y - max_dist_to_desired_cell && worldPosition.y < originalCellPosition.y + max_dist_to_desired_cell ) {
 					allTouchedCells.Add(new Vector2(row, col));
