@@ -420,11 +420,12 @@ public class SoundManager : MonoBehaviour
 			SetNewBgMusicIntroLoop (customThemeStateClip, false, 0, m_introLoop.MusicLoopPoint, true);
 		else
 		{
+			bool clipChanged = audioBGLast.clip != this.customThemeStateClip;
 			SetNewBgMusic (customThemeStateClip, false, 0f);
 			
-			// When the clip did not change, SetNewBgMusic left it alone; this branch instead
-			// restarts the saved clip at the saved position and full music volume.
-			if (audioBGLast.clip != this.customThemeStateClip) {
+			// When the clip changed, SetNewBgMusic started it from the beginning; this branch
+			// instead restarts the saved clip at the saved position and full music volume.
+			if (clipChanged) {
 				this.audioBGLast.Stop();
 				this.isPlayingBG = false;
 				
