@@ -445,7 +445,11 @@ public class SpeedMatchGame : MiniGame
 		}
 		else
 		{
-			dur_score = Vars.i.GetRange("SpeedMatch_insane_window_opened_dur_range").RandomValueFloat();
+			float avg_dur = ((this.windowOpenedMaxDuration - this.windowOpenedMinDuration) / 2 + this.windowOpenedMinDuration) / this.timeMultiplier;
+			float avg_min_dur = ((Vars.i.GetFloat("SpeedMatch_window_opened_dur_max_start") - Vars.i.GetFloat("SpeedMatch_window_opened_dur_min_start")) / 2f + Vars.i.GetFloat("SpeedMatch_window_opened_dur_min_start"));
+			float avg_max_dur = ((Vars.i.GetFloat("SpeedMatch_window_opened_dur_max_end") - Vars.i.GetFloat("SpeedMatch_window_opened_dur_min_end")) / 2f + Vars.i.GetFloat("SpeedMatch_window_opened_dur_min_end"));
+
+			dur_score = Interpolation.Interpolate(0.05f, 0.2f, avg_min_dur, avg_max_dur, avg_dur, Interpolation.type.SineIn);
 		}
 		float effects_score = Interpolation.Interpolate(0f, 0.1f, ROTATE_ITEM_CHANCE_START, ROTATE_ITEM_CHANCE_END, this.rotateItemsChance, Interpolation.type.Linear);
 
