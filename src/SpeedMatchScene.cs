@@ -93,7 +93,7 @@ public class SpeedMatchScene : GameScene {
 			{
 				prevUpdateCustomTiming = updateCustomTiming;
 				updateCustomTiming -= prevUpdateCustomTiming;
-				int[] randomWindowOrder = new int[windows.Length];
+				int[] randomWindowOrder = new int[totalWindows];
 				for(int i = 0; i < totalWindows; ++i)
 				{
 					randomWindowOrder[i] = i;
@@ -589,7 +589,7 @@ public class SpeedMatchScene : GameScene {
 	protected override void DoSimulatePartialCorrectAnswer() {
 		List<int> fakeCorrectTouches = new List<int>();
 		
-		for(int i = 0; i < itemUsedInWindow.Length ; ++i)
+		for(int i = 0; i < totalWindows ; ++i)
 		{
 			//item present && window active && item correct
 			if(itemUsedInWindow[i] >= 0 && windows[i].IsTouchEnabled() && correctItems.Contains(allItems[itemUsedInWindow[i]]))
@@ -608,7 +608,7 @@ public class SpeedMatchScene : GameScene {
 	protected override void DoSimulateWrongAnswer() {
 		List<int> fakeWrongTouches = new List<int>();
 
-		for(int i = 0; i < itemUsedInWindow.Length ; ++i)
+		for(int i = 0; i < totalWindows ; ++i)
 		{
 			//item present && window active && item not correct
 			if(itemUsedInWindow[i] >= 0 && windows[i].IsTouchEnabled() && !correctItems.Contains(allItems[itemUsedInWindow[i]]))
@@ -626,7 +626,8 @@ public class SpeedMatchScene : GameScene {
 	{	
 		foreach(SpeedMatchButton btn in windows)
 		{
-			btn.ClearTexture();
+			if(btn != null)
+				btn.ClearTexture();
 		}
 		
 		// Button textures are dropped before unloading, so Unity can free the ones nothing else
