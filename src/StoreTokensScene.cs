@@ -103,7 +103,7 @@ public class StoreTokensScene : StorePage, IEventReceiver
 			for (int i = ITEMS_PER_PAGE - 1; cursor < m_tokenResources.Count && i >= 0; i--, cursor++)
 			{
 				string tokenResourceName = m_tokenResources[cursor].Name;
-				TokenStoreItem item = scroll_it.AddItem(GetProductFromResource(tokenResourceName), tokenResourceName, i);
+				TokenStoreItem item = scroll_it.AddItem(GetProductFromResource(tokenResourceName), tokenResourceName, i + 1);
 
 				// The trigger is added only once per item, so repeated UpdateItems calls do not
 				// duplicate the handlers.
