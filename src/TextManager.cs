@@ -113,8 +113,7 @@ public static class TextManager
 		doc.XmlResolver = null;
 		doc.LoadXml (textFile);
 		
-		Dictionary <string,string> dict = words ? loadedWordsLanguage : loadedLanguage;
-		dict.Clear();		
+		Dictionary <string,string> dict = new Dictionary <string, string> (2000);
 		Debug.Log("Looking for data in dictionary.xml: " + doc.ChildNodes[1].ChildNodes.Count + " nodes to go.");
 
 		if (loadFile)
@@ -166,9 +165,15 @@ public static class TextManager
 		doc = null;
 
 		if (!words)
+		{
+			loadedLanguage = dict;
 			languageLoaded = true;
+		}
 		else
+		{
+			loadedWordsLanguage = dict;
 			wordsLanguageLoaded = true;
+		}
 	}
 	
 	public static string Translate (string _id, string _fallback)
