@@ -145,14 +145,14 @@ public class TextureAtlaser
 		Texture2D BaseTexture = AppCommon.LoadTextureFromText(BaseTexturePath);
 		
         Texture2D textureToPack;
-		// Stored column by column, at index x*height + y. SetPixels reads it back into each tile,
-		// whose width and height are swapped relative to the background.
+		// Stored row by row, at index y*width + x. SetPixels reads it back into each tile,
+		// which has the same width and height as the background.
 		Color[] backgroundColors = new Color[BaseTexture.width*BaseTexture.height];
 		for (int x = 0 ; x < BaseTexture.width ; x++ )
 		{
 			for (int y = 0 ; y < BaseTexture.height ; y++ )
 			{
-				backgroundColors[x*BaseTexture.height + y] = BaseTexture.GetPixel(x,y);
+				backgroundColors[y*BaseTexture.width + x] = BaseTexture.GetPixel(x,y);
 			}
 		}
         // Every packed tile has the background's size, so the count per atlas comes from the
@@ -184,7 +184,7 @@ public class TextureAtlaser
             {
 				texture = AppCommon.LoadTextureFromText(textures[j]);	// obtain images from a file or resource so that we have Texture2D objects
                 
-                textureToPack = new Texture2D(BaseTexture.height,BaseTexture.width,TextureFormat.RGBA32,false);
+                textureToPack = new Texture2D(BaseTexture.width,BaseTexture.height,TextureFormat.RGBA32,false);
                 textureToPack.SetPixels(backgroundColors);
                 
                 Color sourceColor;
