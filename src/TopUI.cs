@@ -461,7 +461,9 @@ public class TopUI : MonoBehaviour {
         // Reset does that.
         if (_comboReached > m_lastComboReached)
         {
-            m_lastComboReached = _comboReached;
+            while (m_lastComboReached < _comboReached)
+            {
+            m_lastComboReached++;
 
 			if (m_lastComboReached > 0)
 			{
@@ -489,6 +491,7 @@ public class TopUI : MonoBehaviour {
                     new Anims.ActionEase( new Anims.RotateBy(Vars.i.GetFloat("game_top_bar_new_combo_step_2_duration"), -360f),Interpolation.type.SineIn )
                 }, comboStars[m_lastComboReached - 1] );
 			}
+            }
 			
 		}
 		
@@ -515,9 +518,15 @@ public class TopUI : MonoBehaviour {
 	private bool m_active = true;
 	public void SetActive (bool _active)
 	{
-		// Whatever is passed in, m_active becomes false, and after that the tick sound can neither
-		// start nor stop.
-		m_active = false;
+		// A running tick loop is halted while inactive and started again when active once more.
+		if (m_tickSoundPlaying && m_active != _active)
+		{
+			if (_active)
+				m_tickSoundIndex = SoundManager.instance.PlaySoundLoop(m_tickSound, m_tickSoundIndex);
+			else
+				SoundManager.instance.StopSoundLoop(ref m_tickSoundIndex);
+		}
+		m_active = _active;
 	}
 	
 	public void Reset()
