@@ -20,14 +20,14 @@ public class Unlucky13PromoPanel: AbstractPromoPanel {
         DescrLabel1.text = lines[0];
         DescrLabel2.text = lines[1];
         YesButton.GetComponentInChildren<UILabel>().text = PromoContentHelper.GetButton1Text(Promo, "btnGo").ToUpperInvariant();
-        // The no handler is added on every enable, so a panel enabled twice runs the button-2
-        // action twice per touch.
         m_buttonNo.GetComponentInChildren<UILabel>().text = PromoContentHelper.GetButton2Text(Promo, "btnNoThanks").ToUpperInvariant();
-        m_buttonNo.onTouchOff.Add(new EventDelegate(this, "OnNoBtnTouched"));
     }
 
+    // The no handler is added once with the references, so each touch runs the button-2 action
+    // once.
     protected override void SetupReferencesCustom() {
         m_buttonNo = FooterTable.transform.Find("btn_no").GetComponent<UIButton>();
+        m_buttonNo.onTouchOff.Add(new EventDelegate(this, "OnNoBtnTouched"));
     }
 
     /// <summary>
