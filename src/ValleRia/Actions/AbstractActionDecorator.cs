@@ -42,12 +42,13 @@ namespace ValleRia.Actions
         }
 
         /// <summary>
-        /// Only the decorated action is reset; base.Reset is not called, so the decorator's own
-        /// abort flag stays set.
+        /// The decorated action is reset, then base.Reset clears the decorator's own state,
+        /// including its abort flag.
         /// </summary>
         public override void Reset()
         {
             m_decoratedAction.Reset();
+            base.Reset();
         }
 
         protected IAction DecoratedAction { get { return m_decoratedAction; } }

@@ -89,8 +89,7 @@ namespace ValleRia.Actions
         }
 
         /// <summary>
-        /// Only the children are reset; base.Reset is not called, so this composite's own state and
-        /// abort flag are unchanged.
+        /// The children are reset, then this composite's own state and abort flags.
         /// </summary>
         public override void Reset()
         {
@@ -98,6 +97,8 @@ namespace ValleRia.Actions
             {
                 action.Reset();
             }
+            m_aborted = false;
+            base.Reset();
         }
 
         protected override void WillFinishCustom()
