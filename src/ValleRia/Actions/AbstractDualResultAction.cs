@@ -10,8 +10,8 @@ namespace ValleRia.Actions
     public abstract class AbstractDualResultAction : AbstractAction
     {
         /// <summary>
-        /// Either action may be null; Handle* then finish at once, but Reset, Abort and the speed
-        /// hooks call into both actions without checking for null.
+        /// Either action may be null; Handle* then finish at once, Reset and Abort skip a null action,
+        /// but the speed hooks call into both actions without checking for null.
         /// </summary>
         private IAction m_successAction;
         private IAction m_failureAction;
@@ -52,8 +52,8 @@ namespace ValleRia.Actions
 
         public override void Reset()
         {
-            m_successAction.Reset();
-            m_failureAction.Reset();
+            m_successAction?.Reset();
+            m_failureAction?.Reset();
             // The branches are reset first, then this action's state and abort flag.
             base.Reset();
         }
@@ -61,8 +61,8 @@ namespace ValleRia.Actions
         public override bool CanAbortWhileExecuting { get { return true; } }
         protected override void AbortCustom()
         {
-            m_successAction.Abort();
-            m_failureAction.Abort();
+            m_successAction?.Abort();
+            m_failureAction?.Abort();
         }
 
         protected override void ApplyNormalSpeed(bool _recursive)
