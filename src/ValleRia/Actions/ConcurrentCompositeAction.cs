@@ -35,6 +35,7 @@ namespace ValleRia.Actions
         {
             // If Actions is empty, State reports Executing for the short time until Finish
             // switches it to Complete.
+            m_completeActions = 0;
             SetStateIfEmpty(ActionState.Executing);
 
             if (Actions.Count == 0)
@@ -68,7 +69,7 @@ namespace ValleRia.Actions
                 }
                 if (m_completeActions == 0)
                 {
-                    return ActionState.NotStarted;
+                    return StateIfEmpty;
                 }
                 return ActionState.Executing;
             }
@@ -77,6 +78,13 @@ namespace ValleRia.Actions
         protected override void WillFinishCustom()
         {
             SetStateIfEmpty(ActionState.Complete);
+        }
+
+        public override void Reset()
+        {
+            m_completeActions = 0;
+            SetStateIfEmpty(ActionState.NotStarted);
+            base.Reset();
         }
 
         #endregion

@@ -9,9 +9,28 @@ namespace ZENLALIA.Tests.Framework
 	[TestFixture]
 	public class ActionTests
 	{
+		private class Step : AbstractAction
+		{
+			protected override void ExecuteNow() {}
+			public void Done() { Finish(); }
+		}
+
 		[Test]
 		public void ResetActions_RunWholeAgain()
 		{
+			// A concurrent composite waits for every child again after a reset.
+			Step a = new Step();
+			Step b = new Step();
+			ConcurrentCompositeAction both = new ConcurrentCompositeAction(a, b);
+			both.Execute();
+			a.Done();
+			b.Done();
+			both.Reset();
+			Assert.AreEqual(ActionState.NotStarted, both.State);
+			both.Execute();
+			a.Done();
+			Assert.AreEqual(ActionState.Executing, both.State);
+
 			// A decorator or a sequence aborted before it ran runs its action after a reset.
 			int runs = 0;
 			IAction[] wrappers = { new TagAction("tag", new DelegateAction(() => runs++)), new SequentialCompositeAction(new DelegateAction(() => runs++)) };
