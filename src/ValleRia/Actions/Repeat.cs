@@ -35,18 +35,22 @@ namespace ValleRia.Actions
 
         private void ExecuteNext()
         {
+            if(m_times > 0 && m_count >= m_times)
+            {
+                return;
+            }
+
+            // Counting happens before Execute starts; with a times value of 3, Finish runs
+            // right after the third run is started, not when it completes.
+            bool isLast = m_times > 0 && (++m_count) >= m_times;
+
             // The inner action is reset before each run so it can execute again.
             m_internalAction.Reset();
             m_internalAction.Execute();
 
-            if(m_times > 0)
+            if(isLast)
             {
-                // Counting happens after Execute starts; with a times value of 3, Finish runs
-                // right after the third run is started, not when it completes.
-                if((++m_count) >= m_times)
-                {
-                    Finish();
-                }
+                Finish();
             }
         }
 
