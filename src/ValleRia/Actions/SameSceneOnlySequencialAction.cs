@@ -193,13 +193,14 @@ namespace ValleRia.Actions
 		}
 		
 		/// <summary>
-		/// Refills the queue from the original list. The snapshot and the invalid flag are left as
-		/// they were.
+		/// Refills the queue from the original list. The snapshot is left as it was; the invalid
+		/// flag is cleared.
 		/// </summary>
 		override public void Reset()
 		{
 			m_sequence = new Queue<IAction>(m_originalList);
 			m_currentAction = null;
+			m_invalidated = false;
 			
 			base.Reset();
 		}
