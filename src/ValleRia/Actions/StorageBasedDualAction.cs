@@ -44,9 +44,9 @@ namespace ValleRia.Actions
         case RetrieveType.Exists:
           return m_storage.Exists(m_entryID);
         default:
-          // Reference comparison, since T is only constrained to class; an equal but separate
-          // instance counts as a mismatch.
-          return m_storage.Get<T>(m_entryID) == m_matchValue;
+          // Value comparison through Equals; an equal but separate
+          // instance counts as a match.
+          return object.Equals(m_storage.Get<T>(m_entryID), m_matchValue);
       }
     }
 
