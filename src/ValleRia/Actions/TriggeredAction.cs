@@ -78,6 +78,7 @@ namespace ValleRia.Actions
     }
 
     public void Reset() {
+      m_started = false;
       m_action.Reset();
     }
 
