@@ -132,6 +132,7 @@ namespace ValleRia.Ads
 			// Stored before DoShowAd, because a network may report the result synchronously and
 			// the event helpers must find the config.
 			m_adConfigsByPlacement[_config.Placement.PlacementID] = _config;
+			m_rewardsByPlacement.Remove(_config.Placement.PlacementID);
 			Core.SW.Logger.Debug("AbstractAdNetworkMgr:: ShowAd() stored config for placement: " + _config.Placement.PlacementID + " --> " + _config);
 			DoShowAd(_config);
 		}
@@ -146,8 +147,8 @@ namespace ValleRia.Ads
 			string placementID = _config.Placement.PlacementID;
 			m_adConfigsByPlacement[placementID] = _config;
 			Core.SW.Logger.Debug("AbstractAdNetworkMgr:: ShowRewardedVideo() stored config for placement: " + placementID + " --> " + _config);
-			// The reward is stored under the placement, so a later plain ShowAd at the same
-			// placement still reports this old reward.
+			// The reward is stored under the placement until a later plain ShowAd at the same
+			// placement clears it.
 			m_rewardsByPlacement[placementID] = _rewardID;
 			DoShowRewardedVideo(_config, _rewardID);
 		}
@@ -163,8 +164,8 @@ namespace ValleRia.Ads
 
 		protected void HandleInterstitialAdShown(string _placement)
 		{
-			// The reward is attached even for interstitials, taken from any earlier rewarded video
-			// at the same placement.
+			// The reward is attached even for interstitials, taken from the latest show at the
+			// same placement if that was a rewarded video.
 			AdShowResult result = new AdShowResult(GetConfig(_placement), true, GetReward(_placement));
 			Core.SW.Logger.Debug("AbstractAdNetworkMgr:: HandleInterstitialAdShown() placement=" + _placement + " --> dispatching " + result);
 			DispatchEvent(result);
