@@ -71,13 +71,12 @@ namespace ValleRia.Analytics.Content
         }
 
         /// <summary>
-        /// A Dictionary&lt;string, string&gt; is neither a raw type nor a Dictionary&lt;string,
-        /// object&gt; in ParseParam. So CreateParams returns null and this event ends up at the
-        /// warning path.
+        /// The key and value are wrapped in a Dictionary&lt;string, object&gt;, the only
+        /// dictionary type that ParseParam accepts.
         /// </summary>
         protected override void LogAnalyticsEvent(string _eventID, string _key, string _value)
         {
-            LogAnalyticsEvent(_eventID, new Dictionary<string, string>(){{_key, _value}});
+            LogAnalyticsEvent(_eventID, new Dictionary<string, object>(){{_key, _value}});
         }
 
         /// <summary>
@@ -89,7 +88,7 @@ namespace ValleRia.Analytics.Content
             if (_exception == null)
                 return;
 
-            var paramsDict = new Dictionary<string, string>()
+            var paramsDict = new Dictionary<string, object>()
             {
                 {"message", _msg + "\n" + _exception.ToString()},
                 {"exception", _exception.GetType().ToString()}
