@@ -119,8 +119,7 @@ namespace ValleRia.Analytics.Content
         #region Private Helpers
         private static IStatefulResource GetIAPCostAsResource(ValleRia.AppStores.Product _cost)
         {
-            // For a price of 4.99 in "usd", this gives a resource named "USD" with a count of 499
-            // or, because of float rounding, 498.
+            // For a price of 4.99 in "usd", this gives a resource named "USD" with a count of 499.
             var resourceName = _cost.CurrencyCode.ToUpperInvariant();
 
             // Creates a fake real-currency Lum Resource
@@ -155,9 +154,9 @@ namespace ValleRia.Analytics.Content
 
         private static int ConvertPriceToCents(float _price)
         {
-            // The value is truncated rather than rounded, so float error can lose a cent. A price
-            // of 0.29f can become 28. Very large prices overflow int.
-            return (int)(_price * 100);
+            // The value is rounded to the nearest cent, so float error does not lose a cent. A price
+            // of 0.29f becomes 29. Very large prices overflow int.
+            return (int)Math.Round(_price * 100);
         }
         #endregion
     }
