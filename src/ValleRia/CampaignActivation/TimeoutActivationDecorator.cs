@@ -33,6 +33,10 @@ namespace ValleRia.CampaignActivation
         public void RequestCampaign(string _decisionPoint, UserParams _params)
         {
             m_timeoutOver = false;
+            if (m_timeoutReceiver != null)
+            {
+                TickHelper.RemoveReceiver(m_timeoutReceiver);
+            }
             m_timeoutReceiver = TickHelper.SetTimeout(m_timeout, _dt =>
             {
                 m_timeoutOver = true;
