@@ -30,10 +30,10 @@ namespace ValleRia.Collections {
 		/// <param name="_obj">Object.</param>
 		/// <typeparam name="T">The type to convert the IConvertible object.</typeparam>
 		public static T Convert<T>(this IConvertible _obj, IFormatProvider _formatProvider) {
-			// A T outside the list below keeps default(T), so for example Convert<char> returns
-			// '\0' instead of throwing. Every check runs even after a match, but at most one can
+			// A T outside the list below falls back on the generic IConvertible.ToType conversion.
+			// Every check runs even after a match, but at most one can
 			// match.
-			object value = default(T);
+			object value = null;
 			if (typeof(T) == typeof(Boolean)) {
 				value = _obj.ToBoolean(_formatProvider);
 			}
@@ -79,6 +79,9 @@ namespace ValleRia.Collections {
 			}
 			if (typeof(T) == typeof(UInt64)) {
 				value = _obj.ToUInt64(_formatProvider);
+			}
+			if (value == null) {
+				value = _obj.ToType(typeof(T), _formatProvider);
 			}
 			// The boxed value is unboxed to T, and that only succeeds because each branch produced
 			// exactly T.
