@@ -98,8 +98,8 @@ namespace ValleRia.Collections {
 			// the default comparer.
 			IEnumerable<T> iterator = (_orderBy != null) ? (IEnumerable<T>)_list.OrderBy<T, T>(_orderBy) : _list;
 			foreach(T element in iterator) {
-				// A null element throws NullReferenceException here.
-				elements.Add(element.ToString());
+				// A null element is printed as "null".
+				elements.Add(element == null ? "null" : element.ToString());
 			}
 			return "[List:" + elements.Count + "] {" + string.Join(", ", elements.ToArray()) + "}";
 		}
