@@ -92,13 +92,13 @@ namespace ValleRia.Events {
 
             EventReceiver<E> receiver = CreateReceiver( _callback, _predicate, _eventType );
 
+            // Add throws on a callback that is already registered, as ListenOnce does; it runs
+            // first so a rejected callback leaves no other state behind.
+            s_receiversByCallback.Add( _callback, receiver );
+
             s_dispatcher.AddListener( receiver, _priority );
 
             m_eventTypesByListener.Add( _callback, typeof(E) );
-
-            // Add throws on a callback that is already registered; ListenOnce uses the indexer and
-            // overwrites instead.
-            s_receiversByCallback.Add( _callback, receiver );
         }
 
         public static void AddListener<E>(EventReceiverCallback<E> _callback, int _priority = 0)
@@ -159,13 +159,12 @@ namespace ValleRia.Events {
                 RemoveListener<E>( _cb );
             });
 
+            // Add throws on a callback that is already registered, before any other state changes.
+            s_receiversByCallback.Add( _cb, receiver );
+
             s_dispatcher.AddListener( receiver, _priority );
 
             m_eventTypesByListener.Add( _cb, typeof(E) );
-
-            // Overwrites any earlier entry, so registering the same callback again leaves the
-            // first receiver with no mapping for removal.
-            s_receiversByCallback[ _cb ] = receiver;
         }
         #endregion
 
