@@ -32,6 +32,7 @@ namespace ValleRia.IO {
 							bytesRead = input.Read(buffer, 0, buffer.Length);
 							output.Write(buffer, 0, bytesRead);
 						} while (bytesRead != 0);
+						output.SetLength(output.Position);
 					}
 				}
 			}
