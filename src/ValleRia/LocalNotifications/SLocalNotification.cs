@@ -19,8 +19,7 @@ namespace ValleRia.LocalNotifications {
         private const string LEFT_BRACE = "{";
         private const string RIGHT_BRACE = "}";
         /// <summary>
-        /// Keys and values are inserted without escaping, so quotes or backslashes in metadata
-        /// produce invalid JSON.
+        /// Keys and values are escaped before insertion.
         /// </summary>
         private const string INFO_ENTRY_FORMAT = "\"{0}\": \"{1}\"";
         /// <summary>
@@ -34,8 +33,8 @@ namespace ValleRia.LocalNotifications {
         private const string IMAGE2_FIELD_FORMAT = "\"image2\":\"{0}\",";
         private const string LOCAL_TIME_FIELD_FORMAT = "\"activation_local\":\"{0}\",";
         /// <summary>
-        /// The info entries are nested inside a quoted string value without escaping their inner
-        /// quotes.
+        /// The info entries are nested inside a quoted string value with their inner quotes
+        /// escaped.
         /// </summary>
         private const string METADATA_FIELD_FORMAT = "\"info\":\"{0}\"";
 
@@ -227,14 +226,21 @@ namespace ValleRia.LocalNotifications {
             List<string> infoEntries = new List<string>();
 			// The order of the entries follows the dictionary's enumeration order.
 			foreach(KeyValuePair<string, string> entry in MetaData){
-				infoEntries.Add(String.Format(INFO_ENTRY_FORMAT, entry.Key, entry.Value));
+				infoEntries.Add(String.Format(INFO_ENTRY_FORMAT, EscapeJson(entry.Key), EscapeJson(entry.Value)));
 			}
 
 			string info = string.Join(",", infoEntries.ToArray());
 			
-			// ToLocalTime treats an Unspecified Kind as UTC and converts it. This shifts an
-			// activation time already given in local time.
-			return LEFT_BRACE + String.Format(ID_FIELD_FORMAT, Id) + String.Format(TITLE_FIELD_FORMAT, Title) + String.Format(CONTENT_FIELD_FORMAT, Content) + String.Format(IMAGE_FIELD_FORMAT, ImageFile) + String.Format(IMAGE2_FIELD_FORMAT, ImageFile2) + String.Format(LOCAL_TIME_FIELD_FORMAT, DateUtils.GetUNIXTimestamp(ActivationTime.ToLocalTime())) + String.Format(METADATA_FIELD_FORMAT, info) + RIGHT_BRACE;
+			// An Unspecified Kind is taken as local time, as ToLocalTime would treat it as UTC.
+			DateTime activation = ActivationTime.Kind == DateTimeKind.Unspecified ? DateTime.SpecifyKind(ActivationTime, DateTimeKind.Local) : ActivationTime;
+			return LEFT_BRACE + String.Format(ID_FIELD_FORMAT, Id) + String.Format(TITLE_FIELD_FORMAT, EscapeJson(Title)) + String.Format(CONTENT_FIELD_FORMAT, EscapeJson(Content)) + String.Format(IMAGE_FIELD_FORMAT, ImageFile) + String.Format(IMAGE2_FIELD_FORMAT, ImageFile2) + String.Format(LOCAL_TIME_FIELD_FORMAT, DateUtils.GetUNIXTimestamp(activation.ToLocalTime())) + String.Format(METADATA_FIELD_FORMAT, EscapeJson(info)) + RIGHT_BRACE;
+		}
+
+		private static string EscapeJson(string _value) {
+			if (_value == null) {
+				return string.Empty;
+			}
+			return _value.Replace("\\", "\\\\").Replace("\"", "\\\"");
 		}
 
 		public override string ToString() {
