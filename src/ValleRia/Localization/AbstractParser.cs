@@ -29,7 +29,7 @@ namespace ValleRia.Localization {
 		/// into one entry; a new lemma gets the domain-qualified key.
 		/// </summary>
 		protected Lemma CreateLemma(string _word, ILangDictionary _dic, string _domain = "") {
-			Lemma lemma = _dic.GetLemma(_word);
+			Lemma lemma = _dic.GetLemma(GetEntryKeyForDomain(_word, _domain));
 			if (lemma == null) {
 				lemma = new Lemma(GetEntryKeyForDomain(_word, _domain));
 			}
