@@ -38,9 +38,9 @@ namespace ValleRia.Localization {
 			string word = null;
 			string domain = string.Empty;
 
-			// The root is taken as the node after the first one, which expects an XML declaration
-			// to come first.
-			XmlNode root = xml.FirstChild.NextSibling;
+			// The root is taken as the document element, whether or not an XML declaration
+			// comes first.
+			XmlNode root = xml.DocumentElement;
 
 			// The languages attribute is optional; a missing one or a missing root is ignored.
 			try {
