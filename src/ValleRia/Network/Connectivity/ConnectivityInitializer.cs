@@ -67,7 +67,7 @@ namespace ValleRia.Network.Connectivity
                         _chain.ChainPolicy.RevocationMode = X509RevocationMode.Online;
                         // Allows up to one minute for fetching revocation data.
                         _chain.ChainPolicy.UrlRetrievalTimeout = new System.TimeSpan(0, 1, 0);
-                        _chain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllFlags;
+                        _chain.ChainPolicy.VerificationFlags = X509VerificationFlags.NoFlag;
 
                         // The cast throws if the certificate is not an X509Certificate2.
                         bool chainOk = _chain.Build((X509Certificate2)_certificate);
