@@ -116,6 +116,7 @@ namespace ValleRia.Network.Connectivity
 		/// <inheritdoc/>
 		public void StopDetection()
 		{
+			TickHelper.RemoveReceiver(m_timeout);
 			m_detector.StopDetection();
 		}
 
