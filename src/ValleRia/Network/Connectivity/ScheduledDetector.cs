@@ -80,6 +80,7 @@ namespace ValleRia.Network.Connectivity
 		/// <inheritdoc/>
 		public void StopDetection()
 		{
+			Stop();
 			m_detector.StopDetection();
 		}
 
