@@ -175,9 +175,10 @@ namespace ValleRia.Network.Connectivity
 			if (m_firstTime)
 			{
 				// SendConnectivityResult also sets the timestamp and clears the busy flag. So this
-				// first event reports the state from before the request, and detection is then
-				// marked as not busy while the request is still running.
+				// first event reports the state from before the request, and the busy flag is then
+				// set again because the request is still running.
 				SendConnectivityResult(Events.ConnectionResultType.StatusChanged);
+				m_currentlyDetecting = true;
 				m_firstTime = false;
 			}
 			// m_request must be set by SetNewRequest before this call, because the executor uses
