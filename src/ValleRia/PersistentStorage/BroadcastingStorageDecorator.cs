@@ -73,9 +73,9 @@ namespace ValleRia.PersistentStorage
         public void Remove(string _key)
         {
             m_internalStorage.Remove(_key);
-            // The removed key is not included in this event, so listeners cannot tell which entry
+            // The removed key is included in this event, so listeners can tell which entry
             // changed.
-            DispatchEvent(new StorageEntryChange(StorageEntryChange.ChangeType.Removed));
+            DispatchEvent(new StorageEntryChange(StorageEntryChange.ChangeType.Removed, _key));
         }
         public void Clear()
         {
