@@ -9,6 +9,7 @@ namespace ValleRia.PushNotifications {
 		/// Constructor.
 		/// </summary>
 		public EmptyTokenProvider() {
+			ResolveWithToken(string.Empty);
 		}
 
 		/// <returns>Empty string.</returns>
