@@ -98,9 +98,8 @@ namespace ValleRia.StlAbstraction
     public static Stream Create(string _path)
     {
       IFile File = (IFile)s_FileFactory.GetFileInstance(_path);
-      // OpenOrCreate rather than Create, so an existing file keeps its contents and is not
-      // truncated.
-      return File.Open(StlAbstraction.FileMode.OpenOrCreate);
+      // Create mode, so an existing file is truncated before new data is written.
+      return File.Open(StlAbstraction.FileMode.Create);
     }
 
     /// <summary>
