@@ -23,6 +23,7 @@ namespace ValleRia.Unity.Actions
     private AsyncSequentialComponent m_component;
     private IList<IAction> m_actions;
     private int m_currentIndex;
+    private ActionState m_state = ActionState.NotStarted;
 
     /// <summary>
     /// Create a new AsyncSequentialAction with the provided list of actions.
@@ -83,6 +84,7 @@ namespace ValleRia.Unity.Actions
       base.Reset();
       // Rewinds to the first action so the sequence can run again.
       m_currentIndex = 0;
+      m_state = ActionState.NotStarted;
     }
 
     /// <summary>
@@ -129,6 +131,7 @@ namespace ValleRia.Unity.Actions
       // Destroy takes effect after the current frame's update, so this callback returns normally
       // before the host object goes.
       GameObject.Destroy(m_component.gameObject);
+      m_state = ActionState.Complete;
       Finish();
     }
 
@@ -138,6 +141,7 @@ namespace ValleRia.Unity.Actions
     protected override void ExecuteNow()
     {
       // The host must exist before ExecuteNext hands it the first action.
+      m_state = ActionState.Executing;
       CreateComponent();
       ExecuteNext();
     }
@@ -150,21 +154,21 @@ namespace ValleRia.Unity.Actions
     {
       get
       {
-        // Derived from the index rather than from each action's own state. An empty list falls
+        // Tracked by this sequence rather than from each action's own state. An empty list falls
         // back to the base state.
         if (Actions.Count == 0)
         {
           return base.State;
         }
 
-        // With 3 actions: index 0 reads NotStarted, index 1 reads Executing and index 2 reads
+        // NotStarted until executed, Executing until the last action has completed, then
         // Complete.
-        if (m_currentIndex == 0)
+        if (m_state == ActionState.NotStarted)
         {
           return ActionState.NotStarted;
         }
 
-        if (m_currentIndex < (Actions.Count - 1))
+        if (m_state == ActionState.Executing)
         {
           return ActionState.Executing;
         }
@@ -191,7 +195,7 @@ namespace ValleRia.Unity.Actions
     /// </returns>
     public override string ToString()
     {
-      // Reads State, so it shows the index-based mapping above.
+      // Reads State, so it shows the mapping above.
       return string.Format("[AsyncSequentialAction: State={0} Actions={1}]", State, Actions.Count);
     }
     #endregion
