@@ -93,9 +93,13 @@ namespace ValleRia.Unity.Ads.Networks
         /// <param name="_config">a placement config info</param> 
         public override bool HasAvailableAd(NetworkConfigForPlacement _config)
         {
-            // An unmapped placement gives a null zone. Availability is checked against rewarded
-            // (V4VC) video even for plain video placements.
+            // An unmapped placement gives a null zone. Plain video placements are checked against
+            // plain video availability, others against rewarded (V4VC) video.
             String zoneID = GetZoneID(_config.Placement.PlacementID);
+            if (_config.Placement.AdType == AdType.AdTypeVideo)
+            {
+                return AdColony.IsVideoAvailable(zoneID);
+            }
             return AdColony.IsV4VCAvailable(zoneID);
         }
         
@@ -250,8 +254,8 @@ namespace ValleRia.Unity.Ads.Networks
         private void VideoFinished(bool _adShown)
         {
             SW.Logger.Info("AdColonyMgr VideoFinished. _adShown=" + _adShown + " --> " + (_adShown ? " Ad was shown!": "Ad NOT shown"));
-            // A finish without the ad being shown raises no events, so neither completion nor
-            // close is reported.
+            // A finish without the ad being shown reports a plain video as not shown; rewarded
+            // video is reported by its result callback.
             if (_adShown)
             {
                 // Used only in cases where the video only can contain rewards, not currency or single reward.
@@ -265,6 +269,10 @@ namespace ValleRia.Unity.Ads.Networks
                 // ad is active.
                 HandleVideoAdCompletedSuccessfully( placementID , null);
                 HandleVideoAdClosed(placementID);
+            }
+            else if (m_activeAd != null && m_activeAd.ActivePlacement != null && m_activeAd.RewardID == null)
+            {
+                HandleAdNotShown(m_activeAd.ActivePlacement.PlacementID);
             }
         }
 
