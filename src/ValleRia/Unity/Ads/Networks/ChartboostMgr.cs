@@ -22,6 +22,7 @@ namespace ValleRia.Unity.Ads.Networks
 	{
 #region MEMBER_VARS
 		private AbstractCBSettingsMgr m_settingsMgr;
+		private HashSet<string> m_completedRewardedLocations = new HashSet<string>();
 #endregion
 
 #region CREATION
@@ -124,7 +125,7 @@ namespace ValleRia.Unity.Ads.Networks
 	    }
 
 		/// <summary>
-		/// Plain video placements are checked against the rewarded video cache, while DoShowAd
+		/// Plain video placements are checked against the interstitial cache, as DoShowAd
 		/// plays them as interstitials. Any other ad type is reported as unavailable.
 		/// </summary>
 		public override bool HasAvailableAd (Ads.NetworkConfigForPlacement _config)
@@ -132,9 +133,9 @@ namespace ValleRia.Unity.Ads.Networks
             switch (_config.AdType)
             {
                 case Ads.AdType.AdTypeInterstitial:
+                case Ads.AdType.AdTypeVideo:
                     return CBExternal.hasInterstitial(CBLocation.locationFromName(_config.Placement.PlacementID));
 
-                case Ads.AdType.AdTypeVideo:
                 case Ads.AdType.AdTypeRewardedVideo:
                     return CBExternal.hasRewardedVideo(CBLocation.locationFromName(_config.Placement.PlacementID));
 
@@ -281,8 +282,9 @@ namespace ValleRia.Unity.Ads.Networks
 		}
 
 		/// <summary>
-		/// Chartboost rewarded videos are credited on close rather than on completion. The shared
-		/// system receives "closed" first and then "completed" with the placement's reward.
+		/// Chartboost rewarded videos are credited on close, and only if the SDK reported completion
+		/// for that location. The shared system receives "closed" first and then "completed" with
+		/// the placement's reward.
 		/// </summary>
 		private void DidCloseRewardedVideo(CBLocation _location)
 		{
@@ -291,7 +293,8 @@ namespace ValleRia.Unity.Ads.Networks
 
             // HANDLE event
             HandleVideoAdClosed(loc);
-            HandleVideoAdCompletedSuccessfully(loc, GetReward(loc));
+            if (m_completedRewardedLocations.Remove(loc))
+                HandleVideoAdCompletedSuccessfully(loc, GetReward(loc));
         }
 
         private void DidClickRewardedVideo(CBLocation _location)
@@ -305,13 +308,14 @@ namespace ValleRia.Unity.Ads.Networks
 		}
 
 		/// <summary>
-		/// Only logs. The SDK's own reward amount is ignored in favour of GetReward for the
-		/// location.
+		/// Logs and records completion for the location. The SDK's own reward amount is ignored in
+		/// favour of GetReward for the location.
 		/// </summary>
 		private void DidCompleteRewardedVideo(CBLocation _location, int _reward)
 		{
             string loc = _location.ToString();
             SW.Logger.Notice("ChartboostMgr: DidCompleteRewardedVideo at " + loc + " with reward: " + GetReward(loc));
+            m_completedRewardedLocations.Add(loc);
 		}
 
 		private void DidDisplayRewardedVideo(CBLocation _location)
