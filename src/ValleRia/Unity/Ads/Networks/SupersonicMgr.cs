@@ -159,10 +159,11 @@ namespace ValleRia.Unity.Ads.Networks
 
             SW.Logger.Info("SupersonicAds attempting to show at " + placement.PlacementID + ", adType: " + placement.AdType);
 
-            // The availability flag is never cleared after a show, so once any ad has been ready,
-            // later checks still pass.
+            // The availability flag is cleared on each show, so a later show waits for a new
+            // ready event.
             if (m_interstitialsInitSuccess && m_interstitialAvailable)
             {
+                m_interstitialAvailable = false;
                 Supersonic.Agent.showInterstitial(m_lastPlacement.PlacementID);
             }
             else
