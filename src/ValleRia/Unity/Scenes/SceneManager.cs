@@ -100,7 +100,9 @@ namespace ValleRia.Unity.Scenes
 			if (m_previousLevels.Count > 0)
 			{
 				string levelName = m_previousLevels[m_previousLevels.Count - 1];
-				GoToScene(levelName);
+				if (levelName != null) {
+					GoToScene(levelName);
+				}
 			}
 		}
 
