@@ -159,10 +159,12 @@ namespace ValleRia.Unity.Utils.System
 		/// <returns>The number format info.</returns>
 		private static NumberFormatInfo GetNumberFormatInfo()
 		{
-			// Cloned so the shared invariant culture is not modified; only the group separator
-			// differs, so the decimal mark stays "." even where the separator is also ".".
+			// Cloned so the shared invariant culture is not modified; the decimal mark becomes ","
+			// where the group separator is ".", and stays "." otherwise.
 			NumberFormatInfo n = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
 			n.NumberGroupSeparator = ThousandsSeparator;
+			if (n.NumberGroupSeparator == ".")
+				n.NumberDecimalSeparator = ",";
 
 			return n;
 		}
