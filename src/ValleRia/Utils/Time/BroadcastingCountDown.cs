@@ -152,7 +152,7 @@ namespace ValleRia.Utils.Time
             foreach(Pair<TimeSpan,string> milestone in m_milestones)
             {
                 //send event if between activated and triggered milestone times
-                if(TimeToZero <= milestone.First && milestone.First <= _previousTime)
+                if(TimeToZero <= milestone.First && milestone.First < _previousTime)
                 {
                     DispatchEvent(new CountDownMilestoneReached(this, milestone.First, milestone.Second));
                 }
