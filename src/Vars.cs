@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -133,8 +134,8 @@ public class Vars
 		xmlVars = xDoc.ChildNodes[1];
 		// The root's second attribute is the X factor and its first the Y factor, so attribute
 		// order in the file matters.
-		xfactor = float.Parse(xDoc.ChildNodes[1].Attributes[1].InnerText);
-		yfactor = float.Parse(xDoc.ChildNodes[1].Attributes[0].InnerText);
+		xfactor = float.Parse(xDoc.ChildNodes[1].Attributes[1].InnerText, CultureInfo.InvariantCulture);
+		yfactor = float.Parse(xDoc.ChildNodes[1].Attributes[0].InnerText, CultureInfo.InvariantCulture);
 	
 	
 		string type = string.Empty;
@@ -161,27 +162,27 @@ public class Vars
 					{ 
 					case "int":
 						if(useFactor!=factorType.NOTUSEFACTOR)
-							dic.Add( item.Attributes[0].Value, (int)(ApplyFactor(float.Parse( item.InnerText ), currentFactor))); 
+							dic.Add( item.Attributes[0].Value, (int)(ApplyFactor(float.Parse( item.InnerText, CultureInfo.InvariantCulture ), currentFactor))); 
 						else
-							dic.Add( item.Attributes[0].Value, (int)float.Parse( item.InnerText )); 
+							dic.Add( item.Attributes[0].Value, (int)float.Parse( item.InnerText, CultureInfo.InvariantCulture )); 
 						break;
 	
 					case "float":
 						if(useFactor!=factorType.NOTUSEFACTOR)
-							dic.Add( item.Attributes[0].Value, ApplyFactor(float.Parse( item.InnerText ), currentFactor)); 
+							dic.Add( item.Attributes[0].Value, ApplyFactor(float.Parse( item.InnerText, CultureInfo.InvariantCulture ), currentFactor)); 
 						else
-							dic.Add( item.Attributes[0].Value, float.Parse( item.InnerText ));
+							dic.Add( item.Attributes[0].Value, float.Parse( item.InnerText, CultureInfo.InvariantCulture ));
 						break;
 	
 					case "point":
-						valueX = float.Parse(item.InnerText.Split(',')[0]);
-						valueY = float.Parse(item.InnerText.Split(',')[1]);
+						valueX = float.Parse(item.InnerText.Split(',')[0], CultureInfo.InvariantCulture);
+						valueY = float.Parse(item.InnerText.Split(',')[1], CultureInfo.InvariantCulture);
 	
 						if(useFactor == factorType.USEFACTOR_CUSTOM_CENTER_DIST)
 						{
 							// Centre-pivot points become offsets from screen centre; Y is flipped
-							// against a 480-unit design height. currentFactor is not set by
-							// centerPivot, so it holds whatever the previous item left.
+							// against a 480-unit design height. centerPivot sets currentFactor
+							// to the Y factor.
 							valueX = valueX*xfactor - ResolutionHelper.screenWidth/2f;
 							valueY = (480f-valueY)*currentFactor - ResolutionHelper.screenHeight/2f;
 						}
@@ -195,8 +196,8 @@ public class Vars
 						break;
 	
 					case "size":
-						sizeX = float.Parse(item.InnerText.Split(',')[0]);
-						sizeY = float.Parse(item.InnerText.Split(',')[1]);
+						sizeX = float.Parse(item.InnerText.Split(',')[0], CultureInfo.InvariantCulture);
+						sizeY = float.Parse(item.InnerText.Split(',')[1], CultureInfo.InvariantCulture);
 						if(useFactor!=factorType.NOTUSEFACTOR)
 						{
 							sizeX = ApplyFactor(sizeX, GetXfactor());
@@ -208,10 +209,10 @@ public class Vars
 					case "rect":
 					
 						tmp_str = item.InnerText.Split(',');
-						valueX = float.Parse(tmp_str[0]);
-						valueY = float.Parse(tmp_str[1]);
-						sizeX = float.Parse(tmp_str[2]);
-						sizeY = float.Parse(tmp_str[3]);
+						valueX = float.Parse(tmp_str[0], CultureInfo.InvariantCulture);
+						valueY = float.Parse(tmp_str[1], CultureInfo.InvariantCulture);
+						sizeX = float.Parse(tmp_str[2], CultureInfo.InvariantCulture);
+						sizeY = float.Parse(tmp_str[3], CultureInfo.InvariantCulture);
 	
 					
 						if(useFactor == factorType.USEFACTOR_CUSTOM_CENTER_DIST)
@@ -253,8 +254,8 @@ public class Vars
 	
 					case "range":
 						tmp_str = item.InnerText.Split(',');
-						valueX = float.Parse( tmp_str[0]);
-						valueY = float.Parse(tmp_str[1]);
+						valueX = float.Parse( tmp_str[0], CultureInfo.InvariantCulture);
+						valueY = float.Parse(tmp_str[1], CultureInfo.InvariantCulture);
 						
 						if(useFactor!=factorType.NOTUSEFACTOR)
 						{
@@ -276,7 +277,7 @@ public class Vars
 					case "font":
 						// Font values are written as name:size; only the size is scaled.
 						tmp_str = item.InnerText.Split(':');
-						valueY = float.Parse(tmp_str[1]);
+						valueY = float.Parse(tmp_str[1], CultureInfo.InvariantCulture);
 						
 						if(useFactor!=factorType.NOTUSEFACTOR)
 						{
@@ -347,6 +348,7 @@ public class Vars
 		else if(factorStr.Equals("centerPivot"))
 		{	
 			useFactor = factorType.USEFACTOR_CUSTOM_CENTER_DIST;
+			currentFactor = yfactor;
 		}
 		else if(factorStr[0]== '@')
 		{
@@ -358,12 +360,12 @@ public class Vars
 			{
 				// Custom form is @x or @x,y, e.g. "@2,1.5" scales X by 2 and Y by 1.5.
 				string[] tmp = factorStr.Split(',');
-				currentFactor = float.Parse(tmp[0]);
-				currentFactorY = float.Parse(tmp[1]);
+				currentFactor = float.Parse(tmp[0], CultureInfo.InvariantCulture);
+				currentFactorY = float.Parse(tmp[1], CultureInfo.InvariantCulture);
 			}
 			else
 			{
-				currentFactor = float.Parse(factorStr);
+				currentFactor = float.Parse(factorStr, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -651,7 +653,7 @@ public class Vars
 				float[] intArr = new float[strArr.Length];
 				for(int i=0; i<strArr.Length;i++)
 				{
-					intArr[i] = float.Parse(strArr[i]);
+					intArr[i] = float.Parse(strArr[i], CultureInfo.InvariantCulture);
 				}
 				dic.Remove(key);
 				dic.Add(key, intArr);
