@@ -758,8 +758,9 @@ public class WhatHasChangedScene : GameScene {
 
     void ResetSpritePool() {
         foreach (UITexture sprite in spritePool) {
-            // The textures are destroyed when a sprite is recycled, so the next level reloads them
-            // and cannot reuse them.
+            // The textures are destroyed when a sprite is recycled and dropped from the cache, so
+            // the next level reloads them and cannot reuse them.
+            DropFromTextureCache(sprite.mainTexture);
             Destroy(sprite.mainTexture);
             Destroy(sprite.material);
             if (sprite.gameObject.activeSelf) {
@@ -767,6 +768,21 @@ public class WhatHasChangedScene : GameScene {
             }            
         }
         indexSpritePool = 0;
+    }
+
+    private void DropFromTextureCache(Texture tex) {
+        if (tex == null) {
+            return;
+        }
+        List<string> keys = new List<string>();
+        foreach (KeyValuePair<string, Texture2D> pair in loadedTexturesDic) {
+            if (pair.Value == tex) {
+                keys.Add(pair.Key);
+            }
+        }
+        foreach (string key in keys) {
+            loadedTexturesDic.Remove(key);
+        }
     }
 
     void ResetGlowPool() {
