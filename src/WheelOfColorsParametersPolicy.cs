@@ -98,7 +98,7 @@ public class WheelOfColorsParametersPolicy : ParametersPolicy
 		}
 
 		ColorSequence currentColorSequence = null;
-		for(; totalWrongAnswers > 0; totalWrongAnswers -- )
+		for( int remainingWrongAnswers = totalWrongAnswers; remainingWrongAnswers > 0; remainingWrongAnswers -- )
 		{
 			// Each wrong type is removed once drawn, so a type appears at most once per round.
 			// total_wrong_answers_range must therefore never yield more than the types on offer
@@ -239,11 +239,12 @@ public class WheelOfColorsParametersPolicy : ParametersPolicy
 
 		Logger.Info( infoString );
 
-        // Order matters. The flip, broken-segment and shuffle factors scale the running total
+        // Order matters. The phase-diff, flip, broken-segment and shuffle factors scale the running total
         // built so far, while the others add flat amounts. For example, a segments factor of 2
         // with flipFactor 0.5 gives 3, and shuffle then scales all the terms summed before it.
         float factor = 0;
         factor += segmentsFactor;
+        factor += factor * phaseDiffFactor;
         factor += factor * flipFactor;
         factor += factor * brokenSegmentsFactor;
         factor += wrongAnswersFactor;
