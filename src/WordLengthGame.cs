@@ -189,7 +189,8 @@ public class WordLengthGame : MiniGame {
 				// falls in [MIN, MAX].
 				firstLength = MIN_LEVLEL_WORD_LENGTH + Random.Range(0, MAX_LEVEL_WORD_LENGTH - MIN_LEVLEL_WORD_LENGTH);
 				secondLength = totalLengthNeeded - firstLength;
-				if (firstLength >= MIN_LEVLEL_WORD_LENGTH && secondLength >= MIN_LEVLEL_WORD_LENGTH && firstLength <= MAX_LEVEL_WORD_LENGTH && secondLength <= MAX_LEVEL_WORD_LENGTH) {
+				if (firstLength >= MIN_LEVLEL_WORD_LENGTH && secondLength >= MIN_LEVLEL_WORD_LENGTH && firstLength <= MAX_LEVEL_WORD_LENGTH && secondLength <= MAX_LEVEL_WORD_LENGTH
+					&& totalWordsLeftPerLength[firstLength] > 0 && totalWordsLeftPerLength[secondLength] > (secondLength == firstLength ? 1 : 0)) {
 					break;
 				}
 			}
