@@ -71,7 +71,7 @@ public class WordManager {
             string wordStr = TextManager.TranslateForWordGames(allItemIDs[i]);
             // Hyphens become spaces so hyphenated names split into separate words; ampersands and
             // apostrophes are removed.
-            wordStr = wordStr.Replace("-", " ").Replace("&", string.Empty).Replace("&amp; ", string.Empty).Replace("'", string.Empty).Replace("&amp;", string.Empty);//in French, names like "atlas-mag-spell" need to be split into their own words.
+            wordStr = wordStr.Replace("-", " ").Replace("&amp; ", string.Empty).Replace("&amp;", string.Empty).Replace("&", string.Empty).Replace("'", string.Empty);//in French, names like "atlas-mag-spell" need to be split into their own words.
 
             // Only whole names longer than MIN_LENGTH are split; the words inside can still be
             // shorter.
