@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Brimenex.Resources;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,12 +47,12 @@ namespace ZENLALIA.Content
 		public int XPInsaneMid { get { return Convert.ToInt32(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_XPCalc_insaneMid, "0")); } }
 		public int XPInsaneHigh { get { return Convert.ToInt32(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_XPCalc_insaneHigh, "0")); } }
 
-		public float XPFlawlessFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_XPCalc_flawless_factor, "1.0")); } }
-		public float XPWorkoutFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_XPCalc_workout_factor, "1.0")); } }
-		public float XPDailyBoostFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_XPCalc_dailyboost_factor, "1.0")); } }
+		public float XPFlawlessFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_XPCalc_flawless_factor, "1.0"), CultureInfo.InvariantCulture); } }
+		public float XPWorkoutFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_XPCalc_workout_factor, "1.0"), CultureInfo.InvariantCulture); } }
+		public float XPDailyBoostFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_XPCalc_dailyboost_factor, "1.0"), CultureInfo.InvariantCulture); } }
 
-		public float TokenWorkoutFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_TokenCalc_workout_factor, "1.0")); } }
-		public float TokenDailyBoostFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_TokenCalc_dailyboost_factor, "1.0")); } }
+		public float TokenWorkoutFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_TokenCalc_workout_factor, "1.0"), CultureInfo.InvariantCulture); } }
+		public float TokenDailyBoostFactor { get { return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.kRuntimeVar_TokenCalc_dailyboost_factor, "1.0"), CultureInfo.InvariantCulture); } }
 		/// <summary>
 		/// The variable is a comma list indexed by skill rank; the fallback gives four entries.
 		/// </summary>
@@ -70,30 +71,30 @@ namespace ZENLALIA.Content
 		{
 			var timeModeStr = _timeMode ? "timed" : "untimed";
 
-			float min = Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetTokenCalcMinFactor(timeModeStr), "1.0"));
-			float max = Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetTokenCalcMaxFactor(timeModeStr), "1.0"));
+			float min = Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetTokenCalcMinFactor(timeModeStr), "1.0"), CultureInfo.InvariantCulture);
+			float max = Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetTokenCalcMaxFactor(timeModeStr), "1.0"), CultureInfo.InvariantCulture);
 			return new Pair<float, float>(min, max);
 		}
 
 		public float GetXPFactorForInsaneMode(bool _insaneMode)
 		{
 			var insane = _insaneMode ? "insane" : "normal";
-			return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetXPCalcFactor(insane), "1.0"));
+			return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetXPCalcFactor(insane), "1.0"), CultureInfo.InvariantCulture);
 		}
 
 		public IPair<float, float> GetXPFactorsForTimeMode(bool _timeMode)
 		{
 			var timeModeStr = _timeMode ? "timed" : "untimed";
 
-			float min = Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetXPCalcMinFactor(timeModeStr), "1.0"));
-			float max = Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetXPCalcMaxFactor(timeModeStr), "1.0"));
+			float min = Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetXPCalcMinFactor(timeModeStr), "1.0"), CultureInfo.InvariantCulture);
+			float max = Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetXPCalcMaxFactor(timeModeStr), "1.0"), CultureInfo.InvariantCulture);
 			return new Pair<float, float>(min, max);
 		}
 
 		public float GetTokenFactorForInsaneMode(bool _insaneMode)
 		{
 			var insane = _insaneMode ? "insane" : "normal";
-			return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetTokenCalcFactor(insane), "1.0"));
+			return Convert.ToSingle(m_runtimeVars.GetVar(ZENLALIARuleConsts.GetTokenCalcFactor(insane), "1.0"), CultureInfo.InvariantCulture);
 		}
 
 		public float GetXPFactorForSkillRank(SkillRank _skillRank)
@@ -201,7 +202,7 @@ namespace ZENLALIA.Content
 		// UTIL METHODS
 		// ========================================================
 
-		private List<float> UnserializeFloatList(string _serialized) { return _serialized.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList().ConvertAll(Convert.ToSingle); }
+		private List<float> UnserializeFloatList(string _serialized) { return _serialized.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList().ConvertAll(item => Convert.ToSingle(item, CultureInfo.InvariantCulture)); }
 
 		/// <summary>
 		/// Empty entries are skipped, so "1,,2" gives [1, 2]; a non-numeric entry throws.
