@@ -108,9 +108,10 @@ namespace ZENLALIA.Content
 				// multiple games, expecting multiple results (indexed)
 				for(int paramIdx=0; paramIdx<totalGames; ++paramIdx)
 				{
-					// _error is overwritten on every pass, so only the result of the last game
-					// decides whether an error is reported.
+					// Parsing stops at the first game that reports an error, so that error is
+					// the one reported.
 					GameResults gameRes = ParseMinigameResults(mode, timedMode, insaneGameMode, _params, paramIdx, out _error);
+					if(_error != null) break;
 					if(gameRes != null) gameResultsList.Add(gameRes);
 				}
 			}
@@ -142,7 +143,7 @@ namespace ZENLALIA.Content
 			string reactionParam = GetReactionFactorParam(_params, _index);
 
 			// ... and also check all of them
-			List<string> allParams = new List<string>() { minigameParam, flawlessParam, scoreParam, correctAnswersParam, wrongAnswersParam, bonusLevelParam, insaneRoundsParam, durationParam, difficultyRankParam, streakParam };
+			List<string> allParams = new List<string>() { minigameParam, flawlessParam, scoreParam, correctAnswersParam, wrongAnswersParam, bonusLevelParam, insaneRoundsParam, durationParam, difficultyRankParam, streakParam, accuracyParam, reactionParam };
 			for(int paramIdx=1; paramIdx<allParams.Count; ++paramIdx) // skip first one
 			{
 				string param = allParams[paramIdx];

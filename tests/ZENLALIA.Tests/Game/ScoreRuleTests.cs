@@ -143,9 +143,13 @@ namespace ZENLALIA.Tests.Game
 			Dictionary<string, string> withoutGameCount = Session(PlaySessionMode.QuickGame, 1);
 			AddGame(withoutGameCount, -1, "Directions", true, "1000");
 			withoutGameCount.Remove("total_games");
+			Dictionary<string, string> workoutWithoutFirstScore = Session(PlaySessionMode.CustomWorkout, 2);
+			AddGame(workoutWithoutFirstScore, 0, "Directions", true, string.Empty);
+			AddGame(workoutWithoutFirstScore, 1, "LabelIt", true, "700");
 
 			Assert.IsFalse(Run(withoutScore).Success);
 			Assert.IsFalse(Run(withoutGameCount).Success);
+			Assert.IsFalse(Run(workoutWithoutFirstScore).Success);
 			Assert.AreEqual(0, m_lum.GetResourceCount("tokens"));
 			Assert.AreEqual(0, m_lum.GameMetricsMgr.GetMetric<int>(GameScoreConsts.kTotal_games, 0));
 		}
