@@ -34,6 +34,7 @@ namespace ZENLALIA
 
         public void Destroy()
         {
+            TickHelper.RemoveReceiver(m_timeout);
             m_awardBonusCallback = null;
         }
 
