@@ -84,7 +84,7 @@ namespace ZENLALIA.Flow
 				Logger.Error("Parent object cannot be found, so Sprocket cannot be added to the scene");
 			}
 			// An existing child with this name is reused rather than creating a second sprocket.
-			Transform sprocketTransform = m_parentObject.transform.Find(m_name);
+			Transform sprocketTransform = String.IsNullOrEmpty(m_name) ? null : m_parentObject.transform.Find(m_name);
 			if (sprocketTransform != null)
 			{
 				// bring the sprocket from offscreen to onscreen and make sure it's visible (not transparent)
