@@ -65,16 +65,17 @@ namespace ZENLALIA.Flow
 			if(null == m_parentObject)
 			{
 				Logger.Error("Parent object cannot be found, so tutorial cannot be added to the scene. This could be an issue (probably not an issue if the scene or a panel was added in the meantime)");
+				return;
 			}
 			
 			// If the hand is a child of the parent, it has already been added
-			if(m_parentObject.transform.Find(m_name))
+			if(!String.IsNullOrEmpty(m_name) && m_parentObject.transform.Find(m_name))
 			{
 				return;
 			}
 			
 			// Search for a possible existing hand available in the scene
-			m_hand = GameObject.Find(m_name);
+			m_hand = String.IsNullOrEmpty(m_name) ? null : GameObject.Find(m_name);
 
 			if(null == m_hand)
 			{
