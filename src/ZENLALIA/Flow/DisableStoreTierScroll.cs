@@ -18,8 +18,10 @@ namespace ZENLALIA.Flow
 		{
 			
 			// A store item that cannot be found makes GameObject.Find return null, and the
-			// transform access then throws before the null check.
-			var scrollView = GameObject.Find(m_storeItem).transform.FindChild("store_btn").GetComponent<UIDragScrollView>();
+			// scroll view is then left as it is.
+			var storeItem = GameObject.Find(m_storeItem);
+			var storeBtn = storeItem != null ? storeItem.transform.FindChild("store_btn") : null;
+			var scrollView = storeBtn != null ? storeBtn.GetComponent<UIDragScrollView>() : null;
 			{
 				if (scrollView != null)
 				{
