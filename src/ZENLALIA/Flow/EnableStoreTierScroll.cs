@@ -17,8 +17,10 @@ namespace ZENLALIA.Flow
 		{
 			
 			// As in the disable action, looks up the store_btn child of the named item, and the
-			// null check covers only the component.
-			var scrollView = GameObject.Find(m_storeItem).transform.FindChild("store_btn").GetComponent<UIDragScrollView>();
+			// enable is skipped when the item, the button or the component is missing.
+			var storeItem = GameObject.Find(m_storeItem);
+			var storeBtn = storeItem != null ? storeItem.transform.FindChild("store_btn") : null;
+			var scrollView = storeBtn != null ? storeBtn.GetComponent<UIDragScrollView>() : null;
 			{
 				if (scrollView != null)
 				{
