@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using ValleRia.Actions;
@@ -413,8 +414,8 @@ namespace ZENLALIA.Flow  {
                     string value = _params[1];
 
                     // The stored type follows the text: INT is stored as int, DECIMAL as float,
-                    // anything else as the raw string. Convert uses the current culture, so the
-                    // decimal separator depends on the device.
+                    // anything else as the raw string. DECIMAL is parsed with the invariant
+                    // culture, so the decimal separator is a dot on every device.
                     switch (value.GetNumberType())
                     {
                         case NumberType.INT:
@@ -422,7 +423,7 @@ namespace ZENLALIA.Flow  {
                             break;
 
                         case NumberType.DECIMAL:
-                            ValleRia.Core.SW.Storage.Set(key, Convert.ToSingle(value));
+                            ValleRia.Core.SW.Storage.Set(key, Convert.ToSingle(value, CultureInfo.InvariantCulture));
                             break;
                         
                         case NumberType.NOT_A_NUMBER:
