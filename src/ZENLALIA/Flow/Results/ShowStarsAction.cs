@@ -59,7 +59,7 @@ namespace ZENLALIA.Flow.Results
 			float initialDelay = GetAnimDelay();
 
 			// Determine the timings
-			for(int i = 0; i < m_completeStars + 1; ++i)
+			for(int i = 0; i < m_completeStars; ++i)
 			{
 				UISprite star = m_stars[i];
 				if(star.gameObject.activeSelf)
