@@ -247,7 +247,7 @@ namespace ZENLALIA.Flow
             // Composite results animate every skill, starting from the session's initial snapshot
             // so the whole session's progress is shown.
             IList<string> skillList = MinigameInfo.AllSkills;
-            animAction.Add(m_actionFactory.CreateSetXPBar(PreviousXP));
+            animAction.Add(m_actionFactory.CreateSetXPBar(ValleRia.Application.ServicesByType.GetService<IProgressStatsProvider>().XP - EarnedResourceInComposite(m_stateChange, "xp")));
 
             // show the game and set it to their prior position (on the scale N-Z) 
             animAction.Add(m_actionFactory.CreateInstantSlideActions(skillList, m_skillSliders, InitialCategoryIndices));
