@@ -366,8 +366,8 @@ namespace ZENLALIA.Flow
 				// 84 gives 1.4; the thresholds below are in these units.
 				float deltaPercent = delta / 60f;
 				// Several minigames sharing one primary skill write the same key, so the
-				// dictionary holds one entry per skill while the checks below compare against the
-				// number of minigames.
+				// dictionary holds one entry per skill and the checks below compare against the
+				// number of skills.
 				skillIndexDeltas[ skillCategory ] = deltaPercent;
 			}
 			
@@ -375,8 +375,8 @@ namespace ZENLALIA.Flow
 			float greatlyImprovedIndices = 0;
 			foreach( KeyValuePair<string, float> pair in skillIndexDeltas )
 			{
-				// Counts are compared to the minigame count, so when two games share a skill the
-				// count can fall short and no trained-skills weight is set.
+				// Counts are compared to the number of distinct skills, so games sharing a skill
+				// are counted once.
 				if( pair.Value > 1.1f )
 				{
 					moderatelyImprovedIndices += 1;
@@ -390,11 +390,11 @@ namespace ZENLALIA.Flow
 			
 			// Greatly improved implies moderately improved, so the greater weight is tested first;
 			// when neither holds the key is left out of the dictionary.
-			if( greatlyImprovedIndices == _minigames.Count ) //All greatly improved
+			if( greatlyImprovedIndices == skillIndexDeltas.Count ) //All greatly improved
 			{
 				_weights[ ImportantResultAttribute.SkillsTrainedEquallyWell ] = WEIGHT_ALL_INDICES_TRAINED_GREATLY;
 			}
-			else if( moderatelyImprovedIndices == _minigames.Count ) //All moderately improved
+			else if( moderatelyImprovedIndices == skillIndexDeltas.Count ) //All moderately improved
 			{
 				_weights[ ImportantResultAttribute.SkillsTrainedEquallyWell ] = WEIGHT_ALL_INDICES_TRAINED_WELL;
 			}
