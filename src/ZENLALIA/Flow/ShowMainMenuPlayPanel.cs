@@ -20,9 +20,10 @@ namespace ZENLALIA.Flow
 
 		protected override void ExecuteNow()
 		{
-            // GameObject.Find gives null for a missing name and GetComponent then throws; the null
-            // test covers only a missing component.
-            MainMenuPlayPanel panel = GameObject.Find(m_playPanelName).GetComponent<MainMenuPlayPanel>();
+            // GameObject.Find gives null for a missing name; the null
+            // test covers both a missing object and a missing component.
+            GameObject panelObject = GameObject.Find(m_playPanelName);
+            MainMenuPlayPanel panel = panelObject != null ? panelObject.GetComponent<MainMenuPlayPanel>() : null;
             // Skipped when the panel is already shown, so calling it twice does not reopen it.
             if (panel != null && !panel.Shown)
 		    {
