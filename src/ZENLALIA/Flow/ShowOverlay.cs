@@ -296,6 +296,10 @@ namespace ZENLALIA.Flow
 			if (UICamera.mainCamera == null || UICamera.mainCamera.transform == null)
 			{
 				Logger.Error(string.Format("UICamera.mainCamera is null. Cannot create overlay over '{0}'.", m_objectID));
+				if (m_excludeObjectChildren)
+				{
+					SetChildrenActive(objectToAdjustTo.transform, true);
+				}
 				return false;
 			}
 
