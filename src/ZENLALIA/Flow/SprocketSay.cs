@@ -131,7 +131,7 @@ namespace ZENLALIA.Flow
 			
 			// if the duration is zero then it means we want the bubble to remain on screen until
 			// another action hides it.
-			if(GetDuration() == TimeSpan.Zero)
+			if(m_duration == TimeSpan.Zero)
 			{
 				Finish();
 			}
