@@ -370,7 +370,7 @@ namespace ZENLALIA.Flow {
             );
 
             return new SequencialCompositeAction(
-                new ConcurrentCompositeAction(
+                new SequencialCompositeAction(
                     // show explanation panel and very limited highlighting of the excluded button
                     TutorialHandActionFactory.GetHideHand(),
                     ActionFactory.CreateUpdateTutorialFlag(TutorialSection.PetbotPanelPrompt),
