@@ -27,6 +27,7 @@ namespace ZENLALIA.Flow
 			{
 				SetupReferences();
 				StopAnimation();
+				Finish();
 			}
 			else
 			{
