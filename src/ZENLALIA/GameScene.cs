@@ -989,8 +989,8 @@ namespace ZENLALIA
       if(data == null)
         return;
       
-      // Only one pending touch payload is kept. A second call before the delay runs replaces it,
-      // and both callbacks then see the newer data.
+      // The latest touch payload is kept, while each delayed callback receives the data of its
+      // own call.
       correctWrongData = data;
       
       object outcome; 
@@ -1003,10 +1003,10 @@ namespace ZENLALIA
       }
       
       if (corrAns) {
-        CallFunc(ManageDelayedCorrectTouch_, manageTouchDelay);
+        CallFunc(() => ManageDelayedCorrectTouch(data), manageTouchDelay);
       }
       else {
-        CallFunc(ManageDelayedWrongTouch_, manageTouchDelay);
+        CallFunc(() => ManageDelayedWrongTouch(data), manageTouchDelay);
       }
     }
     
