@@ -49,6 +49,7 @@ namespace ZENLALIA {
 			StopCountdown();
 			StopSpinningWheel();
 			HideLights();
+			m_status = SpinStatus.None;
 		}
 
 		// Implementation
