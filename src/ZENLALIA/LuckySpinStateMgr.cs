@@ -270,7 +270,7 @@ namespace ZENLALIA
 
         /// <summary>
         /// m_prize is overwritten even when the stored prize is not yet known. The success path
-        /// below requires IsValid, while the shortcut above requires IsKnown.
+        /// below requires a valid prize that is not collected, the shortcut above IsKnown.
         /// </summary>
         void RequestPrize( IAction _onSuccess = null, IAction _onFailure = null )
         {
@@ -289,7 +289,7 @@ namespace ZENLALIA
             {
                 LuckySpinPrizeInfo newLuckySpinPrize = LuckySpinUtils.GetPrize();
 
-                if ( newLuckySpinPrize.IsValid )
+                if ( newLuckySpinPrize.IsValid && !newLuckySpinPrize.Collected )
                 {
                     m_prize = newLuckySpinPrize;
                     SetState( LuckySpinState.PrizeKnown );

@@ -68,6 +68,28 @@ namespace ZENLALIA.Tests.Game
 			Assert.IsFalse(spin.CanSpinNow);
 		}
 
+		/// <summary>
+		/// The next spin after a collected prize, when the server refuses the draw (it has no
+		/// wheel): the collected prize is no drawn prize, so the wheel does not spin.
+		/// </summary>
+		[Test]
+		public void ARefusedDrawAfterACollectedPrizeFails()
+		{
+			m_server = Program.StartServer();
+			Luminus lum = GameTestSetup.StartOnline(m_server);
+			GameTestSetup.StartEnergy();
+			LocalGameServer.Account account = m_server.GetAccount(lum.UserToken);
+			account.Metrics[LuckySpinConsts.kPrizeMetric] = "collected#1000000000";
+			LuckySpinStateMgr spin = StartSpin();
+			LuminusTestSetup.WaitUntil(() => spin.CurrentState == LuckySpinState.WheelKnown, "the wheel");
+			Assert.IsTrue(LuckySpinUtils.GetPrize().Collected);
+
+			account.Metrics.Remove(LuckySpinConsts.kWheelMetric);
+			LuminusTestSetup.RunAndWait<PrizeRequestFailed>(spin, () => spin.HandleSpinPressed());
+
+			Assert.AreNotEqual(LuckySpinState.PrizeKnown, spin.CurrentState);
+		}
+
 		[Test]
 		public void OfflineNoPrizeCanBeDrawn()
 		{
