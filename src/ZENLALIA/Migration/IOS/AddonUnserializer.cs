@@ -71,8 +71,7 @@ namespace ZENLALIA.Migration.IOS
 			var addonSpents = listValues[indexAddonSpent];
 			var addonEarneds = listValues[indexAddonEarned];
 
-			// An empty value slot, as in "|tokens:0|", makes Unserialize throw on the missing
-			// count, failing the whole ReadAll.
+			// An empty value slot, as in "|tokens:0|", reads as a zero count.
 			var addonSpentsPer = new List<string>(addonSpents.Split(','));
 			foreach (var addonSpent in addonSpentsPer)
 			{
@@ -128,7 +127,7 @@ namespace ZENLALIA.Migration.IOS
 		public static ResSnip Unserialize(string _serialized)
 		{
 			var parts = _serialized.Split(':');
-			var snip = new ResSnip(parts[0], Convert.ToInt32(parts[1]));
+			var snip = new ResSnip(parts[0], parts.Length > 1 ? Convert.ToInt32(parts[1]) : 0);
 			return snip;
 		}
 	}
