@@ -126,7 +126,10 @@ namespace ZENLALIA.Migration
 					else
 					{
 						LogInfo("No error. Will call HandleSuccess()");
-						// The timeout is not removed here, unlike the failure path.
+						// The listener and timeout are removed here, as in the failure path.
+						LuminusDispatchProxy.Instance
+							.RemoveListener(commandExecReceiver);
+						TickHelper.RemoveReceiver(timeout);
 						HandleSuccess(true);
 					}
 				});
@@ -134,6 +137,8 @@ namespace ZENLALIA.Migration
 			// If no update arrives within 5 seconds the migration fails with a timeout.
 			timeout = TickHelper.SetTimeout(TimeSpan.FromSeconds(5), (dt) =>
 				{
+					LuminusDispatchProxy.Instance
+						.RemoveListener(commandExecReceiver);
 					HandleFailure(MigrationError.Type.ActionTimeout, "Timeout: metric failed to update within the allowed period.", true);
 				});
 			// Sent last so the listener and timeout are in place before the reply can arrive.
