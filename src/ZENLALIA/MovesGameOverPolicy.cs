@@ -13,6 +13,7 @@ namespace ZENLALIA
     public class MovesGameOverPolicy : EventDispatcher, IGameOverPolicy
     {
         private int m_maxMoves;
+        private int m_baseMaxMoves;
         private int m_maxInsaneMoves;
 
         private int m_extraAllowedMoves;
@@ -24,6 +25,7 @@ namespace ZENLALIA
         /// </summary>
         public MovesGameOverPolicy(int _maxLevel, int _maxInsaneMoves)
         {
+            m_baseMaxMoves = _maxLevel;
             m_maxMoves = _maxLevel;
             m_maxInsaneMoves = _maxInsaneMoves;
             Reset();
@@ -32,6 +34,7 @@ namespace ZENLALIA
         private void Reset()
         {
             m_playedMoves = 0;
+            m_maxMoves = m_baseMaxMoves;
             m_insaneMode = false;
             m_extraAllowedMoves = 0;
         }
