@@ -58,11 +58,14 @@ namespace ZENLALIA.Perks.Display
 			
 			MaxUseTuple tuple = candidates[0];
 			
-			// The count goes up only when the notification is allowed, so blocked calls do not use
-			// up the limit.
+			// The count goes up only when a notification is shown, so blocked or silenced calls do
+			// not use up the limit.
 			if( CheckMaxUsesOK(_perkID, tuple) )
 			{
-				IncreaseCurrentUses(_perkID, tuple);
+				if(tuple.NotifType != NotificationType.None)
+				{
+					IncreaseCurrentUses(_perkID, tuple);
+				}
 				return tuple.NotifType;
 			}
 			else
