@@ -115,16 +115,17 @@ namespace ZENLALIA.Perks
 			return GetMostSignificantResult(results);
 		}
 	
-		//Returns the first result that was actually processed ('allow' or 'don't allow'); otherwise 'unprocessed'
+		//Returns the first result that was actually processed ('allow', 'don't allow' or 'blocked'); otherwise 'unprocessed'
 		private RandomUseCalcResult GetMostSignificantResult(IList<PerkEffectRandomUse> _results)
 		{
-			// Order matters: an earlier Allowed or NotAllowed wins over any later entry, and
-			// Unprocessed entries are skipped.
+			// Order matters: an earlier Allowed, NotAllowed or Blocked wins over any later entry,
+			// and Unprocessed entries are skipped.
 			foreach(PerkEffectRandomUse item in _results)
 			{
 				RandomUseCalcResult result = item.RandomUseResult;
 				if( result == RandomUseCalcResult.Allowed 
-				|| 	result == RandomUseCalcResult.NotAllowed )
+				|| 	result == RandomUseCalcResult.NotAllowed
+				|| 	result == RandomUseCalcResult.Blocked )
 				{
 					return result;
 				}
