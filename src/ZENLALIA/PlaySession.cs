@@ -78,9 +78,8 @@ namespace ZENLALIA
 			SkillRank rank = GetSkillRank(CurrentGame);
 
 			DifficultyConfigFactory factory = GetDifficultyConfigFactory();
-			// Changing difficulty also resets the mode to QuickGame, whatever mode the session
-			// had.
-			m_sessionConfig = new SessionConfig(_difficultyType, PlaySessionMode.QuickGame);
+			// Changing difficulty keeps whatever mode the session had.
+			m_sessionConfig = new SessionConfig(_difficultyType, m_sessionConfig.SessionMode);
 			m_difficultyConfig = factory.CreateConfig(m_sessionConfig.DifficultyType, rank);
 			m_coreVarProvider = factory.CoreVarProvider;
 		}
@@ -273,8 +272,8 @@ namespace ZENLALIA
         {
             get
             {
-                // With an index of -1 in NotStarted this reads index 0; in Complete with the index
-                // past the end, m_games[index] throws.
+                // With an index of -1 in NotStarted this reads index 0; in Complete the index is
+                // capped at the last game.
                 int index = 0;
                 switch (CurrentState)
                 {
@@ -285,7 +284,7 @@ namespace ZENLALIA
                         index = m_currentIndex;
                         break;
                     case PlaySessionState.Complete:
-                        index = m_currentIndex; 
+                        index = System.Math.Min(m_currentIndex, m_games.Count - 1); 
                         break;
                 }
 				
