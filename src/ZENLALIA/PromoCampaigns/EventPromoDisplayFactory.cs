@@ -31,7 +31,7 @@ namespace ZENLALIA.PromoCampaigns {
                 case "free_energy":
                     return GetFreeEnergy(_event, _force);
                 case "unlucky13":
-                    return new ShowUnlucky13PromoPanel(_event);
+                    return GetUnlucky13Promotion(_event, _force);
             }
             // Unknown types show nothing and are not marked complete, so the event stays pending.
             Logger.Error("Unknown display type: " + _event.DisplayActionType + " for promo event: " + _event.EventID);
