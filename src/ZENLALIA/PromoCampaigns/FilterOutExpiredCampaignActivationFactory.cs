@@ -42,7 +42,7 @@ namespace ZENLALIA.PromoCampaigns {
                 if (offer.OfferID == activateOffer.OfferID) {
                     // For example, with a one-day window, an offer that expired at 10:00 is
                     // blocked while the last access is before 10:00 the next day.
-                    bool hasExpiredTooRecently = (offer.ExpirationDate + m_recencyDuration) > LastAccess;
+                    bool hasExpiredTooRecently = (LastAccess - offer.ExpirationDate) < m_recencyDuration;
                     if (hasExpiredTooRecently) {
                         Logger.Info("Offer " + offer + " has expired recently. (" + offer.ExpirationDate + ") We will not activate it again for " + m_recencyDuration);
                         return true;
