@@ -454,7 +454,7 @@ namespace ZENLALIA.PromoCampaigns
         }
 
         // Offers pass through the service-registered display filter. Expiring promo events are
-        // always shown.
+        // shown while at least a second remains before they expire.
         if ( CurrentPromo is Offer )
         {
           shouldDisplay = ValleRia.Application.ServicesByID
@@ -463,7 +463,7 @@ namespace ZENLALIA.PromoCampaigns
         }
         else if( CurrentPromo is ExpiringPromoEvent )
         {
-          shouldDisplay = true;
+          shouldDisplay = OfferUtils.TimeToExpiration( CurrentPromo, SW.LastAccessProvider, m_initialTime ).TotalSeconds >= 1;
         }
       }
 
@@ -494,6 +494,7 @@ namespace ZENLALIA.PromoCampaigns
       }
 
       // Schedule modification of promo information.
+      if ( CurrentPromo == oldPromo )
       ( new SequencialCompositeAction(
         new Delay( SLIDE_DUR ),
         new DelegateAction(ShowCurrentPromoInfo)
