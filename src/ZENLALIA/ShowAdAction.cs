@@ -33,12 +33,11 @@ namespace ZENLALIA
             // If no ad will display, the step finishes at once instead of waiting for events.
             if (result.WillDisplay == false)
             {
+                ServicesByType.GetService<IAdPublisher>().RemoveListener(this);
                 Finish();
             }
 
-            // The listener is removed right after the display request. Events sent later, after
-            // the ad closes, reach notify only if they arrive before this line.
-            ServicesByType.GetService<IAdPublisher>().RemoveListener(this);
+            // Otherwise the listener stays until a result, skip or stop event finishes the step.
         }
 
         public void notify(Event _event)
@@ -49,15 +48,18 @@ namespace ZENLALIA
                 // A failed show result does not finish the step.
                 if (resultEvent.Success)
                 {
+                    ServicesByType.GetService<IAdPublisher>().RemoveListener(this);
                     Finish();
                 }
             }
             else if(_event.type == "AdSkip")
             {
+	            ServicesByType.GetService<IAdPublisher>().RemoveListener(this);
 	            Finish();
             }
 			else if (_event.type == "AdShowAttemptStopped")
 			{
+				ServicesByType.GetService<IAdPublisher>().RemoveListener(this);
 				Finish();
 			}
         }
