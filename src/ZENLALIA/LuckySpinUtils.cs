@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Brimenex.Core;
 using Brimenex.Resources;
 using ValleRia.Utils.Date;
@@ -68,7 +69,7 @@ namespace ZENLALIA
             string spinInterval = Luminus.Instance.GetRuntimeEnvironmentVar("lucky_spin_interval_minutes", defaultTime.ToString());
             try
             {
-                return TimeSpan.FromMinutes( Convert.ToDouble( spinInterval ));
+                return TimeSpan.FromMinutes( Convert.ToDouble( spinInterval, CultureInfo.InvariantCulture ));
             }
             catch( Exception )
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Brimenex.Core;
 using ValleRia.Ads;
@@ -292,10 +293,10 @@ namespace ZENLALIA
 		    double defaultOdds = 0.5;
 		    string result = Luminus.Instance.GetRuntimeEnvironmentVar(
 				string.Format(kPlatformInterstitialOdds, SW.CurrentPlatformName),
-				Luminus.Instance.GetRuntimeEnvironmentVar(kGlobalInterstitialOdds, defaultOdds.ToString()));
+				Luminus.Instance.GetRuntimeEnvironmentVar(kGlobalInterstitialOdds, defaultOdds.ToString(CultureInfo.InvariantCulture)));
 			try
 			{
-				return Convert.ToDouble(result);
+				return Convert.ToDouble(result, CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{
