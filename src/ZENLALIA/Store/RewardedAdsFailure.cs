@@ -5,10 +5,10 @@ namespace ZENLALIA.Store
 	public class RewardedAdsFailure : Event
 	{
 		/// <summary>
-		/// The id and base name match RewardedAdsSuccess, so listeners matching by id cannot tell
-		/// the two apart.
+		/// The id and base name are distinct from RewardedAdsSuccess, so listeners matching by id
+		/// can tell the two apart.
 		/// </summary>
-		public const string EVENT_ID = "RewardedAdsSuccess";
+		public const string EVENT_ID = "RewardedAdsFailure";
 
 		private int m_shown;
 		private int m_total;
@@ -16,7 +16,7 @@ namespace ZENLALIA.Store
 		/// <summary>
 		/// Shown and total are kept as given, with no range check.
 		/// </summary>
-		public RewardedAdsFailure(int _shown, int _total, string _reward) : base("RewardedAdsSuccess")
+		public RewardedAdsFailure(int _shown, int _total, string _reward) : base(EVENT_ID)
 		{
 			m_shown = _shown;
 			m_total = _total;
