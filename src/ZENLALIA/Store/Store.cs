@@ -97,7 +97,8 @@ namespace ZENLALIA.Store {
 		}
 
 		public void BuyIAP(Product _product) {
-			string itemID = ZENLALIALumHelper.Instance.GetResourceByIapProductID(_product.ProductId).Name;
+			Brimenex.Resources.GameResource resource = _product != null ? ZENLALIALumHelper.Instance.GetResourceByIapProductID(_product.ProductId) : null;
+			string itemID = resource != null ? resource.Name : string.Empty;
 
 			if(!CanBuyIAP(_product)) {
 				DispatchEvent(new UnlockNotAllowed(itemID));
