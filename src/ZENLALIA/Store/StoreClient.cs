@@ -100,7 +100,8 @@ namespace ZENLALIA.Store {
 			}
 
 			if(!m_store.CanBuyIAP(_product)) {
-				UnlockNotAllowed unlockNotAllowed = new UnlockNotAllowed(ZENLALIALumHelper.Instance.GetResourceByIapProductID(_product.ProductId).Name);
+				var notAllowedResource = ZENLALIALumHelper.Instance.GetResourceByIapProductID(_product.ProductId);
+				UnlockNotAllowed unlockNotAllowed = new UnlockNotAllowed(notAllowedResource != null ? notAllowedResource.Name : _product.ProductId);
 				m_actionProvider.GetUnlockNotAllowed(unlockNotAllowed).Execute();
 				DispatchEvent(unlockNotAllowed);
 				return;
