@@ -80,7 +80,7 @@ namespace ZENLALIA {
 			SW.TickAgent.AddListener(this);
 			
 			// Continues from the current z angle so a new spin does not jump.
-			m_currentRot = m_wheel.transform.localEulerAngles.z;
+			m_currentRot = -m_wheel.transform.localEulerAngles.z;
 			
 			m_decelerateAction = new SequencialCompositeAction(
 				new Delay(CONST_SPEED_DUR_SEC),
