@@ -1807,7 +1807,7 @@ namespace ZENLALIA
 			details.TotalAdsForReward = _totalAdsForReward;
 			details.CurrentAdIndex = _adIndex;
 		}
-		DDNAAnalytics.AdEvent("AdDisplaySuccess", details);
+		DDNAAnalytics.AdEvent("AdSkipped", details);
 	}
 
 	public void AdDisplayAttemptsStopped(string _placementID, string _networkID, string _rewardID = null, int _totalAdsForReward = 0, int _adIndex = 0)
@@ -1831,7 +1831,7 @@ namespace ZENLALIA
 			details.TotalAdsForReward = _totalAdsForReward;
 			details.CurrentAdIndex = _adIndex;
 		}
-		DDNAAnalytics.AdEvent("AdDisplayAttemptsStopped", details);
+		DDNAAnalytics.AdEvent("AdWillRetry", details);
 	}
 	
 	void NotEnoughAdsForEnergyRefill(int _totalAds, string _placementID, string _rewardID, int _maxRetryCycles)
