@@ -219,7 +219,7 @@ namespace ZENLALIA
             }
             string result = "{" + String.Format("\"id\": \"{0}\", \"name\": \"{1}\", \"email\": \"{2}\"",
                                              m_manager.UserID,
-                                             m_manager.GetDisplayName(),
+                                             EscapeJsonString(m_manager.GetDisplayName()),
                                              email) + "}";
             return result;
         }
@@ -268,6 +268,14 @@ namespace ZENLALIA
         private string GetPictureURL()
         {
             return m_manager.GetUserImageURL();
+        }
+
+        private static string EscapeJsonString(string _value)
+        {
+            if (_value == null) {
+                return null;
+            }
+            return _value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
     }
 }
