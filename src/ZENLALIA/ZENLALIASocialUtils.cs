@@ -355,7 +355,7 @@ namespace ZENLALIA
 
                                                         ZENLALIAFacebookHelper.Instance.Logout();
 
-                                                        ActionFactory.CreateShowGenericAlert(TextManager.Translate(kLuminusServerUnavailable));
+                                                        ActionFactory.CreateShowGenericAlert(TextManager.Translate(kLuminusServerUnavailable)).Execute();
                                                         _onFail(FailureReason.Failed);
 
                                                         RequestAllMinigameRankings();
