@@ -217,7 +217,7 @@ namespace ZENLALIA.Flow
             animAction.AddIfNotNull(ActionFactory.CreateFFProtect(gameflowAction));
 
             // A NullAction keeps the concurrent group the same shape when the panel is not shown.
-            IAction heartAction = ShouldShowHeartPanel ? m_actionFactory.CreateResultsHeartPanelAction(m_heartPanel, m_allResults[0].gameId) : new NullAction();
+            IAction heartAction = ShouldShowHeartPanel && m_heartPanel != null ? m_actionFactory.CreateResultsHeartPanelAction(m_heartPanel, m_allResults[0].gameId) : new NullAction();
             //buttons
             animAction.Add(new ConcurrentCompositeAction(ActionFactory.CreateFFProtect(SprocketActionFactory.HideSprocket()), 
                                                          heartAction, 
@@ -247,7 +247,7 @@ namespace ZENLALIA.Flow
             // Composite results animate every skill, starting from the session's initial snapshot
             // so the whole session's progress is shown.
             IList<string> skillList = MinigameInfo.AllSkills;
-            animAction.Add(m_actionFactory.CreateSetXPBar(PreviousXP));
+            animAction.Add(m_actionFactory.CreateSetXPBar(ValleRia.Application.ServicesByType.GetService<IProgressStatsProvider>().XP - EarnedResourceInComposite(m_stateChange, "xp")));
 
             // show the game and set it to their prior position (on the scale N-Z) 
             animAction.Add(m_actionFactory.CreateInstantSlideActions(skillList, m_skillSliders, InitialCategoryIndices));
