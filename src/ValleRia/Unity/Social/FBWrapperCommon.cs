@@ -24,15 +24,8 @@ namespace ValleRia.Unity.Social
         {
             if (!IsInitialized)
             {
-                var id = _appID;
-                var cookie = _cookie;
-                var logging = _logging;
-                var status = _status;
-                var xfbml = _xfbml;
-                var friction = _frictionlessRequests;
-                var response = _authResponse;
-                Facebook.Unity.FB.Init(id, null, cookie, logging, status,
-                                       xfbml, friction, response, "en_US",
+                Facebook.Unity.FB.Init(_appID, null, _cookie, _logging, _status,
+                                       _xfbml, _frictionlessRequests, _authResponse, "en_US",
                                        null, () =>
                                        {
                                            // The caller's callback runs before ActivateApp, so it
