@@ -82,11 +82,9 @@ namespace ZENLALIA.Perks
         /// </summary>
         public static IList<T> ParseModes<T>(ProxyObject _parent, string _entryKey, IList<T> _allModes, Func<string, IList<T>> _parser)
         {
-            var result = _allModes;
-
             if (!_parent.HasKey(_entryKey))
             {
-                return result;
+                return _allModes;
             }
 
             var gameModesString = _parent.GetValue(_entryKey).ToString();
