@@ -78,7 +78,7 @@ public abstract class AbstractLightSequence : EventDispatcher, ILightSequence {
     protected void FinishOnAction(IAction _action) {
         // Listens once, so a single completion of the action gives one Finish and one
         // LightSequenceOver.
-        EventReceiver<ActionComplete>.ListenOnce((IEventDispatcher)_action, (ActionComplete ev) => {
+        EventReceiver<ActionComplete>.ListenOnce(_action, (ActionComplete ev) => {
             Finish();
         });
     }

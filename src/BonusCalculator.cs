@@ -188,7 +188,7 @@ public class BonusCalculator
         float gameFlawless = m_varProvider.MinigameFlawlessPercent;
         // StarsComplete must be at least 1 here, or the index becomes -1. AverageFlawlessPercent
         // is read but never used in the formula.
-        float flawlessRand = m_varProvider.FlawlessBasePerStar[(int)(_stats.StarsComplete - 1)]; //stars are one based, the list is zero based
+        float flawlessRand = m_varProvider.FlawlessBasePerStar[_stats.StarsComplete - 1]; //stars are one based, the list is zero based
 		float flawlessExp = m_varProvider.FlawlessExponent;
 
         // For example, a score of 1000 with base 0.1, game 0.5, rand 2 and exponent 2 gives

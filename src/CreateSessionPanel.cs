@@ -452,7 +452,7 @@ public class CreateSessionPanel : GraphicLayer
 		// Maps a page index onto the light array. With one light per page the lerp reduces to the
 		// index itself, so page 2 of 3 gives Lerp(0,3,0.667) = 2. If _index equals m_totalPages
 		// the result is m_lights.Length, which is out of range.
-		int lightIndex = Mathf.RoundToInt(Mathf.Lerp(0, m_lights.Length, (float)_index / (float)m_totalPages));
+		int lightIndex = Mathf.RoundToInt(Mathf.Lerp(0, m_lights.Length, _index / (float)m_totalPages));
 		
 		// The previously lit light is switched off first, so exactly one light reads "page-on"
 		// when both indices are equal or differ.
@@ -468,7 +468,7 @@ public class CreateSessionPanel : GraphicLayer
 		// pages advance, so the offset is negated. Worked example with m_itemWidth 528 and 3
 		// pages: x = -800 gives -((-800-264)/1584)*3 = 2.01, so page 2. Results past the last page
 		// are clamped, but nothing clamps a negative result.
-		int currentIndex = -(int)(((m_scrollView.transform.localPosition.x-(m_itemWidth/2))/(m_itemWidth*m_totalPages)) * (float)m_totalPages);
+		int currentIndex = -(int)(((m_scrollView.transform.localPosition.x-(m_itemWidth/2))/(m_itemWidth*m_totalPages)) * m_totalPages);
 		currentIndex = (currentIndex >= m_totalPages) ? (m_totalPages-1) : currentIndex;
 		return currentIndex;
 	}

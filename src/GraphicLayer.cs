@@ -673,7 +673,7 @@ public class GraphicLayer : MonoBehaviour, IScene, IEventReceiver, IEventDispatc
             // The screen is narrower than the playable area. Width is kept, and height grows to
             // match the screen's shape. Example: a playable width of 960 at 1536x2048 gives 960 *
             // 0.75 = 720.
-            ui.manualHeight = (int)(ResolutionHelper.playableWidth * ((float)Screen.height / (float)Screen.width));
+            ui.manualHeight = (int)(ResolutionHelper.playableWidth * (Screen.height / (float)Screen.width));
 
             // Se popolla dalla dimensione del playable (1.5) fino ad un aspect ratio di circa 1.34 (utilizzo bordi schermo)
             if (ui.manualHeight > ResolutionHelper.screenHeight && this != instance && useBorders) {
@@ -681,7 +681,7 @@ public class GraphicLayer : MonoBehaviour, IScene, IEventReceiver, IEventDispatc
             }
         } else if (int_aspect >= playableSizeAspect) {
             // alza la dimensione del playable marcando il playable con la y nella dimensione dello screen
-            ui.manualWidth = (int)(ResolutionHelper.playableHeight * ((float)Screen.width / (float)Screen.height));
+            ui.manualWidth = (int)(ResolutionHelper.playableHeight * (Screen.width / (float)Screen.height));
         }
     }
 

@@ -55,7 +55,7 @@ public class LightSelectorWrapperSequence : AbstractLightSequence {
             // Counted and listened to before Run, so an inner sequence that finishes at once is
             // still counted.
             m_activeSequences++;
-            EventReceiver<LightSequenceOver>.ListenOnce((IEventDispatcher)seq, (LightSequenceOver ev) => {
+            EventReceiver<LightSequenceOver>.ListenOnce(seq, (LightSequenceOver ev) => {
                 HandleSequenceOver();
             });
             // Each inner sequence gets its own list from its selector.

@@ -74,7 +74,7 @@ public class LongTimeRollerPanel : MonoBehaviour
             {
                 // Separators such as ':' are passed as their character code rather than as a digit
                 // value.
-                value = (double)System.Convert.ToInt32(letter);
+                value = System.Convert.ToInt32(letter);
             }
 
             m_rollerDigits[i].Value = value;

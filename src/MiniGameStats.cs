@@ -404,7 +404,7 @@ public class MiniGameStats : AbstractPanel {
     int flawless = ZENLALIAMetrics.Instance.GetFlawless(gameId);
     // With zero games this division does not give a usable number, but the hyphen label is shown
     // instead, so the value is never displayed.
-    float flawlessPcnt = ((float)flawless / (float)gamesPlayed) * 100;
+    float flawlessPcnt = (flawless / (float)gamesPlayed) * 100;
     SetLabelOrHyphen(GetPercentageText((int)flawlessPcnt), gamesPlayed > 0, flawlessLbl, flawlessHyphenLbl);
   }
 

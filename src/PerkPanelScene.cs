@@ -85,7 +85,7 @@ public class PerkPanelScene : GraphicLayer
         foreach(Perk perk in InfoProvider.AllItems)
         {
             GameObject row = (NGUITools.AddChild(allPerksRowPrefab.transform.parent.gameObject, allPerksRowPrefab.gameObject));
-            row.transform.localPosition = allPerksRowPrefab.transform.localPosition + (Vector3.down * (float)perkIndex * rowHeight);
+            row.transform.localPosition = allPerksRowPrefab.transform.localPosition + (Vector3.down * perkIndex * rowHeight);
 
             // The child names must match the row template, or FindChild returns null and the
             // GetComponent call throws.

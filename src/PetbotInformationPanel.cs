@@ -1262,7 +1262,7 @@ public class PetbotInformationPanel : MonoBehaviour, IPanel
             int xpRequiredForNextRankSincePrevRank = xpRequiredForNextRank - xpRequiredForPrevRank;
             // If both ranks require the same XP the divisor is zero. The result is not clamped, so
             // XP beyond the target gives a value above 1.
-            return ( float )xpSincePrevRank / ( float ) xpRequiredForNextRankSincePrevRank;
+            return xpSincePrevRank / ( float ) xpRequiredForNextRankSincePrevRank;
         }
         else
         {

@@ -444,7 +444,7 @@ public class PetbotSelection : MonoBehaviour
 				return 1.0f;
 			}
 
-			return (float)xpToAchieveLevel / (float)xpBetweenNext;
+			return xpToAchieveLevel / (float)xpBetweenNext;
 		}
 		else
 		{

@@ -206,7 +206,7 @@ public class PreloadingScene : GraphicLayer
 		Range tipDuration = Vars.i.GetRange("preloading_tip_duration");
 		// Duration scales with content length from 0 up to three lines' worth of characters,
 		// mapped onto the configured range.
-		float duration = tipDuration.InterpolateRange(0f, (float)(3 * averageCharsPerLine), (float)tipContent.text.Length);
+		float duration = tipDuration.InterpolateRange(0f, 3 * averageCharsPerLine, tipContent.text.Length);
 
 		float fadeOutDur = Vars.i.GetFloat("preloading_fade_out_dur");
 		

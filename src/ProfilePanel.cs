@@ -628,7 +628,7 @@ public class ProfilePanel : AbstractPanel, IEventDispatcher, IEventReceiver
             int prevLvlXP = levelMilestones[_level - 1];
             int totalXP = nextLvlXP - prevLvlXP;
             int xpTemp = _xp - prevLvlXP;
-            float fillPercentage = ((float)xpTemp / (float)totalXP);
+            float fillPercentage = (xpTemp / (float)totalXP);
 
             // The fraction is clamped above at 1 only. XP below the previous milestone would give
             // a negative fill width.

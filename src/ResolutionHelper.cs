@@ -151,13 +151,13 @@ public class ResolutionHelper {
 	public static bool IsLandscape()
 	{
 		// True only when wider than tall; a square screen counts as portrait.
-		return Mathf.Abs((float)Screen.width/(float)Screen.height) > 1f;
+		return Mathf.Abs(Screen.width / (float)Screen.height) > 1f;
 	}
 	
 	public static bool IsIPadArea()
 	{
 		// Matches a 3:4 portrait ratio within 0.005, e.g. 768/1024 = 0.75 or 1536/2048.
-		return Mathf.Abs((float)Screen.width/(float)Screen.height - 0.75f) < 0.005f;
+		return Mathf.Abs(Screen.width / (float)Screen.height - 0.75f) < 0.005f;
 	}
 	
 }

@@ -262,7 +262,7 @@ public class ScrambledWordsScene : GameScene
 		// The roll is 0 to 99, so a rotateItems of 0.3 turns random rotation off about 30% of the
 		// time.
 		int num = Random.Range(0, 100);
-		if ((float)num / 100f < rotateItems)
+		if (num / 100f < rotateItems)
 		{
 			randomRot = false;
 		}

@@ -153,10 +153,10 @@ public class ScreenBorder : MonoBehaviour
                 return false;
             }
             // rotation counts quarter turns from 1, so 1 means 0 degrees and 2 means 90 degrees.
-            uISprite.transform.eulerAngles = (float)(borderConfigFor.rotation - 1) * 90f * Vector3.forward;
+            uISprite.transform.eulerAngles = (borderConfigFor.rotation - 1) * 90f * Vector3.forward;
             // An unset rotation2 copies the top rotation; otherwise it counts from 2, so rotation2
             // of 2 means 0 degrees.
-            uISprite2.transform.eulerAngles = (float)((borderConfigFor.rotation2 == 0) ? (borderConfigFor.rotation - 1) : (borderConfigFor.rotation2 - 2)) * 90f * Vector3.forward;
+            uISprite2.transform.eulerAngles = ((borderConfigFor.rotation2 == 0) ? (borderConfigFor.rotation - 1) : (borderConfigFor.rotation2 - 2)) * 90f * Vector3.forward;
             // An even rotation means a quarter or three-quarter turn, so width and height are
             // swapped to keep the on-screen footprint.
             if (borderConfigFor.rotation % 2 == 0)

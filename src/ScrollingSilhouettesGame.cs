@@ -181,7 +181,7 @@ public class ScrollingSilhouettesGame : MiniGame
 			Range targetItemsRange = Vars.i.GetRange("ScrollingSilhouettes_target_items");
 			Range targetItemsExtraRange = Vars.i.GetRange("ScrollingSilhouettes_target_items_extra");
 			// Get a number from 0 to the top value of the range and add that to the total items in a level
-			int differenceInTargets = (int)Mathf.RoundToInt( getLvlProgressParam(targetItemsExtraRange) );
+			int differenceInTargets = Mathf.RoundToInt(getLvlProgressParam(targetItemsExtraRange));
 			int randomExtraTargets = Random.Range(0, differenceInTargets);
 
 			levelTargets = Mathf.RoundToInt( getLvlProgressParam(targetItemsRange) ) + randomExtraTargets;

@@ -197,7 +197,7 @@ public class ScrollingSlider : MonoBehaviour
     {
         // Maps the item index onto the light range; with 22 items and 11 lights, item 5 gives
         // round(2.5) = 2 (Unity rounds halves to even).
-        int index = Mathf.RoundToInt( Mathf.Lerp( 0, lights.Length, (float)i/(float)items.Length ) );
+        int index = Mathf.RoundToInt( Mathf.Lerp( 0, lights.Length, i / (float)items.Length ) );
         // Clamps because the lerp can reach lights.Length for the last items.
         index = Mathf.Min(index, lights.Length - 1);
         lights[lastLightActive].spriteName = "page-off";

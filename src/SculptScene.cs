@@ -493,7 +493,7 @@ public class SculptScene : GameScene {
 	void PoolOldSprites() {
 		if (prevTileSpriteGrid != null) {
 			UISprite newSprite;
-			UISprite[,] pArray = (UISprite[,]) prevTileSpriteGrid;
+			UISprite[,] pArray = prevTileSpriteGrid;
 			int rows = pArray.GetLength(0);
 			int columns = pArray.GetLength(1); 
 			for (int i = 0; i < rows; ++i) {

@@ -358,7 +358,7 @@ public class SizeMattersGame : MiniGame
 				
 
         // resolvemos dificultad dependiendo la cantidad de piezas del objetivo comparadas con el otro        
-        float shDifInd = (float) Mathf.Abs(piecesUp - piecesDown)/(float)shA;
+        float shDifInd = Mathf.Abs(piecesUp - piecesDown) / (float)shA;
         float shDifMin = shDifRatio.min;
         float shDifMax = shDifRatio.max;
         shapeDifferenceDifficulty = Interpolation.Interpolate (0.05f, 0.2f, shDifMin, shDifMax, shDifInd, Interpolation.type.SineIn);

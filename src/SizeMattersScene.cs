@@ -274,11 +274,11 @@ public class SizeMattersScene : GameScene
 		// The scale is snapped to a multiple of 1/200, so a 200-unit image gets a whole-number
 		// size. Example: scale 0.333 gives ceil(66.6) = 67, so the scale becomes 0.335.
 		int spacesOff = Mathf.CeilToInt(size * scale);
-		scale = ((float)spacesOff ) / size;
+		scale = spacesOff / size;
 		
 		spacesOff = Mathf.CeilToInt(size * scale);
 		
-		scale = ((float)spacesOff ) / size;
+		scale = spacesOff / size;
 		
 		int mostLeft = GRID_COLS;
 		int mostRight = 0;

@@ -47,7 +47,7 @@ namespace ZENLALIA.Utils
 			Clear();
 			int dimension = soloBoard.currentDimension;
 			tilePadding = (m_paddings != null && m_paddings.Length > 0) ? m_paddings[Mathf.Clamp(dimension - 1, 0, m_paddings.Length - 1)] : 0f;
-			tileDimensionInPixels = (m_area.x - tilePadding * (dimension - 1)) / (float)dimension;
+			tileDimensionInPixels = (m_area.x - tilePadding * (dimension - 1)) / dimension;
 			float pitch = tileDimensionInPixels + tilePadding;
 			float start = -pitch * (dimension - 1) / 2f;
 

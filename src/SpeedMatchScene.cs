@@ -246,7 +246,7 @@ public class SpeedMatchScene : GameScene {
 				if(itemUsedInWindow[j] == i)
 				{
 					itemIsOpened = true;
-					Item it = (Item)allItems[i];
+					Item it = allItems[i];
 					if(correctItems.Contains(it))
 					{
 						avalibleCorrectItems++;
@@ -281,7 +281,7 @@ public class SpeedMatchScene : GameScene {
 		{
 			index = Random.Range(0, allItems.Count);
 			bool found = false;
-			item = (Item)allItems[index];
+			item = allItems[index];
 			
 			//don't repeat items already found
 			if(foundItems[index])
@@ -298,7 +298,7 @@ public class SpeedMatchScene : GameScene {
 			
 			//prevent oppening wrong items over and over and still not showing any of the good ones
 			int numberToCompare = Random.Range(0, 100);
-			int valueForComparing = (int)(100f * ((float)wrongItemsSelectedInArow / (float)openedWindows));
+			int valueForComparing = (int)(100f * (wrongItemsSelectedInArow / (float)openedWindows));
 			if((
 				(numberToCompare < valueForComparing) && avalibleCorrectItems == 0) &&
 				openedWindows > (maxOpenedWindows - 2) && !correctItems.Contains(item))
@@ -366,7 +366,7 @@ public class SpeedMatchScene : GameScene {
 			bool allowInvert = true;
 			
 			int inv = Random.Range(0,100);
-			if( ((float)inv/100f) < rotateItems){
+			if( (inv / 100f) < rotateItems){
 				allowInvert = false;
 			}
 			
@@ -519,7 +519,7 @@ public class SpeedMatchScene : GameScene {
 					
 					if ( itemUsedInWindow[i] >= 0)
 					{
-						Item it = (Item)allItems[itemIndex];
+						Item it = allItems[itemIndex];
 						
 						// If we find the item, we stop checking new items, just call deltas.
 						if (!foundItems[itemIndex])

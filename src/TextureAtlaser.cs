@@ -62,9 +62,9 @@ public class TextureAtlaser
         // Integer division happens before squaring, and only the first texture's width is used.
         // Example: with a max size of 4096 and a width of 300, 4096 / 300 = 13 per row, giving 169
         // per atlas.
-        int texturesPerAtlasCount = (int)Mathf.Pow((float)(SystemInfo.maxTextureSize / texture.width), 2);
+        int texturesPerAtlasCount = (int)Mathf.Pow(SystemInfo.maxTextureSize / texture.width, 2);
         // Example: 400 textures at 169 per atlas gives 3 atlases, the last holding 62.
-        int atlasesCount = Mathf.CeilToInt((float)textures.Length / (float)texturesPerAtlasCount);
+        int atlasesCount = Mathf.CeilToInt(textures.Length / (float)texturesPerAtlasCount);
 
         List<UIAtlas> atlases = new List<UIAtlas>(atlasesCount);
 

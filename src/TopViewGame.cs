@@ -364,7 +364,7 @@ public class TopViewGame : MiniGame {
   }
 
   public override void calculateDifficulty() {
-    avgVisibleDisksPerStack = (float)visibleDisksTotal / (float)currDiskSets;
+    avgVisibleDisksPerStack = visibleDisksTotal / (float)currDiskSets;
     float difficultyFromSets;
     float difficultyFromDisks;
     float difficultyFromVisibleDisses;

@@ -544,9 +544,9 @@ public class TopViewScene : GameScene {
 				light.depth = StackSideDepth + 2;
 				light.spriteName = suffix+"-light-disc"+profileSize;
 				light.pivot = UIWidget.Pivot.Center;
-				light.transform.localPosition = disk.transform.localPosition +Vector3.up*(float)height;
+				light.transform.localPosition = disk.transform.localPosition +Vector3.up* height;
 				light.MakePixelPerfect();
-				light.SetDimensions ((int)((float)light.width / ResolutionHelper.GetSizeMultiplierFromXHDPI()),(int)((float)light.height/ ResolutionHelper.GetSizeMultiplierFromXHDPI()));
+				light.SetDimensions ((int)(light.width / ResolutionHelper.GetSizeMultiplierFromXHDPI()),(int)(light.height / ResolutionHelper.GetSizeMultiplierFromXHDPI()));
 				light.gameObject.SetActive(true);
 				
 			}

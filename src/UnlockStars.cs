@@ -103,7 +103,7 @@ public class StarState
 
     private float NextMilestoneCompletion
     {
-        get { return (float)m_balanceToNextMilestone / (float)NextMilestoneValue; }
+        get { return m_balanceToNextMilestone / (float)NextMilestoneValue; }
     }
     
     public int MaxStars
@@ -128,7 +128,7 @@ public class StarState
         get {
             // Example: 3 internal stars, balance 5 of 10 correct levels gives 1.5; the larger of
             // this and StarProgress is returned. A zero total divides by zero.
-            float starCompletion = (float)(m_maxStarsInternal * m_balanceInternal) / (float)m_totalCorrectLevelsInternal;
+            float starCompletion = m_maxStarsInternal * m_balanceInternal / (float)m_totalCorrectLevelsInternal;
             return starCompletion > StarProgress ? starCompletion : StarProgress;
         }
     }

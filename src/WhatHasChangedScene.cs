@@ -250,7 +250,7 @@ public class WhatHasChangedScene : GameScene {
         SetNecessaryAnimsOverFalse();
         // The span covered by the shorter side of the grid. With a 4x3 grid, tileSize 130 and pad
         // 5, this is (130 + 5) * 3 + 5 = 410.
-        float distanceOfMovement = (tileSize + GRID_TILE_PAD) * ((GRID_COLS < GRID_ROWS) ? (float)GRID_COLS : (float)GRID_ROWS) + GRID_TILE_PAD;
+        float distanceOfMovement = (tileSize + GRID_TILE_PAD) * ((GRID_COLS < GRID_ROWS) ? GRID_COLS : GRID_ROWS) + GRID_TILE_PAD;
 
         int offset;
         //if the sliders must pivot because we are going to transform into a 5x5 from something else, then do the pivot

@@ -112,11 +112,11 @@ public class WordLengthGame : MiniGame {
 
 			// Compute core difficulty of level
 			//
-			float coreDifficulty = Interpolation.Interpolate((float)MIN_LEVLEL_WORD_LENGTH, (float)MAX_LEVEL_WORD_LENGTH, TotalLevelsToReachMaxDifficulty, GetStats().Level, Interpolation.type.SineInOut);
+			float coreDifficulty = Interpolation.Interpolate(MIN_LEVLEL_WORD_LENGTH, MAX_LEVEL_WORD_LENGTH, TotalLevelsToReachMaxDifficulty, GetStats().Level, Interpolation.type.SineInOut);
 			int coreLength = Mathf.RoundToInt(coreDifficulty);
 
 			// How much difference in length (more or less) between answer and foils
-			float interDifficulty = Interpolation.Interpolate((float)START_MAX_DIFF, (float)END_MAX_DIFF, TotalLevelsToReachMaxDifficulty, GetStats().Level, Interpolation.type.CubicOut);
+			float interDifficulty = Interpolation.Interpolate(START_MAX_DIFF, END_MAX_DIFF, TotalLevelsToReachMaxDifficulty, GetStats().Level, Interpolation.type.CubicOut);
 			int fluctuation = Mathf.RoundToInt(interDifficulty);
 
 			// Random bewteen: fluctuation determines how much words can stand from the number of letters
@@ -148,7 +148,7 @@ public class WordLengthGame : MiniGame {
 			// with 3 candidates a roll of 50 gives part 1.0 and index 1.
 			float moreOrLess = Random.Range(0, 100);
 			float inter = Interpolation.Interpolate(0f, 100f, 100f, moreOrLess, Interpolation.type.Linear);
-            float part = Interpolation.Interpolate(0f, (float) (lengthsToUse.Count - 1), 100f, inter, Interpolation.type.Linear);
+            float part = Interpolation.Interpolate(0f, lengthsToUse.Count - 1, 100f, inter, Interpolation.type.Linear);
 
 			int correctWordIndex = (int) Mathf.Round(part);
 			theWordLength = lengthsToUse[correctWordIndex];

@@ -72,7 +72,7 @@ public class inGameMenu : GraphicLayer
 		int i = 0;
 		// Finds the lowest bit set in the camera's event mask within layers 0-23 and moves the
 		// menu onto that layer.
-		while (layer < (int)(1<<24)) {
+		while (layer < (1<<24)) {
 			if((layer & currentCamera.singleEventReceiverMask.value) > 0){
 				
 				NGUITools.SetLayer(gameObject, i);

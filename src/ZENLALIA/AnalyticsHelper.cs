@@ -72,7 +72,7 @@ public static class AnalyticsHelper
         float gameBestScore = ZENLALIAMetrics.Instance.GetBestScore(_gameResult.gameId);
         // The cast keeps this a float division. A zero best score reports 0, so a first play shows
         // 0.0 rather than a division by zero.
-        float scoreToBestRatio = gameBestScore != 0 ? (float)_gameResult.totalScore / gameBestScore : 0;
+        float scoreToBestRatio = gameBestScore != 0 ? _gameResult.totalScore / gameBestScore : 0;
 
         return new Dictionary<string,string>() 
                         {

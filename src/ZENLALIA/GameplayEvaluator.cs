@@ -97,7 +97,7 @@ namespace ZENLALIA
 			{ 
 				// This is correct divided by wrong, not a share of the total, so it can exceed 1.
 				// Example: 6 correct and 2 wrong give 3.
-				return (Stats.WrongAnswers > 0) ? (float)Stats.CorrectAnswers/(float)Stats.WrongAnswers : -1.0f;
+				return (Stats.WrongAnswers > 0) ? Stats.CorrectAnswers / (float)Stats.WrongAnswers : -1.0f;
 			}
 		}
 

@@ -425,7 +425,7 @@ namespace ZENLALIA
 				}
 			);
 
-			RequestMinigameRanking(_results.gameId, (float)_results.score);
+			RequestMinigameRanking(_results.gameId, _results.score);
 		}
 
         private void HandleMinigameCompleteInCompositeSession(GameResultInfo _results)
@@ -445,7 +445,7 @@ namespace ZENLALIA
                 }
             );
 
-            RequestMinigameRanking(_results.gameId, (float)_results.score);
+            RequestMinigameRanking(_results.gameId, _results.score);
         }
 
         private void HandleMinigameAbort()

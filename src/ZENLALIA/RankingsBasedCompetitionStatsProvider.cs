@@ -77,7 +77,7 @@ namespace ZENLALIA
                 {
                     return 0;
                 }
-                float percentile = (float)(100 * (_ranking.TotalScores - _ranking.Rank)) / (float)_ranking.TotalScores;
+                float percentile = 100 * (_ranking.TotalScores - _ranking.Rank) / (float)_ranking.TotalScores;
                 // The last-ranked player would get 0 here, e.g. rank 200 of 200. Raising it to 1
                 // keeps 0 for unranked players only.
                 if (percentile < 1)

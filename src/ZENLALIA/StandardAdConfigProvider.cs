@@ -41,7 +41,7 @@ namespace ZENLALIA {
 			return string.Format ("[ExtendedAdPlacementConfig ModifiedParams: {0}, Config: {1}, Networks: {2}]", 
 				StringUtils.Join(ModifiedParams, ", "), 
 				Config, 
-				Networks != null ? StringUtils.Join((System.Collections.IEnumerable)Networks, ", ") : string.Empty);
+				Networks != null ? StringUtils.Join(Networks, ", ") : string.Empty);
 		}
 	}
 

@@ -1048,7 +1048,7 @@ namespace ZENLALIA
 
 		// Gives a percentage, for example 2 of 3 ads is 66.67, formatted as "67". Float division
 		// by a zero total gives infinity or NaN rather than throwing.
-		float shownAdsPercent = (float)(100 * _shownAds) / (float)_totalAds;
+		float shownAdsPercent = 100 * _shownAds / (float)_totalAds;
 		DDNAAnalytics.FlowEvent ("EnergyFailedToRefillUsingAds", null, "shown_ads_percent", shownAdsPercent.ToString("0"));
 	}
 
@@ -1081,7 +1081,7 @@ namespace ZENLALIA
 		LogEvent("TokenRewardUsingAdsFailure", AnalyticsHelper.GetTokenRewardParams(_rewardID, _shownAds, _totalAds));
 
 		// Same percentage as for energy, for example 1 of 4 gives "25".
-		float shownAdsPercent = (float)(100 * _shownAds) / (float)_totalAds;
+		float shownAdsPercent = 100 * _shownAds / (float)_totalAds;
 		DDNAAnalytics.FlowEvent("TokenRewardUsingAdsFailure", null, "shown_ads_percent", shownAdsPercent.ToString("0"));
 	}
 

@@ -25,7 +25,7 @@ namespace Brimenex.Events {
                 if (m_total == 0) {
                     return 1.0;
                 }
-                return ((double)(m_completed)) / ((double)m_total);
+                return m_completed / ((double)m_total);
             } }
 
         public int Completed { get { return m_completed; } }

@@ -41,6 +41,6 @@ namespace Brimenex.Events
 		/// For example, 50 of 200 gives 0.25. With a total of zero the result is NaN or infinity,
 		/// not an exception.
 		/// </summary>
-		public double Progress { get { return (double)m_sent / (double)m_total; } }
+		public double Progress { get { return m_sent / (double)m_total; } }
 	}
 }

@@ -67,7 +67,7 @@ namespace Brimenex.GameMetrics {
         public void AddMetric<T>(string _name, T _value) {
             // Boxing to object lets the generic value be unboxed to the concrete type. Types other
             // than int, float and string are silently ignored.
-            object objVal = (object)_value;
+            object objVal = _value;
             Type t = typeof(T);
             if (t == typeof(int)) {
                 m_metrics.IntMetrics.AddMetric(_name, (int)objVal);

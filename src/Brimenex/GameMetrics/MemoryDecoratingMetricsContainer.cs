@@ -33,7 +33,7 @@ namespace Brimenex.GameMetrics
 			{
 				// Assumes the backing store is also a value provider. If it is not, the cast
 				// throws InvalidCastException.
-				return ((IMetricsValueProvider)m_persistentStorage).GetMetric<T>(_name, _fallback);
+				return m_persistentStorage.GetMetric<T>(_name, _fallback);
 			}
 		}
 
@@ -43,7 +43,7 @@ namespace Brimenex.GameMetrics
 			{
 				return true;
 			}
-			return ((IMetricsValueProvider)m_persistentStorage).HasMetric<T>(_name);
+			return m_persistentStorage.HasMetric<T>(_name);
 		}
 	}
 }

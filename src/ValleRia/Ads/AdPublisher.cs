@@ -70,7 +70,7 @@ namespace ValleRia.Ads
 				return;
 			m_supervisor.Add(_mgr);
 			// The publisher listens to each manager so it can redispatch events and run retries.
-			_mgr.AddListener((IEventReceiver)this);
+			_mgr.AddListener(this);
 		}
 
 		public void RemoveManager(AbstractAdNetworkMgr _mgr)

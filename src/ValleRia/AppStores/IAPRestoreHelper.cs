@@ -61,7 +61,7 @@ namespace ValleRia.AppStores
 				{
 					return 0;
 				}
-				return ((float)RestoredProducts) / ((float)TotalInBatch);
+				return RestoredProducts / ((float)TotalInBatch);
 			}
 		}
 		

@@ -79,7 +79,7 @@ namespace ValleRia.FSM
 
         public override string ToString()
         {
-            return string.Format("[FSM<{0}>: CurrentState={1}]", typeof(StateType), (object)CurrentState);
+            return string.Format("[FSM<{0}>: CurrentState={1}]", typeof(StateType), CurrentState);
         }
     }
 

@@ -45,7 +45,7 @@ namespace ValleRia.Localization {
 		public IList<string> Languages { get { return m_localizedStr.Languages; } }
 
 		public string GetTranslation(string _lang) {
-			return GetTranslation(_lang, (string) null);
+			return GetTranslation(_lang, null);
 		}
 
 		/// <summary>

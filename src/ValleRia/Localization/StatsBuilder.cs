@@ -60,7 +60,7 @@ namespace ValleRia.Localization {
 			stats.UsagePerLanguage = usagePerLanguage;
 			// Only non-blank translations count, e.g. 30 over 10 words gives 3.0; an empty
 			// dictionary gives NaN from 0/0.
-			stats.AverageTranslationsPerLemma = (float)totalRawEntries / (float)totalWordCount;
+			stats.AverageTranslationsPerLemma = totalRawEntries / (float)totalWordCount;
 			stats.MissingTranslations = missingTranslations;
 			stats.EmptyTranslations = emptyTranslations;
 

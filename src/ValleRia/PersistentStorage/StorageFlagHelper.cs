@@ -53,12 +53,12 @@ namespace ValleRia.PersistentStorage
 
         public T Get<T>(string _key)
         {
-            return (m_helper as IReadOnlyPersistentStorage).Get<T>(_key);
+            return m_helper.Get<T>(_key);
         }
 
         public T Get<T>(string _key, T _default)
         {
-            return (m_helper as IReadOnlyPersistentStorage).Get<T>(_key, _default);
+            return m_helper.Get<T>(_key, _default);
         }
 
         public bool Exists(string _key)

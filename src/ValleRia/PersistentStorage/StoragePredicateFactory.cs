@@ -36,7 +36,7 @@ namespace ValleRia.PersistentStorage
             return (string key, IPersistentStorage storage) =>
             {
                 return ExistPredicate()(key, storage) &&
-                    (storage as IReadOnlyPersistentStorage).Get<T>(key).CompareTo(_value) == 0;
+                    storage.Get<T>(key).CompareTo(_value) == 0;
             };
         }
         
@@ -46,7 +46,7 @@ namespace ValleRia.PersistentStorage
             return (string key, IPersistentStorage storage) =>
             {
                 return ExistPredicate()(key, storage) &&
-                    (storage as IReadOnlyPersistentStorage).Get<T>(key).CompareTo(_value) > 0;
+                    storage.Get<T>(key).CompareTo(_value) > 0;
             };
         }
         
@@ -56,7 +56,7 @@ namespace ValleRia.PersistentStorage
             return (string key, IPersistentStorage storage) =>
             {
                 return ExistPredicate()(key, storage) &&
-                    (storage as IReadOnlyPersistentStorage).Get<T>(key).CompareTo(_value) < 0;
+                    storage.Get<T>(key).CompareTo(_value) < 0;
             };
         }
         
@@ -66,7 +66,7 @@ namespace ValleRia.PersistentStorage
             return (string key, IPersistentStorage storage) =>
             {
                 return ExistPredicate()(key, storage) &&
-                    (storage as IReadOnlyPersistentStorage).Get<T>(key).CompareTo(_value) >= 0;
+                    storage.Get<T>(key).CompareTo(_value) >= 0;
             };
         }
         
@@ -76,7 +76,7 @@ namespace ValleRia.PersistentStorage
             return (string key, IPersistentStorage storage) =>
             {
                 return ExistPredicate()(key, storage) &&
-                    (storage as IReadOnlyPersistentStorage).Get<T>(key).CompareTo(_value) <= 0;
+                    storage.Get<T>(key).CompareTo(_value) <= 0;
             };
         }
 

@@ -59,12 +59,12 @@ namespace ValleRia.PersistentStorage
 
         public T Get<T>(string _key)
         {
-            return (m_storage as IReadOnlyPersistentStorage).Get<T>(_key);
+            return m_storage.Get<T>(_key);
         }
 
         public T Get<T>(string _key, T _default)
         {
-            return (m_storage as IReadOnlyPersistentStorage).Get<T>(_key, _default);
+            return m_storage.Get<T>(_key, _default);
         }
 
         public bool Exists(string _key)

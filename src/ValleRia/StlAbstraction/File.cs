@@ -46,7 +46,7 @@ namespace ValleRia.StlAbstraction
     {
       // Every call asks the factory for a fresh IFile. Nothing is cached between calls, so each
       // call sees the file's current state.
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_path);
+      IFile File = s_FileFactory.GetFileInstance(_path);
       return File.Exists();
     }
 
@@ -61,7 +61,7 @@ namespace ValleRia.StlAbstraction
     /// </param>
     public static void Copy(string _sourceFilename, string _destinationFilename)
     {
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_sourceFilename);
+      IFile File = s_FileFactory.GetFileInstance(_sourceFilename);
       // Overwrite is always true, so an existing destination file is replaced without any error.
       File.CopyTo(_destinationFilename, true);
     }
@@ -80,7 +80,7 @@ namespace ValleRia.StlAbstraction
     {
       // This is a copy followed by a delete rather than a rename, and an existing destination is
       // overwritten.
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_sourceFilename);
+      IFile File = s_FileFactory.GetFileInstance(_sourceFilename);
       File.CopyTo(_destinationFilename, true);
       // Reached only after CopyTo returns. If the copy throws, the source is left where it was.
       File.Delete();
@@ -114,7 +114,7 @@ namespace ValleRia.StlAbstraction
     public static Stream Open(string _path)
     {
       //Find the file that is being opened
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_path);
+      IFile File = s_FileFactory.GetFileInstance(_path);
       // Same mode as Create, so a missing file is created instead of raising an error. The stream
       // is read/write.
       return File.Open(StlAbstraction.FileMode.OpenOrCreate);
@@ -136,7 +136,7 @@ namespace ValleRia.StlAbstraction
     {
       // StandardFile picks the access from the mode: write-only for Append, read/write for every
       // other mode.
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_path);
+      IFile File = s_FileFactory.GetFileInstance(_path);
       return File.Open(_fileMode);
     }
 
@@ -148,7 +148,7 @@ namespace ValleRia.StlAbstraction
     /// </param>
     public static void Delete(string _path)
     {
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_path);
+      IFile File = s_FileFactory.GetFileInstance(_path);
       File.Delete();
     }
 
@@ -163,7 +163,7 @@ namespace ValleRia.StlAbstraction
     /// </returns>
     public static string ReadAllText(string _path)
     {
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_path);
+      IFile File = s_FileFactory.GetFileInstance(_path);
       // With the standard factory, I/O failures arrive as
       // ValleRia.StlAbstraction.Exceptions.IOException wrapping the System.IO exception.
       return File.ReadAllText();
@@ -180,7 +180,7 @@ namespace ValleRia.StlAbstraction
     /// </returns>
     public static byte[] ReadAllBytes(string _path)
     {
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_path);
+      IFile File = s_FileFactory.GetFileInstance(_path);
       return File.ReadAllBytes();
     }
 
@@ -195,7 +195,7 @@ namespace ValleRia.StlAbstraction
     /// </param>
     public static void WriteAllText(string _path, string _data)
     {
-      IFile File = (IFile)s_FileFactory.GetFileInstance(_path);
+      IFile File = s_FileFactory.GetFileInstance(_path);
       // Replaces any existing content and creates the file if it is missing.
       File.WriteAllText(_data);
     }

@@ -51,7 +51,7 @@ namespace ValleRia.StlAbstraction
     public static IThread Create(ThreadMethod _threadMethod)
     {
       // The returned thread has not started. The caller must call Start on it.
-      return (IThread)s_ThreadFactory.Create(_threadMethod);
+      return s_ThreadFactory.Create(_threadMethod);
     }
   }
 }

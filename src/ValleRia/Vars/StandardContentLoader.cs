@@ -80,7 +80,7 @@ namespace ValleRia.Vars
         public virtual void Load(params object[] _sources)
         {
             // Loads into the shared container, which must be an IMutableVars or the cast throws.
-            Load((IMutableVars)Vars.Container, _sources);
+            Load(Vars.Container, _sources);
         }
         public virtual void Load(IMutableVars _vars, params object[] _sources)
         {

@@ -90,7 +90,7 @@ namespace ValleRia.Vars
 
 			for (int i = 0; i < _col.Count; ++i)
 			{
-				XmlAttribute attr = _col[i] as XmlAttribute;
+				XmlAttribute attr = _col[i];
 
 				res.Add(attr.Name, attr.InnerText);
 			}

@@ -221,7 +221,7 @@ namespace ZENLALIA.Content
         { return _totalGamesNow == 0 ? 0 : Convert.ToInt32(((_currentAvgScore * (_totalGamesNow - 1)) + _newScore) / (float)_totalGamesNow); }
 
         public static float CalculateAvgFloat(float _currentAvg, float _newVal, int _totalGamesNow)
-        { return _totalGamesNow == 0 ? 0 : Convert.ToSingle(((_currentAvg * (_totalGamesNow - 1)) + _newVal) / (float)_totalGamesNow); }
+        { return _totalGamesNow == 0 ? 0 : Convert.ToSingle(((_currentAvg * (_totalGamesNow - 1)) + _newVal) / _totalGamesNow); }
 
         /// <summary>
         /// Cached on first call; later calls reuse a provider built from the first metrics

@@ -150,7 +150,7 @@ namespace ZENLALIA.Content {
                 // category lower the average slightly. With the flag off, games with a zero index
                 // add no weight.
                 if (m_categoryIndexIncludeNotPlayed || lastSkillIndex>0) {
-                    totalWeight += (timesPlayed>0 ? (float)timesPlayed : NOT_PLAYED_MINIGAME_WEIGHT_FACTOR);
+                    totalWeight += (timesPlayed>0 ? timesPlayed : NOT_PLAYED_MINIGAME_WEIGHT_FACTOR);
 	            }
 
                 ValleRia.Logging.Logger.Debug(" ["+minigameID+"] index sum= " + skillSum + ", games_played["+minigameID+"]= " + timesPlayed);
@@ -169,7 +169,7 @@ namespace ZENLALIA.Content {
             int bestXPGlobal = m_statsStorage.GetBestXPForSkill(primarySkill);
             // Scales the average against the best global XP for the skill onto 0..1000; e.g.
             // average 468 with best 936 gives 500.
-            int newSkillIndex = (int)(Math.Floor((float)(MAX_INDEX_VALUE * newAverage) / (float)bestXPGlobal));
+            int newSkillIndex = (int)(Math.Floor(MAX_INDEX_VALUE * newAverage / (float)bestXPGlobal));
 
             if (newSkillIndex > MAX_INDEX_VALUE) {
 	            newSkillIndex = MAX_INDEX_VALUE;
@@ -248,7 +248,7 @@ namespace ZENLALIA.Content {
 			int maxXP = m_statsStorage.GetMaxXPForMinigame(_minigame);
 
             // Example: weighted average 300 against max 600 gives 500, capped at 1000.
-            int skillIndex = (int)(Math.Floor((float)(1000 * _weightedAverage) / (float)maxXP));
+            int skillIndex = (int)(Math.Floor((float)(1000 * _weightedAverage) / maxXP));
             if (skillIndex > MAX_INDEX_VALUE) {
 				skillIndex = MAX_INDEX_VALUE;
 			}

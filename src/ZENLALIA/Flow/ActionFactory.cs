@@ -482,7 +482,7 @@ namespace ZENLALIA.Flow
             
             // The cost is cast to int, so any fractional part is truncated. Example: 2.7 becomes
             // 2.
-            return ActionFactory.CreateEnergyConsumingAction(_successAction, failureAction, (int)energyCost, string.Join(",", _minigames.ToArray()));
+            return ActionFactory.CreateEnergyConsumingAction(_successAction, failureAction, energyCost, string.Join(",", _minigames.ToArray()));
         }
 		public static IAction CreateStartQuickGame(string _minigame, IAction _goBackAction = null)
 		{
@@ -768,24 +768,24 @@ namespace ZENLALIA.Flow
 		
 		public static IAction CreateShowNotificationPanel(string _message, string _btnText, GameObject _gameObj)
 		{
-			return ActionFactory.CreateShowNotificationPanel(_message, _btnText, (GenericPanel.callbackDel)null, _gameObj);
+			return ActionFactory.CreateShowNotificationPanel(_message, _btnText, null, _gameObj);
 		}
 		
 		public static IAction CreateShowNotificationPanel(string _message, string _btnText, GenericPanel.callbackDel _callback)
 		{
-			return ActionFactory.CreateShowNotificationPanel(_message, _btnText, _callback, (GameObject)null);
+			return ActionFactory.CreateShowNotificationPanel(_message, _btnText, _callback, null);
 		}
 
 		public static IAction CreateShowNotificationPanel(string _message, string _btnText, IAction _callback)
 		{
 			// _callback must not be null. It is invoked with no null check when the panel's button
 			// is pressed.
-			return ActionFactory.CreateShowNotificationPanel(_message, _btnText, (n) => _callback.Execute(), (GameObject)null);
+			return ActionFactory.CreateShowNotificationPanel(_message, _btnText, (n) => _callback.Execute(), null);
 		}
 
 		public static IAction CreateShowNotificationPanel(string _message, string _btnText)
 		{
-			return ActionFactory.CreateShowNotificationPanel(_message, _btnText, (GenericPanel.callbackDel)null, (GameObject)null);
+			return ActionFactory.CreateShowNotificationPanel(_message, _btnText, null, null);
 		}
 
 		public static IAction CreateShowConfirmationPanel(string _message, string _okText, string _cancelText, string _context = "", GenericPanel.callbackDel _callback = null, GameObject _gameObj = null)
@@ -1201,7 +1201,7 @@ namespace ZENLALIA.Flow
 				_offers.ToList().
 				ConvertAll(new Converter<Offer, AbstractPromotionalItem>(delegate(Offer item)
 				           	{
-				           		return item as AbstractPromotionalItem;
+				           		return item;
 				           	}))
 				);
 		}

@@ -18,7 +18,7 @@ namespace ZENLALIA.Flow
             // adding a product.
             return ShopUtils.UserEligibleForEnergyPurchase("FreePass")
                 ? Forced.CreateShowEternalHeartUpsellPanel(_upsellFocus, _onPurchase, _referrer, _minigame, _customActions)
-                : (ValleRia.Actions.IAction)new ValleRia.Actions.NullAction();
+                : new ValleRia.Actions.NullAction();
         }
 
         /// <summary>
@@ -29,21 +29,21 @@ namespace ZENLALIA.Flow
         {
             return ShopUtils.UserEligibleForEnergyPurchase("MonthlyPass")
                 ? Forced.CreateShowMonthlyPassUpsellPanel(_onPurchase, _referrer, _customActions)
-                : (ValleRia.Actions.IAction)new ValleRia.Actions.NullAction();
+                : new ValleRia.Actions.NullAction();
         }
 
         public static ValleRia.Actions.IAction CreateShowEnergyExpansionUpsellPanel(ValleRia.Actions.IAction _onPurchase = null, string _referrer = null, ShopPanelActions _customActions = null)
         {
             return ShopUtils.UserEligibleForEnergyPurchase("EnergyExtension")
                 ? Forced.CreateShowEnergyExpansionUpsellPanel(_onPurchase, _referrer, _customActions)
-                : (ValleRia.Actions.IAction)new ValleRia.Actions.NullAction();
+                : new ValleRia.Actions.NullAction();
         }
 
         public static ValleRia.Actions.IAction CreateShowEnergyGeneratorUpsellPanel(ValleRia.Actions.IAction _onPurchase = null, string _referrer = null, ShopPanelActions _customActions = null)
         {
             return ShopUtils.UserEligibleForEnergyPurchase("EnergyGenerator")
                 ? Forced.CreateShowEnergyGeneratorUpsellPanel(_onPurchase, _referrer, _customActions)
-                : (ValleRia.Actions.IAction)new ValleRia.Actions.NullAction();
+                : new ValleRia.Actions.NullAction();
         }
 
         /// <summary>
@@ -54,21 +54,21 @@ namespace ZENLALIA.Flow
         {
             return ShopUtils.UserEligibleForPurchase("RelaxedMode")
                 ? Forced.CreateShowRelaxedUpsellPanel(_focus, _minigame, _onPurchase, _onVideoWatched, _onFreeTrial, _referrer, _customActions)
-                : (ValleRia.Actions.IAction)new ValleRia.Actions.NullAction();
+                : new ValleRia.Actions.NullAction();
         }
 
         public static ValleRia.Actions.IAction CreateShowStatsUpsellPanel(ValleRia.Actions.IAction _onPurchase = null, string _referrer = null, string _minigame = null, ShopPanelActions _customActions = null)
         {
             return ShopUtils.UserEligibleForPurchase("Stats")
                 ? Forced.CreateShowStatsUpsellPanel(_onPurchase, _referrer, _minigame, _customActions)
-                : (ValleRia.Actions.IAction)new ValleRia.Actions.NullAction();
+                : new ValleRia.Actions.NullAction();
         }
 
         public static ValleRia.Actions.IAction CreateShowStarterPackOfferPanel(ValleRia.Actions.IAction _onPurchase = null, string _referrer = null, ShopPanelActions _customActions = null)
         {
             return ShopUtils.UserEligibleForPurchase("StarterPack")
                 ? Forced.CreateShowStarterPackOfferPanel(_onPurchase, _referrer, _customActions)
-                : (ValleRia.Actions.IAction)new ValleRia.Actions.NullAction();
+                : new ValleRia.Actions.NullAction();
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace ZENLALIA.Flow
 
       // The panel is parented to the scene's parent when there is one, so it sits beside the scene
       // object, not inside it.
-      GameObject panelInstance = NGUITools.AddChild(sceneParentObj, panelViewer) as GameObject;
+      GameObject panelInstance = NGUITools.AddChild(sceneParentObj, panelViewer);
       RateUsUpsellPanel panel = panelInstance.GetComponent<RateUsUpsellPanel>();
       panel.name = "RateUsUpsellPanel";
       panel.Initialize(m_ratedBefore, m_onYesTouched, m_onNoTouched, m_onPanelClosed);

@@ -37,7 +37,7 @@ namespace ZENLALIA.Flow
       // The view is logged before the prefab is instantiated, so a failed instantiation still
       // counts as shown.
       ZENLALIAAnalytics.instance.ShowPanel("SurveyUpsellPanel", m_referrer);
-      GameObject panelInstance = NGUITools.AddChild(sceneParentObj, panelViewer) as GameObject;
+      GameObject panelInstance = NGUITools.AddChild(sceneParentObj, panelViewer);
       SurveyUpsellPanel panel = panelInstance.GetComponent<SurveyUpsellPanel>();
       panel.name = "SurveyUpsellPanel";
       panel.Initialize(m_onYesTouched, m_onNoTouched, m_onPanelClosed);

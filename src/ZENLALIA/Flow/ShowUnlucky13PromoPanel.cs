@@ -26,7 +26,7 @@ namespace ZENLALIA.Flow
       GameObject panelViewer = Resources.Load<GameObject>(PANEL_PATH);
 
       // Uses the shared scene-parent helper instead of resolving the scene parent locally.
-      GameObject panelInstance = NGUITools.AddChild(SceneUtils.CurrentSceneParent, panelViewer) as GameObject;
+      GameObject panelInstance = NGUITools.AddChild(SceneUtils.CurrentSceneParent, panelViewer);
       Unlucky13PromoPanel panel = panelInstance.GetComponent<Unlucky13PromoPanel>();
       panel.name = "Unlucky13PromoPanel";
       panel.Initialize(m_event);

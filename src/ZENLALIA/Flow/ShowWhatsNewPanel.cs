@@ -26,7 +26,7 @@ namespace ZENLALIA.Flow
       GameObject scene = GetCurrentScene();
       GameObject sceneParentObj = GetSceneParentObject(scene);
 
-      GameObject panelInstance = NGUITools.AddChild(sceneParentObj, panelViewer) as GameObject;
+      GameObject panelInstance = NGUITools.AddChild(sceneParentObj, panelViewer);
       WhatsNewPanel panel = panelInstance.GetComponent<WhatsNewPanel>();
       panel.name = "WhatsNewPanel";
       // The version text is fetched from the version provider before Initialize, so the panel gets

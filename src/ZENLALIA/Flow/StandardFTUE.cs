@@ -821,7 +821,7 @@ namespace ZENLALIA.Flow {
                 new DelegateAction(delegate () {
                     // Once the tooltip is opened, hide the hand
                     EventReceiver<TooltipCreated>.ListenOnce(
-                        (IEventDispatcher)TooltipMgr.Instance,
+                        TooltipMgr.Instance,
                         delegate(TooltipCreated _event) {
                             StopIfSceneChanges(
                                 TutorialHandActionFactory.GetHideHandInstantly(),
@@ -832,7 +832,7 @@ namespace ZENLALIA.Flow {
 
                     // Once the tooltip is closed, finish the Tooltip tutorial
                     EventReceiver<TooltipDestroyed>.ListenOnce(
-                        (IEventDispatcher)TooltipMgr.Instance,
+                        TooltipMgr.Instance,
                         delegate(TooltipDestroyed _event) {
                             StopIfSceneChanges(
                                 SameSceneOnlySequencialAction

@@ -280,10 +280,10 @@ namespace ZENLALIA.Flow
                     targetOrigin.x += (m_orientation == Orientation.Left) ? -this.m_enterOffsetX : this.m_enterOffsetX;
                     targetOrigin.y -= this.m_enterOffsetY;
 
-                    Anims.Perform((Anims.Action)new Anims.ActionEase(new Anims.MoveTo(this.m_leaveTime, targetOrigin), this.m_leaveEase), base.gameObject);
+                    Anims.Perform(new Anims.ActionEase(new Anims.MoveTo(this.m_leaveTime, targetOrigin), this.m_leaveEase), base.gameObject);
                 }
 
-                Anims.Perform((Anims.Action)new Anims.ActionEase(new Anims.FadeTo(this.m_leaveTime, 0), this.m_fadeOutEase), base.gameObject);
+                Anims.Perform(new Anims.ActionEase(new Anims.FadeTo(this.m_leaveTime, 0), this.m_fadeOutEase), base.gameObject);
             }
             else
             {

@@ -67,7 +67,7 @@ namespace ZENLALIA.Migration
 		{
 			// Fraction from 0 to 1, for example 3 finished of 4 gives 0.75. With TotalMigrations 0
 			// the float division gives NaN rather than throwing.
-			get { return (float)FinishedMigrations / (float)TotalMigrations; }
+			get { return FinishedMigrations / (float)TotalMigrations; }
 		}
 
 		// object

@@ -75,7 +75,7 @@ namespace Brimenex.Extensions.DeltaDNA
         {
             // The type is read from the Luminus copy looked up by name, matching how ItemType
             // finds its traits.
-            return this.GetResourceProductType((GameResource)this.GetResource( _resource ));
+            return this.GetResourceProductType(this.GetResource(_resource));
         }
 
         private string GetCurrencyType(IResource _resource)

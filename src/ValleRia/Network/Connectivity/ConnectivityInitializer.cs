@@ -37,7 +37,7 @@ namespace ValleRia.Network.Connectivity
         {
             // This is process-wide and replaces any callback set before, affecting every
             // ServicePointManager request.
-            ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback)ValidateCertificateCallback;
+            ServicePointManager.ServerCertificateValidationCallback = ValidateCertificateCallback;
         }
 
         /// <summary>
