@@ -82,14 +82,12 @@ public static class AnalyticsEvents
     /// <summary> Returns null for any premium purchase order.</summary>    
     public static string GetPremiumPurchaseOrderString( int order )
     {
-        string retVal = null;
-        return retVal;
+        return null;
     }
 
     /// <summary> Returns null for any unlock order.</summary>    
     public static string GetFreeUnlockOrderString(int order)
     {
-        string retVal = null;
-        return retVal;
+        return null;
     }
 }

@@ -11,8 +11,7 @@ namespace ZENLALIA {
 		/// </summary>
 		public sealed override System.Collections.Generic.IEnumerable<ValleRia.Ads.AbstractAdNetworkMgr> AllManagers {
 			get {
-				var mgrs = base.AllManagers;
-				return mgrs;
+				return base.AllManagers;
 			}
 		}
 

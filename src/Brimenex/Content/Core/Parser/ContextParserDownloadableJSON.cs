@@ -19,8 +19,7 @@ namespace Brimenex.Content.Core.Parser
 		/// Always returns null, so downloadable contexts carry no parsed data.
 		/// </summary>
 		public AbstractResourceContextInfo parseContext( object _context, string _resourceID ) {
-			AbstractResourceContextInfo context = null;
-			return context;
+			return null;
 		}
 	}
 }
