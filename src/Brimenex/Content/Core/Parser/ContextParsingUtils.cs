@@ -26,9 +26,9 @@ namespace Brimenex.Content.Core.Parser
             ResourceCollection worth = new ResourceCollection();
             // Anything that is not a JSON object, including arrays and scalars, yields an empty
             // collection.
-            if (_resourceCollection is ProxyObject requirementsJean)
+            if (_resourceCollection is ProxyObject resourceCounts)
             {
-                foreach (KeyValuePair<string, Variant> kvp in requirementsJean)
+                foreach (KeyValuePair<string, Variant> kvp in resourceCounts)
                 {
                     // Each value is cast explicitly to int, so fractional counts are converted by
                     // that cast rather than rejected.
