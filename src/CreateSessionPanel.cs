@@ -671,7 +671,7 @@ public class CreateSessionPanel : GraphicLayer
 		if (isTouchEnabled)
 		{
 			SoundManager.instance.PlaySoundOnce(SND_ID_BTN_CLICK);
-			SetSelectedMinigames(m_availableGames.GetRandom(4).ToList<string>());
+			SetSelectedMinigames(m_availableGames.GetRandom(m_totalMiniGames).ToList<string>());
 		}
 	}
 	
@@ -731,7 +731,7 @@ public class CreateSessionPanel : GraphicLayer
 	private void SetSelectedMinigames(List<string> _minigames)
 	{
 		/// EMBRACE RANDOMNESS
-		if(_minigames == null || _minigames.Count !=4){
+		if(_minigames == null || _minigames.Count !=m_totalMiniGames){
 			return;
 		}
 

@@ -248,7 +248,7 @@ namespace ZENLALIA.Content {
 			int maxXP = m_statsStorage.GetMaxXPForMinigame(_minigame);
 
             // Example: weighted average 300 against max 600 gives 500, capped at 1000.
-            int skillIndex = (int)(Math.Floor((float)(1000 * _weightedAverage) / maxXP));
+            int skillIndex = (int)(Math.Floor((float)(MAX_INDEX_VALUE * _weightedAverage) / maxXP));
             if (skillIndex > MAX_INDEX_VALUE) {
 				skillIndex = MAX_INDEX_VALUE;
 			}
