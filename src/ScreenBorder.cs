@@ -72,14 +72,14 @@ public class ScreenBorder : MonoBehaviour
         botBorderSprite = NGUITools.AddChild(gameObject2, botBorderSpritePrefab.gameObject).GetComponent<UISprite>();
         // Places each border just outside the 1024 design height, e.g. a 100 high sprite sits at
         // 512 + 50 = 562.
-        topBorderSprite.transform.localPosition = Vector3.up * (ResolutionHelper.halfScreenHeight + (float)topBorderSprite.height / 2f);
-        botBorderSprite.transform.localPosition = Vector3.down * (ResolutionHelper.halfScreenHeight + (float)botBorderSprite.height / 2f);
+        topBorderSprite.transform.localPosition = Vector3.up * (ResolutionHelper.halfScreenHeight + topBorderSprite.height / 2f);
+        botBorderSprite.transform.localPosition = Vector3.down * (ResolutionHelper.halfScreenHeight + botBorderSprite.height / 2f);
         topBorderSprite.atlas = component;
         botBorderSprite.atlas = component;
         topBorderSprite.spriteName = GetBorderSpriteNameFor("top_border", component);
         botBorderSprite.spriteName = GetBorderSpriteNameFor("bottom_border", component);
-        topBorderSprite.transform.eulerAngles = (float)rotTop * Vector3.forward;
-        botBorderSprite.transform.eulerAngles = (float)rotBot * Vector3.forward;
+        topBorderSprite.transform.eulerAngles = rotTop * Vector3.forward;
+        botBorderSprite.transform.eulerAngles = rotBot * Vector3.forward;
         CheckAddCacheProxy(parent, component);
     }
 
@@ -112,8 +112,8 @@ public class ScreenBorder : MonoBehaviour
             gameObject.AddComponent<UIPanel>().depth = 0;
             UISprite uISprite = NGUITools.AddChild(gameObject, topBorderSpritePrefab.gameObject).GetComponent<UISprite>();
             UISprite uISprite2 = NGUITools.AddChild(gameObject, botBorderSpritePrefab.gameObject).GetComponent<UISprite>();
-            uISprite.transform.localPosition = Vector3.up * (ResolutionHelper.halfScreenHeight + (float)uISprite.height / 2f);
-            uISprite2.transform.localPosition = Vector3.down * (ResolutionHelper.halfScreenHeight + (float)uISprite2.height / 2f);
+            uISprite.transform.localPosition = Vector3.up * (ResolutionHelper.halfScreenHeight + uISprite.height / 2f);
+            uISprite2.transform.localPosition = Vector3.down * (ResolutionHelper.halfScreenHeight + uISprite2.height / 2f);
             // A missing or self-pointing replacement means the real texture atlas is not loaded
             // yet, so it is loaded from the resolution folder.
             if (atlas.replacement == null || atlas.replacement == atlas)

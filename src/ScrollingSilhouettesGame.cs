@@ -251,13 +251,13 @@ public class ScrollingSilhouettesGame : MiniGame
 		levelItemsPerRowFactor = Interpolation.Interpolate(0.05f, 0.25f, minItemsOnScreen, maxItemsOnScreen, itemsOnScreen, Interpolation.type.SineIn);
 
 		//ROWS
-		float itemRowsRangeMin = (float)itemRowsRange.min;
-		float itemRowsRangeMax = (float)itemRowsRange.max;
-		levelItemsRowsFactor = Interpolation.Interpolate(0.05f, 0.25f, itemRowsRangeMin, itemRowsRangeMax, (float)tileRows, Interpolation.type.SineIn);
+		float itemRowsRangeMin = itemRowsRange.min;
+		float itemRowsRangeMax = itemRowsRange.max;
+		levelItemsRowsFactor = Interpolation.Interpolate(0.05f, 0.25f, itemRowsRangeMin, itemRowsRangeMax, tileRows, Interpolation.type.SineIn);
 
 		//ITEM SPEED
-		float minSpeedMin = (float)minSpeedRange.min;
-		float maxSpeedMax = (float)maxSpeedRange.max;
+		float minSpeedMin = minSpeedRange.min;
+		float maxSpeedMax = maxSpeedRange.max;
 		// Speed is scored by the midpoint. With a min of 2 and a max of 6 that is 4, placed
 		// between the lowest normal min speed and the highest normal max speed.
 		float averageSpeed = (minimumSpeed + maximumSpeed) / 2f;

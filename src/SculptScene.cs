@@ -543,8 +543,8 @@ public class SculptScene : GameScene {
 		// Tiles are kept square using the smaller quotient. For example, a 400 grid with 4 rows
 		// and 5 columns gives 100 and 80, so both become 80. The grid is centred on its left and
 		// bottom edges, so the shorter side leaves space unused.
-		tileSize.x = TOTAL_GRID_SIZE.x / (float)(GRID_ROWS);
-		tileSize.y = TOTAL_GRID_SIZE.y / (float)(GRID_COLS);
+		tileSize.x = TOTAL_GRID_SIZE.x / GRID_ROWS;
+		tileSize.y = TOTAL_GRID_SIZE.y / GRID_COLS;
 		if (tileSize.y < tileSize.x) {
 			tileSize.x = tileSize.y;
 		} else {

@@ -354,8 +354,8 @@ public class SpeedMatchScene : GameScene {
 		//check to display the item's picture based on level parameters (displayItemTextChance)
 		bool isImageItem = true;
 		
-		float tempCalculationVar1 = ((float)100 * displayItemTextChance);
-		float tempCalculationVar2 = (float)Random.Range(0,100);
+		float tempCalculationVar1 = (100 * displayItemTextChance);
+		float tempCalculationVar2 = Random.Range(0, 100);
 		
 		if(tempCalculationVar2 < tempCalculationVar1){
 			isImageItem = false;

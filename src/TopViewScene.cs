@@ -257,8 +257,8 @@ public class TopViewScene : GameScene {
 			disk.spriteName = "side/s_disk" + color + "_" + profileSize;
 			disk.pivot = UIWidget.Pivot.Bottom;
 			disk.MakePixelPerfect();
-			int dimension = (int)((float)disk.height / ResolutionHelper.GetSizeMultiplierFromXHDPI());
-			disk.SetDimensions((int)((float)disk.width / ResolutionHelper.GetSizeMultiplierFromXHDPI()), dimension);
+			int dimension = (int)(disk.height / ResolutionHelper.GetSizeMultiplierFromXHDPI());
+			disk.SetDimensions((int)(disk.width / ResolutionHelper.GetSizeMultiplierFromXHDPI()), dimension);
 			disk.transform.parent = botAndMidLayer[1].transform;
 			disk.transform.localPosition = new Vector3(0,y, 0);
 			disk.depth= StackSideDepth;

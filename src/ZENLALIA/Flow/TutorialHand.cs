@@ -260,8 +260,8 @@ namespace ZENLALIA.Flow
 				m_enterTime = _dur;
 			}
 
-			Anims.Perform((Anims.Action)new Anims.ActionEase(new Anims.MoveTo(m_enterTime, m_position), m_enterEase), base.gameObject);
-			Anims.Perform((Anims.Action)new Anims.ActionEase(new Anims.FadeTo(this.m_enterTime, 1f), m_fadeInEase), base.gameObject);
+			Anims.Perform(new Anims.ActionEase(new Anims.MoveTo(m_enterTime, m_position), m_enterEase), base.gameObject);
+			Anims.Perform(new Anims.ActionEase(new Anims.FadeTo(this.m_enterTime, 1f), m_fadeInEase), base.gameObject);
 		}
 
 		public void FadeOut(float _dur = -1)
