@@ -21,9 +21,9 @@ namespace Brimenex.Authentication
 		}
 
 		/// <summary>
-		/// Despite its name this removes the mapping and returns whether one existed.
+		/// Removes the mapping and returns whether one existed.
 		/// </summary>
-		public bool AddUpdater (string _authMethod)
+		public bool RemoveUpdater (string _authMethod)
 		{
 			return m_updaters.Remove (_authMethod);
 		}

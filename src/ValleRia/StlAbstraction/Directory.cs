@@ -77,18 +77,18 @@ namespace ValleRia.StlAbstraction
 				foreach(string directoryPath in sourceLibStruct.GetDirectories())
 				{
 					string dirName = Path.GetFileName(directoryPath);
-					// Despite the name, this is the destination path for the subdirectory, e.g.
-					// target "out" and source "src/a" gives "out/a".
-					string sourceTreePath = Path.Combine(_targetPath, dirName);
-					string treeName = Path.GetFileName(sourceTreePath);
+					// The destination path for the subdirectory, e.g. target "out" and source
+					// "src/a" gives "out/a".
+					string targetTreePath = Path.Combine(_targetPath, dirName);
+					string treeName = Path.GetFileName(targetTreePath);
 					// Strips the last occurrence of the name, e.g. "out/a" gives "out/". The
 					// parent already exists, so CreateDirectory is harmless here.
-					string parentPath = sourceTreePath.Substring(0, sourceTreePath.LastIndexOf(treeName));
+					string parentPath = targetTreePath.Substring(0, targetTreePath.LastIndexOf(treeName));
 					CreateDirectory(parentPath);
 
 					// The recursion passes _recursive through, so the whole subtree is copied
 					// depth-first.
-					Copy(directoryPath, sourceTreePath, _recursive);
+					Copy(directoryPath, targetTreePath, _recursive);
 				}
 			}
 		}

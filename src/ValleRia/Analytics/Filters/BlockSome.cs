@@ -21,17 +21,17 @@ namespace ValleRia.Analytics.Filters
 		public BlockSome() : this ( new List<string>() ) {}
 
 		/// <summary>
-		/// Despite the name, this adds the ID to the blocked list.
+		/// Adds the ID to the blocked list.
 		/// </summary>
-		public void AddAllowedEvent ( String _eventID )
+		public void AddBlockedEvent ( String _eventID )
 		{ 
 			m_blocked.Add ( _eventID );
 		}
 
 		/// <summary>
-		/// Despite the name, this removes the ID from the blocked list, so it passes again.
+		/// Removes the ID from the blocked list, so it passes again.
 		/// </summary>
-		public bool RemoveAllowedEvent ( String _eventID )
+		public bool RemoveBlockedEvent ( String _eventID )
 		{
 			return m_blocked.Remove ( _eventID );
 		}

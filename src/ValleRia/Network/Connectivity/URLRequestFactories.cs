@@ -97,24 +97,24 @@ namespace ValleRia.Network.Connectivity {
 	public class TimeoutURLRequestFactory : IWebRequestFactory {
 
 		/// <summary>
-		/// Despite the name, this is the decorated factory that supplies the requests.
+		/// The decorated factory that supplies the requests.
 		/// </summary>
-		private IWebRequestFactory m_detector;
+		private IWebRequestFactory m_factory;
 
 		private TimeSpan m_timeout;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="ValleRia.Network.TimeoutURLRequestFactory"/> class.
 		/// </summary>
-		/// <param name="_detector">The decorated detector.</param>
+		/// <param name="_factory">The decorated factory.</param>
 		/// <param name="_timeout">Timeout.</param>
-		public TimeoutURLRequestFactory(IWebRequestFactory _detector, TimeSpan _timeout) {
+		public TimeoutURLRequestFactory(IWebRequestFactory _factory, TimeSpan _timeout) {
 			// Null is rejected here so the failure shows at construction rather than on the first
 			// GetRequest.
-			if(_detector == null) {
+			if(_factory == null) {
 				throw new ArgumentNullException("The given network detector cannot be null.");
 			}
-			m_detector = _detector;
+			m_factory = _factory;
 			m_timeout = _timeout;
 		}
 
@@ -123,7 +123,7 @@ namespace ValleRia.Network.Connectivity {
 		/// </summary>
 		/// <returns>The request.</returns>
 		public IWebRequest GetRequest() {
-			IWebRequest request = m_detector.GetRequest();
+			IWebRequest request = m_factory.GetRequest();
 			// The TimeSpan is converted to whole milliseconds and truncated. For example, 1.5 s
 			// becomes 1500.
 			request.Timeout = (int)m_timeout.TotalMilliseconds;

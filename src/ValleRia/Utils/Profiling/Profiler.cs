@@ -113,18 +113,18 @@ namespace ValleRia.Utils.Profiling
         }
 
         /// <summary>
-        /// Despite its name this returns the total section duration, not the step duration.
+        /// The total section duration, not the step duration.
         /// </summary>
-        public static double GetLastStepDurationMS(string _sectionName)
+        public static double GetDurationMS(string _sectionName)
         {
             return GetDuration(_sectionName).TotalMilliseconds;
         }
 
 
         /// <summary>
-        /// Despite its name this returns the step duration and advances the step mark.
+        /// The step duration; it advances the step mark.
         /// </summary>
-        public static double GetLastDurationMS(string _sectionName, string _stepID = null)
+        public static double GetLastStepDurationMS(string _sectionName, string _stepID = null)
         {
             return GetLastStepDuration(_sectionName, _stepID).TotalMilliseconds;
         }
