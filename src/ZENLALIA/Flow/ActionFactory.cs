@@ -1018,15 +1018,12 @@ namespace ZENLALIA.Flow
             
 			return new PredicateBasedDualAction(() =>
 			   {
-				   // Despite its name, this constant is simply true. The comparison only tests
-				   // that a boost is available.
-				   const bool FLAG_NOT_TRUE = true; 
 				   bool firstTimeBoost = ValleRia.Application.ServicesByType.GetService<IPerUserFlagMgr>().GetFlag(flagID);
                 
 				   bool isBoostAvailable = 
 					   ValleRia.Application.ServicesByType.GetService<IDailyBoostAvailabilityProvider>().IsDailyBoostAvailable;
                 
-				   return (!firstTimeBoost && isBoostAvailable == FLAG_NOT_TRUE);
+				   return (!firstTimeBoost && isBoostAvailable);
 			   },
 				new SequencialCompositeAction(
 					CreateShowConfirmationPanel(TextManager.Translate("msgDailyBoostUnlocked"),
