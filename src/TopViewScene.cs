@@ -257,8 +257,8 @@ public class TopViewScene : GameScene {
 			disk.spriteName = "side/s_disk" + color + "_" + profileSize;
 			disk.pivot = UIWidget.Pivot.Bottom;
 			disk.MakePixelPerfect();
-			int dimension = (int)((float)disk.height / ResolutionHelper.GetSizeMultiplierFromXHDPI());
-			disk.SetDimensions((int)((float)disk.width / ResolutionHelper.GetSizeMultiplierFromXHDPI()), dimension);
+			int dimension = (int)(disk.height / ResolutionHelper.GetSizeMultiplierFromXHDPI());
+			disk.SetDimensions((int)(disk.width / ResolutionHelper.GetSizeMultiplierFromXHDPI()), dimension);
 			disk.transform.parent = botAndMidLayer[1].transform;
 			disk.transform.localPosition = new Vector3(0,y, 0);
 			disk.depth= StackSideDepth;
@@ -544,9 +544,9 @@ public class TopViewScene : GameScene {
 				light.depth = StackSideDepth + 2;
 				light.spriteName = suffix+"-light-disc"+profileSize;
 				light.pivot = UIWidget.Pivot.Center;
-				light.transform.localPosition = disk.transform.localPosition +Vector3.up*(float)height;
+				light.transform.localPosition = disk.transform.localPosition +Vector3.up* height;
 				light.MakePixelPerfect();
-				light.SetDimensions ((int)((float)light.width / ResolutionHelper.GetSizeMultiplierFromXHDPI()),(int)((float)light.height/ ResolutionHelper.GetSizeMultiplierFromXHDPI()));
+				light.SetDimensions ((int)(light.width / ResolutionHelper.GetSizeMultiplierFromXHDPI()),(int)(light.height / ResolutionHelper.GetSizeMultiplierFromXHDPI()));
 				light.gameObject.SetActive(true);
 				
 			}
