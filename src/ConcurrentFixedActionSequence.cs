@@ -1,6 +1,7 @@
 using ValleRia.Actions;
 /// <summary>
-/// Script that represents a fixed action applied once per light, in parallel.
+/// Script that represents a fixed action applied once per light, one light after another, since
+/// the lights share the one action.
 /// </summary>
 public class ConcurrentFixedActionSequence : AbstractLightSequence {
 
@@ -20,9 +21,9 @@ public class ConcurrentFixedActionSequence : AbstractLightSequence {
     /// Implements the sequence behind the script.
     /// </summary>
     protected override void RunCustom() {
-        var composite = new ConcurrentCompositeAction();
+        var composite = new SequencialCompositeAction();
         foreach(var light in GetLights()) {
-            // Cast the action to each light and add a reset event after it
+            // Run the action for each light and reset it after, before the next light runs it
             composite.Add(m_lightAction);
             composite.Add(new DelegateAction(() => { m_lightAction.Reset();}));
         }

@@ -1,5 +1,7 @@
 using NUnit.Framework;
 using ValleRia.Actions;
+using ValleRia.Events;
+using ValleRia.Tick;
 
 namespace ZENLALIA.Tests.Framework
 {
@@ -41,6 +43,38 @@ namespace ZENLALIA.Tests.Framework
 				wrapper.Execute();
 			}
 			Assert.AreEqual(2, runs);
+		}
+
+		private class Ticks : AbstractTickAgent
+		{
+			public override void Start() {}
+			public override void Stop() {}
+			public void Tick() { SendTick(1f); }
+		}
+
+		[Test]
+		public void FixedLightAction_EndsTheSequenceAndIsReset()
+		{
+			// A fixed light action that takes time runs for two lights, ends the sequence and is reset after.
+			ITickAgent previous = GlobalTick.Agent;
+			Ticks ticks = new Ticks();
+			GlobalTick.Agent = ticks;
+			try
+			{
+				Delay delay = new Delay(1f);
+				ConcurrentFixedActionSequence lights = new ConcurrentFixedActionSequence(delay);
+				bool over = false;
+				EventReceiver<LightSequenceOver>.ListenOnce(lights, ev => over = true);
+				lights.Run(new ILightSprite[2]);
+				ticks.Tick();
+				ticks.Tick();
+				Assert.IsTrue(over);
+				Assert.AreEqual(ActionState.NotStarted, delay.State);
+			}
+			finally
+			{
+				GlobalTick.Agent = previous;
+			}
 		}
 	}
 }
