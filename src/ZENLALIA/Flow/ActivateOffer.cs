@@ -4,7 +4,7 @@ using ValleRia.Offers;
 namespace ZENLALIA.Flow
 {
 	/// <summary>
-	/// Never calls Finish, so the action stays in the executing state after the offer is activated.
+	/// Finishes as soon as the offer activation is requested, so a sequence moves on.
 	/// </summary>
 	public class ActivateOffer : AbstractAction
 	{
@@ -25,6 +25,7 @@ namespace ZENLALIA.Flow
 		protected override void ExecuteNow()
 		{
 			m_offerMgr.ActivateOffer(m_offerID);
+			Finish();
 		}
 	}
 }

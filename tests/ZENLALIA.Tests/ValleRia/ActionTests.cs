@@ -1,7 +1,10 @@
+using System.Reflection;
 using NUnit.Framework;
 using ValleRia.Actions;
 using ValleRia.Events;
+using ValleRia.Offers;
 using ValleRia.Tick;
+using ZENLALIA.Flow;
 
 namespace ZENLALIA.Tests.Framework
 {
@@ -52,6 +55,11 @@ namespace ZENLALIA.Tests.Framework
 			public void Tick() { SendTick(1f); }
 		}
 
+		public class Offers : DispatchProxy
+		{
+			protected override object Invoke(MethodInfo _method, object[] _args) { return _method.ReturnType == typeof(bool) ? (object)true : null; }
+		}
+
 		[Test]
 		public void FixedLightAction_EndsTheSequenceAndIsReset()
 		{
@@ -75,6 +83,14 @@ namespace ZENLALIA.Tests.Framework
 			{
 				GlobalTick.Agent = previous;
 			}
+		}
+
+		[Test]
+		public void ActivateOffer_LetsTheFlowGoOn()
+		{
+			bool after = false;
+			new SequencialCompositeAction(new ActivateOffer("offer", DispatchProxy.Create<IOfferMgr, Offers>()), new DelegateAction(() => after = true)).Execute();
+			Assert.IsTrue(after);
 		}
 	}
 }
