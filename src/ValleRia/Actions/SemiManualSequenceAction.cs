@@ -101,22 +101,12 @@ namespace ValleRia.Actions
     }
 
     /// <summary>
-    /// Derived from the index alone, not from the children: with three actions, index 0 is
-    /// NotStarted, 1 is Executing and 2 is Complete even while the last action still runs.
+    /// The sequence's own state: Executing from Execute until the last action completes and
+    /// Finish is called, whatever the index.
     /// </summary>
     public override ActionState State {
       get {
-        if (Actions.Count == 0) {
-          return base.State;
-        }
-
-        if (m_currentIndex == 0) {
-          return ActionState.NotStarted;
-        } else if (m_currentIndex < Actions.Count - 1) {
-          return ActionState.Executing;
-        } else {
-          return ActionState.Complete;
-        }
+        return base.State;
       }
     }
 

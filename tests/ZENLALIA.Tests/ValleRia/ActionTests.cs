@@ -92,5 +92,19 @@ namespace ZENLALIA.Tests.Framework
 			new SequencialCompositeAction(new ActivateOffer("offer", DispatchProxy.Create<IOfferMgr, Offers>()), new DelegateAction(() => after = true)).Execute();
 			Assert.IsTrue(after);
 		}
+
+		[Test]
+		public void SemiManualSequence_StateFollowsItsRun()
+		{
+			// A semi-manual sequence is complete once its only action finished, and still executing while its last one waits.
+			SemiManualSequenceAction one = new SemiManualSequenceAction(() => PredicateActionResult.Finished);
+			one.Execute();
+			Assert.AreEqual(ActionState.Complete, one.State);
+			SemiManualSequenceAction two = new SemiManualSequenceAction(() => PredicateActionResult.Finished, () => PredicateActionResult.Ongoing);
+			two.Execute();
+			Assert.AreEqual(ActionState.Executing, two.State);
+			two.Next();
+			Assert.AreEqual(ActionState.Complete, two.State);
+		}
 	}
 }
