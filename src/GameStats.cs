@@ -27,8 +27,8 @@ public class GameStats : EventDispatcher, IImmutableGameStats
 	{
 		get 
 		{ 
-			// Needs strictly more complete stars than the minimum and no wrong answer at all.
-			return m_starState.StarsComplete > m_minStarsForFlawless && WrongAnswers == 0;
+			// Needs at least the minimum of complete stars and no wrong answer at all.
+			return m_starState.StarsComplete >= m_minStarsForFlawless && WrongAnswers == 0;
 		}
 	}
 	

@@ -141,6 +141,8 @@ namespace ZENLALIA.Tests.Globals
 		{
 			BonusCalculator calculator = new BonusCalculator(m_vars, TimeMode.Timed);
 			GameStats stats = NewStats();
+			WinUntilStars(stats, m_vars.MinStarsForFlawless);
+			Assert.IsTrue(stats.Flawless, "the minimum stars with no wrong answer");
 			WinUntilStars(stats, 2);
 			stats.UpdateScore(500);
 
