@@ -186,6 +186,15 @@ namespace ZENLALIA.Content
 			// Every session counts once for its mode, whatever its length.
 			ModifyMetric(_metrics, ADD, GameScoreConsts.GetTotalSessionsID(mode), "1");
 
+			// update the mode's last, best and average session score
+			string modeName = ZENLALIAConsts.GetPlaySessionTypeName(mode);
+			ModifyMetric(_metrics, REPLACE, GetMetricByFormat(modeName, GameScoreConsts.kLast_score_by_mode), _sessionScore.ToString());
+			if (_sessionScore > 0) { ModifyMetric(_metrics, REPLACE_GT, GetMetricByFormat(modeName, GameScoreConsts.kBest_score_by_mode), _sessionScore.ToString()); }
+			int totalSessions = _metrics.IntMetrics.GetMetric(GameScoreConsts.GetTotalSessionsID(mode), 1);
+			int oldAvgSessionScore = _metrics.IntMetrics.GetMetric(GetMetricByFormat(modeName, GameScoreConsts.kAvg_score_by_mode), 0);
+			int newAvgSessionScore = CalculateAvgInt(oldAvgSessionScore, _sessionScore, totalSessions);
+			if (newAvgSessionScore > 0) { ModifyMetric(_metrics, REPLACE, GetMetricByFormat(modeName, GameScoreConsts.kAvg_score_by_mode), newAvgSessionScore.ToString()); }
+
 			// update daily boost
 			if( mode == PlaySessionMode.DailyBoost)
 	        {

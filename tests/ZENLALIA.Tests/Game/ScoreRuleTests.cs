@@ -115,6 +115,26 @@ namespace ZENLALIA.Tests.Game
 		}
 
 		[Test]
+		public void EachSessionRecordsItsModesLastBestAndAverageScore()
+		{
+			Dictionary<string, string> first = Session(PlaySessionMode.CustomWorkout, 2);
+			AddGame(first, 0, "Directions", false, "500");
+			AddGame(first, 1, "LabelIt", true, "700");
+			Dictionary<string, string> second = Session(PlaySessionMode.CustomWorkout, 1);
+			AddGame(second, -1, "Directions", true, "600");
+
+			string workout = ZENLALIAConsts.GetPlaySessionTypeName(PlaySessionMode.CustomWorkout);
+
+			Run(first);
+			Run(second);
+
+			// 1200, then 600: the best stays 1200 and the average is 900.
+			Assert.AreEqual(600, Metric(GameScoreConsts.kLast_score_by_mode, workout));
+			Assert.AreEqual(1200, Metric(GameScoreConsts.kBest_score_by_mode, workout));
+			Assert.AreEqual(900, Metric(GameScoreConsts.kAvg_score_by_mode, workout));
+		}
+
+		[Test]
 		public void DoubleTokensDoubleAGamesTokensUntilTheyEnd()
 		{
 			GameResource day = new GameResource("DoubleTokensDay", 1);
