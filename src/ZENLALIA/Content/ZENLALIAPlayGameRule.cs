@@ -41,9 +41,9 @@ namespace ZENLALIA.Content
 				return new RuleExecutionResult(false, ServerResponseStatus.FAIL, "Empty rule param mini_game", RuleExecutionResult.AdditionalDirective.DIR_NONE);
 			}
 			ModifyMetric(_metrics, MetricModifyAction.ADD, kMetrics_total_plays, 1.ToString());
-			// Example: with mini_game "memory" the second counter's name comes from ZENLALIARuleConsts
-			// using the "_total_plays" suffix; both counters go up by "1".
-			ModifyMetric(_metrics, MetricModifyAction.ADD, ZENLALIARuleConsts.GetMiniGameSpecificMetric(kMetricsSuffix_total_plays, miniGame), 1.ToString());
+			// Example: with mini_game "memory" the second counter is "memory_total_plays", the name
+			// followed by the "_total_plays" suffix; both counters go up by "1".
+			ModifyMetric(_metrics, MetricModifyAction.ADD, ZENLALIARuleConsts.GetMiniGameSpecificMetric("{0}" + kMetricsSuffix_total_plays, miniGame), 1.ToString());
 
 			return new RuleExecutionResult(true, ServerResponseStatus.OK, string.Empty, RuleExecutionResult.AdditionalDirective.DIR_NONE);
 		}

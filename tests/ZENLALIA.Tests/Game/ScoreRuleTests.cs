@@ -167,5 +167,17 @@ namespace ZENLALIA.Tests.Game
 			Assert.AreEqual(0, m_lum.GetResourceCount("tokens"));
 			Assert.AreEqual(1, m_lum.GameMetricsMgr.GetMetric<int>(GameScoreConsts.kTotal_games, 0));
 		}
+
+		[Test]
+		public void APlayIsCountedForItsOwnMinigame()
+		{
+			// The "play_game" rule, registered beside "game_score".
+			LuminusTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecutePlayGameRule("Directions"));
+			LuminusTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecutePlayGameRule("LabelIt"));
+
+			Assert.AreEqual(2, m_lum.GameMetricsMgr.GetMetric<int>(ZENLALIAPlayGameRule.kMetrics_total_plays, 0));
+			Assert.AreEqual(1, m_lum.GameMetricsMgr.GetMetric<int>("Directions_total_plays", 0));
+			Assert.AreEqual(1, m_lum.GameMetricsMgr.GetMetric<int>("LabelIt_total_plays", 0));
+		}
 	}
 }
