@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Brimenex.Commands;
 using Brimenex.Core;
 using Brimenex.Events;
@@ -52,27 +53,35 @@ namespace ZENLALIA.Migration
 		{
 			ZENLALIAAnalytics.instance.MigrationStepStarted(Name, Step_ExecuteRule);
 
-			// Declare our event receiver
-			EventReceiver<GameMetricModifyBatch>.ListenOnce(
+			BasicCommand command = new BasicCommand(
+				"update_user_metric",
+				new MetricStateParams(
+					m_action,
+					m_metricID,
+					m_value)
+			);
+			bool modified = false;
+
+			// Declare our event receivers: the modify batch that carries this metric, and the end of
+			// this command, which reports success only when that batch came (none after a server error)
+			EventReceiver<GameMetricModifyBatch> batchReceiver = EventReceiver<GameMetricModifyBatch>.ListenOnce(
 				LuminusDispatchProxy.Instance,
+				(_ev) => { modified = true; },
+				(_ev) => _ev.UpdateInfo != null && _ev.UpdateInfo.Any(_info => _info.Key == m_metricID)
+			);
+			EventReceiver<CommandExecution>.ListenOnce(
+				Luminus.Instance,
 				(_ev) =>
 				{
-					// Success is reported on the first modify-batch event, whatever metric it
-					// concerns; this class never reports failure itself.
-					HandleSuccess(true);
-				}
+					LuminusDispatchProxy.Instance.RemoveListener(batchReceiver);
+					if (modified) HandleSuccess(true);
+					else HandleFailure(MigrationError.Type.ActionFailed, "Metric failed to update: " + m_metricID);
+				},
+				(_ev) => _ev.CommandStatus == CommandExecution.Status.Finished && _ev.Commands != null && _ev.Commands.Contains(command)
 			);
             
 			Logger.Debug("Will now execute a command to modify metric: " + m_metricID + " -> " + m_value + " using action: " + m_action);
-			Luminus.Instance.ExecuteCommand(
-				new BasicCommand(
-					"update_user_metric",
-					new MetricStateParams(
-						m_action,
-						m_metricID,
-						m_value)
-				)
-			);
+			Luminus.Instance.ExecuteCommand(command);
 		}
 
 		// Properties

@@ -5,8 +5,10 @@ using Brimenex.ConnectionMode;
 using Brimenex.Content.Core;
 using Brimenex.Core;
 using Brimenex.Events;
+using Brimenex.GameMetrics;
 using Brimenex.Resources;
 using ValleRia.Application;
+using ZENLALIA.Migration;
 using ZENLALIA.Perks;
 using ZENLALIA.Tests.Backend;
 
@@ -61,6 +63,19 @@ namespace ZENLALIA.Tests.Game
 			Assert.IsTrue(accepted.Success);
 			Assert.AreEqual(2, ServicesByType.GetService<IPerkStateProvider>().GetOwnedPerkRank(perk.ID));
 			Assert.AreEqual(0, m_lum.GetResourceCount("perk_points"));
+		}
+
+		[Test]
+		public void AMetricMigrationEndsOnTheOutcomeOfItsOwnUpdate()
+		{
+			// Another metric's update is queued first.
+			MetricMigration migration = new MetricMigration("first", MetricModifyAction.REPLACE, "first_version", "2.0.1");
+
+			ZENLALIALumHelper.Instance.UpdateMetric(MetricModifyAction.REPLACE, "other", "1");
+			LuminusTestSetup.RunAndWait<MigrationEnded>(migration, () => migration.Run());
+
+			Assert.IsTrue(migration.Success);
+			Assert.AreEqual("2.0.1", m_lum.GameMetricsMgr.GetMetric("first_version", string.Empty));
 		}
 	}
 }
