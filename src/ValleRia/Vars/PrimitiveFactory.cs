@@ -48,6 +48,14 @@ namespace ValleRia.Vars
 			{
 				return Convert.ToDouble(_content.Trim(), CultureInfo.InvariantCulture);
 			}
+			else if (_varType == "decimal")
+			{
+				return Convert.ToDecimal(_content.Trim(), CultureInfo.InvariantCulture);
+			}
+			else if (_varType == "bool")
+			{
+				return Convert.ToBoolean(_content.Trim());
+			}
 			else if (_varType == "string")
 			{
 				return _content;

@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using NUnit.Framework;
 using ValleRia.Localization;
+using ValleRia.Vars;
 
 namespace ZENLALIA.Tests.Framework
 {
 	/// <summary>
-	/// Parsing a dictionary file into the framework's language dictionary.
+	/// Parsing a dictionary file into the framework's language dictionary, and a vars file into its vars.
 	/// </summary>
 	[TestFixture]
 	public class LocalizationTests
@@ -36,6 +37,18 @@ namespace ZENLALIA.Tests.Framework
 
 			Assert.IsTrue(dictionary.WordExists("btnOK", "es"));
 			Assert.IsFalse(dictionary.WordExists("btnOK", "en"));
+		}
+
+		[Test]
+		public void AVarsFile_TakesEveryPrimitiveTypeItNames()
+		{
+			StandardVars vars = new StandardVars(new BaseVars());
+			new XMLVarsParser(new StandardFactory()).ParseIntoVars(
+				"<vars><int id=\"lives\">3</int><bool id=\"sound\">true</bool><decimal id=\"price\">1.25</decimal></vars>", vars);
+
+			Assert.AreEqual(3, vars.GetInt("lives"));
+			Assert.IsTrue(vars.GetBool("sound"));
+			Assert.AreEqual(1.25m, vars.GetDecimal("price"));
 		}
 	}
 }
