@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using NUnit.Framework;
 using ValleRia.Application;
 using ZENLALIA.Events;
@@ -12,7 +13,7 @@ namespace ZENLALIA.Tests.Globals
 	/// <summary>
 	/// A play session's score and rewards as MiniGame joins them: GameStats counts the answers,
 	/// ScoreCalculator scores each level and BonusCalculator pays the star and session bonuses, all
-	/// tuned by the game's vars for one minigame.
+	/// tuned by the game's vars for one minigame; and what the session's results make most of.
 	/// </summary>
 	[TestFixture]
 	public class SessionRewardTests
@@ -152,6 +153,48 @@ namespace ZENLALIA.Tests.Globals
 			IList<BonusParams> bonuses = calculator.CalculateSessionBonus(stats, PlaySessionMode.QuickGame);
 			Assert.IsNull(Find(bonuses, BonusType.SessionFlawless));
 			Assert.IsNotNull(Find(bonuses, BonusType.SessionStreak));
+		}
+
+		/// <summary>
+		/// The running session as the results read it: its difficulty and its metrics.
+		/// </summary>
+		public class SessionInfo : DispatchProxy
+		{
+			public IDifficultyConfig Config;
+
+			protected override object Invoke(MethodInfo _method, object[] _args)
+			{
+				return _method.Name == "get_DifficultyConfig" ? Config
+					: _method.Name == "get_Metrics" ? (object)Brimenex.Core.Luminus.Instance.GameMetricsMgr : null;
+			}
+		}
+
+		[Test]
+		public void ASessionWhoseEveryGameWentInsaneSaysSo()
+		{
+			IPlaySessionInfoProvider running = ServicesByType.GetService<IPlaySessionInfoProvider>();
+			IPlaySessionInfoProvider session = DispatchProxy.Create<IPlaySessionInfoProvider, SessionInfo>();
+			((SessionInfo)(object)session).Config = m_config;
+			ServicesByType.AddService(typeof(IPlaySessionInfoProvider), session);
+			IProgressStatsProvider stats = ServicesByType.GetService<IProgressStatsProvider>();
+			List<GameResultInfo> results = new List<GameResultInfo> {
+				new GameResultInfo(PlaySessionMode.CustomWorkout, m_config) { gameId = GAME, insaneRound = true },
+				new GameResultInfo(PlaySessionMode.CustomWorkout, m_config) { gameId = "Solo", insaneRound = true } };
+			try
+			{
+				Flow.MostImportantResult best = new Flow.ResultsAttributeWeightCalculator().GetCompositeResultsBestAttribute(results, session,
+					stats, new SessionState(stats, session.Metrics));
+
+				Assert.AreEqual(Flow.ImportantResultAttribute.AllInsane, best.MostImportantAttribute);
+			}
+			finally
+			{
+				ServicesByType.RemoveService(typeof(IPlaySessionInfoProvider));
+				if (running != null)
+				{
+					ServicesByType.AddService(typeof(IPlaySessionInfoProvider), running);
+				}
+			}
 		}
 	}
 }
