@@ -53,14 +53,15 @@ namespace ZENLALIA
 
 
             /// <summary>
-            /// Game ID and rank are not written. The parser takes the ID from the enclosing key and
-            /// falls back to Beginner when skill_rank is absent.
+            /// Game ID is not written. The parser takes the ID from the enclosing key and falls back
+            /// to Beginner when skill_rank is absent.
             /// </summary>
             public SerializationData GetSerializationData()
             {
                 return new SerializationData(new Dictionary<string, object>() {
                     {"score", Score},
-                    {"skill_index", DifficultySkillIndex}
+                    {"skill_index", DifficultySkillIndex},
+                    {"skill_rank", DifficultySkillRank.GetRankValue()}
                 });
             }
 

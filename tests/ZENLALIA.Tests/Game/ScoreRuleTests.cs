@@ -98,6 +98,19 @@ namespace ZENLALIA.Tests.Game
 		}
 
 		[Test]
+		public void AGamesSkillRankIsKeptInThePlayersHistory()
+		{
+			Dictionary<string, string> session = Session(PlaySessionMode.QuickGame, 1);
+			AddGame(session, -1, "Directions", true, "1000");
+
+			Run(session);
+
+			// Played at difficulty 1, Novice, and read back from the stored history as the profile's graphs read it.
+			History.HistoryEntry day = ServicesByType.GetService<History.IHistoricalDataProvider>().PlayerHistory.Entries[0];
+			Assert.AreEqual(SkillRank.Novice, day.MinigameEntries.GetMinigameEntry("Directions").DifficultySkillRank);
+		}
+
+		[Test]
 		public void AWorkoutCountsEachGameAndAppliesTheWorkoutFactorToTheSession()
 		{
 			m_lum.RuntimeEnvMgr.AddVar(ZENLALIARuleConsts.kRuntimeVar_TokenCalc_workout_factor, "2.0");
