@@ -8,8 +8,8 @@ namespace ZENLALIA.Perks
 	{
 		/// <summary>
 		/// Maps an effect's EffectType to a new executor. Both in-game score traits share
-		/// InGameScoreExecutor. TIME_EXTENSION_START_TRAIT has no branch, so it throws here. Any
-		/// trait added to PerkConsts needs a branch here.
+		/// InGameScoreExecutor, and both time-extension traits TimeExtensionExecutor. Any trait
+		/// added to PerkConsts needs a branch here.
 		/// </summary>
 		public static IEffectExecutor CreateExecutor(AbstractPerkEffect _effect)
 		{
@@ -34,7 +34,8 @@ namespace ZENLALIA.Perks
             {
                 return new MistakeSaveExecutor();
             }
-            else if (_effect.EffectType == PerkConsts.TIME_EXTENSION_END_TRAIT)
+            else if (_effect.EffectType == PerkConsts.TIME_EXTENSION_END_TRAIT ||
+                _effect.EffectType == PerkConsts.TIME_EXTENSION_START_TRAIT)
             {
                 return new TimeExtensionExecutor();
             }

@@ -104,8 +104,8 @@ namespace ZENLALIA.Perks
       }
       else if (_trait == "time-extension-start")
       {
-        TimeExtensionEndContext context = _resource.GetContext<TimeExtensionEndContext>(_trait);
-        return context != null ? context.GetEffect<TimeExtensionEndEffect>() : null;
+        TimeExtensionStartContext context = _resource.GetContext<TimeExtensionStartContext>(_trait);
+        return context != null ? context.GetEffect<TimeExtensionStartEffect>() : null;
       }
       else if (_trait == "energy-refill-best-score")
       {

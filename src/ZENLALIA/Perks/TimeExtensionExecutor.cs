@@ -16,7 +16,7 @@ namespace ZENLALIA.Perks
         private IList<string> m_awardedTypesDuringMinigame;
         private IReadOnlyCountDown m_countDown;
 
-        public TimeExtensionExecutor() : base(PerkConsts.TIME_EXTENSION_END_TRAIT)
+        public TimeExtensionExecutor() : base(PerkConsts.TIME_EXTENSION_END_TRAIT, PerkConsts.TIME_EXTENSION_START_TRAIT)
         {
             m_countDown = null;
             m_awardedTypesDuringMinigame = new List<string>();
