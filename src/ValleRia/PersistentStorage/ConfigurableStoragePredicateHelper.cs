@@ -33,14 +33,14 @@ namespace ValleRia.PersistentStorage
         }
 
         /// <summary>
-        /// Keys with no registered predicate check as false, not as an error.
+        /// Keys with no registered predicate fall back to the storage's own existence check.
         /// </summary>
         public bool CheckEntry(string _key)
         {
             var predicate = null as Func<string, IPersistentStorage, bool>;
             if (!m_predicatesByKey.TryGetValue(_key, out predicate))
             {
-                return false;
+                return m_helper.Exists(_key);
             }
             return CheckEntry(_key, predicate);
         }

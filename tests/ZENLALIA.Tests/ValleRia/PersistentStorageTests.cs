@@ -46,5 +46,16 @@ namespace ZENLALIA.Tests.Framework
 			Assert.AreEqual(when, reopened.Get<DateTime>("seen"));
 			Assert.AreEqual(7, reopened.Get<int>("missing", 7));
 		}
+
+		[Test]
+		public void ConfigurablePredicateHelper_KeyWithNoPredicate_ChecksWhetherItExists()
+		{
+			MultiFileBasedPersistentStorage storage = new MultiFileBasedPersistentStorage(m_dir);
+			storage.Set("seen", 1);
+			ConfigurableStoragePredicateHelper helper = new ConfigurableStoragePredicateHelper(storage);
+
+			Assert.IsTrue(helper.CheckEntry("seen"));
+			Assert.IsFalse(helper.CheckEntry("missing"));
+		}
 	}
 }
