@@ -16,7 +16,7 @@ namespace ZENLALIA{
 		/// </summary>
 		public LocalNotificationIdProvider () {
 			
-			// Ids run 0 to 7 with no gaps; a new entry must take an unused value or the reverse
+			// Ids run 0 to 9 with no gaps; a new entry must take an unused value or the reverse
 			// lookup becomes ambiguous.
 			m_idMap["EnergyFullyRestored"] = 0;
 			m_idMap["DailyBoostAvailable"] = 1;
@@ -26,6 +26,8 @@ namespace ZENLALIA{
 			m_idMap["ComeBackReminderD7"] = 5;
 			m_idMap["ComeBackReminderD14"] = 6;
 			m_idMap["ComeBackReminderD30"] = 7;
+			m_idMap["EnergyGeneratorExpiring"] = 8;
+			m_idMap["MonthlyPassExpiring"] = 9;
 			
 		}
 
@@ -38,7 +40,7 @@ namespace ZENLALIA{
 		}
 
 		public string IntegerIDToNotificationID(int _id){
-			// Linear scan of eight entries; the first match wins, and null means the id is
+			// Linear scan of ten entries; the first match wins, and null means the id is
 			// unmapped.
 			foreach (KeyValuePair<string, int> kvp in m_idMap){
 				if ( kvp.Value.Equals(_id) ){

@@ -128,5 +128,17 @@ namespace ZENLALIA.Tests.Game
 			SendResourceChange(new Dictionary<string, int>() { { "FreeEnergyUnitRefill", 1 }, { "FreeEnergyRefill", 1 } });
 			Assert.AreEqual(energy.MaxEnergy, energy.Energy);
 		}
+
+		[Test]
+		public void TheTimedItemsExpiringNoticesHaveIdsOfTheirOwn()
+		{
+			LocalNotificationIdProvider ids = new LocalNotificationIdProvider();
+			int generator = ids.NotificationIDToIntegerID(LocalNotificationsConsts.GENERATOR_EXPIRING_NOTICE);
+			int monthlyPass = ids.NotificationIDToIntegerID(LocalNotificationsConsts.MONTHLY_PASS_EXPIRING_NOTICE);
+
+			Assert.AreNotEqual(generator, monthlyPass);
+			Assert.AreEqual(LocalNotificationsConsts.GENERATOR_EXPIRING_NOTICE, ids.IntegerIDToNotificationID(generator));
+			Assert.AreEqual(LocalNotificationsConsts.MONTHLY_PASS_EXPIRING_NOTICE, ids.IntegerIDToNotificationID(monthlyPass));
+		}
 	}
 }
