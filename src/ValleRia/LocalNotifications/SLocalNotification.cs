@@ -135,9 +135,9 @@ namespace ValleRia.LocalNotifications {
             m_content = _content;
             m_activationTime = _activationTime;
 
-            // The caller's dictionary is used directly, so the "context" entry below is written
-            // into it.
-            m_metaData = _metaData;
+            // The caller's dictionary is copied, so the "context" entry below stays with this
+            // notification.
+            m_metaData = _metaData != null ? new Dictionary<string, string>(_metaData) : null;
             if (m_metaData == null) {
                 m_metaData = new Dictionary<string, string>();
             }

@@ -8,6 +8,7 @@ using Brimenex.Resources;
 using Brimenex.State;
 using ValleRia.Application;
 using ValleRia.Core;
+using ValleRia.LocalNotifications;
 using ValleRia.PersistentStorage;
 using ZENLALIA.Tests.Backend;
 
@@ -139,6 +140,17 @@ namespace ZENLALIA.Tests.Game
 			Assert.AreNotEqual(generator, monthlyPass);
 			Assert.AreEqual(LocalNotificationsConsts.GENERATOR_EXPIRING_NOTICE, ids.IntegerIDToNotificationID(generator));
 			Assert.AreEqual(LocalNotificationsConsts.MONTHLY_PASS_EXPIRING_NOTICE, ids.IntegerIDToNotificationID(monthlyPass));
+		}
+
+		[Test]
+		public void NotificationsBuiltFromOneMetadataDictionaryKeepTheirOwnContext()
+		{
+			Dictionary<string, string> meta = new Dictionary<string, string>() { { "source", "energy" } };
+			SLocalNotification first = new SLocalNotification("EnergyFullyRestored", "full", System.DateTime.Now, meta);
+			SLocalNotification second = new SLocalNotification("DailyBoostAvailable", "boost", System.DateTime.Now, meta);
+
+			Assert.AreEqual("EnergyFullyRestored", first.MetaData["context"]);
+			Assert.AreEqual("DailyBoostAvailable", second.MetaData["context"]);
 		}
 	}
 }
