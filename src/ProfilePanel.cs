@@ -381,9 +381,9 @@ public class ProfilePanel : AbstractPanel, IEventDispatcher, IEventReceiver
 
     private void SetTab(Tab _tab)
     {
-        // Selecting the tab already shown does nothing, so no panel close or open notice is sent
-        // and no analytics are reported.
-        if (m_currentTab == _tab)
+        // Selecting the tab already shown, or one with no panel (Social), does nothing, so no
+        // panel close or open notice is sent and no analytics are reported.
+        if (m_currentTab == _tab || !m_panelTransforms.ContainsKey(_tab))
         {
             return;
         }
@@ -394,7 +394,6 @@ public class ProfilePanel : AbstractPanel, IEventDispatcher, IEventReceiver
         GenericPanelMgr.HandlePanelClosed(this);
 
         // m_panelTransforms and m_navigationDots only have entries for Performance and Perks.
-        // Switching from or to Social looks up a key that is not in the dictionaries.
         m_panelTransforms[m_currentTab].gameObject.SetActive(false);
         m_navigationDots[m_currentTab].gameObject.SetActive(false);
 

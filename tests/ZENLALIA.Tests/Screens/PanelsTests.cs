@@ -74,13 +74,17 @@ namespace ZENLALIA.Tests.Screens
 			const string Petbot = Frame + "petbot_panel/available-petbots_panel/petbots_grid_1/PetbotPanel_petbotSelection-TimeExtraSecondsEnd";
 			const string Equip = Frame + "petbot_panel/PetbotInformationPanel/frame-sprite/equip_btn";
 			const string Skill = Frame + "performance_panel/content_panel/overall-performance/scroll/Grid/skill_lbl";
-			// The last skill's name, dragged over the first's, shows Visual's graph.
+			const string Footer = Frame + "footer_widget/bottom_buttons_panel/bottom_buttons_grid/";
+			// The last skill's name, dragged over the first's, shows Visual's graph; the social button (no tab of its own) leaves
+			// the panel as it is.
 			string output = RunPlayer(Greeting, "UI Root/panel-top/profile", "wait 2", "press " + Skill + "[6]", "drag " + Skill + "[0]", "release",
-				Frame + "footer_widget/bottom_buttons_panel/bottom_buttons_grid/perks_btn", "wait 1", Petbot, "wait 2", Equip, "wait 1");
+				Footer + "social_btn", "wait 1", Footer + "perks_btn", "wait 1", Petbot, "wait 2", Equip, "wait 1");
 
 			AssertInOrder(output, "player: tap UI Root/panel-top/profile", "added <color=#ffffff>ProfilePanel",
-				"\"custom_param_value\": \"visual\"", "player: tap " + Petbot,
+				"\"custom_param_value\": \"visual\"", "player: tap " + Footer + "social_btn", "player: tap " + Footer + "perks_btn",
+				"removed <color=#ffffff>ProfilePanel", "player: tap " + Petbot,
 				"added <color=#ffffff>PetbotInfoPanel", "player: tap " + Equip, "This petbot is not unlocked yet.");
+			StringAssert.DoesNotContain("KeyNotFoundException", output);
 		}
 
 		[Test]
