@@ -37,6 +37,7 @@ public class SoloScene : GameScene {
 	float m_AnimsLightFadeOn;
 
 	GameObject m_CurrentTouchedObject;
+	GameObject m_TouchMarker;
 	SoloDoors m_Doors;
 	GameObject m_FirstTouchedObject;
 	const string SND_SOLO_HATCH = "SND_SOLO_HATCH";
@@ -117,8 +118,9 @@ public class SoloScene : GameScene {
 		// spot.
 		worldPosition.y += 54.0f;
 		
-		// Add element for debugging purposes.
-		GameObject go = new GameObject( worldPosition.ToString() );
+		// Add element for debugging purposes; it takes the place of the previous touch's.
+		Destroy(m_TouchMarker);
+		GameObject go = m_TouchMarker = new GameObject( worldPosition.ToString() );
 		go.transform.parent = spriteContainer.transform;
 		go.transform.localPosition = worldPosition;
 		
@@ -175,8 +177,9 @@ public class SoloScene : GameScene {
 		}
 		worldPosition.y += 54.0f;
 
-		// Add element for debugging purposes.
-		GameObject go = new GameObject( worldPosition.ToString() );
+		// Add element for debugging purposes; it takes the place of the previous touch's.
+		Destroy(m_TouchMarker);
+		GameObject go = m_TouchMarker = new GameObject( worldPosition.ToString() );
 		go.transform.parent = spriteContainer.transform;
 		go.transform.localPosition = worldPosition;
 		

@@ -272,6 +272,25 @@ namespace ZENLALIA.Tests.Minigames
 		}
 
 		[Test]
+		public void SolosTouchesAddNoObjectsToItsBoard()
+		{
+			// A finger moving over the board sends a drag a frame, and each finger put down a press.
+			GameMediator mediator = MinigameTestSetup.StartInScene(MinigameTestSetup.CreateGame("Solo"));
+			SoloScene scene = MinigameTestSetup.Scene<SoloScene>();
+			scene.OnPress(scene.gameObject, true);
+			EngineLoop.Step();
+			int children = scene.spriteContainer.childCount;
+			for (int i = 0; i < 5; i++)
+			{
+				scene.OnDragOver(scene.gameObject);
+				scene.OnPress(scene.gameObject, true);
+				EngineLoop.Step();
+			}
+			Assert.AreEqual(children, scene.spriteContainer.childCount);
+			MinigameTestSetup.EndScene(mediator);
+		}
+
+		[Test]
 		public void SpeedMatch()
 		{
 			Play("SpeedMatch",
