@@ -8,6 +8,7 @@ using Brimenex.Resources;
 using Brimenex.State;
 using ValleRia.Application;
 using ValleRia.Core;
+using ValleRia.LocalNotifications;
 using ValleRia.PersistentStorage;
 using ZENLALIA.Tests.Backend;
 
@@ -127,6 +128,29 @@ namespace ZENLALIA.Tests.Game
 
 			SendResourceChange(new Dictionary<string, int>() { { "FreeEnergyUnitRefill", 1 }, { "FreeEnergyRefill", 1 } });
 			Assert.AreEqual(energy.MaxEnergy, energy.Energy);
+		}
+
+		[Test]
+		public void TheTimedItemsExpiringNoticesHaveIdsOfTheirOwn()
+		{
+			LocalNotificationIdProvider ids = new LocalNotificationIdProvider();
+			int generator = ids.NotificationIDToIntegerID(LocalNotificationsConsts.GENERATOR_EXPIRING_NOTICE);
+			int monthlyPass = ids.NotificationIDToIntegerID(LocalNotificationsConsts.MONTHLY_PASS_EXPIRING_NOTICE);
+
+			Assert.AreNotEqual(generator, monthlyPass);
+			Assert.AreEqual(LocalNotificationsConsts.GENERATOR_EXPIRING_NOTICE, ids.IntegerIDToNotificationID(generator));
+			Assert.AreEqual(LocalNotificationsConsts.MONTHLY_PASS_EXPIRING_NOTICE, ids.IntegerIDToNotificationID(monthlyPass));
+		}
+
+		[Test]
+		public void NotificationsBuiltFromOneMetadataDictionaryKeepTheirOwnContext()
+		{
+			Dictionary<string, string> meta = new Dictionary<string, string>() { { "source", "energy" } };
+			SLocalNotification first = new SLocalNotification("EnergyFullyRestored", "full", System.DateTime.Now, meta);
+			SLocalNotification second = new SLocalNotification("DailyBoostAvailable", "boost", System.DateTime.Now, meta);
+
+			Assert.AreEqual("EnergyFullyRestored", first.MetaData["context"]);
+			Assert.AreEqual("DailyBoostAvailable", second.MetaData["context"]);
 		}
 	}
 }
