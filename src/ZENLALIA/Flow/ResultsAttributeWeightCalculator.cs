@@ -41,12 +41,11 @@ namespace ZENLALIA.Flow
 		private static float WEIGHT_NOTHING_SIGNIFICANT = 81f;
 
 		/// <summary>
-		/// Composite-only weights; all skills trained greatly ties with a new skill rank, whose
-		/// weight is the same 900, and every game reaching an insane round ranks with a first one.
+		/// Composite-only weights; the greater one ties with a new skill rank, whose weight is the
+		/// same 900.
 		/// </summary>
 		private static float WEIGHT_ALL_INDICES_TRAINED_GREATLY = 900f;
 		private static float WEIGHT_ALL_INDICES_TRAINED_WELL = 500f;
-		private static float WEIGHT_ALL_INSANE = 1000f;
 
 		public ResultsAttributeWeightCalculator()
 		{
@@ -343,7 +342,8 @@ namespace ZENLALIA.Flow
 				}
 			}
 			
-			float weight = WEIGHT_ALL_INSANE;
+			// Every game reaching an insane round weighs as a first insane round does.
+			float weight = WEIGHT_FIRST_INSANE_ROUND;
 			// All-insane is decided by comparing the count of insane results with the number of
 			// minigames; both lists are filled in the same loop, so they have equal length.
 			if( inSaneCount == _minigames.Count )
