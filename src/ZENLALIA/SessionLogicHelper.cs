@@ -21,8 +21,8 @@ namespace ZENLALIA
 	public class SessionResourceHelper : EventDispatcher
 	{
 		/// <summary>
-		/// Computes minigame results against the live user state and metrics, so each preview sees
-		/// the effects of the games before it in the session.
+		/// Computes minigame results against copies of the user state and metrics taken when the
+		/// session begins, so each preview sees the effects of the games before it in the session.
 		/// </summary>
 		private GameScoreAgent 					m_agent;
 		private MetricsContainer 				m_metrics;
