@@ -342,7 +342,8 @@ namespace ZENLALIA.Flow
 				}
 			}
 			
-			float weight = 0;
+			// Every game reaching an insane round weighs as a first insane round does.
+			float weight = WEIGHT_FIRST_INSANE_ROUND;
 			// All-insane is decided by comparing the count of insane results with the number of
 			// minigames; both lists are filled in the same loop, so they have equal length.
 			if( inSaneCount == _minigames.Count )

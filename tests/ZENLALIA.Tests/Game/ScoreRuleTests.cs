@@ -98,6 +98,19 @@ namespace ZENLALIA.Tests.Game
 		}
 
 		[Test]
+		public void AGamesSkillRankIsKeptInThePlayersHistory()
+		{
+			Dictionary<string, string> session = Session(PlaySessionMode.QuickGame, 1);
+			AddGame(session, -1, "Directions", true, "1000");
+
+			Run(session);
+
+			// Played at difficulty 1, Novice, and read back from the stored history as the profile's graphs read it.
+			History.HistoryEntry day = ServicesByType.GetService<History.IHistoricalDataProvider>().PlayerHistory.Entries[0];
+			Assert.AreEqual(SkillRank.Novice, day.MinigameEntries.GetMinigameEntry("Directions").DifficultySkillRank);
+		}
+
+		[Test]
 		public void AWorkoutCountsEachGameAndAppliesTheWorkoutFactorToTheSession()
 		{
 			m_lum.RuntimeEnvMgr.AddVar(ZENLALIARuleConsts.kRuntimeVar_TokenCalc_workout_factor, "2.0");
@@ -112,6 +125,26 @@ namespace ZENLALIA.Tests.Game
 			Assert.AreEqual(80, m_lum.GetResourceCount("tokens"));
 			Assert.AreEqual(2, m_lum.GameMetricsMgr.GetMetric<int>(GameScoreConsts.kTotal_games, 0));
 			Assert.AreEqual(700, Metric(GameScoreConsts.kBest_score_by_minigame, "LabelIt"));
+		}
+
+		[Test]
+		public void EachSessionRecordsItsModesLastBestAndAverageScore()
+		{
+			Dictionary<string, string> first = Session(PlaySessionMode.CustomWorkout, 2);
+			AddGame(first, 0, "Directions", false, "500");
+			AddGame(first, 1, "LabelIt", true, "700");
+			Dictionary<string, string> second = Session(PlaySessionMode.CustomWorkout, 1);
+			AddGame(second, -1, "Directions", true, "600");
+
+			string workout = ZENLALIAConsts.GetPlaySessionTypeName(PlaySessionMode.CustomWorkout);
+
+			Run(first);
+			Run(second);
+
+			// 1200, then 600: the best stays 1200 and the average is 900.
+			Assert.AreEqual(600, Metric(GameScoreConsts.kLast_score_by_mode, workout));
+			Assert.AreEqual(1200, Metric(GameScoreConsts.kBest_score_by_mode, workout));
+			Assert.AreEqual(900, Metric(GameScoreConsts.kAvg_score_by_mode, workout));
 		}
 
 		[Test]
@@ -166,6 +199,18 @@ namespace ZENLALIA.Tests.Game
 			Assert.IsTrue(complete.Success);
 			Assert.AreEqual(0, m_lum.GetResourceCount("tokens"));
 			Assert.AreEqual(1, m_lum.GameMetricsMgr.GetMetric<int>(GameScoreConsts.kTotal_games, 0));
+		}
+
+		[Test]
+		public void APlayIsCountedForItsOwnMinigame()
+		{
+			// The "play_game" rule, registered beside "game_score".
+			LuminusTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecutePlayGameRule("Directions"));
+			LuminusTestSetup.RunAndWait<TransactionComplete>(m_lum, () => ZENLALIALumHelper.Instance.ExecutePlayGameRule("LabelIt"));
+
+			Assert.AreEqual(2, m_lum.GameMetricsMgr.GetMetric<int>(ZENLALIAPlayGameRule.kMetrics_total_plays, 0));
+			Assert.AreEqual(1, m_lum.GameMetricsMgr.GetMetric<int>("Directions_total_plays", 0));
+			Assert.AreEqual(1, m_lum.GameMetricsMgr.GetMetric<int>("LabelIt_total_plays", 0));
 		}
 	}
 }
